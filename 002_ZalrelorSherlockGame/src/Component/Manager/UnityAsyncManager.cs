@@ -1,0 +1,15 @@
+using System.Diagnostics.CodeAnalysis;
+using Zalrelor.Sherlock.Game.Model.Async;
+using UnityEngine;
+
+namespace Zalrelor.Sherlock.Game.Component.Manager {
+    [ExcludeFromCodeCoverage]
+    public class UnityAsyncManager : IAsyncManager {
+        /// <summary>
+        /// Returns a Unity wait for coroutines, counted in scaled game time.
+        /// </summary>
+        public YieldInstruction WaitForSeconds(float seconds) {
+            return new WaitForSeconds(seconds);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zalrelor.Sherlock.Game.Controller
+{
+	public class CommonErrorCode
+	{
+		/// <summary>
+		/// These codes are only meaningful together with the domain below.
+		/// </summary>
+		public const int UNKNOWN = 0;
+		public const int SETUP_IS_REQUIRED = 1;
+		
+		public static readonly string domain = "Zalrelor.Sherlock.Common";
+	}
+}

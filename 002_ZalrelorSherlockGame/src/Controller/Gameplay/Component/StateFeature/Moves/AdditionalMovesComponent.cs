@@ -1,0 +1,20 @@
+using System.Diagnostics;
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Moves
+{
+    [StateAttribute]
+    #if DETAILED_STACK_TRACE
+    [DebuggerStepThrough]
+    #endif
+    public class AdditionalMovesComponent : IComponent
+    {
+        public int count;
+
+        public override string ToString()
+        {
+            return $"AdditionalMoves{{count={this.count}}}";
+        }
+    }
+}

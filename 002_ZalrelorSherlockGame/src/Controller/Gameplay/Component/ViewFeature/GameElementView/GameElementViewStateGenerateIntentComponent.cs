@@ -1,0 +1,18 @@
+using System.Diagnostics;
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Component.ViewFeature.GameElementView
+{
+    [ViewAttribute]
+    #if DETAILED_STACK_TRACE
+    [DebuggerStepThrough]
+    #endif
+    public class GameElementViewStateGenerateIntentComponent : IComponent
+    {
+        public override string ToString()
+        {
+            return "GameElementViewStateGenerateIntent";
+        }
+    }
+}

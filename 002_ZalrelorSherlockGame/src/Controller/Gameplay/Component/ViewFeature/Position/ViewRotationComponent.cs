@@ -1,0 +1,21 @@
+using System.Diagnostics;
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+using UnityEngine;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Component.ViewFeature.Position
+{
+    [ViewAttribute]
+    #if DETAILED_STACK_TRACE
+    [DebuggerStepThrough]
+    #endif
+    public class ViewRotationComponent : IComponent
+    {
+        public Vector3 rotation;
+
+        public override string ToString()
+        {
+            return $"ViewRotation{{{rotation}}}";
+        }
+    }
+}

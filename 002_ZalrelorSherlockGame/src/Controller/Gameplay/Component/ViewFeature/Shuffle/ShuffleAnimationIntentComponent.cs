@@ -1,0 +1,20 @@
+using System.Diagnostics;
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Component.ViewFeature.Shuffle
+{
+    [GameAttribute]
+    #if DETAILED_STACK_TRACE
+    [DebuggerStepThrough]
+    #endif
+    public class ShuffleAnimationIntentComponent : IComponent
+    {
+        public Gameplay.Component.Position initialPos;
+
+        public override string ToString()
+        {
+            return $"ShuffleAnimationIntent{{{this.initialPos}}}";
+        }
+    }
+}

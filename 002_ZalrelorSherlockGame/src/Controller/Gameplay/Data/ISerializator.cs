@@ -1,0 +1,10 @@
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Data
+{
+	/// <summary>
+	/// Turns an object into its serialized form.
+	/// </summary>
+	public interface ISerializator
+	{
+		object Serialize(object value);
+	}
+}

@@ -1,0 +1,18 @@
+using Entitas;
+using JetBrains.Annotations;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.Common
+{
+	/// <summary>
+	/// A lock check per entity; SetAnyOfSubSystems accepts null.
+	/// </summary>
+	public interface IFeatureLockSubSystem<TEntity> : IFeatureLockSubSystem
+		where TEntity : class, IEntity
+	{
+		bool IsLocked(TEntity entity);
+
+		void SetAnyOfSubSystems(
+			[CanBeNull] IFeatureLockSubSystem<TEntity>[] anyOfSubSystems
+		);
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+using Entitas;
+using Zalrelor.Sherlock.Game.Component.Util;
+using JetBrains.Annotations;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.GameState
+{
+    using Component;
+
+    /// <summary>
+    /// Creates the single game-state entity: current Starting, previous None.
+    /// </summary>
+    public class GameStateInitializeSystem : IGameStateInitializeSystem
+    {
+        private StateContext _stateContext;
+
+        public GameStateInitializeSystem([NotNull] StateContext stateContext)
+        {
+            _stateContext = stateContext ?? throw new ArgumentNullException(nameof(stateContext));
+        }
+
+        public void Initialize()
+        {
+            var ent = _stateContext.CreateEntity();
+            ent.AddGameState(Gameplay.GameState.Starting, Gameplay.GameState.None);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Zalrelor.Sherlock.Support.Attribute;
+using Zalrelor.UnityCoreLib.Task;
+using JetBrains.Annotations;
+using UnityEngine;
+
+namespace Zalrelor.Sherlock.Game.Controller.View.Scene
+{
+	/// <summary>
+	/// Creates the tasks behind the view controller's scene object commands.
+	/// </summary>
+	public interface ISceneViewTaskFactory : IFactory
+	{
+		/// <summary>
+		/// Создаёт задачу включения / выключения указанного игрового объекта.
+		/// </summary>
+		/// <param name="viewName">Идентификатор игрового объекта.</param>
+		/// <param name="value">Состояние игрового объекта.</param>
+		[NotNull]
+		ITask<object> CreateSetActive([NotNull][NotEmpty] string viewName, bool value);
+
+		/// <summary>
+		/// Создаёт задачу установки игрового объекта в указанную точку.
+		/// </summary>
+		/// <param name="viewName">Идентификатор игрового объекта.</param>
+		/// <param name="pointUid">Идентификатор контрольной точки.</param>
+		[NotNull]
+		ITask<object> CreateSetTo([NotNull][NotEmpty] string viewName, [NotNull][NotEmpty] string pointUid);
+
+		/// <summary>
+		/// Создаёт задачу перемещения игрового объекта в указанную точку.
+		/// </summary>
+		/// <param name="viewName">Идентификатор игрового объекта.</param>
+		/// <param name="pointUid">Идентификатор контрольной точки.</param>
+		/// <param name="timeSeconds">Время перемещения.</param>
+		ITask<object> CreateMoveToPoint([NotNull][NotEmpty] string viewName, [NotNull][NotEmpty] string pointUid, float timeSeconds = 0);
+
+		/// <summary>
+		/// Создаёт задачу перемещения игрового объекта в указанную позицию.
+		/// </summary>
+		/// <param name="viewName">Идентификатор игрового объекта.</param>
+		/// <param name="position">Позиция.</param>
+		/// <param name="timeSeconds">Время перемещения.</param>
+		ITask<object> CreateMoveTo([NotNull][NotEmpty] string viewName, Vector3 position, float timeSeconds = 0);
+	}
+}

@@ -1,0 +1,24 @@
+using Zalrelor.Sherlock.Game.Model.Player;
+using Zalrelor.Sherlock.Game.View.UI.Component;
+using JetBrains.Annotations;
+
+namespace Zalrelor.Sherlock.Game.View.UI.Panel.Profile
+{
+    /// <summary>
+    /// Панель с видом накопленных звезд игрока
+    /// </summary>
+    public interface IUIPlayerStarsPanel : IUIGroupComponent
+    {
+        /// <summary>
+        /// Игрок
+        /// </summary>
+        [CanBeNull]
+        IPlayer source { get; set; }
+
+        /// <summary>
+        /// Панель, отображающая кол-во звезд
+        /// </summary>
+        [CanBeNull]
+        IPropertyIconPanel valueDisplay { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Zalrelor.Sherlock.Game.View.UI.Text
+{
+    [Serializable]
+    [Obsolete("Use UITextMeshProField", true)]
+    public class UITextField : Component.SerializableField<UIText, IUIText>
+    {
+    }
+}

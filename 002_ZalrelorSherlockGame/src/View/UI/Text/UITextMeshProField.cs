@@ -1,0 +1,9 @@
+using System;
+
+namespace Zalrelor.Sherlock.Game.View.UI.Text
+{
+    [Serializable]
+    public class UITextMeshProField : Component.SerializableField<UITextMeshPro, IUITextMeshPro>
+    {
+    }
+}

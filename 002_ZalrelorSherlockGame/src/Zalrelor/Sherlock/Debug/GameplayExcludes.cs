@@ -1,0 +1,9 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Zalrelor.Sherlock.Debug
+{
+    [ExcludeFromCodeCoverage]
+    public class GameplayExcludes
+    {
+    }
+}
