@@ -76,7 +76,7 @@ namespace Zalrelor.UnityCoreLib.Task
 				_interrruptingByChildFailed = true;
 				InvokeInterrupt(_executingSubTasks);
 
-				CompleteByChild(subTaskResult, null);
+				CompleteByChild(subTaskResult, (TResultData)null);
 			}
 			else
 			{

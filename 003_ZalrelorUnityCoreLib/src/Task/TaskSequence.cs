@@ -96,7 +96,7 @@ namespace Zalrelor.UnityCoreLib.Task
 				// no second completion is made.
 				if (!isWorkingPhase) return;
 
-				if (!canContinueTask) CompleteByChild(subTaskResult, null);
+				if (!canContinueTask) CompleteByChild(subTaskResult, (TResultData)null);
 				else Succeed();
 			}//if
 		}//DoSubTaskComplete

@@ -17,9 +17,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Localization
 
         public static string GetLocale(this Language language, LocaleRegion region)
         {
-            // The region is validated before the language check, so an undefined or None region
+            // The region is validated before the language check, so an undefined region
             // throws even when the language is None.
-            if (!Enum.IsDefined(typeof(LocaleRegion), region) || region == LocaleRegion.None) throw new InvalidEnumArgumentException("region", (int)region, typeof(LocaleRegion));
+            if (!Enum.IsDefined(typeof(LocaleRegion), region) || region == LocaleRegion.Undefined) throw new InvalidEnumArgumentException("region", (int)region, typeof(LocaleRegion));
             if (!Enum.IsDefined(typeof(Language), language)) throw new InvalidEnumArgumentException("language", (int)language, typeof(Language));
             if (language == Language.None)
             {

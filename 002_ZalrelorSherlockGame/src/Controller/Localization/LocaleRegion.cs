@@ -5,9 +5,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Localization {
 	/// </summary>
 	public enum LocaleRegion {
         Undefined = 0,
-        Default,
-		Us,
 		Ru,
+		Us,
+        Default,
 		By,
 		Ua,
 		Md,

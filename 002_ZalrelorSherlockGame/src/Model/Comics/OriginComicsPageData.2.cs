@@ -5,7 +5,7 @@ using Zalrelor.Sherlock.Support.Extension;
 namespace Zalrelor.Sherlock.Game.Model.Comics
 {
     [Serializable]
-    public class OriginComicsPageData : IData
+    public partial class OriginComicsPageData : IData
     {
 #pragma warning disable 0649
         /// <summary>

@@ -8,7 +8,7 @@ namespace Zalrelor.Sherlock.Game.Model.Comics
 	/// Serialized settings for one page, one entry per balloon.
 	/// </summary>
 	[Serializable]
-	public class OriginComicsPageData : IData
+	public partial class OriginComicsPageData : IData
 	{
 		/// <summary>
 		/// Области для тексовых выносок.
