@@ -92,7 +92,6 @@ public sealed partial class ViewEntity : Entitas.Entity, IAnimationIntentEntity,
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -129,7 +128,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -170,7 +168,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -203,7 +200,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -236,7 +232,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -267,7 +262,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -295,7 +289,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -327,7 +320,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -359,7 +351,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -388,7 +379,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -421,7 +411,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -449,7 +438,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -478,7 +466,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -506,7 +493,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -534,7 +520,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -563,7 +548,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -598,7 +582,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -630,7 +613,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -658,7 +640,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -687,7 +668,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -716,7 +696,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -745,7 +724,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>
@@ -774,7 +752,6 @@ public sealed partial class ViewEntity
     }
 }
 
-[ExcludeFromCodeCoverage]
 public sealed partial class ViewEntity
 {
     /// <summary>

@@ -32,13 +32,8 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
 
         protected override void DoExecute()
         {
-            // levelSelectedByPlayer false and needUpdateStages false keep the run from touching
-            // player progress. isFromLevelEditor true marks editor play.
-            _gameController.Play(new PlayLevelParams(
-				levelSelectedByPlayer: false,
-				isFromLevelEditor: true,
-				needUpdateStages: false
-			), OnPlayCompleted);
+            // autoStart skips the start-level window, which the editor has no use for.
+            _gameController.Play(new PlayLevelParams(autoStart: true), OnPlayCompleted);
         }
 
         private void OnPlayCompleted(ITaskResult<ITask<IGameplay>, IGameplay> taskResult)

@@ -58,7 +58,7 @@ namespace Zalrelor.Sherlock.Editor.Match3.Factory
             return _gameTaskFactory.CreateStartGameplay(gameplay);
         }
 
-        public ITask<GameParams> CreatePreGame(IModelList<IInventoryItem<BoosterType, IBoosterProduct>> activeBoosters, IModelList<IInventoryItem<BoosterType, IBoosterProduct>> passiveBoosters, int level, LevelDataLayer levelDataLayer = LevelDataLayer.Current)
+        public ITask<GameParams> CreatePreGame(IModelList<IInventoryItem<BoosterType, IBoosterProduct>> activeBoosters, IModelList<IInventoryItem<BoosterType, IBoosterProduct>> passiveBoosters, int level, LevelDataLayer levelDataLayer = LevelDataLayer.Default)
         {
             return _gameTaskFactory.CreatePreGame(activeBoosters, passiveBoosters, level, levelDataLayer);
         }

@@ -70,12 +70,12 @@ namespace Zalrelor.Sherlock.Editor.Match3.Model
             _inventory = new PlayerInventory();
 
             var items = new List<IInventoryItem<BoosterType, IBoosterProduct>>();
-            // skip 0 (BoosterType.NONE), because this type is not supported
+            // skip 0 (BoosterType.None), because this type is not supported
             foreach (var type in (BoosterType[])Enum.GetValues(typeof(BoosterType)))
             {
-                // NONE is skipped because it is not a real booster; giving it an inventory item
+                // None is skipped because it is not a real booster; giving it an inventory item
                 // would list an unsupported type.
-                if (type != BoosterType.NONE)
+                if (type != BoosterType.None)
                 {
                     items.Add(new Match3InventoryItem<BoosterType, IBoosterProduct>(
                         factory.CreateInventoryBooster(type, 99)));

@@ -1,7 +1,6 @@
 using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Purchase;
-using Zalrelor.Sherlock.Game.Model.Purchase.Item;
 using Zalrelor.Sherlock.Game.Model.Response;
 using Zalrelor.Sherlock.Game.Model.Response.Info;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Info;
@@ -35,7 +34,7 @@ namespace Zalrelor.Sherlock.Editor.Match3.Service
             _infoService.LoadProducts(type, result =>
             {
                 // бустеры в редакторе доступны с любого уровня
-                if (type == PurchaseItemType.BOOSTER)
+                if (type == PurchaseItemType.Booster)
                 {
                     // Each booster item is cast to ProductData<BoosterData>; an item of any other
                     // kind makes the cast throw an InvalidCastException.

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Component.Assets;
 using Zalrelor.Sherlock.Game.Component.DepencyInjection;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;

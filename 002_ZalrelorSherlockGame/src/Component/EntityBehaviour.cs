@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using JetBrains.Annotations;
-using Zalrelor.Sherlock.Game.Controller.Debugging;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Model.Gameplay.Feature.Level;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.UnityCoreLib.Core.Exception;
-using Zalrelor.UnityCoreLib.Core.Util;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Zalrelor.Sherlock.Game.Component.Gameplay.Elements;
 using Zalrelor.Sherlock.Game.Component.Manager;
-using Zalrelor.Sherlock.Game.Component.Video;
 using Zalrelor.Sherlock.Game.Component.Window;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;

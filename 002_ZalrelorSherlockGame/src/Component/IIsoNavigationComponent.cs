@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zalrelor.Sherlock.Game.Controller.Tools;
 using Zalrelor.Sherlock.Game.Model.Data.Navigation;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.UnityCoreLib.Core;

@@ -7,6 +7,9 @@ namespace Zalrelor.Sherlock.Game.Controller
 		/// </summary>
 		public const int UNKNOWN = 0;
 		public const int SETUP_IS_REQUIRED = 1;
+		public const int invalidLogic = 2;
+		public const int invalidData = 3;
+		public const int lostData = 4;
 		
 		public static readonly string domain = "Zalrelor.Sherlock.Common";
 	}

@@ -129,7 +129,7 @@ namespace Zalrelor.Sherlock.Game.Controller
             ULog.Warn(this.GetReason(exception == null
                 ? "null"
                 : exception.ToString(), nameof(this.FailWithException)));
-            Console.WriteLine("FailWithException: " + exception);
+            System.Console.WriteLine("FailWithException: " + exception);
 
             var error = new Zalrelor.UnityCoreLib.Core.Error.Error(domain, errorCode, description, message.ToString(), null,
                 exception, null);

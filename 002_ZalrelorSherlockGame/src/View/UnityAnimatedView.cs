@@ -3,7 +3,6 @@ using Entitas;
 using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.View.Animation;
-using Zalrelor.Sherlock.Support.Comparer;
 using JetBrains.Annotations;
 using UnityEngine;
 

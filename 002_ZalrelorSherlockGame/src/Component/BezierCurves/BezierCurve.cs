@@ -174,7 +174,7 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
                     var bezierPoint = bezierPoints[i];
                     if (bezierPoint != null)
                     {
-                        // handleStyle is assigned before the handles, so the Aligned mirroring in
+                        // handleStyle is assigned before the handles, so the Connected mirroring in
                         // the setters never runs here.
                         var bp = new BezierPoint()
                         {

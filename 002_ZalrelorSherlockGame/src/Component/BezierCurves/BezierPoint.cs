@@ -26,9 +26,9 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
             set
             {
                 _leftControl = value;
-                // In Aligned mode every handle write sets the other handle to the negated vector;
+                // In Connected mode every handle write sets the other handle to the negated vector;
                 // changing handleStyle alone leaves both handles as they are.
-                if (_handleType == HandleType.Aligned)
+                if (_handleType == HandleType.Connected)
                 {
                     _rightControl = -value;
                 }
@@ -41,7 +41,7 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
             set
             {
                 _rightControl = value;
-                if (_handleType == HandleType.Aligned)
+                if (_handleType == HandleType.Connected)
                 {
                     _leftControl = -value;
                 }

@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Game.Controller;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Analytics.Event;
 using Zalrelor.Sherlock.Game.Controller.Animation;
-using Zalrelor.Sherlock.Game.Controller.Animation.Event;
 using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Audio;
@@ -318,7 +317,7 @@ namespace Zalrelor.Sherlock.Game.Component.DepencyInjection {
                 .BindSingleton<IRandomGenerator, RandomGenerator>()
                 // Other
                 .BindSingleton<IDiagnosticApi, UnityUserReportApi>()
-                .BindTo<IGameplay, Gameplay>()
+                .BindTo<IGameplay, Controller.Gameplay.Gameplay>()
                 .BindTo<IFieldSystem, FieldSystem>()
                 .BindTo<ITutorialStepBuilder, TutorialStepBuilder>()
                 // Commands

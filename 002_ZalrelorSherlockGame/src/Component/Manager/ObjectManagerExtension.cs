@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using System;
-using Zalrelor.Sherlock.Game.Model.Data.Serialization;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager {
     public static class ObjectManagerExtension {

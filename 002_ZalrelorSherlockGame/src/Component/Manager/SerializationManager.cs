@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Zalrelor.Sherlock.Game.Model.Data.Serialization;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using OdinSerializer;
 

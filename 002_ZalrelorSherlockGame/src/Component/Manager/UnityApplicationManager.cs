@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using Zalrelor.Sherlock.Game.Model.Empirer;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Model.Empirer;
 using Zalrelor.Sherlock.Game.View;
 using JetBrains.Annotations;
 using Zalrelor.UnityCoreLib.Core.Logger;

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Zalrelor.Sherlock.Game.Model.Async;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager {

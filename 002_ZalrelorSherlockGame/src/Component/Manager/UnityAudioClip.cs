@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.UnityCoreLib.Core;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager {

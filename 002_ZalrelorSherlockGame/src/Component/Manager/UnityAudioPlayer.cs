@@ -4,6 +4,7 @@ using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager {

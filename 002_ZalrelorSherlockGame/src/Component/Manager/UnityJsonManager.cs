@@ -1,7 +1,6 @@
 using Zalrelor.UnityCoreLib.Core.Exception;
 using JetBrains.Annotations;
 using System;
-using Zalrelor.Sherlock.Game.Model.Data.Serialization;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager {

@@ -4,6 +4,7 @@ using Zalrelor.Sherlock.Game.View.Camera;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Callback;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using UnityEngine;
 using UnityEngine.Video;
 

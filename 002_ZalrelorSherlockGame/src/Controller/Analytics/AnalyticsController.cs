@@ -187,9 +187,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Analytics
             _eventDispatcher.PlayerItemSpend(type,
                                              context,
                                              count,
-                                             playerLevel: player?.level ?? 0,
-                                             chapterSeason: chapter?.season ?? 0,
-                                             chapterNum: chapter?.num ?? 0,
+                                             levelNum: player?.level ?? 0,
+                                             season: chapter?.season ?? 0,
+                                             chapter: chapter?.num ?? 0,
                                              itemId: itemId ?? type.ToString(),
                                              transactionId: transactionId);
         }
@@ -209,9 +209,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Analytics
             _eventDispatcher.PlayerItemAcquire(type,
                                                context,
                                                count,
-                                               playerLevel: player?.level ?? 0,
-                                               chapterSeason: chapter?.season ?? 0,
-                                               chapterNum: chapter?.num ?? 0,
+                                               levelNum: player?.level ?? 0,
+                                               season: chapter?.season ?? 0,
+                                               chapter: chapter?.num ?? 0,
                                                itemId: itemId ?? type.ToString(),
                                                transactionId: transactionId);
         }

@@ -12,17 +12,12 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Finish;
 using Zalrelor.Sherlock.Game.Controller.Popup;
 using Zalrelor.Sherlock.Game.Controller.Purchase;
-using Zalrelor.Sherlock.Game.Controller.Social;
-using Zalrelor.Sherlock.Game.Controller.Video.Popup;
 using Zalrelor.Sherlock.Game.Model;
-using Zalrelor.Sherlock.Game.Model.Audio;
 using Zalrelor.Sherlock.Game.Model.Booster;
-using Zalrelor.Sherlock.Game.Model.Event;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Player.Item;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.Model.Social;
-using Zalrelor.Sherlock.Game.View.Popup;
 using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core;
@@ -428,7 +423,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Analytics
             if (useULog)
                 ULog.Error(message);
             else
-                Debug.LogError(message);
+                UnityEngine.Debug.LogError(message);
         }
 
         private void Warn(string message, bool useULog = true)
@@ -436,7 +431,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Analytics
             if (useULog)
                 ULog.Warn(message);
             else
-                Debug.LogWarning(message);
+                UnityEngine.Debug.LogWarning(message);
         }
 
         private void Trace(string message)

@@ -61,8 +61,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Animation
                     "Failed play animation with uid: " + _animationUid,
                     Lang.animationErrorPlayFailedMsg,
                     animationResult.error,
-                    inner: null,
-                    context: _animated);
+                    exception: null,
+                    resultData: _animated);
             }
         }
 

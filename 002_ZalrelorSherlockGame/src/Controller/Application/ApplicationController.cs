@@ -580,6 +580,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
             diagnosticCtrl.Setup(gameplayHistoryCtrl, windowCtrl, diMain.Resolve<IUpdateManager>(), _commonTaskFactory, diMain.Resolve<IDiagnosticModelFactory>(), diMain.Resolve<IDiagnosticTaskFactory>(), diMain.Resolve<IDiagnosticApi>());
             tutorialCtrl.Setup(playerCtrl, investigationCtrl, windowCtrl, dialogCtrl, diMain.Resolve<IUIController>(), diMain.Resolve<IGameController>(), _updateManager, diMain.Resolve<ITutorialModelFactory>(), diMain.Resolve<ITutorialTaskFactory>());
             hintCtrl.Setup(uiCtrl, prefabCtrl, mgrs.objectManager, diMain.Resolve<IHintTaskFactory>());
+
+            // The developer console's commands reach the game through the application model.
+            var console = new Zalrelor.Sherlock.Console.Console(mgrs.resourceManager, mgrs.objectManager);
+            Zalrelor.Sherlock.Console.Console.SetInstance(console);
+            console.SetApplication(_application);
+            console.CreateAndAttach();
+            console.MarkAsDontDestroyOnLoad(entityCtrl);
         }
 
         /// <summary>
@@ -762,7 +769,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
 
         /// <summary>
         /// Sets the run type only when auth succeeded: First for a player entering for the first
-        /// time, otherwise Continue. On failure the run type is left as it was. In both cases the
+        /// time, otherwise Return. On failure the run type is left as it was. In both cases the
         /// callback detaches and the task reference is dropped.
         /// </summary>
         private void OnAuthComplete(ITaskResult<ITask<object>, object> result)
@@ -770,7 +777,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
             if (result.error == null)
             {
                 var player = _dependencyInjection.main.Resolve<IPlayerController>().current;
-                _application.runType = player.isFirstEnter ? ApplicationRunType.First : ApplicationRunType.Continue;
+                _application.runType = player.isFirstEnter ? ApplicationRunType.First : ApplicationRunType.Return;
             }
             _authTask.RemoveOnCompleteCallback(OnAuthComplete);
             _authTask = null;

@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
-using Zalrelor.Sherlock.Game.Controller.Common;
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Support.Attribute;

@@ -1,6 +1,5 @@
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Player;
-using Zalrelor.Sherlock.Game.Model.Server.Auth;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zalrelor.Sherlock.Sources.Settings.Audio;
 
 namespace Zalrelor.Sherlock.Game.Controller.Audio {
 	/// <summary>Параметры звукового эффекта.</summary>

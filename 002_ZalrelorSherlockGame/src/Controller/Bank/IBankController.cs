@@ -3,7 +3,6 @@ using Zalrelor.Sherlock.Game.Model.Bank;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.View.UI.Window.Bank;
 using Zalrelor.Sherlock.Game.View.UI.Window.Purchase;
-using Zalrelor.Sherlock.Game.View.UI.Window.ResourceBuyWindows;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

@@ -5,7 +5,6 @@ using Zalrelor.Sherlock.Game.View.UI.Window.Bank;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.View.UI.Window.Purchase;
-using Zalrelor.Sherlock.Game.View.UI.Window.ResourceBuyWindows;
 
 namespace Zalrelor.Sherlock.Game.Controller.Bank
 {

@@ -1,10 +1,10 @@
 using System;
-using Zalrelor.Sherlock.Game.Component.Factory.Resources;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Localization;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Player;
 using Zalrelor.Sherlock.Game.Controller.Resource;
+using Zalrelor.Sherlock.Game.Model.Chapter;
 using Zalrelor.Sherlock.Game.Model.Comics;
 using Zalrelor.Sherlock.Game.Model.Remote;
 using Zalrelor.Sherlock.Game.Model.Resources;
@@ -120,7 +120,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 
                 if (string.IsNullOrEmpty(json))
                 {
-                    this.FailWith((int)ErrorType.OriginDataIsEmpty, "Origin data JSON is empty",
+                    this.FailWith(ChapterErrorCode.ORIGIN_DATA_IS_EMPTY, "Origin data JSON is empty",
                                   Lang.chapterErrorOriginDataIsEmptyMsg);
                     return;
                 }
@@ -135,7 +135,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                 }
                 catch (Exception ex)
                 {
-                    this.FailWithException((int)ErrorType.OriginDataParseFailed, "Exception during origin data parse",
+                    this.FailWithException(ChapterErrorCode.ORIGIN_DATA_PARSE_FAILED, "Exception during origin data parse",
                                            Lang.chapterErrorOriginDataParseFailedMsg, ex);
                     return;
                 }
@@ -156,7 +156,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             else
             {
-                this.FailWith((int)ErrorType.OriginDataLoadFailed, "Origin data load failed",
+                this.FailWith(ChapterErrorCode.ORIGIN_DATA_LOAD_FAILED, "Origin data load failed",
                               Lang.chapterErrorOriginDataLoadFailedMsg, res.error);
             }
         }
@@ -174,7 +174,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             else
             {
-                this.FailWith((int)ErrorType.OriginLocalizationLoadFailed, "Origin localization load failed",
+                this.FailWith(ChapterErrorCode.ORIGIN_LOCALIZATION_LOAD_FAILED, "Origin localization load failed",
                               Lang.chapterErrorOriginLocalizationLoadFailedMsg, res.error);
             }
         }
@@ -191,7 +191,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             catch (Exception ex)
             {
-                this.FailWithException((int)ErrorType.OriginModelCreateFailed, "Exception during creation origin model",
+                this.FailWithException(ChapterErrorCode.ORIGIN_DATA_IS_INVALID, "Exception during creation origin model",
                                        Lang.chapterErrorOriginDataIsInvalidMsg, ex);
                 return;
             }

@@ -1,6 +1,5 @@
 using System;
 using JetBrains.Annotations;
-using Zalrelor.UnityCoreLib.Common;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.UnityCoreLib.Task;
@@ -303,9 +302,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			// the task succeeds early.
 			_investigationController.investigation = investigation;
 
-			// An investigation still at Start has no location or scene to rebuild, so the task
+			// An investigation not started yet has no location or scene to rebuild, so the task
 			// finishes here.
-			if (investigation.state == InvestigationState.Start)
+			if (investigation.state == InvestigationState.NotStarted)
 			{
 				Trace("Investigation not started");
 				Succeed();

@@ -6,7 +6,6 @@ using Zalrelor.Sherlock.Game.Controller.Localization;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Model.Chapter;
 using Zalrelor.UnityCoreLib.Core.Exception;
-using Zalrelor.UnityCoreLib.Core.Future;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

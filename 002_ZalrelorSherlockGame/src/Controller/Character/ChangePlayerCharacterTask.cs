@@ -82,7 +82,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Character
             else
             {
                 // An unknown uid fails the task, and no character's flag is changed.
-                FailWith(CharacterErrorCode.ActionCompleteRequestFailed, "ActionCompleted request failed"
+                FailWith(CharacterErrorCode.CHARACTER_NOT_FOUND, "ActionCompleted request failed"
                        , Lang.investigationErrorActionCompletedRequestFailedMsg);
             }
         }

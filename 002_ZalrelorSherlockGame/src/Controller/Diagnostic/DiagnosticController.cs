@@ -5,14 +5,11 @@ using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.History;
 using Zalrelor.Sherlock.Game.View.UI.Window.Diagnostic;
-using Zalrelor.Sherlock.Game.View.UI.Window.Gameplay;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
-using UnityEngine.Assertions;
-using static Zalrelor.Sherlock.Game.Controller.Localization.LocaleUtils;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window;
@@ -94,7 +91,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
             // Paused here and resumed only in OnInitComplete. If init fails, queued reports never
             // run.
             _sendQueue.Pause();
-            _sendQueue.AddChildCompleteHandler<ITask<object>, object>(OnSendTaskComplete);
+            _sendQueue.AddChildCompleteHandler(OnSendTaskComplete);
 
             SetupComplete();
         }
@@ -107,7 +104,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
         {
             CheckIsSetupCompleted();
             var task = _taskFactory.CreateInit();
-            task.AddOnCompleteCallback<ITask<object>, object>(OnInitComplete);
+            task.AddOnCompleteCallback(OnInitComplete);
             return task;
         }
 

@@ -1,3 +1,5 @@
+using Zalrelor.UnityCoreLib.Core.Logger;
+
 namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
 {
     /// <summary>
@@ -5,6 +7,16 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
     /// </summary>
     public class DiagnosticModelFactory : Factory, IDiagnosticModelFactory
     {
+        public Model.Diagnostic.DiagnosticData CreateData(LogLevel logLevel, uint logSections = 0, string appVersion = "")
+        {
+            return new Model.Diagnostic.DiagnosticData
+            {
+                logLevel = logLevel,
+                logSections = logSections,
+                appVersion = appVersion
+            };
+        }
+
         protected override void DoManagedDispose()
         {
         }

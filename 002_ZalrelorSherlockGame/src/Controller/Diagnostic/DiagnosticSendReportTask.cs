@@ -193,7 +193,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
                 
                 var metadata = new List<UserReportNamedValue>();
                 AddMetadata(metadata, METADATA_APPLICATION_STATE_KEY, _applicationController.state.ToString());
-                AddMetadata(metadata, METADATA_ASSET_BUNDLES_VERSION_KEY, PackCategories.currentVersion.ToString());
+                AddMetadata(metadata, METADATA_ASSET_BUNDLES_VERSION_KEY, Resource.AssetBundlesVersion.NUM.ToString());
                 AddMetadata(metadata, METADATA_ACTIVE_SCREEN_KEY, _uiController.currentScreen.ToString());
 
                 var gameplay = _gameController.gameplay;

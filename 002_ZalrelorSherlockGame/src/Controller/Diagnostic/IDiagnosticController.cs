@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Support.Attribute;
 using JetBrains.Annotations;
 using UnityEngine;
-using UnityEngine.Events;
 using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.Controller.Application;
 

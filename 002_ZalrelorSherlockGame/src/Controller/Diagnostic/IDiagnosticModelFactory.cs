@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using UnityEngine;
+using Zalrelor.UnityCoreLib.Core.Logger;
 
 namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
 {

@@ -111,7 +111,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
             // until the player types one.
             if (string.IsNullOrEmpty(description))
             {
-                _windowController.ShowErrorAlert(Localization.Lang.bugReportInputDescription.ToString(), true);
+                _windowController.ShowErrorAlert(Localization.Generated.Lang.bugReportInputDescription.ToString(), true);
 
                 return;
             }

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Unity.Cloud.UserReporting;
 using Unity.Cloud.UserReporting.Client;
 using Unity.Cloud.UserReporting.Plugin;
@@ -300,8 +301,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
             if (handler != null)
             {
                 // Success gives a Result with a null error; failure carries the
-                // SendBugReportFailed code with a localized message.
-                var error  = success ? null : new Error(DiagnosticErrorCode.domain, (int)DiagnosticErrorCode.SendBugReportFailed, "Send report failed", Localization.Lang.diagnosticErrorSendBugReportFailedMsg.ToString());
+                // SEND_BUG_REPORT_FAILED code with a localized message.
+                var error  = success ? null : new Error(DiagnosticErrorCode.domain, DiagnosticErrorCode.SEND_BUG_REPORT_FAILED, "Send report failed", Localization.Generated.Lang.diagnosticErrorSendBugReportFailedMsg.ToString());
                 var result = new Result(error);
 
                 handler.Invoke(result);

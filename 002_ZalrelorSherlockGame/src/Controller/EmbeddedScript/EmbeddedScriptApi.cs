@@ -430,9 +430,9 @@ namespace Zalrelor.Sherlock.Game.Controller.EmbeddedScript {
 					DiagLog("Attempt to play level during dialog!");
 
 				var seq = new TaskSequence();
-				seq.Add(this._investigationController.CreateSetLocationScreenElementsVisibility(visible: true), 1f);
+				seq.Add(this._investigationController.CreateSetLocationScreenElementsVisibility(true, true), 1f);
 				seq.Add(this._gameController.CreatePlayLevel(skipGoals), 1f);
-				seq.Add(this._investigationController.CreateSetLocationScreenElementsVisibility(visible: false), 1f);
+				seq.Add(this._investigationController.CreateSetLocationScreenElementsVisibility(false, false), 1f);
 				AddTask(seq);
 			} catch (Exception e) {
 				this.UnexpectedDiagLog(e);

@@ -71,7 +71,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Facebook
             var reason = GetReason(fbResponse?.ToString() ?? "null", nameof(FailWithFacebookResponse));
             ULog.Warn(reason);
 
-            Console.WriteLine($"FailWithResponse: {fbResponse}");
+            System.Console.WriteLine($"FailWithResponse: {fbResponse}");
 
             // The original SDK response is kept in the error's extra data under "parentResponse"
             // so handlers can inspect it.

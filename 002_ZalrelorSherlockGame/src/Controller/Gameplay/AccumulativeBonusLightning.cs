@@ -3,19 +3,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
     using DG.Tweening;
     using Zalrelor.Sherlock.Game.Component;
     using Zalrelor.Sherlock.Game.Component.Tween;
-    using Zalrelor.Sherlock.Game.Controller.Diagnostic;
+    using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
     using Zalrelor.Sherlock.Game.Controller.Localization;
-    using Zalrelor.Sherlock.Game.Controller.View.Camera;
     using Zalrelor.Sherlock.Game.Controller.View.UI;
-    using Zalrelor.Sherlock.Game.Database.Main;
-    using Zalrelor.Sherlock.Game.Model.GameMap;
-    using Zalrelor.Sherlock.Game.Model.Pipe;
-    using Zalrelor.Sherlock.Game.Support;
     using Zalrelor.Sherlock.Game.View;
     using Zalrelor.Sherlock.Game.View.Camera;
     using Zalrelor.Sherlock.Game.View.Gameplay;
-    using Zalrelor.Sherlock.Game.View.Gameplay.Map;
-    using Zalrelor.Sherlock.Game.View.Gameplay.Map.Entity;
     using Zalrelor.Sherlock.Game.View.UI;
     using Zalrelor.Sherlock.Support.Attribute;
     using Zalrelor.UnityCoreLib.Core.Extension;
@@ -26,7 +19,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
     /// <summary>
     /// IAccumulativeBonusLightning 方法的实现
     /// </summary>
-    public class AccumulativeBonusLightning : View.View, IAccumulativeBonusLightning
+    public class AccumulativeBonusLightning : View, IAccumulativeBonusLightning
     {
         /// <summary>
         /// Head object to hide; it may be left unassigned in the scene.

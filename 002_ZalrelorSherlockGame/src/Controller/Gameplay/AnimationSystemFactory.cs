@@ -106,7 +106,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         /// </summary>
         public IAnimationSystem CreateAnimation()
         {
-            return new AnimationSystem(Resolve<Component.Manager.IObjectManager>(), _animationContext, _viewContext,
+            return new AnimationSystem(Resolve<Game.Component.Manager.IObjectManager>(), _animationContext, _viewContext,
                 _gameplayErrorHandler);
         }
 

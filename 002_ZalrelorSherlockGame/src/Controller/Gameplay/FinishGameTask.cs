@@ -135,9 +135,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
         protected void RestartGame()
         {
-            // The restart skips the availability check, builds new triggers and still shows the
-            // goals.
-            var playGameParams = new PlayLevelParams(skipOnAvailable: true, useExistingTriggers: false, skipGoals: false);
+            // The restart plays the same level again as a replay and still shows the goals.
+            var playGameParams = new PlayLevelParams(isReplay: true, skipGoals: false);
             _gameController.Play(playGameParams);
         }
 

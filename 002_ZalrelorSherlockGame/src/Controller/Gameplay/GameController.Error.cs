@@ -1,7 +1,5 @@
 using Zalrelor.Sherlock.Game.Controller.Window;
-using Zalrelor.Sherlock.Game.Controller.Window.Error;
 using Zalrelor.UnityCoreLib.Core.Logger;
-using Zalrelor.Sherlock.Game.View.UI.Window.Error;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 {

@@ -25,7 +25,6 @@ using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.Sherlock.Game.View.UI.Window.Alert;
 using Zalrelor.Sherlock.Game.View.UI.Window.LevelGoals;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.View.UI.Window.MovesBank.NoMoves;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.View.UI.Window.Purchase;
@@ -234,9 +233,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
         public ITask<object> CreatePlayLevel(bool skipGoals = false)
         {
-            // Unlike the restart, this path keeps the existing triggers and does not skip the
-            // availability check.
-            var playGameParams = new PlayLevelParams(skipOnAvailable: false, useExistingTriggers: true, skipGoals: skipGoals);
+            // Unlike the restart, this path is not a replay.
+            var playGameParams = new PlayLevelParams(isReplay: false, skipGoals: skipGoals);
             return _taskFactory.CreatePlayLevel(playGameParams);
         }
 

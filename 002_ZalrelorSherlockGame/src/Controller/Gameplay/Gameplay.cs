@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Zalrelor.Sherlock.Game.Component.Attribute;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Common;
@@ -566,7 +565,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
                 .Add(gsf.CreateField(this._gameParams))
                 .Add(gsf.CreateFillEntryLines())
                 .Add(gsf.CreateFieldGenerationFeature())
-                .Add(gsf.CreateGeneration(resetIfGenerated: false))
+                .Add(gsf.CreateGeneration(checkMatch: false))
                 .Add(gsf.CreateFollowerAttach())
                 .Add(gssf.CreateActivateCasket())
                 .Add(gsf.CreateConveyorStop())

@@ -20,7 +20,6 @@ using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
-using Zalrelor.Sherlock.Game.View.Animation.Task;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation.AccumulativeBonus;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line;
@@ -304,7 +303,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             swapAnimPosition,
             layer: "Gameplay - Animations");
           animationView.SetRotation(isHorizontal ? Vector3.zero : new Vector3(0, 0, 90));
-          animationView.SetSound(isYoyo ? SoundEffect.ElementStrikeBack : SoundEffect.ElementSwap);
+          animationView.SetSound(isYoyo ? SoundEffect.SwapBack : SoundEffect.Swap);
 
           animationView.Execute((result) =>
           {
@@ -1124,7 +1123,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         CreateTweenAnimation(animation)
       );
       var parallelAnimation = CreateParallelAnimation();
-      parallelAnimation.Add(this.CreateSetSortingLayer(newElementView, new SortingLayer("Gameplay - MainLayer - Effect", order: 3)));
+      parallelAnimation.Add(this.CreateSetSortingLayer(newElementView, new SortingLayer("Gameplay - MainLayer - Effect", sortingOrder: 3)));
       parallelAnimation.Add(
         CreateGameplayEffect(
           GameplayPrefabId.CasketReplace,
@@ -2196,7 +2195,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         var material = element.GetComponent<Renderer>()?.material;
         if (material != null)
         {
-          if (material.HasProperty(UnityConst.ShaderPropertyList.color))
+          if (material.HasProperty(Game.View.UnityConst.ShaderPropertyList.color))
           {
             var color = material.color;
             color.a = value;

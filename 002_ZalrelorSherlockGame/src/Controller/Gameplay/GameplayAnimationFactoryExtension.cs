@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.View.Gameplay.Support;
 using Zalrelor.Sherlock.Game.View.UI.Panel.Goal;
 using System;
 using Zalrelor.Sherlock.Game.Controller.View.UI;

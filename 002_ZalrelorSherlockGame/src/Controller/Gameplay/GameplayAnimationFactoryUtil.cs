@@ -1,7 +1,6 @@
 using System;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
 using Zalrelor.Sherlock.Game.Component.BezierCurves;
-using Zalrelor.Sherlock.Game.View.Gameplay.Element;
 using JetBrains.Annotations;
 using UnityEngine;
 using Zalrelor.Sherlock.Game.View.Gameplay;

@@ -2,6 +2,7 @@ using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Support.DataStructure;
 using System;
 using UnityEngine;
+using Range = Zalrelor.Sherlock.Support.DataStructure.Range;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 {

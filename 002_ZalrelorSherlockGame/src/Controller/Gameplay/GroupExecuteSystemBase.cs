@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using JetBrains.Annotations;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 {

@@ -16,7 +16,6 @@ using Zalrelor.Sherlock.Game.View.UI.Panel.GameScreen.GamePanel;
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Appear;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Field;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Tooltip;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Collect;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Activate;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Health;

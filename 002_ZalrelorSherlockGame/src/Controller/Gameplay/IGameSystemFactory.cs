@@ -92,7 +92,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
         // Match
 
-        IMatchByColorSystem CreateMatchByColor(bool auxillary);
+        IMatchByColorSystem CreateMatchByColor(bool auxillary = false);
 
         IHitMatchedSystem CreateHitMatched();
 
@@ -343,12 +343,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         /// <summary>
         /// The trigger is optional; null is allowed.
         /// </summary>
-        ISwapNotifySystem CreateSwapNotify(View.UI.Interaction.Trigger? swapTrigger);
+        ISwapNotifySystem CreateSwapNotify(Game.View.UI.Interaction.Trigger? swapTrigger);
 
         /// <summary>
         /// The trigger is optional; null is allowed.
         /// </summary>
-        IFieldIdleNotifySystem CreateFieldIdleNotify(View.UI.Interaction.Trigger? fieldIdleTrigger);
+        IFieldIdleNotifySystem CreateFieldIdleNotify(Game.View.UI.Interaction.Trigger? fieldIdleTrigger);
 
         /// <summary>
         /// Marks goal elements from the goal list passed in at creation.

@@ -1,7 +1,4 @@
-using Zalrelor.Sherlock.Game.Controller.UI;
-using Zalrelor.Sherlock.Game.Controller.UI.Factory;
 using Zalrelor.Sherlock.Game.View.Gameplay;
-using Zalrelor.Sherlock.Game.View.Gameplay.Support;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 using JetBrains.Annotations;
 using System;

@@ -1,17 +1,9 @@
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Effect.Cell;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Effect.Element;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Effect.Feature.Layer;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Effect.Feature.Statuette;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
-using Zalrelor.Sherlock.Game.View.Gameplay.Cell;
-using Zalrelor.Sherlock.Game.View.Gameplay.Element;
 using Zalrelor.Sherlock.Game.View.Gameplay.Field;
-using Zalrelor.Sherlock.Game.View.Gameplay.Object;
-using Zalrelor.Sherlock.Game.View.Gameplay.UI;
 using Zalrelor.Sherlock.Support.Pool;
 using JetBrains.Annotations;
 using UnityEngine;

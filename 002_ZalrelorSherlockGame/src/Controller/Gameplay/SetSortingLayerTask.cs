@@ -7,6 +7,8 @@ using System;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 {
+    using Animation = Zalrelor.Sherlock.Game.View.Animation.Animation;
+
     /// <summary>
     /// An animation step that applies a sorting layer to one object and succeeds at once. It can be
     /// placed inside an animation sequence.

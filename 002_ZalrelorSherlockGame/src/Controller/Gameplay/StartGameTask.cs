@@ -106,7 +106,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
 				// The level start is reported to analytics only after the server accepted the
 				// game, with the boosters selected at that point.
-				Controller.Analytics.SAnalytics.progression.LevelStart(_gameParams.levelNum, _gameParams.selectedBoosters);
+				Analytics.SAnalytics.progression.LevelStart(_gameParams.levelNum, _gameParams.selectedBoosters);
 
 				// Received gameInfo, try show game view and wait animation complete.
 				ShowGameScreen();

@@ -13,7 +13,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Hint
     using Zalrelor.UnityCoreLib.Core.Logger;
     using Zalrelor.UnityCoreLib.Core.Result;
     using Zalrelor.UnityCoreLib.Task;
-    using Zalrelor.UnityCoreLib.Task.Controller;
     using JetBrains.Annotations;
 
     /// <summary>
@@ -173,7 +172,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Hint
         private void CreateAudioPlayer()
         {
             // Sound.None skips loading, and the hint shows with no sound.
-            if (this._hint.sound != Sound.None)
+            if (this._hint.sound != SoundEffect.None)
             {
                 var asset = Asset.SoundEffect(this._hint.sound);
                 var t = this._audioController.CreateAudioPlayer(asset, AudioPlayerType.Sound);

@@ -7,6 +7,8 @@ using UnityEngine.Purchasing;
 
 namespace Zalrelor.Sherlock.Game.Controller.InAppPurchasing
 {
+    using Product = UnityEngine.Purchasing.Product;
+
     /// <summary>
     /// Thin wrapper over Unity IAP, keyed by product id, that owns its resources until disposed.
     /// </summary>

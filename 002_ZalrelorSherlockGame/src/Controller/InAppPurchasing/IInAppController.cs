@@ -13,6 +13,8 @@ using Zalrelor.Sherlock.Support.Attribute;
 
 namespace Zalrelor.Sherlock.Game.Controller.InAppPurchasing
 {
+    using Product = UnityEngine.Purchasing.Product;
+
     /// <summary>
     /// Game-facing purchasing entry point; Setup must run before any Create method.
     /// </summary>

@@ -9,6 +9,8 @@ using Zalrelor.Sherlock.Support.Attribute;
 
 namespace Zalrelor.Sherlock.Game.Controller.InAppPurchasing
 {
+    using Product = UnityEngine.Purchasing.Product;
+
     /// <summary>
     /// Creates the purchasing tasks; each takes the IInAppApi explicitly, so the caller decides
     /// which API instance a task uses.

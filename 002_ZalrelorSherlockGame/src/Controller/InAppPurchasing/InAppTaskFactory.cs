@@ -3,8 +3,6 @@ namespace Zalrelor.Sherlock.Game.Controller.InAppPurchasing
     using Zalrelor.Sherlock.Game.Component;
     using Zalrelor.Sherlock.Game.Component.DepencyInjection;
     using Zalrelor.Sherlock.Game.Model.InAppProduct;
-    using Zalrelor.Sherlock.Game.Model.Serialization;
-    using Zalrelor.Sherlock.Game.Support.Json;
     using Zalrelor.UnityCoreLib.Core.Exception;
     using Zalrelor.UnityCoreLib.Core.Extension;
     using Zalrelor.UnityCoreLib.Task;
@@ -12,7 +10,6 @@ namespace Zalrelor.Sherlock.Game.Controller.InAppPurchasing
     using System.Collections.Generic;
     using JetBrains.Annotations;
     using UnityEngine.Purchasing;
-    using Zalrelor.Sherlock.Game.Model.JsonConverter;
 
     /// <summary>
     /// Every create method checks its arguments before resolving a task, so a bad call throws at

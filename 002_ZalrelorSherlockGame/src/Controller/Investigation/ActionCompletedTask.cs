@@ -32,7 +32,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             // treated as a no-op, so the caller learns the action state went out of step.
             if (_action.isCompleted)
             {
-                FailWith(InvestigationErrorCode.ACTION_ALREADY_COMPLETED_ON_EXECUTE,
+                FailWith(InvestigationErrorCode.TRYING_COMPLETE_COMPLETED_ACTION,
                     "Action already completed",
                     Lang.investigationErrorTryingCompleteCompletedActionMsg);
                 return;

@@ -44,10 +44,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             seqTask.Add(_factory.CreateActionWithTimerCompletedApply(_investigation, _mission, _action)); // Применяем действие.
             seqTask.Add(_factory.CreateCompleteAction(_investigation, _mission, _action)); // Отправка на сервер запроса завершения действия или ошибка.
 
-            // Any failure of either step is reported under the single SEQUENCE_FAILED code, with
+            // Any failure of either step is reported under the single ACTION_COMPLETED_SEQUENCE_FAILED code, with
             // the child error attached.
             ExecuteChildTaskAndComplete(seqTask,
-                InvestigationErrorCode.SEQUENCE_FAILED,
+                InvestigationErrorCode.ACTION_COMPLETED_SEQUENCE_FAILED,
                 "Apply (or complete request) action with timer failed",
                 Lang.investigationErrorActionCompletedSequenceFailedMsg);
         }

@@ -84,7 +84,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                 return;
             }
 
-            FailWith(InvestigationErrorCode.SET_ACTION_TIMER_REQUEST_FAILED,
+            FailWith(InvestigationErrorCode.START_ACTION_TIMER_REQUEST_FAILED,
                 "StartTimer failed.",
                 Lang.investigationErrorStartActionTimerRequestFailedMsg, res.error);
         }

@@ -190,7 +190,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                     {
                         var moveCameraToPlayerTask = _cameraController.CreateCameraMoveToViewBySpeed(character.uid, CAMERA_MOVE_SCREEN_MULTIPLY);
                         ExecuteChildTaskAndComplete(moveCameraToPlayerTask,
-                            InvestigationErrorCode.CAMERA_MOVE_TO_PLAYER_FAILED_ON_ACTION_TIME_UP,
+                            InvestigationErrorCode.MOVE_CAMERA_TO_PLAYER_CHARACTER_FAILED,
                             "Can't move camera to player character",
                             Lang.investigationErrorActionApplyFailedMsg);
                         return;
@@ -203,7 +203,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                 else
                 {
                     FailWith(
-                        InvestigationErrorCode.CANNOT_OBTAIN_PLAYER_CHARACTER_UID_IN_COMPLETE_REQUEST, 
+                        InvestigationErrorCode.PLAYER_CHARACTER_REQUIRED, 
                         "Can't obtain the name of the player character",
                         Lang.investigationErrorActionApplyFailedMsg
                     );
@@ -221,7 +221,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             else
             {
                 FailWith(
-                    InvestigationErrorCode.CAMERA_MOVE_TO_ACTION_TIME_MARKER_FAILED_ON_ACTION_TIME_UP,
+                    InvestigationErrorCode.MOVE_CAMERA_TO_TIMER_MARKER_FAILED,
                     "Can't move camera to timer marker", 
                     Lang.investigationErrorActionApplyFailedMsg, 
                     res.error

@@ -115,13 +115,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else if (investigation == null)
             {
-                FailWith(InvestigationErrorCode.INVESTIGATION_IS_NULL_ON_UPDATE_LOCATION,
+                FailWith(InvestigationErrorCode.INVESTIGATION_IS_NOT_SET,
                     "Investigation is null",
                     Lang.investigationErrorInvestigationIsNotSetMsg);
             }
             else
             {
-                FailWith(InvestigationErrorCode.SCENE_VIEW_IS_NULL_ON_UPDATE_LOCATION,
+                FailWith(InvestigationErrorCode.SCENE_VIEW_IS_NOT_SET,
                     "SceneView is null",
                     Lang.investigationErrorCantUpdateLocationMsg);
             }

@@ -169,7 +169,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                 }
                 else
                 {
-                    FailWith(InvestigationErrorCode.CHANGE_LOCATION_FAILED_ON_CHANGE_LOCATION_IN_INVESTIGATION,
+                    FailWith(InvestigationErrorCode.CANT_CHANGE_LOCATION,
                         "Can't change location",
                         Lang.investigationErrorCantChangeLocationMsg,
                         taskResult.error);
@@ -190,7 +190,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 
                 if (_setupTask != null)
                 {
-                    ExecuteChildTask(_setupTask.DisableAutoDispose(), OnSetupScene);
+                    ExecuteChildTask(this.DisableAutoDispose(_setupTask), OnSetupScene);
                 }
                 else
                 {
@@ -212,7 +212,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(InvestigationErrorCode.SETUP_SCENE_ON_CHANGE_LOCATION_IN_INVESTIGATION,
+                FailWith(InvestigationErrorCode.LOCATION_SETUP_AFTER_CHANGE_FAILED,
                     "Location setup failed",
                     Lang.investigationErrorLocationSetupAfterChangeFailedMsg,
                     taskResult.error);

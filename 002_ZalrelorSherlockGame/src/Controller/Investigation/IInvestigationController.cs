@@ -22,7 +22,6 @@ using Zalrelor.Sherlock.Game.Model.Location;
 using Zalrelor.Sherlock.Game.Model.Player.Item;
 using Zalrelor.Sherlock.Game.Model.SpeedUpActionTimer;
 using Zalrelor.Sherlock.Game.View.Component.Data;
-using Zalrelor.Sherlock.Game.View.UI.Window.Location;
 using Zalrelor.Sherlock.Game.View.UI.Window.Mission;
 using Zalrelor.Sherlock.Game.View.UI.Window.Stars;
 using Zalrelor.Sherlock.Support.Attribute;

@@ -20,7 +20,6 @@ using Zalrelor.Sherlock.Game.View.UI.Window.Mission;
 using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
 using Zalrelor.Sherlock.Game.Model.SpeedUpActionTimer;
 using Zalrelor.Sherlock.Game.View.UI.Window.Stars;
-using Zalrelor.Sherlock.Game.View.Component.View;
 using Zalrelor.Sherlock.Game.Controller.Options;
 using Zalrelor.Sherlock.Game.Controller.PushNotification;
 

@@ -98,7 +98,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                             // At least one non-null prize opens the window with the whole array.
                             // The child task's outcome decides this task's outcome.
                             ExecuteChildTaskAndComplete(_prizeController.CreateShowInvestigationPrizeWindow(prizes),
-                                ((int)InvestigationErrorCode.ShowInvestigationPrizeFailed),
+                                ((int)InvestigationErrorCode.SHOW_INVESTIGATION_PRIZE_FAILED),
                                 "Show investigation prize window failed",
                                 Lang.investigationErrorShowInvestigationPrizeFailedMsg, res.error);
                             // Returning here skips the log entry and the success call below.
@@ -120,7 +120,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(((int)InvestigationErrorCode.InvestigationCompletedRequestFailed),
+                FailWith(((int)InvestigationErrorCode.INVESTIGATION_COMPLETED_REQUEST_FAILED),
                     "InvestigationCompleted request failed",
                     Lang.investigationErrorInvestigationCompletedRequestFailedMsg,
                     res.error);

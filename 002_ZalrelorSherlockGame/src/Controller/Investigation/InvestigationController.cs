@@ -1067,10 +1067,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             // Если действие таймерное, то нужно добавить SpeedUp
             if (action.type == MissionActionType.WithTimer)
             {
-                if (_productStorageController.GetProduct<ISpeedUpActionTimerProduct>(PurchaseItemType.SpeedUpAction,
+                if (_productStorageController.GetProduct<ISpeedUpActionTimerProduct, IMissionAction>(PurchaseItemType.SpeedUpAction,
                         action) == null)
                 {
-                    ExecuteTask(_productStorageController.CreateLoadProductsWithTargets<ISpeedUpActionTimerProduct>(
+                    ExecuteTask(_productStorageController.CreateLoadProductsWithTargets<ISpeedUpActionTimerProduct, IMissionAction>(
                         PurchaseItemType.SpeedUpAction, new IMissionAction[] {action}));
                 }
             }

@@ -1,6 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
-using Zalrelor.Sherlock.Game.Controller.Localization.Error;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.UnityCoreLib.Task;
@@ -73,7 +72,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 			{
 				FailWith(27, "Investigation restore failed",
 					Lang.investigationErrorRestoreFailedMsg,
-					error: res.error);
+					parentError: res.error);
 			}
 		}
 

@@ -83,7 +83,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
         // Actions
         protected override void DoInterrupt() { }
 
-        private void OnChangePlayerCharacter(ITaskResult<object> res)
+        private void OnChangePlayerCharacter(ITaskResult<ITask<object>, object> res)
         {
             // Callbacks can arrive after the task was interrupted or completed; without this check
             // a late result would start more child tasks or settle the task a second time.
@@ -103,7 +103,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                 }
                 catch (ArgumentException)
                 {
-                    FailWith(InvestigationError.ControllerInterrupt, "Investigation script does not contain StartInvestigation method or runner is null.", Lang.investigationErrorRunEmbeddedScriptErrorMsg);
+                    FailWith(InvestigationErrorCode.RUN_EMBEDDED_SCRIPT_ERROR, "Investigation script does not contain StartInvestigation method or runner is null.", Lang.investigationErrorRunEmbeddedScriptErrorMsg);
 
                     return;
                 }
@@ -119,12 +119,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(InvestigationError.ChangePlayerCharacterFailed, "Change player character failed.",
-                         Lang.investigationErrorChangePlayerCharacterFailedMsg, innerError: res.error);
+                FailWith(InvestigationErrorCode.CHANGE_PLAYER_CHARACTER, "Change player character failed.",
+                         Lang.investigationErrorChangePlayerCharacterFailedMsg, parentError: res.error);
             }
         }
 
-        private void OnStartComplete(ITaskResult<object> res)
+        private void OnStartComplete(ITaskResult<ITask<object>, object> res)
         {
             if (!isWorkingPhase)
                 return;
@@ -135,8 +135,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(InvestigationError.StartUofFailed, "Investigation start sequence failed.",
-                         Lang.investigationErrorInvestigationStartFailedMsg, innerError: res.error);
+                FailWith(InvestigationErrorCode.INVESTIGATION_START_FAILED, "Investigation start sequence failed.",
+                         Lang.investigationErrorInvestigationStartFailedMsg, parentError: res.error);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                 }
                 catch (InvalidOperationException ex)
                 {
-                    FailWithException(InvestigationError.SaveSceneFailed, "Exception during scene save call",
+                    FailWithException(InvestigationErrorCode.SAVE_SCENE_FAILED, "Exception during scene save call",
                                       Lang.investigationErrorSaveSceneFailedMsg, ex);
 
                     return;
@@ -175,10 +175,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(InvestigationError.InvestigationStartedRequestFailed,
+                FailWith(InvestigationErrorCode.INVESTIGATION_STARTED_REQUEST_FAILED,
                          "InvestigationStarted Request failed.",
                          Lang.investigationErrorInvestigationStartedRequestFailedMsg,
-                         innerError: res.error);
+                         parentError: res.error);
             }
         }
     }

@@ -66,7 +66,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             catch (ScriptRuntimeException ex)
             {
-                FailWith(InvestigationError.ActionUnknownError,
+                FailWith(InvestigationErrorCode.RUN_EMBEDDED_SCRIPT_ERROR,
                          GetErrorDesc($"ES runtime error: {ex}"),
                          Lang.startActionRunEmbeddedScriptErrorMessage);
 
@@ -74,7 +74,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             catch (Exception ex)
             {
-                FailWith(InvestigationError.ActionUnknownDontContinue,
+                FailWith(InvestigationErrorCode.UNKNOWN,
                          GetErrorDesc($"Unexpected exception: {ex}"),
                          Lang.startActionUnknownException);
 
@@ -101,7 +101,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             _chapterController = null;
         }
 
-        private void OnActionApply(ITaskResult<object> res)
+        private void OnActionApply(ITaskResult<ITask<object>, object> res)
         {
             if (!isWorkingPhase)
                 return;
@@ -109,26 +109,26 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             if (res.error == null)
                 ExecuteChildTask(_chapterController.CreateNextChapter(), OnChangeChapter);
             else
-                FailWith(InvestigationError.ActionApplyFailed, GetErrorDesc("Action apply sequence failed"),
-                         Lang.investigationErrorActionApplyFailedMsg, innerError: res.error);
+                FailWith(InvestigationErrorCode.ACTION_APPLY_FAILED, GetErrorDesc("Action apply sequence failed"),
+                         Lang.investigationErrorActionApplyFailedMsg, parentError: res.error);
         }
 
-        private void OnChangeChapter(ITaskResult<IChapter> res)
+        private void OnChangeChapter(ITaskResult<ITask<IChapter>, IChapter> res)
         {
             // This callback has no isWorkingPhase check, unlike OnActionApply.
             if (res.error == null)
             {
                 // The chapter is changed before the action is completed; if completing fails the
-                // new chapter stays in place and the task fails with CompleteActionFailed.
+                // new chapter stays in place and the task fails with COMPLETE_ACTION_FAILED.
                 ExecuteChildTaskAndComplete(_factory.CreateCompleteAction(_investigation, _mission, _action),
-                                            InvestigationError.CompleteActionFailed,
+                                            InvestigationErrorCode.COMPLETE_ACTION_FAILED,
                                             GetErrorDesc("Complete action failed"),
                                             Lang.investigationErrorCompleteActionFailedMsg);
             }
             else
             {
-                FailWith(InvestigationError.ChangeChapterFailed, GetErrorDesc("Change chapter failed"),
-                         Lang.investigationErrorChangeChapterFailedMsg, innerError: res.error);
+                FailWith(InvestigationErrorCode.MISSION_ACTION_NEXT_CHAPTER_FAILED, GetErrorDesc("Change chapter failed"),
+                         Lang.investigationErrorChangeChapterFailedMsg, parentError: res.error);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             catch (ScriptRuntimeException ex)
             {
-                FailWith(InvestigationError.ActionUnknownError,
+                FailWith(InvestigationErrorCode.RUN_EMBEDDED_SCRIPT_ERROR,
                          GetErrorDesc($"ES runtime error: {ex}"),
                          Lang.startActionRunEmbeddedScriptErrorMessage);
 
@@ -55,7 +55,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             catch (Exception ex)
             {
-                FailWith(InvestigationError.ActionUnknownDontContinue,
+                FailWith(InvestigationErrorCode.UNKNOWN,
                          GetErrorDesc($"Unexpected exception: {ex}"),
                          Lang.startActionUnknownException);
 
@@ -68,7 +68,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
         protected override void DoInterrupt() { }
         protected override void DoManagedDispose() { }
 
-        private void OnActionApply(ITaskResult<object> res)
+        private void OnActionApply(ITaskResult<ITask<object>, object> res)
         {
             // Ignores a late result from the apply task after this task has stopped working.
             if (!isWorkingPhase)
@@ -76,12 +76,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 
             if (res.error == null)
                 ExecuteChildTaskAndComplete(_factory.CreateCompleteAction(_investigation, _mission, _action),
-                                            InvestigationError.CompleteActionFailed,
+                                            InvestigationErrorCode.COMPLETE_ACTION_FAILED,
                                             GetErrorDesc("Complete action failed"),
                                             Lang.investigationErrorCompleteActionFailedMsg);
             else
-                FailWith(InvestigationError.ActionApplyFailed, GetErrorDesc("Action apply sequence failed"),
-                         Lang.investigationErrorActionApplyFailedMsg, innerError: res.error);
+                FailWith(InvestigationErrorCode.ACTION_APPLY_FAILED, GetErrorDesc("Action apply sequence failed"),
+                         Lang.investigationErrorActionApplyFailedMsg, parentError: res.error);
         }
     }
 }

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Controller.Language;
 using UnityEngine;
 using Zalrelor.Sherlock.Support.Extension;
 
@@ -13,8 +12,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Localization
         /// <summary>
         /// Constants, so any change needs callers recompiled.
         /// </summary>
-        public const Zalrelor.Sherlock.Game.Controller.Language.Language BASE_LANGUAGE = Language.Language.Ru;
+        public const Language BASE_LANGUAGE = Language.Ru;
 
-        public const Zalrelor.Sherlock.Game.Controller.Language.Language DEFAULT = Language.Language.En;
+        public const Language DEFAULT = Language.En;
     }
 }

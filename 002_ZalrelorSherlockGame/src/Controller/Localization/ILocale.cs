@@ -7,7 +7,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Localization
     /// </summary>
     public interface ILocale
     {
-        Language.Language language { get; }
+        Language language { get; }
 
         LocaleRegion region { get; }
 

@@ -113,7 +113,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Localization {
 
             // Unsupported system languages fall back to English rather than leaving the locale
             // unset.
-            if (language == Language.Undefined) {
+            if (language == Language.None) {
                 language = Language.En;
                 this.Trace($"Language is not supported, using default: {language}");
             }

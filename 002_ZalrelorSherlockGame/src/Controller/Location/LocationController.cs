@@ -1,11 +1,9 @@
 using System;
-using Zalrelor.Sherlock.Game.Component.View.Factory;
 using Zalrelor.Sherlock.Game.Model.Character;
 using Zalrelor.Sherlock.Game.Model.Location;
 using Zalrelor.Sherlock.Game.View.Scene;
 using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.View.UI.Preloader;
-using Exception = Zalrelor.UnityCoreLib.Core.Exception.Exception;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core;

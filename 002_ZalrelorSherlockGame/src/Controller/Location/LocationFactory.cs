@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Game.Model.Location;
 using Zalrelor.Sherlock.Game.View.Scene;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Exception;
-using Exception = Zalrelor.UnityCoreLib.Core.Exception.Exception;
 
 namespace Zalrelor.Sherlock.Game.Controller.Location
 {

@@ -1,22 +1,16 @@
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.Controller.Resource;
-using Zalrelor.Sherlock.Game.Controller.View.ProductPresenter;
 using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.Sherlock.Game.Controller.View.UI;
 using Zalrelor.Sherlock.Game.Model.Location;
 using Zalrelor.Sherlock.Game.Model.Settings;
-using Zalrelor.Sherlock.Game.Model.View.Scene;
-using Zalrelor.Sherlock.Game.View.Effects;
 using Zalrelor.Sherlock.Game.View.Scene;
 using Zalrelor.Sherlock.Game.View.UI.Preloader;
 using Zalrelor.Sherlock.Game.View.UI.Window;
-using Zalrelor.Sherlock.Game.View.UI.Window.Game;
 using Zalrelor.UnityCoreLib.Task;
 using System;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.Settings;
-using Zalrelor.Sherlock.Game.Controller.View.Effects;
-using Zalrelor.Sherlock.Game.Model.View.Effects;
 
 namespace Zalrelor.Sherlock.Game.Controller.Location
 {

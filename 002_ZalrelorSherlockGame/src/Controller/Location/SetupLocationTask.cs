@@ -1,6 +1,7 @@
 using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

@@ -12,8 +12,6 @@ using Zalrelor.UnityCoreLib.Task;
 using System;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.View.UI;
-using ILog = Zalrelor.UnityCoreLib.Core.Logger.ILog;
-using IController = Zalrelor.Sherlock.Game.View.UI.IController;
 using Zalrelor.Sherlock.Game.Controller.Investigation;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.View.Component.Data;

@@ -1,12 +1,10 @@
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.Manager;
-using Zalrelor.Sherlock.Game.Component.MonoBehaviours.UI;
 using Zalrelor.Sherlock.Game.Controller.Resource;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.UnityCoreLib.Core.Exception;
-using Zalrelor.Sherlock.Support.Error;
 using Zalrelor.Sherlock.Support.Attribute;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using Zalrelor.Sherlock.Game.Model.KitOfMovesExtended;
 using Zalrelor.Sherlock.Game.Model.Player.Lives;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.Model.SpeedUpActionTimer;
-using Zalrelor.UnityCoreLib.Core.Attribute;
 using JetBrains.Annotations;
 using System;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;

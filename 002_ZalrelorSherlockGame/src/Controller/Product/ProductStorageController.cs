@@ -5,7 +5,6 @@ using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.Purchase;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.Model.Product;
-using Zalrelor.Sherlock.Game.Model.PurchaseService;
 using Zalrelor.Sherlock.Game.Model.Remote;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core.Exception;

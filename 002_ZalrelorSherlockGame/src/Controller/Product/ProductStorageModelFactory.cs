@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Service.Convert;
 
 namespace Zalrelor.Sherlock.Game.Controller.Product
 {

@@ -3,7 +3,6 @@ using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Player.Inventory;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.Model.Remote;
-using Zalrelor.Sherlock.Game.Service.Convert;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Info;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Purchase;
 using Zalrelor.Sherlock.Support.Attribute;
@@ -68,7 +67,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Product
                 var productStorageController = Resolve<IProductStorageController>();
                 // The reassignment keeps only boosters whose product is still missing; null here
                 // means all are filled or nothing was given.
-                boosters = productStorageController.FilterNotLoadedProducts(boosters, PurchaseItemType.Booster, SetBoosterProduct);
+                boosters = productStorageController.FilterNotLoadedProducts<IInventoryItem<BoosterType, IBoosterProduct>, IBoosterProduct>(boosters, PurchaseItemType.Booster, SetBoosterProduct);
 
                 if (boosters != null && boosters.Count > 0)
                 {

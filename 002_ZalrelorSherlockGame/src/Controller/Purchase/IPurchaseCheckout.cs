@@ -5,6 +5,13 @@ using JetBrains.Annotations;
 namespace Zalrelor.Sherlock.Game.Controller.Purchase
 {
     /// <summary>
+    /// Checkout strategy of any product type; the purchase controller keeps them by item type.
+    /// </summary>
+    public interface IPurchaseCheckout
+    {
+    }
+
+    /// <summary>
     /// Checkout strategy for one product type; the contravariant parameter lets a checkout written
     /// for a base product type be registered for a more specific one.
     /// </summary>

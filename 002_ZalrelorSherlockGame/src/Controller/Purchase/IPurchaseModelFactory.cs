@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.Model.Purchase;
-using Zalrelor.UnityCoreLib.Structure;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Purchase

@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.Model.Purchase;
-using Zalrelor.UnityCoreLib.Structure;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

@@ -7,6 +7,7 @@ using Zalrelor.Sherlock.Game.Controller.Product;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Support.Attribute;
+using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
 
@@ -180,6 +181,30 @@ namespace Zalrelor.Sherlock.Game.Controller.Purchase
             }
 
             throw new InvalidOperationException("PurchaseCheckout for " + product.purchaseItem.type + " hasn't been found!");
+        }
+
+        /// <summary>
+        /// Loads the product by its uid first; the checkout then runs by the loaded product's type.
+        /// </summary>
+        public void Checkout<TProduct>(string productUid, string transactionUid) where TProduct : class, IProduct
+        {
+            if (string.IsNullOrEmpty(productUid))
+            {
+                throw new ArgumentNullOrEmptyException("productUid", productUid);
+            }
+
+            if (transactionUid == null)
+            {
+                throw new ArgumentNullException("transactionUid");
+            }
+
+            if (!isSetupCompeted)
+            {
+                throw new InvalidOperationException("PurchaseController hasn't been setup yet!");
+            }
+
+            ITask<object> loadTask = _productStorageController.CreateLoadProduct<TProduct>(productUid);
+            this.ExecuteTask(loadTask, new PurchaseLoadForCheckout(transactionUid, OnLoadProduct).OnLoad);
         }
 
         public ITask<object> CreateCheckEnoughMoney(int needCoins)

@@ -1,4 +1,3 @@
-using Zalrelor.UnityCoreLib.Structure;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.PushNotification

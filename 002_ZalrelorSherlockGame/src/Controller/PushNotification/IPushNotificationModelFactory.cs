@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Model.PushNotification;
-using Zalrelor.UnityCoreLib.Structure;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.PushNotification

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Model.Player.Settings;
 using Zalrelor.Sherlock.Support.Attribute;
-using Zalrelor.UnityCoreLib.Structure;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Component.Manager.Notification.Implementations;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.PushNotification

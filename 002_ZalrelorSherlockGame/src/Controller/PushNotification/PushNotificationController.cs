@@ -369,7 +369,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
 		{
 			if (e.PropertyName == nameof(IApplication.runType))
 			{
-				if (_application.runType != ApplicationRunType.Unknown)
+				if (_application.runType != ApplicationRunType.None)
 				{
 					SetupReturningNotifications();
 				}
@@ -390,7 +390,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
 				application.PropertyChanged += OnApplicationChanged;
 			}
 
-			if (run != ApplicationRunType.Unknown)
+			if (run != ApplicationRunType.None)
 			{
 				// On any known run type other than First, the first-run reminders are cancelled so
 				// they do not overlap the common ones.
@@ -582,7 +582,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
 		{
 			// Custom texts apply only to an active investigation whose prize has not been
 			// collected; in every other case the generic rotation of five texts is used.
-			if (investigation != null && investigation.state != InvestigationState.Unknown && !investigation.isGotPrize)
+			if (investigation != null && investigation.state != InvestigationState.NotStarted && !investigation.isGotPrize)
 			{
 				ReturningNotification[] notifications = null;
 

@@ -52,9 +52,9 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 {
                     Trace("Show push notifications settings window");
                     // The child window's result decides completion; a failure is reported as
-                    // OFFER_ENABLE_FAILED.
+                    // SHOW_ENABLE_NOTIFICATION_WINDOW_FAILED.
                     ExecuteChildTaskAndComplete(_settingsController.CreateShowEnableNotifyWindowTask(),
-                        PushNotificationErrorCode.OFFER_ENABLE_FAILED,
+                        PushNotificationErrorCode.SHOW_ENABLE_NOTIFICATION_WINDOW_FAILED,
                         "Show enable notification window failed",
                         Localization.Generated.Lang.pushNotificationErrorOfferEnableFailedMsg);
                     return;

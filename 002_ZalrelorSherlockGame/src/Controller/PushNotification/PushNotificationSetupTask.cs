@@ -141,7 +141,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 return;
             }
 
-            FailWith(PushNotificationErrorCode.SETUP_FAILED, "Change notifications status failed",
+            FailWith(PushNotificationErrorCode.NOTIFICATIONS_SETUP_FAILED, "Change notifications status failed",
                 Localization.Generated.Lang.pushNotificationErrorSetupFailedMsg, res.error);
         }
 
@@ -164,7 +164,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 }
                 else
                 {
-                    FailWith(PushNotificationErrorCode.SETUP_FAILED,
+                    FailWith(PushNotificationErrorCode.NOTIFICATIONS_SETUP_FAILED,
                         "Disable was complete with success but plugin returns enabled",
                         Localization.Generated.Lang.pushNotificationErrorSetupFailedMsg);
                 }
@@ -172,7 +172,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 return;
             }
 
-            FailWith(PushNotificationErrorCode.SETUP_FAILED, "Set disable notifications failed",
+            FailWith(PushNotificationErrorCode.NOTIFICATIONS_SETUP_FAILED, "Set disable notifications failed",
                 Localization.Generated.Lang.pushNotificationErrorSetupFailedMsg, res.error);
         }
 
@@ -199,7 +199,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 return;
             }
 
-            FailWith(PushNotificationErrorCode.OFFER_ENABLE_FAILED, "Show enable notification window failed",
+            FailWith(PushNotificationErrorCode.SHOW_ENABLE_NOTIFICATION_WINDOW_FAILED, "Show enable notification window failed",
                 Localization.Generated.Lang.pushNotificationErrorSetupFailedMsg, res.error);
         }
     }

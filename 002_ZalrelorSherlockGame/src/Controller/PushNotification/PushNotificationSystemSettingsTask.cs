@@ -75,8 +75,8 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 }
             }
 #else
-            Debug.Log($"{nameof(PushNotificationSystemSettingsTask)}: Not supported on this platform " +
-                      $"{Application.platform}");
+            UnityEngine.Debug.Log($"{nameof(PushNotificationSystemSettingsTask)}: Not supported on this platform " +
+                      $"{UnityEngine.Application.platform}");
 #endif
 
             Succeed();

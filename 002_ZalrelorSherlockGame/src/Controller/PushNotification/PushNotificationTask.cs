@@ -26,7 +26,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 return true;
             }
 
-            FailWith(PushNotificationErrorCode.domain, PushNotificationErrorCode.NOT_INITIALIZED,
+            FailWith(PushNotificationErrorCode.domain, PushNotificationErrorCode.INITIALIZATION_IS_REQUIRED,
                 $"{GetType().Name} - UTNotifications hasn't been initialized yet!",
                 Localization.Generated.Lang.pushNotificationErrorInitializeIsRequiredMsg);
             return false;
@@ -42,7 +42,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 return true;
             }
 
-            FailWith(PushNotificationErrorCode.domain, PushNotificationErrorCode.DISABLED,
+            FailWith(PushNotificationErrorCode.domain, PushNotificationErrorCode.NOTIFICATIONS_DISABLED,
                 $"{GetType().Name} - Push-notifications disabled",
                 Localization.Generated.Lang.pushNotificationErrorDisabledMsg);
             return false;
@@ -55,7 +55,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                 return true;
             }
 
-            FailWith(PushNotificationErrorCode.domain, PushNotificationErrorCode.NOT_ALLOWED,
+            FailWith(PushNotificationErrorCode.domain, PushNotificationErrorCode.NOTIFICATIONS_DISALLOWED,
                 $"{GetType().Name} - Push-notifications not allowed",
                 Localization.Generated.Lang.pushNotificationErrorDisallowedMsg);
             return false;

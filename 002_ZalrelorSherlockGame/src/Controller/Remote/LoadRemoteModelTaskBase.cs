@@ -1,7 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Parsers;
-using Zalrelor.Sherlock.Game.Controller.UserSettings;
 using Zalrelor.Sherlock.Game.Model.Remote;
 using Zalrelor.UnityCoreLib.Core.Error;
 using Zalrelor.UnityCoreLib.Core.Result;

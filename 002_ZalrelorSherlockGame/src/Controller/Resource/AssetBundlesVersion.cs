@@ -4,7 +4,6 @@ using Zalrelor.UnityCoreLib.Core.Error;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Core.Result;
-using Zalrelor.UnityCoreLib.Core.Utils;
 using Zalrelor.UnityCoreLib.Task;
 
 namespace Zalrelor.Sherlock.Game.Controller.Resource

@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.Controller.Location;
-using Zalrelor.UnityCoreLib.Core.Pool;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

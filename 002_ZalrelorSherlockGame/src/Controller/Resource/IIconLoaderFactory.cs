@@ -3,7 +3,6 @@ using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Comics;
 using Zalrelor.Sherlock.Game.Model.Goal;
 using Zalrelor.Sherlock.Game.Model.Player.Inventory;
-using Zalrelor.UnityCoreLib.Structure;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

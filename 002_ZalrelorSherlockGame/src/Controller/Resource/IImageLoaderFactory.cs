@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Model.Comics;
-using Zalrelor.UnityCoreLib.Structure;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.Model.Resources;
-using Zalrelor.UnityCoreLib.Structure;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Resource

@@ -3,7 +3,6 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Data;
 using Zalrelor.Sherlock.Game.Model.Chapter;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Support.Attribute;
-using Zalrelor.UnityCoreLib.Structure;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 using UnityEngine;

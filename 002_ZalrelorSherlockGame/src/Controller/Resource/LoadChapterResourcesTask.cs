@@ -203,7 +203,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Resource
             this.ExecuteChildTaskAndComplete(sequence);
         }
 
-        private void OnBundleLoad(ITaskResult<ITask, object> taskResult)
+        private void OnBundleLoad(ITaskResult<ITask<object>, object> taskResult)
         {
             // Results that arrive after the task has left its working phase, after an interrupt or
             // completion, are ignored.

@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Character;
-using Zalrelor.Sherlock.Game.Model.Item;
 using Zalrelor.Sherlock.Game.Model.Location;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.UnityCoreLib.Core.Result;

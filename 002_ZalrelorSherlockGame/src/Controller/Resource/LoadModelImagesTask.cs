@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.Manager;
+using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.UnityCoreLib.Task;

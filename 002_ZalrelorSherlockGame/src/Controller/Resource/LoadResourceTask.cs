@@ -37,8 +37,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Resource
             // NOTE: Тип ресурса обязательно должен быть указан
             var assetType = resource.asset.type;
             // Values outside the enum, for example from a cast integer, are rejected here along
-            // with Unknown, so LoadModel only sees defined types.
-            if (!Enum.IsDefined(typeof(AssetType), assetType) || assetType == AssetType.Unknown)
+            // with None, so LoadModel only sees defined types.
+            if (!Enum.IsDefined(typeof(AssetType), assetType) || assetType == AssetType.None)
             {
                 throw new ArgumentException($"Can't load resource without type", nameof(resource));
             }
@@ -151,7 +151,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Resource
 
         protected override void FailOnLoadFailed(IError parentError, IResource<TResourceType> resultData)
         {
-            this.FailWith(CommonErrorCode.lostData, "Load resource failed", Lang.resourceErrorLoadFailedMsg, parentError: parentError, data: resultData);
+            this.FailWith(CommonErrorCode.lostData, "Load resource failed", Lang.resourceErrorLoadFailedMsg, parentError: parentError, resultData: resultData);
         }
 
         #endregion

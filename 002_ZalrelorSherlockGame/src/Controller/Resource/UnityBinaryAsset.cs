@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Controller.Resource

@@ -1,7 +1,8 @@
-using Zalrelor.UnityCoreLib.Structure;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using SQLite;
 using SQLite.Api;
+using ISQLiteAsyncConnection = SQLite.Api.ISQLiteAsyncConnection;
 
 namespace Zalrelor.Sherlock.Game.Controller.SQLite
 {

@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Support.Attribute;
-using Zalrelor.UnityCoreLib.Structure;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 using SQLite.Api;

@@ -10,9 +10,7 @@ using JetBrains.Annotations;
 
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
-using Zalrelor.UnityCoreLib.Core.Logger.Diagnostic;
 
-using Task = Zalrelor.UnityCoreLib.Task.Task;
 using Zalrelor.Sherlock.Game.Controller.Character;
 using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
 using Zalrelor.Sherlock.Game.Controller.View.Scene;
@@ -21,7 +19,6 @@ using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Controller.Camera;
 
 using Zalrelor.Sherlock.Game.Model.Animation;
-using Zalrelor.Sherlock.Game.Model.Animation.Enums;
 using Zalrelor.Sherlock.Game.View.Character;
 using Zalrelor.Sherlock.Game.View.Animation;
 

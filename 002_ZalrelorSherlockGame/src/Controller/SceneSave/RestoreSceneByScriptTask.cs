@@ -8,7 +8,6 @@ using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.Sherlock.Game.Model.SceneSave;
 using Zalrelor.Sherlock.Game.Model.SceneSave.Restore;
-using Zalrelor.Sherlock.Game.View.Scene.EmbeddedScript;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core.Error;

@@ -8,7 +8,6 @@ using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 using Zalrelor.Sherlock.Game.View.UI.Window.Settings;
 using Zalrelor.UnityCoreLib.Core.Logger;
-using Zalrelor.UnityCoreLib.Extensions;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

@@ -10,7 +10,6 @@ using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.Controller.Facebook;
 using Zalrelor.Sherlock.Game.Component.Manager;
-using Zalrelor.Sherlock.Game.Controller.Download;
 using Zalrelor.Sherlock.Game.Controller.PushNotification;
 using Zalrelor.Sherlock.Game.Model.Player.Settings;
 using Zalrelor.Sherlock.Game.Model.Settings;

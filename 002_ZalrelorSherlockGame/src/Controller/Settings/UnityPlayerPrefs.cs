@@ -1,4 +1,3 @@
-using Zalrelor.UnityCoreLib.Core.PlayerPrefsProvider;
 using System.Diagnostics.CodeAnalysis;
 using UnityEngine;
 

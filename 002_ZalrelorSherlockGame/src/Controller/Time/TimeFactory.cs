@@ -1,6 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
-using Zalrelor.Sherlock.Game.Component.UpdateReceiver;
 using Zalrelor.Sherlock.Game.Model.Timer;
 using JetBrains.Annotations;
 

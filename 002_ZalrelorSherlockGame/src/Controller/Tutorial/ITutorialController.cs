@@ -43,8 +43,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
 		/// <summary>
 		/// Проверить выполнение требований.
 		/// </summary>
-		bool CheckRequirements<TRequirement>([NotNull] TRequirement[] requirements)
-			where TRequirement : ITutorialStepRequirement;
+		bool CheckRequirements<TRequirement>([NotNull] TRequirement[] requirements);
 
 		/// <summary>
 		/// Создать задачу показа окна туториала.

@@ -16,7 +16,6 @@ using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Model.Player.Tutorial;
 using Zalrelor.Sherlock.Game.Model.Tutorial;
-using Zalrelor.Sherlock.Game.Model.Tutorial.Action;
 using Zalrelor.Sherlock.Game.Model.Tutorial.Requirements;
 using Zalrelor.Sherlock.Game.Util;
 using Zalrelor.Sherlock.Game.View.UI.Window;
@@ -30,7 +29,7 @@ using Zalrelor.UnityCoreLib.Task;
 #pragma warning disable 618
 
 namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
-	public class TutorialController : Controller, ITutorialController {
+	public class TutorialController : Controller, ITutorialController, IUpdatable {
 		private IPlayerController _playerController;
 		private IInvestigationController _investigationController;
 		private IWindowController _windowController;
@@ -163,8 +162,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
 			task.Execute(this.OnTutorialComplete);
 		}
 
-		public bool CheckRequirements<TRequirement>(TRequirement[] requirements)
-			where TRequirement : ITutorialStepRequirement {
+		public bool CheckRequirements<TRequirement>(TRequirement[] requirements) {
 			// An empty array has no conditions to fail, so it returns true.
 			if (requirements == null) throw new ArgumentNullException("requirements");
 
@@ -364,7 +362,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
 			}
 		}
 
-		private bool CheckRequirement(ITutorialStepRequirement requirement) {
+		private bool CheckRequirement(object requirement) {
 			switch (requirement) {
 				case TutorialRequiredLevel l:
 					return this.CheckLevel(l);
@@ -429,12 +427,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
 			// satisfies it.
 			if (chapter.season != requirement.season || chapter.num != requirement.chapter) return false;
 			// With mission 0 the relation is about the whole chapter: Greater means the
-			// investigation is completed, any other relation means it is still in process.
+			// investigation is completed (its prize is received), any other relation means it is
+			// still in process.
 			if (requirement.missionNum == 0) {
-				var state = (requirement.relation == MathRelation.Greater)
-					            ? InvestigationState.Completed
-					            : InvestigationState.InProcess;
-				return inv.state == state;
+				return (requirement.relation == MathRelation.Greater)
+					       ? inv.isGotPrize
+					       : inv.state == InvestigationState.InProgress && !inv.isGotPrize;
 			}
 
 			var mission = inv.GetMissionByNum(requirement.missionNum);
@@ -466,6 +464,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
 
 				case MathRelation.Greater:
 					return mission.isCompleted || actionIndex > requirement.actionIndex;
+
+				case MathRelation.Greater | MathRelation.Equal:
+					return mission.isCompleted || actionIndex > requirement.actionIndex ||
+						(availableMissions.Contains(mission) && actionIndex == requirement.actionIndex);
 
 				default:
 					ULog.Error("Invalid relation in requirement: " + requirement.relation);

@@ -31,23 +31,23 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
                 new TutorialStepData[]
                 {
                     new TutorialStepData(
-                        new ITutorialPiece[] { new TutorialText(Lang.tutorialText20, TutorialHintPositionRelative.ScreenCenter) },
+                        new ITutorialPiece[] { new TutorialText(Lang.tutorialText20, TutorialHintPositionRelative.ScreenCenter, Direction2D45.None) },
                         isCanSkip: true),
                     new TutorialStepData(
                         new ITutorialStepRequirement[] { new TutorialRequiredGameState(GameState.Playing) },
                         new ITutorialPiece[]
                         {
-                            new TutorialHighlightCellBlock(new Position(3, 3), highlightNextFigures: true),
-                            new TutorialHighlightCellBlock(new Position(5, 3), highlightNextFigures: true),
-                            new TutorialHighlightCellBlock(new Position(4, 3), new Position(4, 4), highlightNextFigures: true),
+                            new TutorialHighlightCellBlock(new Position(3, 3), isBlockRaycasts: true),
+                            new TutorialHighlightCellBlock(new Position(5, 3), isBlockRaycasts: true),
+                            new TutorialHighlightCellBlock(new Position(4, 3), new Position(4, 4), isBlockRaycasts: true),
                             new TutorialText(Lang.tutorialText21, TutorialHintPositionRelative.ScreenCenter, Direction2D45.LeftTop)
                         },
                         isCanSkip: true),
                     new TutorialStepData(
                         new ITutorialPiece[]
                         {
-                            new TutorialHighlightCellBlock(new Position(3, 3), highlightNextFigures: true),
-                            new TutorialHighlightCellBlock(new Position(5, 3), highlightNextFigures: true),
+                            new TutorialHighlightCellBlock(new Position(3, 3), isBlockRaycasts: true),
+                            new TutorialHighlightCellBlock(new Position(5, 3), isBlockRaycasts: true),
                             new TutorialHighlightCellBlock(new Position(4, 3), new Position(4, 4), Direction2D45.Left),
                             new TutorialText(Lang.tutorialText22, TutorialHintPositionRelative.ScreenCenter, Direction2D45.LeftTop),
                         },
@@ -68,7 +68,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
                     new TutorialStepData(
                         new ITutorialPiece[]
                         {
-                            new TutorialText(Lang.tutorialText24, TutorialHintPositionRelative.ScreenCenter),
+                            new TutorialText(Lang.tutorialText24, TutorialHintPositionRelative.ScreenCenter, Direction2D45.None),
                         },
                         isCanSkip: true),
                 }),
@@ -77,7 +77,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
                 new ITutorialRequirement[]
                 {
                     new TutorialRequiredLevel(1),
-                    new TutorialRequiredInvestigationProgress(1, 0, 1, MathRelation.GreaterOrEqual),
+                    new TutorialRequiredInvestigationProgress(1, 0, 1, MathRelation.Greater | MathRelation.Equal),
                 },
                 new TutorialStepData[]
                 {

@@ -19,7 +19,6 @@ using JetBrains.Annotations;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Core.Result;
-using Zalrelor.UnityCoreLib.Source.Task;
 using Zalrelor.UnityCoreLib.Task;
 
 namespace Zalrelor.Sherlock.Game.Controller.Tutorial

@@ -13,7 +13,6 @@ using AssetType = Zalrelor.Sherlock.Game.Model.Resources.AssetType;
 using IResult = Zalrelor.UnityCoreLib.Core.Result.IResult;
 using System;
 using Zalrelor.Sherlock.Game.Controller.Player;
-using Zalrelor.Sherlock.Game.Component.Authentication;
 using Zalrelor.Sherlock.Game.View.UI.Preloader;
 
 namespace Zalrelor.Sherlock.Game.Controller.Video

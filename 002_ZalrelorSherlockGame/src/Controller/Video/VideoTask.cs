@@ -18,12 +18,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Video
         protected void FailWithVideoPlayerError(int errorCode, string description, ILocalizedString message, string parentError)
         {
             FailWith(
-                errorDomain: errorDomain,
+                errDomain: errorDomain,
                 errorCode: errorCode,
                 description: description,
                 message: message,
-                additionalUserInfo: new Dictionary<string, string>() { { "parentError", parentError } },
-                additionalData: default(TResultData)
+                errorData: new Dictionary<string, string>() { { "parentError", parentError } },
+                resultData: default(TResultData)
             );
         }
     }

@@ -8,6 +8,7 @@ using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Core.Result;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
@@ -120,14 +121,14 @@ namespace Zalrelor.Sherlock.Game.Controller.View
                     // Code 1 means a named view or point is missing. Code 3 means there is no
                     // scene view.
                     FailWith(1, sb.ToString(),
-                        localizedMessage: Lang.viewErrorSetActiveFailedMsg);
+                        message: Lang.viewErrorSetActiveFailedMsg);
                 }
             }
             else
             {
                 FailWith(3,
                     "Scene view to get view to modify from not found.",
-                    localizedMessage: Lang.viewErrorSetActiveFailedMsg);
+                    message: Lang.viewErrorSetActiveFailedMsg);
             }
         }
 

@@ -6,6 +6,7 @@ using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Core.Result;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using System;
 using System.Diagnostics.CodeAnalysis;
 
@@ -81,14 +82,14 @@ namespace Zalrelor.Sherlock.Game.Controller.View
                     // Code 1 means the named view is missing. Code 3 below means there is no scene
                     // view. Both share one localized message.
                     FailWith(1, "View <" + _viewName + "> to modify not found.",
-                        localizedMessage: Lang.viewErrorSetActiveFailedMsg);
+                        message: Lang.viewErrorSetActiveFailedMsg);
                 }
             }
             else
             {
                 FailWith(3, 
                     "Scene view to get view to modify from not found.",
-                    localizedMessage: Lang.viewErrorSetActiveFailedMsg);
+                    message: Lang.viewErrorSetActiveFailedMsg);
             }
         }
 

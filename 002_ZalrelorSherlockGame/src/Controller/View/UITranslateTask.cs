@@ -8,6 +8,7 @@ using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Game.View.UI.Component.Localization;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
 namespace Zalrelor.Sherlock.Game.Controller.View {
   /// <summary>

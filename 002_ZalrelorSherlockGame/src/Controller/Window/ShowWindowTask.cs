@@ -191,7 +191,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 		protected virtual void OptionalPrepare(ITaskSequence<ITask<object>> sequence)
 		{
 			// Создаем плеер
-			if (_window.sound != SoundEffectNotDefined.none)
+			if (_window.sound != SoundEffect.None)
 			{
 				// A player is created only when the window declares a sound. Its completion fills
 				// _openWindowSoundPlayer before the window is shown.

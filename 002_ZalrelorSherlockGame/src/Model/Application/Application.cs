@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
-using Zalrelor.Sherlock.Game.Command.Behaviour;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Support.Attribute;
-using Zalrelor.Sherlock.Support.Notifying;
 using Zalrelor.UnityCoreLib.Core;
 using JetBrains.Annotations;
 

@@ -9,14 +9,15 @@ namespace Zalrelor.Sherlock.Game.Model.Booster
     public static class BoosterTypeExtension
     {
         /// <summary>
-        /// Only DoubleCoin and Magnifying are active; every other type, including None, is not.
+        /// Only Hammer and Explosive, which the player applies to a cell during the level, are
+        /// active; every other type, including None, is not.
         /// </summary>
         public static bool IsActive(this BoosterType type)
         {
             switch (type)
             {
-                case BoosterType.DoubleCoin:
-                case BoosterType.Magnifying:
+                case BoosterType.Hammer:
+                case BoosterType.Explosive:
                     return true;
             }
 
@@ -24,14 +25,16 @@ namespace Zalrelor.Sherlock.Game.Model.Booster
         }
 
         /// <summary>
-        /// Only the passive variants count; a type can be neither active nor passive.
+        /// Only Moves, Rainbow and Bombs, chosen before the level starts, are passive; a type can be
+        /// neither active nor passive.
         /// </summary>
         public static bool IsPassive(this BoosterType type)
         {
             switch (type)
             {
-                case BoosterType.DoubleCoinPassive:
-                case BoosterType.MagnifyingPassive:
+                case BoosterType.Moves:
+                case BoosterType.Rainbow:
+                case BoosterType.Bombs:
                     return true;
             }
 

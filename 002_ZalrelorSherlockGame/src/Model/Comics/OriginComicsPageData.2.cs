@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Support.Extension;
 
 namespace Zalrelor.Sherlock.Game.Model.Comics
 {
-    [Serializable]
     public partial class OriginComicsPageData : IData
     {
 #pragma warning disable 0649

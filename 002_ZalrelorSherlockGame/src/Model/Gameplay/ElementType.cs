@@ -29,37 +29,6 @@ namespace Zalrelor.Sherlock.Game.Model.Gameplay
     }
 
 	/// <summary>
-	/// Тип слоя относительно расположения на экране.
-	/// </summary>
-	public enum ElementLayerType
-	{
-		/// <summary>
-		/// Нет (для корректной работы должно быть 0)
-		/// </summary>
-		None = 0,
-
-		/// <summary>
-		/// Структура поля
-		/// </summary>
-		FieldStructure = 1,
-
-		/// <summary>
-		/// Основной слой, в котором как правило находятся драгоценные камни которые можно перемещать.
-		/// </summary>
-		Main = 2,
-
-		/// <summary>
-		/// Подложка (слой под основным)
-		/// </summary>
-		Substrate = 3,
-
-		/// <summary>
-		/// Покрытие (слой поверх основного)
-		/// </summary>
-		Cover = 4
-	}
-
-	/// <summary>
 	/// Расширение для <see cref="ElementType" />.
 	/// </summary>
 	public static class ElementTypeExtension

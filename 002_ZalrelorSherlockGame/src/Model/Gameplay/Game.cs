@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Game.Component.Metrica;
 
 namespace Zalrelor.Sherlock.Game.Model.Gameplay
 {

@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Game.Component.Common;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Time;
@@ -9,7 +8,6 @@ using Zalrelor.Sherlock.Game.Model.Timer;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core;
-using Zalrelor.UnityCoreLib.Extension;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Model.Investigation
@@ -297,7 +295,7 @@ namespace Zalrelor.Sherlock.Game.Model.Investigation
 		{
 			if (product == null)
 			{
-				speedUpProduct = null;
+				this.speedUpProduct = null;
 				return;
 			}
 

@@ -33,7 +33,7 @@ namespace Zalrelor.Sherlock.Game.Model.Options
         }
 
         /// <summary>
-        /// Star multiplier for a level's difficulty: Normal is always 1, Subhero and Hero share the
+        /// Star multiplier for a level's difficulty: Normal is always 1, Hard and Hardest share the
         /// configured value, and anything else throws.
         /// </summary>
         public static int GetStarMultiplierByLevelDifficulty([NotNull] this IOptions options, LevelDifficulty value)
@@ -44,8 +44,8 @@ namespace Zalrelor.Sherlock.Game.Model.Options
             {
                 case LevelDifficulty.Normal:
                     return 1;
-                case LevelDifficulty.Subhero:
-                case LevelDifficulty.Hero:
+                case LevelDifficulty.Hard:
+                case LevelDifficulty.Hardest:
                     return options.starsLevelDifficultyMultiplier;
             }
 

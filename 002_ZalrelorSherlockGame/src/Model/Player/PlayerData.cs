@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Support.Attribute.DatabaseAccess;
 using Zalrelor.Sherlock.Game.Model.Data;
 using Zalrelor.Sherlock.Game.Model.Player.Lives;
 using Zalrelor.Sherlock.Support.Extension;

@@ -1,4 +1,5 @@
 using System;
+using Zalrelor.Sherlock.Support.Attribute;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Model.Purchase

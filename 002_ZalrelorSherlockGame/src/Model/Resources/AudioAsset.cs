@@ -30,7 +30,7 @@ namespace Zalrelor.Sherlock.Game.Model.Resources
 
 		private static string GetNameBySoundEffect(SoundEffect soundEffect)
 		{
-			if (soundEffect == Controller.Audio.SoundEffect.Undefined)
+			if (soundEffect == Controller.Audio.SoundEffect.None)
 			{
 				throw new ArgumentException("Sound effect not supported.");
 			}

@@ -1,5 +1,4 @@
 using System.Text;
-using Zalrelor.Sherlock.Core.View;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Model.Resources

@@ -45,7 +45,7 @@ namespace Zalrelor.Sherlock.Game.Model.Resources
         protected override void AddExtraSuffixToName(StringBuilder stringBuilder)
         {
             // Russian keeps the bare base name; every other language appends "_" plus its code.
-            if (language != Language.Russian)
+            if (language != Language.Ru)
             {
                 stringBuilder.Append("_");
                 stringBuilder.Append(language.GetCode());

@@ -15,9 +15,9 @@ namespace Zalrelor.Sherlock.Game.Model.Resources
         public VideoClipAsset(Language language, [NotNull] string name, VideoResolution resolution, bool isTemporaryDownloaded)
             : base(AssetType.VideoClip, language, name, "mp4")
         {
-            // Undefined is a declared member, so Enum.IsDefined alone would accept it; it is
+            // None is a declared member, so Enum.IsDefined alone would accept it; it is
             // rejected explicitly.
-            if (resolution == VideoResolution.Undefined || !Enum.IsDefined(typeof(VideoResolution), resolution))
+            if (resolution == VideoResolution.None || !Enum.IsDefined(typeof(VideoResolution), resolution))
                 throw new InvalidEnumArgumentException(nameof(resolution));
 
             _resolution = resolution;

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Component.Persistency;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core.Exception;

@@ -1,8 +1,6 @@
 using Zalrelor.UnityCoreLib.Core;
 using System.ComponentModel;
 
-using BindableProperty = Zalrelor.Sherlock.Game.Model.Bindable.BindableProperty;
-
 namespace Zalrelor.Sherlock.Game.Model.Settings
 {
   /// <summary>

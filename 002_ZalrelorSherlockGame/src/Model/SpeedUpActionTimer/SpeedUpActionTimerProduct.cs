@@ -12,7 +12,7 @@ namespace Zalrelor.Sherlock.Game.Model.SpeedUpActionTimer
     /// Speed-up offer for a mission action's timer. The price multiplier shrinks in step with the
     /// time left, within fixed floors.
     /// </summary>
-    public class SpeedUpActionTimerProduct : Product, ISpeedUpActionTimerProduct
+    public class SpeedUpActionTimerProduct : Purchase.Product, ISpeedUpActionTimerProduct
     {
         /// <summary>
         /// Floor for the final price, in the same units as the item price.

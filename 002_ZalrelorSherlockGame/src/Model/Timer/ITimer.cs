@@ -2,15 +2,14 @@ using Zalrelor.UnityCoreLib.Core;
 using JetBrains.Annotations;
 using System;
 using System.ComponentModel;
-
-using BindableProperty = Zalrelor.Sherlock.Game.Model.Bindable.BindableProperty;
+using Zalrelor.Sherlock.Game.Component.Manager.Time;
 
 namespace Zalrelor.Sherlock.Game.Model.Timer
 {
   /// <summary>
   /// Таймер для <see cref="ITimerView"/>.
   /// </summary>
-  public interface ITimer : IBindableModel, ITimerValue, INotifyPropertyChanged
+  public interface ITimer : IBindableModel, ITimerValue, INotifyPropertyChanged, ITimeUpdatable
   {
     /// <summary>
     /// True while the timer is paused by Pause.

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Model.Serialization;
 using Zalrelor.Sherlock.Game.View.UI.Cover;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 using Zalrelor.UnityCoreLib.Core;

@@ -74,7 +74,7 @@ namespace Zalrelor.Sherlock.Game.Model.Tutorial {
 
         /// <summary>
         /// Keeps the input order and gives one hole per rectangle, so three rectangles give three
-        /// holes.
+        /// holes. As with a hole the cover gets from a rectangle alone, touches pass through.
         /// </summary>
         private static FillCoverHole[] RectsToHoles(Rect[] rects) {
             if (rects != null) {
@@ -82,7 +82,7 @@ namespace Zalrelor.Sherlock.Game.Model.Tutorial {
                 var holes = new FillCoverHole[count];
 
                 for (var i = 0; i < count; i++) {
-                    holes[i] = new FillCoverHole(rects[i]);
+                    holes[i] = new FillCoverHole(rects[i], false);
                 }
 
                 return holes;

@@ -1,11 +1,7 @@
 using System;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Util.AssertedContract;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
-using Zalrelor.Sherlock.Game.View.Atlas.Impl;
 using Zalrelor.Sherlock.Game.View.Iso;
-using Zalrelor.Sherlock.Game.View.Iso.Impl;
-using Zalrelor.Sherlock.Game.Util.Exception;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Core.Result;

@@ -99,7 +99,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation
             [System.Runtime.CompilerServices.CallerMemberName] string methodName = null)
         {
             var result = new Result(ResultUtil.CreateError(AnimationErrorCode.domain,
-                AnimationErrorCode.animationInterrupted, Lang.animationErrorAnimationInterruptedMsg, errorMessage,
+                AnimationErrorCode.ANIMATION_INTERRUPTED, Lang.animationErrorAnimationInterruptedMsg, errorMessage,
                 GetType().Name, methodName));
 
             ExecuteAndClearAnimationCompleteCallback(result);

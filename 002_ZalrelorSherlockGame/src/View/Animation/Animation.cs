@@ -1,11 +1,8 @@
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Controller.Mgmt;
 using Zalrelor.Sherlock.Game.Controller.Localization;
-using Zalrelor.Sherlock.Game.Util.Exception;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
-using Zalrelor.Sherlock.Game.View.Atlas.Impl;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.UnityCoreLib.Core.Logger;

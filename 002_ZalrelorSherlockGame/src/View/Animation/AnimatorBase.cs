@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Zalrelor.UnityCoreLib.Core.Error;
 using Zalrelor.UnityCoreLib.Core.Result;
-using Zalrelor.Sherlock.Game.Util.Exception;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Localization;
@@ -96,12 +95,12 @@ namespace Zalrelor.Sherlock.Game.View.Animation
 
         protected void TriggerInterrupted(string triggerName, [CallerMemberName] string caller = null)
         {
-            TriggerCompleted(CreateErrorResult(triggerName, AnimationErrorCode.animationInterrupted, Lang.animationErrorAnimationInterruptedMsg, "Animation interrupting by " + caller));
+            TriggerCompleted(CreateErrorResult(triggerName, AnimationErrorCode.ANIMATION_INTERRUPTED, Lang.animationErrorAnimationInterruptedMsg, "Animation interrupting by " + caller));
         }
 
         protected void TriggerPlayFailed(string triggerName, [CallerMemberName] string caller = null)
         {
-            TriggerCompleted(CreateErrorResult(triggerName, AnimationErrorCode.playFailed, Lang.animationErrorSetTriggerFailedMsg, "Trigger animation failed [call from " + caller + "]"));
+            TriggerCompleted(CreateErrorResult(triggerName, AnimationErrorCode.SET_TRIGGER_FAILED, Lang.animationErrorSetTriggerFailedMsg, "Trigger animation failed [call from " + caller + "]"));
         }
 
         /// <summary>

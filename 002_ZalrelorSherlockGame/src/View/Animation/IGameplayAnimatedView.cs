@@ -7,7 +7,8 @@ namespace Zalrelor.Sherlock.Game.View.Animation
     /// An animated view whose updates can be driven by hand.
     /// </summary>
     [PublicAPI]
-    public interface IGameplayAnimatedView : IAnimatedView
+    public interface IGameplayAnimatedView : IAnimatedView, IAnimationEventDispatcher, ISpineEventDispatcher,
+        IManualUpdateAnimation
     {
         /// <summary>
         /// Hands the view an object that schedules its manual animation updates.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
-using Zalrelor.Sherlock.Support.Reflection;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using JetBrains.Annotations;
 using UnityEngine;

@@ -158,7 +158,7 @@ namespace Zalrelor.Sherlock.Game.View.Camera
 			}
 			else
 			{
-				FailWith(ErrorCode.objectIsMissingOnScene,
+				FailWith(CameraErrorCode.CAMERA_COMPONENT_NOT_FOUND,
 					"Camera component is missing.",
 					Lang.cameraErrorMoveFailedMsg);
 			}
@@ -180,8 +180,8 @@ namespace Zalrelor.Sherlock.Game.View.Camera
 				return;
 			}
 
-			FailWith(ViewTaskErrorCode.canceled, "Camera move failed",
-				Lang.cameraErrorMoveFailedMsg, error: taskResult.error);
+			FailWith(CameraErrorCode.UNKNOWN, "Camera move failed",
+				Lang.cameraErrorMoveFailedMsg, parentError: taskResult.error);
 		}
 
 		protected override IIsoMovable GetSceneMovableObject(

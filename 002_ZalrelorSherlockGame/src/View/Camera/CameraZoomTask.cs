@@ -124,12 +124,12 @@ namespace Zalrelor.Sherlock.Game.View.Camera
 			}
 			else
 			{
-				var errorCode = ErrorCode.objectIsMissingOnScene;
+				var errorCode = CameraErrorCode.CAMERA_COMPONENT_NOT_FOUND;
 				var errorDescription = "Camera component is missing.";
 
 				if (_sceneViewController.view == null)
 				{
-					errorCode = ErrorCode.viewIsMissingOnScene;
+					errorCode = CameraErrorCode.SCENE_VIEW_NOT_FOUND;
 					errorDescription = "Scene view is missing.";
 				}
 

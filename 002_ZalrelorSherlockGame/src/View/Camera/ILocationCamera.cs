@@ -1,7 +1,7 @@
 using Zalrelor.Sherlock.Game.Controller.Player;
 using Zalrelor.Sherlock.Game.Model.Location;
 using Zalrelor.Sherlock.Game.Model.Player;
-using Zalrelor.Sherlock.Game.Model.Template;
+using Zalrelor.Sherlock.Game.Model.SceneSave;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.View.Camera
@@ -10,7 +10,7 @@ namespace Zalrelor.Sherlock.Game.View.Camera
 	/// Camera contract for the isometric location map, combining screen display with isometric
 	/// movement.
 	/// </summary>
-	public interface ILocationCamera : ICameraDisplay, IIsoMovable
+	public interface ILocationCamera : ICameraDisplay, IIsoMovable, IPersistentEntity
 	{
 		float zoom { get; set; }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Model.Properties;
 using Zalrelor.Sherlock.Game.Model.SceneSave;
 using Zalrelor.Sherlock.Game.Model.SceneSave.SaveData;
 using Zalrelor.Sherlock.Game.Service;

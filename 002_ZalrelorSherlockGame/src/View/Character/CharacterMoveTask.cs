@@ -2,17 +2,14 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zalrelor.Sherlock.Game.Model.Animation;
-using Zalrelor.Sherlock.Game.Utilities;
 using Zalrelor.UnityCoreLib.Core;
 using System;
 using Zalrelor.Sherlock.Game.Component.Navigation;
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.Sherlock.Game.Component;
-using Exception = Zalrelor.UnityCoreLib.Core.Exception.Exception;
 using ArgumentNullOrEmptyException = Zalrelor.UnityCoreLib.Core.Exception.ArgumentNullOrEmptyException;
 using Zalrelor.Sherlock.Game.Model.Data.Navigation;
-using Zalrelor.Sherlock.Game.ApplicationManager;
 using Zalrelor.Sherlock.Game.Controller.Character;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Component.Manager;
@@ -163,7 +160,7 @@ namespace Zalrelor.Sherlock.Game.View.Character
 			// Если путь не найден - сбрасываем задачу в error.
 			if (path == null)
 			{
-				this.FailWith(CharacterErrorCode.domain, CharacterErrorCode.pathNotFound,
+				this.FailWith(CharacterErrorCode.domain, CharacterErrorCode.PATH_NOT_FOUND,
 					$"Path for <{this._view.name}> from {this.GetPosition(this._view.isoPosition)} to {this.GetPosition(this._positions[this._positions.Length - 1])} is null",
 					Lang.characterErrorPathNotFoundMsg);
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zalrelor.Sherlock.Game.Model.Animation;
-using Zalrelor.Sherlock.Game.Utilities;
 using Zalrelor.UnityCoreLib.Core;
 using System;
 using Zalrelor.Sherlock.Game.Component.Navigation;

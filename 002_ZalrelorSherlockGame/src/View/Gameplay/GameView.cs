@@ -55,4 +55,54 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay
 
     IGameTemplateProvider templateProvider { get; }
   }
+
+  /// <summary>
+  /// Game screen on the scene: the field, the background, the container of ui animations and the
+  /// curve templates.
+  /// </summary>
+  public class GameView : View, IGameView
+  {
+    [SerializeField]
+    private FieldViewField _fieldView;
+
+    [SerializeField]
+    private SceneImage _sceneBackground;
+
+    [SerializeField]
+    private GameObject _uiAnimationContainer;
+
+    [SerializeField]
+    private GameTemplateProvider _templateProvider;
+
+    private Zalrelor.Sherlock.Game.Component.IGameObject _uiAnimationContainerObject;
+
+    public IFieldView fieldView => _fieldView?.value;
+
+    public ISceneImage sceneBackground => _sceneBackground;
+
+    /// <summary>
+    /// Wrapped once, on first read; null while no container is set.
+    /// </summary>
+    public Zalrelor.Sherlock.Game.Component.IGameObject uiAnimationContainer =>
+      _uiAnimationContainerObject ??
+      (_uiAnimationContainer != null
+        ? _uiAnimationContainerObject = new Zalrelor.Sherlock.Game.Component.UnityGameObject(_uiAnimationContainer)
+        : null);
+
+    public IGameTemplateProvider templateProvider => _templateProvider;
+
+    public override string ToString() => "GameView{name=" + name + "}";
+
+    protected override void DoManagedDispose()
+    {
+      base.DoManagedDispose();
+
+      _fieldView?.Dispose();
+      _fieldView = null;
+      _sceneBackground = null;
+      _uiAnimationContainer = null;
+      _uiAnimationContainerObject = null;
+      _templateProvider = null;
+    }
+  }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Component.Serializable;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.View.Scene

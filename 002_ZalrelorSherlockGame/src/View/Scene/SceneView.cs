@@ -7,7 +7,6 @@ using Zalrelor.Sherlock.Game.View.ViewFinder;
 using Zalrelor.Sherlock.Support.Attribute;
 using IsoTools;
 using Zalrelor.UnityCoreLib.Core.Logger;
-using Zalrelor.UnityCoreLib.Core.Util;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.View.Component.Data;
-using Zalrelor.Sherlock.Game.Enum;
 using Zalrelor.Sherlock.Game.Model;
 using JetBrains.Annotations;
 using UnityEngine;

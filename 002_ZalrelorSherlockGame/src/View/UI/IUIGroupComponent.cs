@@ -1,8 +1,6 @@
-using Zalrelor.Sherlock.Game.Component.Manager.Audio;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using UnityEngine;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Component.DI;
 
 namespace Zalrelor.Sherlock.Game.View.UI
 {

@@ -1,12 +1,6 @@
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Controller.Sound;
 using Zalrelor.Sherlock.Game.View.Camera;
-using Zalrelor.Sherlock.Game.View.UI.Gameplay.Cover;
-using Zalrelor.Sherlock.Game.View.UI.Notebook;
-using Zalrelor.Sherlock.Game.View.UI.Tooltip;
-using Zalrelor.Sherlock.Game.View.UI.Window.Simple;
 using Zalrelor.UnityCoreLib.Core;
-using Zalrelor.Sherlock.Game.Component.Manager.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.View.Extension;
 using Zalrelor.Sherlock.Game.View.Tutorial;
 using Zalrelor.Sherlock.Support.Extension;
 using UnityEngine;

@@ -8,7 +8,6 @@ using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Game.View.ViewFinder;
-using Zalrelor.Sherlock.Game.View.Window;
 using Zalrelor.UnityCoreLib.Core;
 using JetBrains.Annotations;
 using UnityEngine;

@@ -9,6 +9,6 @@ namespace Zalrelor.Sherlock.Game.Component.Manager.Input
 	public interface IInputManager
 	{
 		bool GetPointerClick<TComponent>(out Vector3 position)
-			where TComponent : Component;
+			where TComponent : UnityEngine.Component;
 	}
 }

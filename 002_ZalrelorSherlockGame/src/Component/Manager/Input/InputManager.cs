@@ -13,7 +13,7 @@ namespace Zalrelor.Sherlock.Game.Component.Manager.Input
         {
             if (UnityEngine.Input.GetMouseButton(0))
             {
-                var cam = Camera.main;
+                var cam = UnityEngine.Camera.main;
                 if (cam != null)
                 {
                     // A zero direction makes this a point test at the pointer's world position

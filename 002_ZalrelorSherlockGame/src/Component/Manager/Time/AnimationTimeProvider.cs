@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.View.Animation;
-using Zalrelor.UnityCoreLib.Core.Timing;
 
 namespace Zalrelor.Sherlock.Game.Component.Manager.Time
 {

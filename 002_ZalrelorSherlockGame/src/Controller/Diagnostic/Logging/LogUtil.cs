@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.Sherlock.Game.Util;
+using Zalrelor.Sherlock.Support.Extension;
 
 namespace Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging
 {

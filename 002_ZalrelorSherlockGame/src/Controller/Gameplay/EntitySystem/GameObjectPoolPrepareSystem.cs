@@ -114,7 +114,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem
                             case ElementType.Rock:
                                 break;
                             case ElementType.Crystal:
-                                gameObjectPool.Reserve(Asset.GameplayElement(type), resultNum);
+                                gameObjectPool.Reserve<UnityEngine.Component>(Asset.GameplayElement(type), resultNum);
                                 break;
                             default:
                                 LogWarn("Unexpected field element type: " + type, "Execute");

@@ -1,5 +1,4 @@
 using Entitas;
-using Zalrelor.Sherlock.Game.Component.Random;
 using Zalrelor.Sherlock.Game.Model;
 using JetBrains.Annotations;
 

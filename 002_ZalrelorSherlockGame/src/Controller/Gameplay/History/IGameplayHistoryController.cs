@@ -1,7 +1,6 @@
 using System;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Extension;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Booster;

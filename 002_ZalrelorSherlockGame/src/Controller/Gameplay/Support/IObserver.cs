@@ -1,4 +1,5 @@
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
+using Entitas;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support
@@ -13,5 +14,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support
 		void Activate();
 		void Deactivate();
 		void ClearCollectedEntities();
+	}
+
+	/// <summary>
+	/// Observer of the groups of one context.
+	/// </summary>
+	public interface IObserver<TEntity> : IObserver where TEntity : class, IEntity
+	{
 	}
 }

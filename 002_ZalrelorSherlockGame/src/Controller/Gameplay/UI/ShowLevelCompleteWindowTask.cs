@@ -17,7 +17,6 @@ using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
-using Zalrelor.UnityCoreLib.Task.Result;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -6,6 +6,7 @@ using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Player.Inventory;
 using Zalrelor.Sherlock.Game.Model.Player.Item;
+using Zalrelor.Sherlock.Game.Model.Purchase;
 
 namespace Zalrelor.Sherlock.Game.Controller.Player.Inventory
 {

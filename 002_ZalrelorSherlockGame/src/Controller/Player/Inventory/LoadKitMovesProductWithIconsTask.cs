@@ -5,7 +5,6 @@ using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Controller.Error;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;
 using Zalrelor.Sherlock.Game.Controller.Product;
 using Zalrelor.Sherlock.Game.Controller.Resource;

@@ -7,6 +7,7 @@ using Zalrelor.Sherlock.Game.Controller.Time;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Model.Player.Item;
+using Zalrelor.Sherlock.Game.Model.Player.Lives;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 using System;

@@ -1,12 +1,10 @@
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
-using Zalrelor.Sherlock.Game.Component.MonoBehaviours.UI;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Options;
-using Zalrelor.Sherlock.Game.Controller.Popup.Generic;
 using Zalrelor.Sherlock.Game.Controller.Purchase;
 using Zalrelor.Sherlock.Game.Controller.PushNotification;
 using Zalrelor.Sherlock.Game.Controller.Time;

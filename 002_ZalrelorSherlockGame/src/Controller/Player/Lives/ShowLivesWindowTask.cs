@@ -2,7 +2,6 @@ using System;
 using JetBrains.Annotations;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
-using Zalrelor.Sherlock.Game.Controller.Error;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;

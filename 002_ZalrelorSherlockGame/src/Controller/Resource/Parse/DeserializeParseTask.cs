@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Game.Controller.Diagnostic.Exceptions;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Data;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.UnityCoreLib.Core.Error;

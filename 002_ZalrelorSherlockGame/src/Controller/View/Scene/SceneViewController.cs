@@ -5,7 +5,6 @@ using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller;
 using Zalrelor.Sherlock.Game.View.Scene;
-using Zalrelor.Sherlock.Game.View.Service;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Support.Attribute;
 

@@ -108,7 +108,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
       base.WillExecute();
       // A switch to the game screen while already on it counts as a restart, which leaves the
       // soundtrack playing.
-      _isRestart = _toGameScreen && _uiController.currentScreen == Model.Screen.Game;
+      _isRestart = _toGameScreen && _uiController.currentScreen == Screen.Game;
     }
 
     protected override void DoExecute() {
@@ -223,7 +223,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
       if (_toGameScreen) {
         // Location elements are hidden only when entering the game screen from elsewhere; on a
         // restart they are already hidden.
-        if (_uiController.currentScreen != Model.Screen.Game) {
+        if (_uiController.currentScreen != Screen.Game) {
           _uiController.HideLocationScreenBottomElements(_uiController, reason);
           _uiController.HideLocationScreenTopElements(_uiController, reason);
           _uiController.HideLocationShadowsCover(_uiController, reason);
@@ -236,7 +236,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
 
       // currentScreen is updated after the element calls above, because those calls compare
       // against the old value.
-      _uiController.currentScreen = _toGameScreen ? Model.Screen.Game : Model.Screen.Location;
+      _uiController.currentScreen = _toGameScreen ? Screen.Game : Screen.Location;
 
       var gameUiView = _uiController.uiView?.locationScreen?.gameUiView;
 

@@ -81,7 +81,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI {
           Succeed();
         } else {
           var errMsg = "Requested product hasn't been loaded";
-          FailWith(2, errMsg, Controller.Localization.Generated.Lang.productErrorLoadFailedMsg);
+          FailWith(2, errMsg, Localization.Generated.Lang.productErrorLoadFailedMsg);
         }
       } else {
         // A loader error is passed on unchanged as this task's result.

@@ -89,7 +89,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
 
             // The base Setup receives sceneView and locationCamera, which are not null-checked in
             // this method.
-            this.Setup(sceneView, locationCamera);
+            this.Setup(sceneView, locationCamera, true);
         }
 
         protected override ITask<object> CreatePrepareTask()

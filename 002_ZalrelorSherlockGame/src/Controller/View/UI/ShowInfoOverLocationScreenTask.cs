@@ -117,7 +117,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             else
             {
                 this.FailWith(2, "View not defined!",
-                    Controller.Localization.Generated.Lang.uiErrorFailShowInfoOverLocationMsg);
+                    Localization.Generated.Lang.uiErrorFailShowInfoOverLocationMsg);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             else
             {
                 this.FailWith(4, "InfoOverLocationScreen animation failed.",
-                    Controller.Localization.Generated.Lang.uiErrorFailShowInfoOverLocationMsg,
+                    Localization.Generated.Lang.uiErrorFailShowInfoOverLocationMsg,
                     taskResult.error);
             }
         }

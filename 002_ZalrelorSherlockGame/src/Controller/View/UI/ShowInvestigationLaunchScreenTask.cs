@@ -120,7 +120,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             else
             {
                 this.FailWith(2, "Investigation Launch Preloader not found",
-                    Controller.Localization.Generated.Lang.uiErrorRequiredViewNotDefinedMsd);
+                    Localization.Generated.Lang.uiErrorRequiredViewNotDefinedMsd);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             if (res.error != null)
             {
                 this.FailWith(3, "Load images for origin comics pages failed",
-                    Controller.Localization.Generated.Lang.uiErrorResourcesLoadFailedMsg,
+                    Localization.Generated.Lang.uiErrorResourcesLoadFailedMsg,
                     res.error);
             }
         }

@@ -194,7 +194,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             else
             {
                 this.FailWith(2, "Investigation Launch Preloader not found",
-                    Controller.Localization.Generated.Lang.uiErrorRequiredViewNotDefinedMsd);
+                    Localization.Generated.Lang.uiErrorRequiredViewNotDefinedMsd);
             }
         }
 

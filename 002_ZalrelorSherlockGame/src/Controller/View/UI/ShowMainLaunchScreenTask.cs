@@ -4,13 +4,11 @@ using JetBrains.Annotations;
 using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Controller.Error;
 using Zalrelor.Sherlock.Game.Controller.Facebook;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 using Zalrelor.Sherlock.Game.View.UI.Preloader;
-using Zalrelor.Sherlock.Game.View.UI.Settings.Language;
 
 namespace Zalrelor.Sherlock.Game.Controller.View.UI
 {
@@ -91,7 +89,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
                 
                 // Facebook counts as connected only when the controller info holds a user uid;
                 // missing info or uid shows the no-Facebook state.
-                this._view.state = this._fbController.info?.userUid == null ? MainLaunchScreenViewState.NoFacebook : MainLaunchScreenViewState.FacebookConnected;
+                this._view.state = this._fbController.info?.userUid == null ? MainLaunchScreenViewState.FacebookNotConnected : MainLaunchScreenViewState.FacebookConnected;
 
                 // The preloader is keyed by this view and task, so OnComplete hides it with the
                 // same arguments.
@@ -105,7 +103,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             }
             else
             {
-                this.FailWith(UIErrorCode.requiredViewNotDefined, "Main Launch Screen not found", Lang.uiErrorRequiredViewNotDefinedMsd);
+                this.FailWith(UIErrorCode.REQUIRED_VIEW_NOT_DEFINED, "Main Launch Screen not found", Lang.uiErrorRequiredViewNotDefinedMsd);
             }
         }
         

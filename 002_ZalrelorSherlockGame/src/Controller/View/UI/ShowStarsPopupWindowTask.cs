@@ -1,13 +1,10 @@
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.Controller.Audio;
-using Zalrelor.Sherlock.Game.Controller.Device;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.Localization;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
-using Zalrelor.Sherlock.Game.Controller.View.Leveling;
 using Zalrelor.Sherlock.Game.Controller.View.UI.Animation;
 using Zalrelor.Sherlock.Game.Controller.Window;
-using Zalrelor.Sherlock.Game.Model.UserRecord;
 using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Game.View.UI.Component;
 using Zalrelor.Sherlock.Game.View.UI.Window;

@@ -367,12 +367,12 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
 
 			bool result = true;
 
-			if ((types & ScreenUIElementType.Top) > 0)
+			if ((types & ScreenUIElementType.LocationScreenTop) > 0)
 			{
 				result &= _hideLocationScreenTopUIHolder.IsEmpty();
 			}
 
-			if ((types & ScreenUIElementType.Bottom) > 0)
+			if ((types & ScreenUIElementType.LocationScreenBottom) > 0)
 			{
 				result &= _hideLocationScreenBottomUIHolder.IsEmpty();
 			}

@@ -136,7 +136,7 @@ namespace Zalrelor.Sherlock.Game.Model.Data.Navigation
 						// of failing.
 						if (value[x, y] == null)
 						{
-							Debug.LogError($"Node in ({x},{y}) is null");
+							UnityEngine.Debug.LogError($"Node in ({x},{y}) is null");
 							this[x, y] = _defaultWalkable;
 							continue;
 						}

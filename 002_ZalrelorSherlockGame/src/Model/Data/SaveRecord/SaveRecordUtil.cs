@@ -18,7 +18,7 @@ namespace Zalrelor.Sherlock.Game.Model.Data.SaveRecord
 	    /// Получить строковое значение полученного объекта для сохранения в БД.
 	    /// </summary>
 	    [NotNull]
-	    public static string GetValueForSave([CanBeNull] object value)
+	    public static string GetValueForSave([CanBeNull] this object value)
 	    {
 		    switch (value)
 		    {

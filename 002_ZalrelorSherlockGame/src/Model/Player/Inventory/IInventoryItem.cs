@@ -1,7 +1,7 @@
 using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Data;
 using Zalrelor.Sherlock.Game.Model.Resources;
-using Zalrelor.Sherlock.Game.Model.WelcomeBonus;
+using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.UnityCoreLib.Core;
 using JetBrains.Annotations;
 
@@ -34,5 +34,13 @@ namespace Zalrelor.Sherlock.Game.Model.Player.Inventory
     public interface IInventoryItem<TItem> : IInventoryItem
     {
         TItem item { get; }
+    }
+
+    /// <summary>
+    /// Inventory item that also carries the product used to buy more of it.
+    /// </summary>
+    public interface IInventoryItem<TItem, TProduct> : IInventoryItem<TItem>, IProductModel<TProduct>
+        where TProduct : IProduct
+    {
     }
 }

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core.Exception;
-using Zalrelor.UnityCoreLib.Support.Extension;
 
 namespace Zalrelor.Sherlock.Game.Model.Player.Inventory
 {

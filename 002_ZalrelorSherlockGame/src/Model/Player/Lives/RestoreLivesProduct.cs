@@ -5,7 +5,7 @@ using Zalrelor.UnityCoreLib.Core.Exception;
 namespace Zalrelor.Sherlock.Game.Model.Player.Lives
 {
     /// <inheritdoc cref="IRestoreLivesProduct" />
-    public class RestoreLivesProduct : Product, IRestoreLivesProduct
+    public class RestoreLivesProduct : Purchase.Product, IRestoreLivesProduct
     {
         /// <summary>
         /// Конструктор.

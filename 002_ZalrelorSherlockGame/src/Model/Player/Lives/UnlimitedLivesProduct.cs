@@ -6,7 +6,7 @@ using Zalrelor.UnityCoreLib.Core.Exception;
 namespace Zalrelor.Sherlock.Game.Model.Player.Lives
 {
     /// <inheritdoc cref="IUnlimitedLivesProduct" />
-    public class UnlimitedLivesProduct : Product, IUnlimitedLivesProduct
+    public class UnlimitedLivesProduct : Purchase.Product, IUnlimitedLivesProduct
     {
         private uint _timeSeconds;
         

@@ -1,6 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Model.Data;
-using Zalrelor.Sherlock.Support.Attribute.DatabaseAccess;
 using Zalrelor.Sherlock.Support.Extension;
 using SQLite;
 

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Model.Serialization;
 
 namespace Zalrelor.Sherlock.Game.Model.SceneSave.SaveData
 {

@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Game.Component.Persistency;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core.Exception;

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Component.Persistency;
 
 namespace Zalrelor.Sherlock.Game.Model.SceneSave.SaveData
 {

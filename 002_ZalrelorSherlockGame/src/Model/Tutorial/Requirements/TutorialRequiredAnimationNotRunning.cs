@@ -9,11 +9,11 @@ namespace Zalrelor.Sherlock.Game.Model.Tutorial.Requirements {
         public readonly AnimationId animationId;
 
         /// <summary>
-        /// Undefined is rejected, so every instance names a real animation, except default(T),
+        /// None is rejected, so every instance names a real animation, except default(T),
         /// which skips this constructor.
         /// </summary>
         public TutorialRequiredAnimationNotRunning(AnimationId animationId) {
-            if (animationId == AnimationId.Undefined)
+            if (animationId == AnimationId.None)
                 throw new InvalidEnumArgumentException(nameof(animationId), (int) animationId, typeof(AnimationId));
             this.animationId = animationId;
         }

@@ -3,7 +3,6 @@ using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Options;
 using Zalrelor.Sherlock.Game.Controller.SQLite;
 using Zalrelor.Sherlock.Game.Model.Player;
-using Zalrelor.Sherlock.Game.Service.Data.Construct;
 using Zalrelor.Sherlock.Game.Service.SQLite.Table;
 using JetBrains.Annotations;
 

@@ -45,14 +45,14 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Core
         }
 
         /// <summary>
-        /// On any failed result, the controller logs its connection traces, passing old: 100,
+        /// On any failed result, the controller logs its connection traces, passing count: 100,
         /// before base completion runs, so the dump happens while the controller is still held.
         /// </summary>
         protected override void OnComplete()
         {
             if (this.result.error != null)
             {
-                _controller.LogConnectionTraces(old: 100, reason: this.GetReason("On Task Fail"));
+                _controller.LogConnectionTraces(count: 100, reason: this.GetReason("On Task Fail"));
             }
 
             base.OnComplete();
@@ -106,7 +106,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Core
         /// </summary>
         protected void SavePlayerParamsAndComplete([NotNull] ISQLiteTableTaskFactory tableTaskFactory, [NotNull] PlayerData playerData, [NotNull, NotEmpty]params string[] keys)
         {
-            this.ExecuteChildTaskAndComplete(CreateSavePlayerParams(tableTaskFactory, playerData, keys), parentErrorStage: (int)TaskStage.writeData, errorDesc: "Save player data failed", errorMessage: Lang.serviceErrorSaveDataFailedMsg);
+            this.ExecuteChildTaskAndComplete(CreateSavePlayerParams(tableTaskFactory, playerData, keys), childFailedErrorCode: (int)TaskStage.writeData, errorDesc: "Save player data failed", errorMessage: Lang.serviceErrorSaveDataFailedMsg);
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Finish;
 using Zalrelor.Sherlock.Game.Controller.Options;
 using Zalrelor.Sherlock.Game.Controller.SQLite;
-using Zalrelor.Sherlock.Game.Controller.Syncro;
 using Zalrelor.Sherlock.Game.Controller.Time;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Player;

@@ -6,10 +6,8 @@ using Zalrelor.Sherlock.Game.Controller.SQLite;
 using Zalrelor.Sherlock.Game.Service.SQLite.Core;
 using Zalrelor.Sherlock.Game.Service.SQLite.Data;
 using Zalrelor.Sherlock.Game.Service.SQLite.Errors;
-using Zalrelor.Sherlock.Support.Game;
 using JetBrains.Annotations;
 using SQLite.Api;
-using UnityCoreLib.Log;
 
 namespace Zalrelor.Sherlock.Game.Service.SQLite.Table
 {

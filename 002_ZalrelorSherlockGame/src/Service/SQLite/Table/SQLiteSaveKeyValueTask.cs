@@ -10,7 +10,6 @@ using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using JetBrains.Annotations;
 using SQLite.Api;
-using UnityCoreLib.Log;
 
 namespace Zalrelor.Sherlock.Game.Service.SQLite.Table
 {

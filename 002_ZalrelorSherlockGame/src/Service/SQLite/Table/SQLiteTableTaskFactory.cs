@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Application;
-using Zalrelor.Sherlock.Game.Controller.Application.App;
-using Zalrelor.Sherlock.Game.Controller.Data;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Finish;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Investigation;
 using Zalrelor.Sherlock.Game.Controller.SQLite;
 using Zalrelor.Sherlock.Game.Model.Data.SaveRecord;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
@@ -14,14 +11,10 @@ using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Model.Player.Inventory;
 using Zalrelor.Sherlock.Game.Model.Player.Tutorial;
 using Zalrelor.Sherlock.Game.Model.Response;
-using Zalrelor.Sherlock.Game.Service.Device;
 using Zalrelor.Sherlock.Game.Service.SQLite.Table.Investigation;
 using Zalrelor.Sherlock.Game.Service.SQLite.Table.PlayerParam;
-using Zalrelor.UnityCoreLib.Core.Comparison;
-using Zalrelor.UnityCoreLib.Response;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
-using PropertyBinding;
 
 namespace Zalrelor.Sherlock.Game.Service.SQLite.Table
 {

@@ -69,7 +69,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
             bone = GetSkeleton().FindBone(targetName);
             if (bone == null)
             {
-                Debug.LogError("Bone not found: " + targetName, this);
+                UnityEngine.Debug.LogError("Bone not found: " + targetName, this);
                 return false;
             }
 

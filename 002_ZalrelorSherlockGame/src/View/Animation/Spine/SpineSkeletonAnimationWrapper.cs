@@ -21,6 +21,16 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       this._skeletonGraphic = graphic;
     }
 
+    public SpineSkeletonAnimationWrapper(SkeletonAnimation animation)
+      : this(animation, null)
+    {
+    }
+
+    public SpineSkeletonAnimationWrapper(SkeletonGraphic graphic)
+      : this(null, graphic)
+    {
+    }
+
     public bool initialFlipX => this._skeletonAnimation != null ? ((SkeletonRenderer) this._skeletonAnimation).initialFlipX : this._skeletonGraphic.initialFlipX;
 
     public bool initialFlipY => this._skeletonAnimation != null ? ((SkeletonRenderer) this._skeletonAnimation).initialFlipY : this._skeletonGraphic.initialFlipY;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Zalrelor.Sherlock.Base.Meta;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.Sherlock.Support.Extension;

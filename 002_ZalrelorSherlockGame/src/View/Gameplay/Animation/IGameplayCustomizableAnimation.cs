@@ -1,9 +1,6 @@
 using Zalrelor.Sherlock.Game.Controller.Audio;
-using Zalrelor.Sherlock.Game.Model.Animation.Skeleton;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
-using Zalrelor.Sherlock.Game.Model.Provider;
 using Zalrelor.Sherlock.Game.View.Animation;
-using Zalrelor.UnityCoreLib.Animation;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 

@@ -9,7 +9,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Field
   /// <summary>
   /// Board view; also serves as the collider for pointer input.
   /// </summary>
-  public interface IFieldView : IBoxCollider2D
+  public interface IFieldView : IBoxCollider2D, IDisplayBehaviour
   {
     /// <summary>
     /// Vertical offset used when elements fall into place.

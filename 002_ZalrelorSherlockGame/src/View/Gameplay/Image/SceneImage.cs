@@ -11,7 +11,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Image
     /// View картинки на сцене.
     /// </summary>
     [RequireComponent(typeof(SpriteRenderer))]
-    public class SceneImage : DisposableEntityBehaviour, ISceneImage, IDisplayBehaviour, View.UI.IImage
+    public class SceneImage : DisposableEntityBehaviour, ISceneImage, IDisplayBehaviour, UI.IImage
     {
         [SerializeField]
         protected SpriteRenderer? _spriteRenderer;
@@ -28,9 +28,27 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Image
 
         public bool isActiveInHierarchy => gameObject.activeInHierarchy;
 
-        private IResource<Component.Manager.ISprite>? _resource;
+        public Transform transformRef => transform;
 
-        public IResource<Component.Manager.ISprite>? resource
+        /// <summary>
+        /// Alpha of the sprite colour; red, green and blue are kept. Reads zero without a renderer.
+        /// </summary>
+        public float alpha
+        {
+            get => _spriteRenderer != null ? _spriteRenderer.color.a : 0f;
+            set
+            {
+                if (_spriteRenderer == null) return;
+
+                var color = _spriteRenderer.color;
+                color.a = value;
+                _spriteRenderer.color = color;
+            }
+        }
+
+        private IResource<Zalrelor.Sherlock.Game.Component.Manager.ISprite>? _resource;
+
+        public IResource<Zalrelor.Sherlock.Game.Component.Manager.ISprite>? resource
         {
             get => _resource;
             set
@@ -62,7 +80,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Image
             gameObject.SetActive(value);
         }
 
-        public void SetSprite(Component.Manager.ISprite? value)
+        public void SetSprite(Zalrelor.Sherlock.Game.Component.Manager.ISprite? value)
         {
             // Drop the resource so a pending load cannot later replace the sprite set directly.
             resource = null;
@@ -100,7 +118,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Image
             InternalSetSprite(_resource?.data);
         }
 
-        private void InternalSetSprite(Component.Manager.ISprite? value)
+        private void InternalSetSprite(Zalrelor.Sherlock.Game.Component.Manager.ISprite? value)
         {
             // After disposal the renderer is null, so nothing is drawn and SpriteDidChange is not
             // called.

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Component.Animation;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Animation

@@ -12,7 +12,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
     /// <summary>
     /// Анимация открытия окна.
     /// </summary>
-    public class OpenWindowAnimation : View.Animation.Animation
+    public class OpenWindowAnimation : Zalrelor.Sherlock.Game.View.Animation.Animation
     {
         private IUIAnimationFactory _animationFactory;
 

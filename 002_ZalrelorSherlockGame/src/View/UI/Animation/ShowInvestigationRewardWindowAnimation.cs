@@ -16,7 +16,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
     /// <summary>
     /// Анимация появления окна с наградой за расследование.
     /// </summary>
-    public class ShowInvestigationRewardWindowAnimation : View.Animation.Animation
+    public class ShowInvestigationRewardWindowAnimation : Zalrelor.Sherlock.Game.View.Animation.Animation
     {
         private IAnimationFactory _animationFactory;
         
@@ -226,7 +226,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
             }
             else
             {
-                FailWith(ErrorCode.AnimationError, "Play animation Present failed.",
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "Play animation Present failed.",
                     Lang.animationErrorPlayFailedMsg, animationResult.error);
             }
         }
@@ -252,7 +252,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
             }
             else
             {
-                FailWith(ErrorCode.AnimationError, "Play animation Glow failed.",
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "Play animation Glow failed.",
                     Lang.animationErrorPlayFailedMsg, animationResult.error);
             }
         }

@@ -1,14 +1,11 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.View.Animation;
-using Zalrelor.Sherlock.Game.View.Animation.Display;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
 using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Support.Attribute;
-using Zalrelor.Sherlock.Support.Util.Support;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Callback;
 using Zalrelor.UnityCoreLib.Core.Exception;
@@ -112,7 +109,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
                 loop: loop, speedMultiply: speedMultiply, ignoreMixing: ignoreMixing, animationPosition: animationPosition);
         }
 
-        public void Play(string animationName, Result.DidComplete onPlayDidComplete, float speedMultiply = 1.00f,
+        public void Play(string animationName, Zalrelor.UnityCoreLib.Core.Result.DidComplete onPlayDidComplete, float speedMultiply = 1.00f,
             bool ignoreMixing = false, float animationPosition = -1.00f)
         {
             var spineDirector = RequireSpineDirector();
@@ -120,7 +117,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
             // The director wants a callback that takes a string, so the parameterless callback is
             // adapted through its Invoke method; null stays null.
             var onCompleteCallback =
-                onPlayDidComplete != null ? onPlayDidComplete.Invoke : (Result.DidComplete<string>) null;
+                onPlayDidComplete != null ? onPlayDidComplete.Invoke : (Zalrelor.UnityCoreLib.Core.Result.DidComplete<string>) null;
 
             spineDirector.eventDispatcher = this;
             spineDirector.Play(animationName ?? spineDirector.GetSingleAnimation(), IsoDirection.None, onCompleteCallback,

@@ -141,7 +141,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
     }
 
     [Serializable]
-    public class UITransformComponentField : Component.SerializableField<UITransformComponent, ITransformComponent>
+    public class UITransformComponentField : Zalrelor.Sherlock.Game.Component.SerializableField<UITransformComponent, ITransformComponent>
     {
     }
 }

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Component.Manager.Audio;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.View.Tutorial;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;

@@ -14,7 +14,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Button
     /// Toggle button that swaps between a default and an active sprite and notifies listeners on
     /// each change.
     /// </summary>
-    [RequireComponent(typeof(Image))]
+    [RequireComponent(typeof(UnityEngine.UI.Image))]
     [RequireComponent(typeof(UIToggleButtonStateBehaviour))]
     public class UIToggleButton : UIButton, IUIToggleButton
     {
@@ -24,13 +24,13 @@ namespace Zalrelor.Sherlock.Game.View.UI.Button
         
         [SerializeField] private bool _isAutoSwitch = true;
         
-        private Image _image;
+        private UnityEngine.UI.Image _image;
         [SerializeField] private UIToggleButtonStateBehaviourField _stateSwitcher;
         
         private Sprite _defaultButtonImage;
         [SerializeField] private Sprite _activeButtonImage;
 
-        public Image imageComponent => _image;
+        public UnityEngine.UI.Image imageComponent => _image;
 
         public Sprite activeButtonImage
         {
@@ -80,7 +80,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Button
 
         protected override void Awake()
         {
-            _image = GetComponent<Image>();
+            _image = GetComponent<UnityEngine.UI.Image>();
             
             if (_image != null)
             {
@@ -106,7 +106,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Button
 
         private void ValueDidChange(bool value)
         {
-            _stateSwitcher?.value?.SetState(value ? UIToggleButtonState.On : UIToggleButtonState.Off);
+            _stateSwitcher?.value?.SetState(value ? UIToggleButtonState.Active : UIToggleButtonState.Common);
             
             _callbackList?.Invoke(InvokeAddValueChangedCallback);
         }

@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Game.Component.Manager.Audio;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using JetBrains.Annotations;
 using UnityEngine;

@@ -86,15 +86,15 @@ namespace Zalrelor.Sherlock.Game.View.UI.Cover
         }
 
         /// <summary>
-        /// Top and Full share the top anchor. Any other mode gives null, which leaves the parent
+        /// Show and Cover share the top anchor. Any other mode gives null, which leaves the parent
         /// unchanged.
         /// </summary>
         private Transform GetParentByState(CoverMode state)
         {
             switch (state)
             {
-                case CoverMode.Top:
-                case CoverMode.Full:
+                case CoverMode.Show:
+                case CoverMode.Cover:
                     return _topAnchor;
                 case CoverMode.Partial:
                     return _subAnchor;

@@ -1,8 +1,6 @@
 using System;
 using JetBrains.Annotations;
-using Zalrelor.Sherlock.Game.View.Location.Iso;
 using Zalrelor.Sherlock.Game.Model.Investigation;
-using Zalrelor.Sherlock.Game.View.Location.Iso.Move;
 
 namespace Zalrelor.Sherlock.Game.View.UI.LocationTimerMarker
 {

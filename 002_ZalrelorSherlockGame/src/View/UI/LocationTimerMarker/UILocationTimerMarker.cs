@@ -1,6 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Component.Builder;
 using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.Sherlock.Game.Model.Timer;
 using Zalrelor.Sherlock.Game.View.UI.ProgressBar;

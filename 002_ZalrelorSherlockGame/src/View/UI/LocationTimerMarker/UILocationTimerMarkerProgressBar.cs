@@ -8,7 +8,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.LocationTimerMarker
     /// <summary>
     /// Представление прогресса маркера таймера на локации.
     /// </summary>
-    public class UILocationTimerMarkerProgressBar : UIProgress
+    public class UILocationTimerMarkerProgressBar : UIProgress, IUIProgressBar
     {
         /// <summary>
         /// Позиция в пустом состоянии.

@@ -118,13 +118,13 @@ namespace Zalrelor.Sherlock.Game.View.UI.Preloader
 			}
 
 			var state = InvestigationLaunchPreloaderState.Loading;
-			// While loading the state stays Loading; afterwards it is End on the last page and
-			// Loaded otherwise.
+			// While loading the state stays Loading; afterwards it is LoadedAndReadComics on the last
+			// page and LoadedNotReadComics otherwise.
 			if (!isLoading)
 			{
 				state = isNextHidden
-					? InvestigationLaunchPreloaderState.End
-					: InvestigationLaunchPreloaderState.Loaded;
+					? InvestigationLaunchPreloaderState.LoadedAndReadComics
+					: InvestigationLaunchPreloaderState.LoadedNotReadComics;
 			}
 			
 			_stateBehaviour.value?.SetState(state);

@@ -12,7 +12,6 @@ using Zalrelor.Sherlock.Game.View.UI.State;
 using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.UI;
-using IPresenter = Zalrelor.Sherlock.Game.View.UI.Auxiliary.IPresenter;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Preloader
 {

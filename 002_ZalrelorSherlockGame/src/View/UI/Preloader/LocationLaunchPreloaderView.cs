@@ -95,7 +95,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Preloader {
 
       _stateBehaviour.value?.SetState(isLoading
           ? InvestigationLaunchPreloaderState.Loading
-          : InvestigationLaunchPreloaderState.ShowComics);
+          : InvestigationLaunchPreloaderState.LoadedAndReadComics);
     }
 
     /// <summary>

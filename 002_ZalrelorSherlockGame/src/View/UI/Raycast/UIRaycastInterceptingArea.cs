@@ -21,7 +21,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Raycast
         /// Returns true only when the ray does not hit the target collider, so touches over that
         /// collider pass through this area and all others are blocked.
         /// </summary>
-        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+        public bool IsRaycastLocationValid(Vector2 sp, UnityEngine.Camera eventCamera)
         {
             var col = targetCollider?.GetCollider();
             // Without a collider nothing is blocked here: the check returns false and a warning is

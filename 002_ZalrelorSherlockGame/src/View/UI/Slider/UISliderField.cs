@@ -3,7 +3,7 @@ using System;
 namespace Zalrelor.Sherlock.Game.View.UI.Slider
 {
     [Serializable]
-    public class UISliderField : Component.SerializableField<UISlider, IUISlider>
+    public class UISliderField : Zalrelor.Sherlock.Game.Component.SerializableField<UISlider, IUISlider>
     {
     }
 }

@@ -43,7 +43,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Sound
                 _audioController.PlaySoundEffect(effect);
             } else
             {
-                UnityCoreLib.Logger.ULog.Error("Trying to play effect <" + effect + "> while _audioController is null.");
+                UnityCoreLib.Core.Logger.ULog.Error("Trying to play effect <" + effect + "> while _audioController is null.");
             }
         }
         #endregion

@@ -5,6 +5,13 @@ using System;
 namespace Zalrelor.Sherlock.Game.View.UI.State
 {
 	/// <summary>
+	/// Behaviour that switches its elements by state.
+	/// </summary>
+	public interface IStateBehaviour
+	{
+	}
+
+	/// <summary>
 	/// UI-компонент с состоянием.
 	/// </summary>
 	/// <typeparam name="TState">Тип UI-состояния.</typeparam>

@@ -19,35 +19,4 @@ namespace Zalrelor.Sherlock.Game.View.UI.Text
         /// </summary>
         void SetList([NotNull] List<TextSizeSetup> setupList);
     }
-
-    /// <summary>
-    /// One row of the fitter table: text with lineCount lines uses fontSize. Serializable so it can
-    /// be set in the Unity inspector.
-    /// </summary>
-    [Serializable]
-    public class TextSizeSetup : ICloneable
-    {
-        public TextSizeSetup(int lineCount, int fontSize)
-        {
-            this.lineCount = lineCount;
-            this.fontSize = fontSize;
-        }
-
-        /// <summary>
-        /// Количество строк.
-        /// </summary>
-        public Int32 lineCount;
-
-        /// <summary>
-        /// Размер текста.
-        /// </summary>
-        public Int32 fontSize;
-
-        /// <summary>
-        /// Makes a new instance with the same two values, so edits to the copy leave the original
-        /// unchanged.
-        /// </summary>
-        public object Clone()
-        => new TextSizeSetup(lineCount, fontSize);
-    }
 }

@@ -4,7 +4,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Text
 {
     [Serializable]
     [Obsolete("Use UITextMeshProField", true)]
-    public class UITextField : Component.SerializableField<UIText, IUIText>
+    public class UITextField : Zalrelor.Sherlock.Game.Component.SerializableField<UIText, IUIText>
     {
     }
 }

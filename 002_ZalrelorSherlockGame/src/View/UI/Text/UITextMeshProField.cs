@@ -3,7 +3,7 @@ using System;
 namespace Zalrelor.Sherlock.Game.View.UI.Text
 {
     [Serializable]
-    public class UITextMeshProField : Component.SerializableField<UITextMeshPro, IUITextMeshPro>
+    public class UITextMeshProField : Zalrelor.Sherlock.Game.Component.SerializableField<UITextMeshPro, IUITextMeshPro>
     {
     }
 }

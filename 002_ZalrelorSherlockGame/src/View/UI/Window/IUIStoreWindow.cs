@@ -15,4 +15,8 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window
         [CanBeNull]
         IReadOnlyList<IProduct> products { get; }
     }
+
+    public interface IUIStoreWindow<TCloseData> : IUIStoreWindow, IUIWindow<TCloseData>
+    {
+    }
 }

@@ -77,13 +77,13 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window
         /// <para>Добавить обработчик, вызываемый, когда окно закроется</para>
         /// </summary>
         /// <param name="value">Обработчик</param>
-        void AddClosedCallback([CanBeNull] Result.DidComplete<TCloseData> value);
+        void AddClosedCallback([CanBeNull] Zalrelor.UnityCoreLib.Core.Result.DidComplete<TCloseData> value);
 
         /// <summary>
         /// <para>Удалить обработчик, вызываемый, когда окно закроется</para>
         /// </summary>
         /// <param name="value">Обработчик</param>
-        void RemoveClosedCallback([CanBeNull] Result.DidComplete<TCloseData> value);
+        void RemoveClosedCallback([CanBeNull] Zalrelor.UnityCoreLib.Core.Result.DidComplete<TCloseData> value);
 
         /// <summary>
         /// Закрыть окно.

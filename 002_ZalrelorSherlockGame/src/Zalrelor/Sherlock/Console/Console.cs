@@ -1,5 +1,6 @@
 using System;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Model.Application;
 using Zalrelor.Sherlock.Game.Controller.Entity;

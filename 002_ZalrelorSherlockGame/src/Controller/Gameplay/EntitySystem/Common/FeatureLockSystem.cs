@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Tutorial;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using JetBrains.Annotations;
 using Zalrelor.Sherlock.Game.Util;

@@ -15,4 +15,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.Common
 			[CanBeNull] IFeatureLockSubSystem<TEntity>[] anyOfSubSystems
 		);
 	}
+
+	/// <summary>
+	/// A lock that FeatureLockSystem initializes and tears down with the others, whatever entity
+	/// type it locks.
+	/// </summary>
+	public interface IFeatureLockSubSystem : IInitializeSystem, ITearDownSystem
+	{
+	}
 }

@@ -20,19 +20,19 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension
         /// <param name="entity">Сущность анимации.</param>
         /// <param name="animationId">Id анимации.</param>
         /// <param name="value">Реализация анимации.</param>
-        /// <param name="gameEntityIds">Id игровых сущностей для блокирования. Если пустой, то bool флаг не будет установлен.</param>
-        /// <param name="useStandardLock">Использовать обычные блокировки.</param>
-        /// <param name="stateEntityIds">Id сущностей состояний для блокирования. Если пустой, то bool флаг не будет установлен.</param>
+        /// <param name="gameIdsForLock">Id игровых сущностей для блокирования. Если пустой, то bool флаг не будет установлен.</param>
+        /// <param name="saveToState">Использовать обычные блокировки.</param>
+        /// <param name="emptyDependency">Id сущностей состояний для блокирования. Если пустой, то bool флаг не будет установлен.</param>
         public static void AddAnimation([NotNull] this AnimationEntity entity,
                                         AnimationId animationId,
                                         [NotNull] IAnimation value,
-                                        int[] gameEntityIds,
-                                        bool useStandardLock,
-                                        int[] stateEntityIds)
+                                        int[] gameIdsForLock = null,
+                                        bool saveToState = false,
+                                        int[] emptyDependency = null)
         {
             // Forwards with null view ids, so callers using this overload never lock view
             // entities.
-            entity.AddAnimation(animationId, value, gameEntityIds, useStandardLock, stateEntityIds, null);
+            entity.AddAnimation(animationId, value, gameIdsForLock, saveToState, emptyDependency, null);
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension
@@ -27,6 +28,19 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension
             }
 
             return value;
+        }
+
+        /// <summary>
+        /// Throws InvalidEnumArgumentException when the value is no declared member of its enum or
+        /// is the enum's default (its None).
+        /// </summary>
+        public static void CheckIsDefinedAndNotDefault<TEnum>(this TEnum value, [CanBeNull] string paramName = null)
+            where TEnum : struct, Enum
+        {
+            if (!Enum.IsDefined(typeof(TEnum), value) || value.Equals(default(TEnum)))
+            {
+                throw new InvalidEnumArgumentException(paramName, Convert.ToInt32(value), typeof(TEnum));
+            }
         }
 
         #endregion

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Api;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Element;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Element.Conveyor;
@@ -523,7 +522,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension {
 
       var elements = levelData.elements;
       if (elements == null) {
-        LogUtil.Warn($"No level data elements. (lvl: {levelData.level}, rev: {levelData.revision})");
+        LogUtil.Warn($"No level data elements. (lvl: {levelData.level}, rev: {levelData.revision})",
+            nameof(GameContextExtension));
         return;
       }
 
@@ -829,6 +829,31 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension {
       }
 
       return new Position(field.width, field.height);
+    }
+
+    /// <summary>
+    /// Gets the cell just outside the field next to an edge cell (the left or right edge first,
+    /// then the bottom or top), or the position itself for a cell that is on no edge.
+    /// </summary>
+    public static Position GetFakeNeighbor(this Position position, [NotNull] GameContext gameContext) {
+      var size = gameContext.GetFieldSize();
+      if (position.x == 0) {
+        return new Position(-1, position.y);
+      }
+
+      if (position.x == size.x - 1) {
+        return new Position(size.x, position.y);
+      }
+
+      if (position.y == 0) {
+        return new Position(position.x, -1);
+      }
+
+      if (position.y == size.y - 1) {
+        return new Position(position.x, size.y);
+      }
+
+      return position;
     }
     #endregion
     

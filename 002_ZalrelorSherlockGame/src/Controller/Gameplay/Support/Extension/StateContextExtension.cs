@@ -1,7 +1,7 @@
 using System;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Hit;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.GameFinish;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Moves;
 using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.Sherlock.Support.Random;

@@ -3,7 +3,6 @@
 using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Bank;
 using Zalrelor.Sherlock.Game.Model.KitOfMovesExtended;
-using Zalrelor.Sherlock.Game.Model.Player.Boss;
 using Zalrelor.Sherlock.Game.Model.Product;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;

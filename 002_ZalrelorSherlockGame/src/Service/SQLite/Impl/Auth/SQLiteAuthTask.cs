@@ -223,9 +223,10 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Auth
 			
 				Trace("Auto finish game on auth");
 				// The finish task receives the loaded player and inventory, so changes it makes to
-				// them appear in the response built afterwards.
+				// them appear in the response built afterwards. The game keeps the goals and moves
+				// it has stored.
 				var finishTask = _playerGameTaskFactory.CreateFinishGameLevelWithFail(lastGame,
-					_playerData.value, _inventoryData.value,FinishGameReason.CloseApp);
+					_playerData.value, _inventoryData.value,FinishGameReason.CloseApp, lastGame.goals, lastGame.moves);
 				tasks.Add(finishTask);
 
 				ExecuteChildTask(tasks, OnFinishLevelComplete);

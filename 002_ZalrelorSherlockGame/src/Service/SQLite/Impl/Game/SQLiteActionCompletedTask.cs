@@ -6,7 +6,6 @@ using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.Sherlock.Game.Service.SQLite.Table;
 using JetBrains.Annotations;
 using Zalrelor.UnityCoreLib.Task;
-using Zalrelor.Sherlock.Game.Component.Application;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Model.LocalSave;
 using Zalrelor.Sherlock.Support.Extension;

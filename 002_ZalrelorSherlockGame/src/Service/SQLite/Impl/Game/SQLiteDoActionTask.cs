@@ -9,7 +9,6 @@ using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Service.SQLite.Impl;
-using Zalrelor.Sherlock.Game.Component.Application;
 
 namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
 {

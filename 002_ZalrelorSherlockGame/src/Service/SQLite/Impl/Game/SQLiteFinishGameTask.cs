@@ -82,9 +82,9 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
 					Lang.serviceErrorGameNotFoundMsg);
 				return;
 			}
-			// A game whose stored reason is anything but NotFinished is rejected, so rewards or
-			// penalties cannot be applied twice.
-			if (gameData.reason != FinishGameReason.NotFinished)
+			// A game whose stored reason is anything but None (not finished) is rejected, so rewards
+			// or penalties cannot be applied twice.
+			if (gameData.reason != FinishGameReason.None)
 			{
 				FailWith(SQLiteServiceErrorCode.AlreadyFinished, "Try to finish already finished game.",
 					Lang.serviceErrorGameAlreadyFinishedMsg);

@@ -5,8 +5,6 @@ using Zalrelor.Sherlock.Game.Controller.SQLite;
 using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.Sherlock.Game.Service.SQLite.Table;
 using Zalrelor.UnityCoreLib.Task;
-using Zalrelor.Sherlock.Game.Model.Statistics;
-using Zalrelor.Sherlock.Game.Controller.Statistics;
 using Zalrelor.Sherlock.Support.Extension;
 using JetBrains.Annotations;
 

@@ -2,7 +2,6 @@ using System;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.SQLite;
-using Zalrelor.Sherlock.Game.Controller.Statistics;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Options;
 using Zalrelor.Sherlock.Game.Model.Player;

@@ -8,8 +8,6 @@ using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core.Error;
 using GameError = Zalrelor.UnityCoreLib.Core.Error.Error;
 using Zalrelor.UnityCoreLib.Task;
-using Zalrelor.Sherlock.Game.Model.Statistics;
-using Zalrelor.Sherlock.Game.Controller.Statistics;
 using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using JetBrains.Annotations;

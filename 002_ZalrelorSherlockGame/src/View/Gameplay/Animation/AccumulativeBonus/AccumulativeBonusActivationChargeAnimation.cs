@@ -6,8 +6,6 @@ using Zalrelor.Sherlock.Game.Component.Tween;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Data.Command;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Decorator.Animation;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.Gameplay.Field;

@@ -10,8 +10,6 @@ using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.View.UI;
-using Zalrelor.Sherlock.Game.Controller.View.UI.Screen;
-using Zalrelor.Sherlock.Game.Controller.View.UI.Screen.GameScreen.AccumulativeBonus;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.Gameplay.Field;

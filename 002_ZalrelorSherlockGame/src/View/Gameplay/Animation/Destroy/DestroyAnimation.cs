@@ -1,6 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Component.Gameplay.Manager;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;

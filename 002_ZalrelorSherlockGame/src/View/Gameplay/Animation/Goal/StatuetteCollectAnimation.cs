@@ -1,10 +1,8 @@
 using System;
 using DG.Tweening;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Component.Gameplay.Manager;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Component.Tween;
-using Zalrelor.Sherlock.Game.Component.UI;
 using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;

@@ -422,7 +422,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Hint
 
             if (go == null)
             {
-                go = _gameplayViewFactory.GetAnimationView<IGameplayAnimatedView>(Asset.GameplayAnimation(AnimationId.MoveHint), _fieldView.animationContainer);
+                go = _gameplayViewFactory.GetAnimationView<IGameplayAnimatedView>(Asset.GameplayAnimation(AnimationId.MoveHint), _fieldView.animationContainer, Vector3.zero);
             }
             else
             {

@@ -93,7 +93,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Move
             CheckIsSetupCompletedOrFail();
 
             _moves = _gameplayViewFactory.GetAnimationView<IGameplayAnimatedView>(
-                    Asset.GameplayAnimation(_effectId), _uiAnimationContainer
+                    Asset.GameplayAnimation(_effectId), _uiAnimationContainer, Vector3.zero
                 );
             // Layer 5 and the UI animation sorting group keep the bonus drawn over UI elements;
             // OnComplete puts the layer back to 0 before the view is released.

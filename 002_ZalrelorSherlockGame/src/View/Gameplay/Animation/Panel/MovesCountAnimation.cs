@@ -1,6 +1,7 @@
 using DG.Tweening;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Component.Tween;
+using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Panel.GameScreen.GamePanel;
 using JetBrains.Annotations;
 using System;

@@ -168,7 +168,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Swap
                     placeholder.animationContainer,
                     Asset.GameplayAnimation(AnimationId.SuperComboAppearEffect),
                     AnimationId.SuperComboAppearEffect,
-                    middle, sortingLayer: "Gameplay - Animations", sortingOrder: 4);
+                    middle, layer: "Gameplay - Animations", sortingOrder: 4);
                 // Only the effect is scaled for mirroring; the skeleton is flipped through
                 // initialFlipX instead.
                 if (scale.HasValue) animation.SetScale(scale.Value);

@@ -10,7 +10,6 @@ using Zalrelor.UnityCoreLib.Task;
 using UnityEngine;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
-using Zalrelor.Sherlock.Game.View.UI.Animation.End;
 using Zalrelor.Sherlock.Game.View.UI.Window.Level;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
@@ -76,7 +75,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
 			}
 			else
 			{
-				FailWith(AnimationErrorCode.AnimatedViewNotFound, $"EndLevelPopupWindow labelExcellentTransform is not defined!",
+				FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND, $"EndLevelPopupWindow labelExcellentTransform is not defined!",
 					Lang.animationErrorAnimatedViewNotFoundMsg);
 			}
 		}
@@ -248,7 +247,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
 				}
 				else
 				{
-					FailWith(AnimationErrorCode.AnimatedViewNotFound,
+					FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND,
 						$"UIEndLevelPopupWindow animations {(coinsInPanelTransform == null ? "coinsInPanelTransform" : " ")}{(canvasView == null ? "canvas" : " ")}{(starAnimation == null ? "star" : " ")}{(coinsInPanel == null ? "coinsInPanel" : " ")} not found!",
 						Lang.animationErrorAnimatedViewNotFoundMsg);
 				}
@@ -305,7 +304,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
 				}
 				else
 				{
-					FailWith(AnimationErrorCode.AnimatedViewNotFound,
+					FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND,
 						$"UIEndLevelPopupWindow animations {(starAnimation == null ? "star" : "starTransform")} not found!",
 						Lang.animationErrorAnimatedViewNotFoundMsg);
 				}
@@ -352,7 +351,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
 			}
 			else
 			{
-				FailWith(AnimationErrorCode.PlayFailed, $"animationComponents is not defined!",
+				FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, $"animationComponents is not defined!",
 					Lang.animationErrorPlayFailedMsg);
 			}
 		}
@@ -463,7 +462,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
 			}
 			else
 			{
-				FailWith(AnimationErrorCode.PlayFailed, $"Canvas view not found!",
+				FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, $"Canvas view not found!",
 					Lang.animationErrorPlayFailedMsg);
 			}
 		}

@@ -68,14 +68,14 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
             var uiView = _uiController.uiView;
             if (uiView == null)
             {
-                FailWith(UIExceptionCode.AnimationPlayFailed, "Canvas view not found!", Lang.animationErrorPlayFailedMsg);
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "Canvas view not found!", Lang.animationErrorPlayFailedMsg);
                 return;
             }
             
             var animationComponents = _window.animationComponents;
             if (animationComponents == null)
             {
-                FailWith(UIExceptionCode.AnimationPlayFailed, "animationComponents is not defined!", Lang.animationErrorPlayFailedMsg);
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "animationComponents is not defined!", Lang.animationErrorPlayFailedMsg);
                 return;
             }
 

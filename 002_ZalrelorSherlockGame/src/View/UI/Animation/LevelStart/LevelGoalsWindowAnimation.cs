@@ -10,17 +10,6 @@ using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelStart
 {
-    /// <summary>
-    /// Анимация целей уровня.
-    /// </summary>
-    public interface ILevelGoalsWindowAnimation : IAnimation
-    {
-        /// <summary>
-        /// Подготавливает анимацию к запуску.
-        /// </summary>
-        void Setup(IUILevelGoalsWindow window);
-    }
-
     /// <inheritdoc />
     public class LevelGoalsWindowAnimation : Zalrelor.Sherlock.Game.View.Animation.Animation, ILevelGoalsWindowAnimation
     {

@@ -4,10 +4,8 @@ using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Controller.View.UI.Animation;
 using Zalrelor.Sherlock.Game.View.Animation;
-using Zalrelor.Sherlock.Game.View.Animation.Display;
 using Zalrelor.Sherlock.Game.View.UI.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Panel.Settings;
-using Zalrelor.Sherlock.Support.Util;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
@@ -15,7 +13,7 @@ using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Animation.Panel
 {
-    public class HideSettingsPanelAnimation : View.Animation.Animation
+    public class HideSettingsPanelAnimation : Zalrelor.Sherlock.Game.View.Animation.Animation
 
     {
         /// <summary>

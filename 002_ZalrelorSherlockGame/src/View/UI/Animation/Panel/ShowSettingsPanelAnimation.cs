@@ -4,10 +4,8 @@ using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Application;
 using Zalrelor.Sherlock.Game.Controller.View.UI.Animation;
 using Zalrelor.Sherlock.Game.View.Animation;
-using Zalrelor.Sherlock.Game.View.Animation.Display;
 using Zalrelor.Sherlock.Game.View.UI.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Panel.Settings;
-using Zalrelor.Sherlock.Support.Util;
 using Zalrelor.UnityCoreLib.Core.Exception;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
@@ -19,7 +17,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.Panel
     /// Plays the settings panel open: background grows and fades in, pulses, and the buttons appear
     /// one after another.
     /// </summary>
-    public class ShowSettingsPanelAnimation : View.Animation.Animation
+    public class ShowSettingsPanelAnimation : Zalrelor.Sherlock.Game.View.Animation.Animation
     {
         [CanBeNull] private IUISettingsPanel _panel;
         [CanBeNull] private IUIAnimationFactory _animationFactory;

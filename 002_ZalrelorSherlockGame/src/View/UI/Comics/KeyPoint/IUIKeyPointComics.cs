@@ -1,5 +1,4 @@
 using Zalrelor.Sherlock.Game.Model.Comics;
-using Zalrelor.Sherlock.Game.Model.Comics.KeyPoint;
 using Zalrelor.Sherlock.Game.Model.Player;
 using UnityEngine;
 

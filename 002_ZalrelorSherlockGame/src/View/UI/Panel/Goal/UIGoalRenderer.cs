@@ -10,11 +10,9 @@ using Zalrelor.Sherlock.Game.View.UI.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Image;
 using Zalrelor.Sherlock.Game.View.UI.State;
 using Zalrelor.Sherlock.Game.View.UI.Text;
-using Zalrelor.Sherlock.Game.View.UI.Util;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
 using UnityEngine;
-using Logger = Zalrelor.Sherlock.Support.Log.Logger;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Panel.Goal
 {
@@ -81,7 +79,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Panel.Goal
                 {
                     var prevState = _stateSwitcher.value.currentState;
                     var newState = (UIGoalRendererState) (_data.countRemaining > 0
-                        ? UIGoalRendererState.Start
+                        ? UIGoalRendererState.Proceed
                         : UIGoalRendererState.Complete);
 
                     _stateSwitcher.value.SetState(newState);
@@ -146,7 +144,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Panel.Goal
 
                     // Zero or fewer remaining counts as Complete.
                     _stateSwitcher?.value?.SetState((UIGoalRendererState) (_data.countRemaining > 0
-                        ? UIGoalRendererState.Start
+                        ? UIGoalRendererState.Proceed
                         : UIGoalRendererState.Complete));
                 }
             }

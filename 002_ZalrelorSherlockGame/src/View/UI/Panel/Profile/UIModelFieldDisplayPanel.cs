@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.View.UI.Component;
 using Zalrelor.Sherlock.Support.Extension;

@@ -79,8 +79,8 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Input
 				nameInput.AddChangeTextCallback(OnChangeName);
 			}
 
-			// isCancellable chooses InputName; otherwise ChangeCup.
-			_stateSwitcher?.value?.SetState(isCancellable ? InputNameWindowState.InputName : InputNameWindowState.ChangeCup);
+			// isCancellable chooses Cancellable; otherwise Normal.
+			_stateSwitcher?.value?.SetState(isCancellable ? InputNameWindowState.Cancellable : InputNameWindowState.Normal);
 		}
 
 		/// <inheritdoc />

@@ -1,6 +1,5 @@
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
-using Zalrelor.Sherlock.Game.Core;
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Goal;
 using Zalrelor.Sherlock.Support.Attribute;

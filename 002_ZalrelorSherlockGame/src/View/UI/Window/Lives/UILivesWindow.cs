@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
-using Zalrelor.Sherlock.Game.Core;
 using Zalrelor.Sherlock.Game.Model.Player.Lives;
 using Zalrelor.Sherlock.Game.Model.Purchase;
 using Zalrelor.Sherlock.Game.Model.Timer;

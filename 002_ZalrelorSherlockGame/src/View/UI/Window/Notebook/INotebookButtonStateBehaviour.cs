@@ -1,4 +1,3 @@
-using Zalrelor.DI.Adic;
 using Zalrelor.Sherlock.Game.View.UI.State;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook

@@ -387,7 +387,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
         }
     }
     [System.Serializable]
-    public class MissionNotebookRendererField : SerializableField<MissionNotebookDataRenderer, IMissionNotebookRenderer>
+    public class MissionNotebookRendererField : Zalrelor.Sherlock.Game.Component.SerializableField<MissionNotebookDataRenderer, IMissionNotebookRenderer>
     {
     }
 }

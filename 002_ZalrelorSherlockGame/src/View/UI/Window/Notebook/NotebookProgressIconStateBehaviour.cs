@@ -15,7 +15,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
     {
         public void SetCompleted(bool completed)
         {
-            var state = completed ? UINotebookProgressIconState.Complete : UINotebookProgressIconState.Incomplete;
+            var state = completed ? UINotebookProgressIconState.Completed : UINotebookProgressIconState.NotCompleted;
             this.SetState(state);
         }
     }

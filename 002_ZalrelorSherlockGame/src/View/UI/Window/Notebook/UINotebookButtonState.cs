@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.DI.Adic;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
 {

@@ -15,7 +15,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
     {
         public void SetState(bool actionsViewed)
         {
-            var state = actionsViewed ? UINotebookButtonState.ActionsViewed : UINotebookButtonState.NewActions;
+            var state = actionsViewed ? UINotebookButtonState.Viewed : UINotebookButtonState.NotViewed;
             base.SetState(state);
         }
     }

@@ -48,7 +48,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Purchase
       
       _boosterProduct = boosterProduct;
       
-      _headerDisplay?.value?.Apply(it => it.title = boosterProduct.type.GetBoosterName().ToString());
+      _headerDisplay?.value?.Apply(it => it.title = LangUtil.GetBoosterName(boosterProduct.type).ToString());
       _about?.value?.Apply(it => it.text = boosterProduct.localizedDesc);
       _icon?.value?.Apply(it => it.resource = boosterProduct.imageRes);
       // The price is the plain ToString of the value, with no currency formatting here.

@@ -1,4 +1,3 @@
-using Zalrelor.Sherlock.Game.Controller.Notification;
 using Zalrelor.Sherlock.Game.Model.Options;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 

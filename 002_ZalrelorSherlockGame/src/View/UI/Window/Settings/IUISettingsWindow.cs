@@ -1,12 +1,9 @@
 using Zalrelor.Sherlock.Game.Controller.Settings;
 using Zalrelor.Sherlock.Game.Model.Community;
 using Zalrelor.Sherlock.Game.Model.Facebook;
-using Zalrelor.Sherlock.Game.Model.LanguageConfig;
 using Zalrelor.Sherlock.Game.Model.Options;
 using Zalrelor.Sherlock.Game.Model.Player.Settings;
 using Zalrelor.Sherlock.Game.Model.Settings;
-using Zalrelor.Sherlock.Game.Support.Social.Facebook;
-using Zalrelor.Sherlock.Game.Support.Social.WebView;
 using Zalrelor.Sherlock.Game.View.Component.Data;
 using JetBrains.Annotations;
 

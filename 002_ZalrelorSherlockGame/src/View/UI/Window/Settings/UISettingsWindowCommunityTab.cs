@@ -4,7 +4,6 @@ using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Community;
 using Zalrelor.Sherlock.Game.Model.Options;
 using Zalrelor.Sherlock.Game.View.Component.Data;
-using Zalrelor.Sherlock.Game.View.Behaviours;
 using Zalrelor.Sherlock.Game.Controller.Settings;
 using UnityEngine;
 

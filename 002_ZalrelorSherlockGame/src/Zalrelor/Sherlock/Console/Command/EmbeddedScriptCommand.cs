@@ -1,4 +1,5 @@
 using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
+using Zalrelor.Sherlock.Game.Controller.Investigation;
 using SickDev.CommandSystem;
 using System;
 using System.Text;

@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
 namespace Zalrelor.Sherlock.Debug.Logging
 {

@@ -10,7 +10,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Component.ViewFeature.Shuff
     #endif
     public class ShuffleAnimationIntentComponent : IComponent
     {
-        public Gameplay.Component.Position initialPos;
+        public Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position initialPos;
 
         public override string ToString()
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Entitas;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Moves;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Base;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Panel.GameScreen.GamePanel;

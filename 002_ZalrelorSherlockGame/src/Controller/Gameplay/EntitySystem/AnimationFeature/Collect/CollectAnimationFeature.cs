@@ -1,5 +1,4 @@
 using System;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Meta;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Collect

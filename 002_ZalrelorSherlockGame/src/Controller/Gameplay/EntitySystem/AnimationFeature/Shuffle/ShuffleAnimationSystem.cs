@@ -4,7 +4,6 @@ using Entitas;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Common;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameplayObject;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.View.Animation;

@@ -1,5 +1,4 @@
 using Entitas;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Accumulate;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Lightning;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
@@ -11,6 +10,8 @@ using System.Collections.Generic;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.AccumulativeBonus
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Collects entities that are both collected and carry a lightning amount, and feeds that
     /// amount into the accumulative bonus meter.

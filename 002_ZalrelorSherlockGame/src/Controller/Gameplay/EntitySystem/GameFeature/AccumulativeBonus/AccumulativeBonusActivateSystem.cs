@@ -15,6 +15,8 @@ using System;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.AccumulativeBonus
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Once per frame, spends a full accumulative bonus on either extra moves or a combo piece, but
     /// only while the field is idle.

@@ -8,6 +8,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Activate
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Система активации бонусов.
     /// </summary>

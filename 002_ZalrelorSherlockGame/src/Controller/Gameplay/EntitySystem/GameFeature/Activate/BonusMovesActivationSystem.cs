@@ -1,6 +1,7 @@
 using System;
 using Entitas;
 using JetBrains.Annotations;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Match.Combo;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Replace;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Action;
@@ -9,6 +10,8 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Activate
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// At level end, once the board is idle with no pending combos or intents, converts leftover
     /// moves into bonus activations or requests the finished-game state.

@@ -6,6 +6,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Booster
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Система отмены бустера из-за смены состояния игры.
     /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Replace;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Turn;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Casket

@@ -7,6 +7,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Coin
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Awards the base level coins once the goals are completed.
     /// </summary>
@@ -60,12 +62,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Co
             {
                 var coins = options.coinsPerLevel;
 
-                // Hard and very hard levels multiply the base, e.g. 10 coins with a multiplier of
+                // Hard and hardest levels multiply the base, e.g. 10 coins with a multiplier of
                 // 2 gives 20.
                 switch (gameParams.difficulty)
                 {
                     case LevelDifficulty.Hard:
-                    case LevelDifficulty.VeryHard:
+                    case LevelDifficulty.Hardest:
                         coins *= options.coinsLevelDifficultyMultiplier;
                         break;
                 }

@@ -7,6 +7,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Conveyor
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Consumes a pending conveyor-activate action and turns the conveyor on, but only once the
     /// field is idle in a state where play can continue.

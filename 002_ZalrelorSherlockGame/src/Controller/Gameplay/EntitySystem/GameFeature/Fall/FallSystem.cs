@@ -52,7 +52,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Fa
             _entitiesBuffer = new List<GameEntity>();
         }
 
-        protected override IObserver<GameEntity> GetObserver(IContext<GameEntity> context)
+        protected override Support.IObserver<GameEntity> GetObserver(IContext<GameEntity> context)
         {
             return context.CreateObserver(
                 GameMatcher.Position.Added(),

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.FinishFeature;
 using Zalrelor.Sherlock.Game.Model.Prize;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Finish
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Sends the level result to the finisher once, then passes the prizes it returns to the
     /// level-complete view.
@@ -35,10 +36,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Fi
         {
             var context = _gameContext;
             var stateContext = _stateContext;
-            // With no game state, 0 is used, which matches neither LevelFail nor LevelComplete.
+            // With no game state, 0 is used, which matches neither Failed nor Finished.
             var stateCurrent = stateContext.hasGameState ? stateContext.gameState.current : 0;
-            var isFinished = stateCurrent == GameState.LevelFail;
-            var isComplete = stateCurrent == GameState.LevelComplete;
+            var isFinished = stateCurrent == GameState.Failed;
+            var isComplete = stateCurrent == GameState.Finished;
             
             // The isStateProcessed flag makes the finish request run once per finished state, even
             // though Execute runs every frame.
@@ -48,8 +49,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Fi
                 
                 var turnCounter = context.hasTurnCounter ? context.turnCounter.turnCount : 0;
                 // On a fail, a reason stored on the game-state entity overrides the default
-                // FAILED.
-                var reason = isFinished ? FinishGameReason.FAILED : FinishGameReason.COMPLETED;
+                // Fail.
+                var reason = isFinished ? FinishGameReason.Fail : FinishGameReason.Complete;
                 if (isFinished)
                 {
                     var gameState = _stateContext.gameStateEntity;
@@ -79,7 +80,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Fi
             var stateContext = _stateContext;
             
             var stateCurrent = stateContext.hasGameState ? stateContext.gameState.current : 0;
-            if (stateCurrent == GameState.LevelComplete)
+            if (stateCurrent == GameState.Finished)
             {
                 if (!_stateContext.hasFinishGame)
                 {

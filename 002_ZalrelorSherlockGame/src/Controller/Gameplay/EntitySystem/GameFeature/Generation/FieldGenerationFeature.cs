@@ -95,7 +95,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Ge
 		private void Initialize([NotNull] IGameSystemFactory gameSystemFactory)
 		{
 			Add(gameSystemFactory.CreateGeneration(true));
-			Add(gameSystemFactory.CreateMatchByColor(reportDemand: true));
+			Add(gameSystemFactory.CreateMatchByColor(auxillary: true));
 			Add(gameSystemFactory.CreateDestroyGeneratedMatched());
 			Add(gameSystemFactory.CreateMatchedRemove());
 		}

@@ -26,7 +26,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Ge
 			_entryElements = context.GetGroup(GameMatcher.EntryLine);
 		}
 
-		protected override IObserver<GameEntity> GetObserver(IContext<GameEntity> context)
+		protected override Support.IObserver<GameEntity> GetObserver(IContext<GameEntity> context)
 		{
 			// Runs again whenever a cell may have freed up or falling was unlocked.
 			return context.CreateObserver(

@@ -11,6 +11,7 @@ using Zalrelor.Sherlock.Game.Util;
 using Zalrelor.Sherlock.Support.Extension;
 using Entitas;
 using JetBrains.Annotations;
+using IComponent = Entitas.IComponent;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Goal
 {

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
+using Zalrelor.Sherlock.Support.Extension;
 using Entitas;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Goal
 {
+	using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
 	/// <summary>
 	/// Counts collected goal pieces against their goals and raises the goals-completed intent once
 	/// every goal is done.
@@ -52,9 +55,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Go
 
 			// Collections outside these states do not touch the goals.
 			if (stateContext.IsGameStateOneOf(
-				Gameplay.GameState.Playing,
-				Gameplay.GameState.BoosterActivating,
-				Gameplay.GameState.OutOfMoves))
+				GameState.Playing,
+				GameState.BoosterActivating,
+				GameState.OutOfMoves))
 			{
 				var changed = false;
 

@@ -87,7 +87,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Mo
 
             // The out-of-moves entity is destroyed in both branches, so NotifyOutOfMovesSystem may
             // create a new one the next time moves run out.
-            stateContext.MarkDestroyed(entities);
+            entities.MarkDestroyed();
         }
     }
 }

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using Entitas;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Moves;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Constants;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Moves
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Система, создающая состояние окончания ходов, когда поле в покое.
     /// </summary>

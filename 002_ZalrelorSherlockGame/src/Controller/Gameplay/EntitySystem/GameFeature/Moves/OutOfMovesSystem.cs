@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Constants;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Moves
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     public class OutOfMovesSystem : ReactiveSystem<GameEntity>, IOutOfMovesSystem
     {
         private GameContext _gameContext;

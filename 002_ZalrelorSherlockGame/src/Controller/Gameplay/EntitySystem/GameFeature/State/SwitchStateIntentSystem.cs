@@ -3,6 +3,8 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.State {
+	using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
 	/// <summary>
 	/// Raises the ready intent once while the game is starting, and the bonus activation intent
 	/// once goals are done and the field is idle.

@@ -111,7 +111,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Su
 		/// of zero means that shape is not used.
 		/// </summary>
 		private void CreateExplode(StateContext stateContext, GameEntity superComboEntity, int radius = 0, 
-				int thickness = 0, Axis2D axis = Axis2D.None, bool wholeField = false) {
+				int thickness = 0, Axis2D axis = Axis2D.Both, bool wholeField = false) {
 			var gameContext = this._gameContext;
 			var superCombo = superComboEntity.superCombo;
 			var source = gameContext.GetEntityWithId(superCombo.sourceId);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Operation;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.InputFeature.Selection

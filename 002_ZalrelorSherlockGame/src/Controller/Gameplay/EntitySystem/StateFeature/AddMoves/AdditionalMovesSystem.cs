@@ -3,7 +3,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.A
     using System;
     using System.Collections.Generic;
     using Common;
-    using Component.Leveling;
     using Component.StateFeature.Moves;
     using Entitas;
     using JetBrains.Annotations;

@@ -9,6 +9,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.A
     using Component.StateFeature.Action;
     using Entitas;
     using JetBrains.Annotations;
+    using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
     
     /// <summary>
     /// Marks the animation entity named by an EarlyUnlockAnimation action for early unlock, then

@@ -5,7 +5,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.B
     using Common;
     using Build;
     using Component.GameFeature.Replace;
-    using Component.InputFeature.SwapInput;
     using Entitas;
     using JetBrains.Annotations;
     

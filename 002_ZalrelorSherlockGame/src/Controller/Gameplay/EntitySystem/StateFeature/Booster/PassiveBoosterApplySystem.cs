@@ -1,5 +1,6 @@
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.Booster
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
     using System;
     using Component.GameFeature.Combo;
     using Component.GameFeature.Replace;

@@ -4,6 +4,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.B
     using System.Collections.Generic;
     using Common;
     using Component;
+    using Entitas;
     using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
     using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
     using Zalrelor.Sherlock.Support.Random;

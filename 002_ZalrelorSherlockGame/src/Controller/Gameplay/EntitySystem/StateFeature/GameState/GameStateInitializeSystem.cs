@@ -1,10 +1,10 @@
 using System;
 using Entitas;
-using Zalrelor.Sherlock.Game.Component.Util;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.GameState
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
     using Component;
 
     /// <summary>
@@ -22,7 +22,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.G
         public void Initialize()
         {
             var ent = _stateContext.CreateEntity();
-            ent.AddGameState(Gameplay.GameState.Starting, Gameplay.GameState.None);
+            ent.AddGameState(GameState.Starting, GameState.None);
         }
     }
 }

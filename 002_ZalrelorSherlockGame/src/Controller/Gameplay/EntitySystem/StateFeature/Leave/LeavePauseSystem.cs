@@ -4,6 +4,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.Leave
 {
+    using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
+
     /// <summary>
     /// Each frame, while the game state is Leave, sets gameplay pause; it never clears the pause.
     /// </summary>
@@ -21,7 +23,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.L
         public void Execute()
         {
             var context = _stateContext;
-            if (context.IsGameStateOneOf(Gameplay.GameState.Leave) && !context.isGameplayPause)
+            if (context.IsGameStateOneOf(GameState.Leave) && !context.isGameplayPause)
                 context.isGameplayPause = true;
         }
     }

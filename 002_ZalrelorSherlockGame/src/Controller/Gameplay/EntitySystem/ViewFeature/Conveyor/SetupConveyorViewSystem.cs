@@ -4,7 +4,6 @@ using Entitas;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Conveyor;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Resources;
@@ -14,6 +13,7 @@ using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Conveyor
 {
+    using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
     using GameEntities = List<GameEntity>;
 
     /// <summary>

@@ -8,7 +8,6 @@ using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.Feature.Combo;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.Util;
@@ -17,6 +16,8 @@ using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Destroy
 {
+    using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
     /// <summary>
     /// Builds animation entities for line and rainbow combo destruction.
     /// </summary>
@@ -121,7 +122,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.De
                 // A second entity waits for the orb's Hit event and holds the element lock until
                 // then, tied to the hit intent.
                 var delayUntilHitAnimation
-                    = animationFactory.CreateWaitForEvent(orbAnimation, AnimatedViewEvents.Hit);
+                    = animationFactory.CreateWaitForEvent(orbAnimation, AnimationEventId.HIT);
                 animationsEntity = animationContext.CreateEntity();
                 animationsEntity.AddAnimation(
                     animationId

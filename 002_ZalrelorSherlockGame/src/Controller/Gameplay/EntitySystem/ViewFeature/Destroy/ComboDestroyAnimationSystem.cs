@@ -17,6 +17,8 @@ using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Destroy
 {
+    using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
     /// <summary>
     /// Creates destroy animations for activated, collected non-super combos: rainbow, line, or
     /// radial as fallback.
@@ -265,7 +267,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.De
                     = LINE_EXPLOSION_WAVE_START_DELAY_SECONDS + distance * EXPLOSION_WAVE_ACTIVATE_TIME_SECONDS;
 
                 // The delay is counted from the combo view's Destroyed event.
-                var destroyAnimation = animationFactory.CreateDelay(animatedView, AnimatedViewEvents.Destroyed, frameOffset);
+                var destroyAnimation = animationFactory.CreateDelay(animatedView, AnimationEventId.DESTROYED, frameOffset);
 
                 var animationsEntity = animationContext.CreateEntity();
                 // Locks the hit element until its delay finishes, tied to the hit intent entity.

@@ -12,6 +12,8 @@ using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Destroy
 {
+    using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
     /// <summary>
     /// Plays a radial destroy effect where an applied hit matches a processed radial explosion-wave
     /// intent.

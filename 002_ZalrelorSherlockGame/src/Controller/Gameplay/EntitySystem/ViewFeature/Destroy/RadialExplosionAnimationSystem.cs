@@ -13,6 +13,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Destroy
 {
+    using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
     /// <summary>
     /// Queues a delayed wave of effects around a radial hit or super combo explosion, and links
     /// each affected piece to its pending hit intent.
@@ -148,7 +150,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.De
                     }
                 }
 
-                ISequenceAnimation delay = null;
+                IAnimation delay = null;
                 // An optional parameter entity supplies a delay that runs before the whole wave;
                 // it is consumed by marking it destroyed.
                 var radialParamEntity = animationContext.GetEntityWithRadialExplosionAnimationParam(sourceId);

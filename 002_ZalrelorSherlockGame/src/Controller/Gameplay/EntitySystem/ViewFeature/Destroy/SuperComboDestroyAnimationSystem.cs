@@ -9,8 +9,6 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.SuperCombo;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Action;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Explode;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.HitIntent;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.SuperCombo;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.Action;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
@@ -18,6 +16,8 @@ using Zalrelor.Sherlock.Game.View.Animation;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Destroy
 {
+    using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
     /// <summary>
     /// Анимация уничтожения элементов при срабатывании суперкомбо.
     /// </summary>
@@ -261,7 +261,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.De
                 {
                     // Направление - Горизонтальное
                     var thickness = comboType == SuperComboType.LineBomb ? 3 : 3;
-                    var sound = comboType == SuperComboType.LineDynamite ? SoundEffect.SuperComboLineDynamiteVertical : SoundEffect.SuperComboLineBombVertical;
+                    var sound = comboType == SuperComboType.LineDynamite ? SoundEffect.SuperComboLineDynamiteApply : SoundEffect.SuperComboLineBombApply;
                     CreateLineSuperComboAnimation(animationFactory, animationContext, null,
                         animatedView, position, blockPositions, Axis2D.Horizontal, gameIdsForLock, thickness, sound);
 

@@ -14,6 +14,8 @@ using Zalrelor.Sherlock.Game.View.Animation;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fall
 {
+    using Tween = DG.Tweening.Tween;
+
     /// <summary>
     /// Plays fall animations, staggering those in the same column so each starts after the previous
     /// one in that column.

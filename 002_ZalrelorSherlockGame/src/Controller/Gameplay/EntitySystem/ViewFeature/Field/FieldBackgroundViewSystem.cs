@@ -7,6 +7,8 @@ using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Field
 {
+  using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
   /// <summary>
   /// Rebuilds the field background from the field size and the space cells, at start and whenever
   /// the field structure changes.

@@ -14,6 +14,8 @@ using ITask = Zalrelor.UnityCoreLib.Task.ITask<object>;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Finish
 {
+  using Position = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Position;
+
   /// <summary>
   /// Opens the level-complete window for a bonus-activation intent, forwards bonus coins to it, and
   /// drives the finish state from RequestComplete to Ready to PendingLeave.

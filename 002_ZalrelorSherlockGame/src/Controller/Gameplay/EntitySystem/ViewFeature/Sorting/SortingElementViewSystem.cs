@@ -1,10 +1,6 @@
 using System;
 using Entitas;
 using Zalrelor.Sherlock.Game.Component.Manager;
-using Zalrelor.Sherlock.Game.Component.Logger;
-using Zalrelor.Sherlock.Game.Controller.Logger;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Mergeable;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Position;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using JetBrains.Annotations;
 
@@ -68,18 +64,18 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.So
                     // Index is inverted so lower-structure elements with a smaller index draw on
                     // top. Index 0 gives order 32767, index 5 gives 32762. Upper structure keeps
                     // direct order.
-                    sortingIndex = 32767 - entity.structureLowerPosition.index;
+                    sortingIndex = 32767 - (int) entity.structureLowerPosition.index;
                 } else if (entity.hasStructureUpperPosition) {
                     layerName = "Gameplay - Structure - Upper - Elements";
-                    sortingIndex = entity.structureUpperPosition.index;
+                    sortingIndex = (int) entity.structureUpperPosition.index;
                 }
             } else if (entity.hasSubstrateLayer) {
                 layerName = "Gameplay - Substrate - Elements";
                 // Substrate is inverted the same way; cover uses the index directly.
-                sortingIndex = 32767 - entity.substrateLayer.index;
+                sortingIndex = 32767 - (int) entity.substrateLayer.index;
             } else if (entity.hasCoverLayer) {
                 layerName = "Gameplay - Cover - Elements";
-                sortingIndex = entity.coverLayer.index;
+                sortingIndex = (int) entity.coverLayer.index;
             } else {
                 layerName = "Gameplay - MainLayer - Elements";
                 sortingIndex = 1;

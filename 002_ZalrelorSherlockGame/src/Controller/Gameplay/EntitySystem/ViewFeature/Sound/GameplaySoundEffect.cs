@@ -1,6 +1,5 @@
 using System;
 using Zalrelor.Sherlock.Game.Controller.Audio;
-using Zalrelor.Sherlock.Game.Controller.Core.Task;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.UnityCoreLib.Core.Error;
 using Zalrelor.UnityCoreLib.Task;

@@ -1,7 +1,5 @@
 using System;
 using Entitas;
-using Zalrelor.Sherlock.Game.Component.Logger;
-using Zalrelor.Sherlock.Game.Controller.Logger;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Sound {

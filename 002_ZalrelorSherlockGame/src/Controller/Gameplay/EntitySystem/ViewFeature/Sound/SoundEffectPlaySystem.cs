@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
-using Zalrelor.Sherlock.Game.Component.Logger;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
-using Zalrelor.Sherlock.Game.Controller.Logger;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.UnityCoreLib.Core.Error;

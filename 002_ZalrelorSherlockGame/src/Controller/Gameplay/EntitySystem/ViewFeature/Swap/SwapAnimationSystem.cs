@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
-using Zalrelor.Sherlock.Game.Component.Logger;
 using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Swap;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.Common;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
-using Zalrelor.Sherlock.Game.Controller.Logger;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Visual.Animation;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.SuperCombo;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
 using Zalrelor.Sherlock.Game.Model.Gameplay;

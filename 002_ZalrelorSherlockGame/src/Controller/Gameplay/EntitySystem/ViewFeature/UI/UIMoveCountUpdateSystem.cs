@@ -4,7 +4,7 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Moves;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.View.UI.Panel.GameScreen.GamePanel;
 using JetBrains.Annotations;
-using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.GameState.GameState;
+using GameState = Zalrelor.Sherlock.Game.Controller.Gameplay.GameState;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.UI
 {

@@ -1,10 +1,7 @@
 using System;
 using Entitas;
-using Zalrelor.Sherlock.Game.Component.Logger;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
-using Zalrelor.Sherlock.Game.Controller.Logger;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.UI;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Event;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.UI {

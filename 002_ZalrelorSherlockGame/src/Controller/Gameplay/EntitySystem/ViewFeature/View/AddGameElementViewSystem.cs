@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using Entitas;
 using Zalrelor.Sherlock.Game.Component.Gameplay.Elements;
 using Zalrelor.Sherlock.Game.Component.Manager;
-using Zalrelor.Sherlock.Game.Component.View.Visual;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Movement;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
-using Zalrelor.Sherlock.Game.Controller.Support.Extension;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
@@ -189,8 +186,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Vi
                         var lineCombo = gameEntity.lineCombo;
                         // Horizontal line combos point east and vertical ones point north.
                         var dir = lineCombo.effectAxis == Axis2D.Horizontal
-                            ? Direction2D.East
-                            : Direction2D.North;
+                            ? Direction2D.Right
+                            : Direction2D.Top;
 
                         viewEntity.AddViewRotation(new UnityEngine.Vector3(0, 0, dir.GetAngleDegrees()));
                     }

@@ -16,7 +16,6 @@ using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.UnityCoreLib.Task;
 using JetBrains.Annotations;
 using UnityEngine;
-using Component = Zalrelor.Sherlock.Game.Controller.Gameplay.Component.Component;
 
 namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line
 {
@@ -357,7 +356,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line
                 effect = this._gameplayViewFactory
                              .GetAnimationView<IGameplayAnimatedView>(
                                  Asset.GameplayAnimation(Game.Controller.Gameplay.Component.GameFeature.Animation.AnimationId
-                                                            .LineComboAnimation), _fieldView.animationContainer);
+                                                            .LineComboAnimation), _fieldView.animationContainer, Vector3.zero);
             }
             else
             {
@@ -387,7 +386,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line
                 resultOrder = (int) sortingOrder.Value;
             }
 
-            _objectManager.SetSortingGroup(effect, sortingLayer:_sortingLayer ?? "Gameplay - Animations", sortingOrder: resultOrder);
+            _objectManager.SetSortingGroup(effect, sortingLayerName:_sortingLayer ?? "Gameplay - Animations", sortingOrder: resultOrder);
 
             return effect;
         }
@@ -420,8 +419,8 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line
             // Smoke alternates between left and right variants. Every second pair is also flipped
             // vertically, giving the cycle L, R, L flipped, R flipped.
             var effect = (LineComboAnimationEffect) (_countSmokes % 2 == 0
-                                                        ? LineComboAnimationEffect.SmokeLeft
-                                                        : LineComboAnimationEffect.SmokeRight);
+                                                        ? LineComboAnimationEffect.Smoke1
+                                                        : LineComboAnimationEffect.Smoke2);
             var scaleY = _countSmokes % 4 > 1 ? -1 : 1;
             // The counter advances even when the puff is off screen, so the pattern stays tied to
             // distance.

@@ -1,10 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.Controller.View.UI.Panel.GameScreen;
 using Zalrelor.Sherlock.Game.Model;
 using Zalrelor.Sherlock.Game.Model.Booster;
-using Zalrelor.Sherlock.Game.Model.Common;
 using Zalrelor.Sherlock.Game.Model.Goal;
 using Zalrelor.Sherlock.Game.Model.Player.Inventory;
 using Zalrelor.Sherlock.Game.View.Component.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Entitas;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Match.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Support.Extension;

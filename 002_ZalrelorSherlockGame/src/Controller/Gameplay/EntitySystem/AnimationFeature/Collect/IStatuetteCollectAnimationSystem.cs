@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeature.Collect
+{
+    /// <summary>
+    /// The system that GoalStatuetteCollectAnimationSystem implements, as the factories return it.
+    /// </summary>
+    public interface IStatuetteCollectAnimationSystem : IExecuteSystem
+    {
+    }
+}

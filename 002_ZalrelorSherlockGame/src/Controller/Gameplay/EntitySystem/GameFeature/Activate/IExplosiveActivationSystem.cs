@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Activate
+{
+    /// <summary>
+    /// The system that ExplosiveActivationSystem implements, as the factories return it.
+    /// </summary>
+    public interface IExplosiveActivationSystem : IReactiveSystem
+    {
+    }
+}

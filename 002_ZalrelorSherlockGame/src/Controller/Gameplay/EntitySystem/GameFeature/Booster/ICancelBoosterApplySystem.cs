@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Booster
+{
+    /// <summary>
+    /// The system that CancelBoosterApplySystem implements, as the factories return it.
+    /// </summary>
+    public interface ICancelBoosterApplySystem : IReactiveSystem
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Conveyor
+{
+    /// <summary>
+    /// The system that ConveyorStartVerifySystem implements, as the factories return it.
+    /// </summary>
+    public interface IConveyorStartVerifySystem : IExecuteSystem
+    {
+    }
+}

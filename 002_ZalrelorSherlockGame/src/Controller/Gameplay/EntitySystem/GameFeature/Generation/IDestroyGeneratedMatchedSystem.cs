@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Generation
+{
+	/// <summary>
+	/// The system that DestroyGeneratedMatchedSystem implements, as the factories return it.
+	/// </summary>
+	public interface IDestroyGeneratedMatchedSystem : IExecuteSystem
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Goal
+{
+	/// <summary>
+	/// The system that GoalHandlerSystem implements, as the factories return it.
+	/// </summary>
+	public interface IGoalHandlerSystem : IReactiveSystem
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.View
+{
+    /// <summary>
+    /// The system that RemoveViewLockSystem implements, as the factories return it.
+    /// </summary>
+    public interface IRemoveViewLockSystem : IInitializeSystem, ITearDownSystem
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.Bonus
+{
+    /// <summary>
+    /// The system that ApplyBonusLockSystem implements, as the factories return it.
+    /// </summary>
+    public interface IApplyBonusLockSystem : ITearDownSystem
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.GameState
+{
+    /// <summary>
+    /// The system that GameStateInitializeSystem implements, as the factories return it.
+    /// </summary>
+    public interface IGameStateInitializeSystem : IInitializeSystem
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Entitas;
+
+namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Finish
+{
+    /// <summary>
+    /// The system that LevelCompletedChangeStateLockSystem implements, as the factories return it.
+    /// </summary>
+    public interface ILevelCompletedChangeStateLockSystem : IInitializeSystem, ITearDownSystem
+    {
+    }
+}

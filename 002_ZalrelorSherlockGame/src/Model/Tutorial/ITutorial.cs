@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Game.Model.Tutorial
+{
+    /// <summary>
+    /// Модель Tutorial.
+    /// </summary>
+    public interface ITutorial : IModel
+    {
+    }
+}

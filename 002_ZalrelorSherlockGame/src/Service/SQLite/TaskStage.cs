@@ -1,0 +1,11 @@
+namespace Zalrelor.Sherlock.Game.Service.SQLite
+{
+    /// <summary>
+    /// Stage of a service task that failed, used as its error code.
+    /// </summary>
+    public enum TaskStage
+    {
+        loadData = 1,
+        writeData = 2
+    }
+}

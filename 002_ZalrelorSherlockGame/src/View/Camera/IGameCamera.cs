@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Game.View.Camera
+{
+    /// <summary>
+    /// Камера игрового экрана.
+    /// </summary>
+    public interface IGameCamera : ICameraDisplay
+    {
+    }
+}

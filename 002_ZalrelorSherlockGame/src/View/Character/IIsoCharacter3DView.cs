@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Game.View.Character
+{
+    /// <summary>
+    /// Изометрический персонаж с анимациями Mecanim.
+    /// </summary>
+    public interface IIsoCharacter3DView : IIsoCharacterView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Game.View.UI.Control
+{
+    /// <summary>
+    /// Группа переключателей, из которых включен только один.
+    /// </summary>
+    public interface IToggleGroupBehaviour : IBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Game.View.UI
+{
+    /// <summary>
+    /// Представление, объединяющее группу ui элементов.
+    /// </summary>
+    public interface IGroupView : IUIComponentView
+    {
+    }
+}

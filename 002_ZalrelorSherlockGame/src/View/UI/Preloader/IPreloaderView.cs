@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Game.View.UI.Preloader
+{
+    /// <summary>
+    /// Экран загрузки.
+    /// </summary>
+    public interface IPreloaderView : IGroupView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zalrelor.Sherlock.Debug.Logging
+{
+    /// <summary>
+    /// Records the entity events of the game contexts.
+    /// </summary>
+    public interface IEventLogger
+    {
+    }
+}

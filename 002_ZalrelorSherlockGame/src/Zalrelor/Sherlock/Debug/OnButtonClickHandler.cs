@@ -1,0 +1,7 @@
+namespace Zalrelor.Sherlock.Debug
+{
+    /// <summary>
+    /// Click handler of a debug button.
+    /// </summary>
+    public delegate void OnButtonClickHandler();
+}

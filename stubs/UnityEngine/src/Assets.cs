@@ -1,0 +1,245 @@
+// Stands in for the Unity engine (Resources, AssetBundle, TextAsset, ScriptableObject): a plain replacement that lets the project's code run outside Unity.
+//
+// Assets are plain files. Resources.Load reads them from Application.dataPath/Resources (see Application.cs);
+// the path names a file without its extension, as in Unity. An asset bundle is a folder (or a zip file) of
+// such files, named by their path inside it, with or without extension, or by file name alone; a bundle
+// holding only scene files (*.unity) is a scene bundle. A bundle's AssetBundleManifest is a text file
+// "AssetBundleManifest" in it, one bundle name a line.
+// What a file becomes depends on the type asked for: TextAsset (text and bytes), Texture2D and Sprite (size
+// from a PNG header, else a blank 1x1), AudioClip (length from a WAV header), a ScriptableObject (fields from
+// the file's JSON), other assets a blank placeholder with the file's name. Prefab contents are not written:
+// a "*.prefab" file (its contents are not read) loads as a blank prefab object of that name, carrying the
+// component asked for; any other file asked for as a GameObject or component is not found (null).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        private readonly byte[] _bytes;
+
+        public TextAsset(string text)
+        {
+            _bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
+        }
+
+        internal TextAsset(byte[] bytes)
+        {
+            _bytes = bytes ?? new byte[0];
+        }
+
+        public string text =>
+            _bytes.Length >= 3 && _bytes[0] == 0xEF && _bytes[1] == 0xBB && _bytes[2] == 0xBF
+                ? Encoding.UTF8.GetString(_bytes, 3, _bytes.Length - 3)
+                : Encoding.UTF8.GetString(_bytes);
+
+        public byte[] bytes => (byte[])_bytes.Clone();
+
+        public override string ToString() => text;
+    }
+
+    public class ScriptableObject : Object
+    {
+    }
+
+    /// <summary>Turns file contents into the asset type asked for.</summary>
+    internal static class AssetFiles
+    {
+        private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        private static GameObject _prefabRoot;
+
+        /// <summary>
+        /// The blank prefab for a file, made once. Prefabs wait under an inactive root that scene loads keep,
+        /// so they never run; Instantiate makes active copies.
+        /// </summary>
+        internal static Object Prefab(Type type, string key, string name)
+        {
+            if (!prefabs.TryGetValue(key, out var prefab) || !Object.IsAlive(prefab))
+            {
+                if (!Object.IsAlive(_prefabRoot))
+                {
+                    _prefabRoot = new GameObject("PrefabAssets");
+                    _prefabRoot.SetActive(false);
+                    Object.DontDestroyOnLoad(_prefabRoot);
+                }
+                prefab = new GameObject(name);
+                prefab.transform.SetParent(_prefabRoot.transform, false);
+                prefabs[key] = prefab;
+            }
+            if (type == typeof(GameObject)) return prefab;
+            if (type.IsAbstract || type.IsInterface) return prefab.GetComponent(type);
+            return prefab.GetComponent(type) ?? prefab.AddComponent(type);
+        }
+
+        internal static Object Create(Type type, string name, Func<byte[]> read, string key)
+        {
+            if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && key.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
+                return Prefab(type, key, name);
+            if (type == typeof(Object) || type == typeof(TextAsset)) return new TextAsset(read()) { name = name };
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return Texture(name, read());
+            if (type == typeof(Sprite))
+            {
+                var texture = Texture(name, read());
+                var sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                sprite.name = name;
+                return sprite;
+            }
+            if (type == typeof(AudioClip)) return AudioClip.FromBytes(name, read());
+            if (type == typeof(AssetBundleManifest)) return AssetBundleManifest.Parse(Encoding.UTF8.GetString(read()));
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface) return null;
+            try
+            {
+                var asset = (Object)Activator.CreateInstance(type, true);
+                if (asset is ScriptableObject) JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(read()), asset);
+                asset.name = name;
+                return asset;
+            }
+            catch (MissingMethodException)
+            {
+                return null;
+            }
+        }
+
+        private static Texture2D Texture(string name, byte[] data)
+        {
+            var texture = new Texture2D(1, 1) { name = name };
+            texture.LoadImage(data);
+            return texture;
+        }
+
+        internal static string WithoutExtension(string path)
+        {
+            var slash = path.LastIndexOf('/');
+            var dot = path.LastIndexOf('.');
+            return dot > slash + 1 ? path.Substring(0, dot) : path;
+        }
+    }
+
+    public static class Resources
+    {
+        /// <summary>The file under the Resources folder whose path without extension is path.</summary>
+        private static string FindFile(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            var normalized = path.Replace('\\', '/').Trim('/');
+            var directory = Path.GetDirectoryName(Path.Combine(Application.resourcesPath, normalized));
+            var fileName = Path.GetFileName(normalized);
+            if (directory == null || !Directory.Exists(directory)) return null;
+            return Directory.GetFiles(directory)
+                .Where(f => Path.GetFileNameWithoutExtension(f) == fileName || Path.GetFileName(f) == fileName)
+                .OrderBy(f => f, StringComparer.Ordinal)
+                .FirstOrDefault();
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            var file = FindFile(path);
+            return file == null ? null : (T)AssetFiles.Create(typeof(T), Path.GetFileNameWithoutExtension(file), () => File.ReadAllBytes(file), file);
+        }
+
+        /// <summary>Every object of the type, active or not (assets are not tracked).</summary>
+        public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindAll(type, true);
+
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object => (T[])FindObjectsOfTypeAll(typeof(T));
+    }
+
+    public class AssetBundleManifest : Object
+    {
+        private string[] _bundles = new string[0];
+
+        internal static AssetBundleManifest Parse(string text) => new AssetBundleManifest
+        {
+            name = "AssetBundleManifest",
+            _bundles = text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray()
+        };
+
+        public string[] GetAllAssetBundles() => (string[])_bundles.Clone();
+    }
+
+    /// <summary>A bundle of asset files: a folder, or a zip archive.</summary>
+    public sealed class AssetBundle : Object
+    {
+        /// <summary>Asset path inside the bundle ("a/b.png") and how to read it.</summary>
+        private readonly Dictionary<string, Func<byte[]>> _entries = new Dictionary<string, Func<byte[]>>(StringComparer.OrdinalIgnoreCase);
+
+        public bool isStreamedSceneAssetBundle =>
+            _entries.Count > 0 && _entries.Keys.All(k => k.EndsWith(".unity", StringComparison.OrdinalIgnoreCase));
+
+        internal static AssetBundle LoadFromFolder(string path)
+        {
+            var bundle = new AssetBundle { name = Path.GetFileName(path.TrimEnd('/', '\\')) };
+            foreach (var file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
+            {
+                bundle._entries[Path.GetRelativePath(path, file).Replace('\\', '/')] = () => File.ReadAllBytes(file);
+            }
+            return bundle;
+        }
+
+        internal static AssetBundle FromZip(string name, byte[] data)
+        {
+            try
+            {
+                var bundle = new AssetBundle { name = name };
+                using (var archive = new ZipArchive(new MemoryStream(data), ZipArchiveMode.Read))
+                {
+                    foreach (var entry in archive.Entries.Where(e => !string.IsNullOrEmpty(e.Name)))
+                    {
+                        using (var stream = entry.Open())
+                        using (var copy = new MemoryStream())
+                        {
+                            stream.CopyTo(copy);
+                            var bytes = copy.ToArray();
+                            bundle._entries[entry.FullName.Replace('\\', '/')] = () => bytes;
+                        }
+                    }
+                }
+                return bundle;
+            }
+            catch (InvalidDataException)
+            {
+                Debug.LogError($"Failed to read data for the AssetBundle '{name}'.");
+                return null;
+            }
+        }
+
+        private string Find(string assetName)
+        {
+            if (string.IsNullOrEmpty(assetName)) return null;
+            var wanted = assetName.Replace('\\', '/').Trim('/');
+            foreach (var match in new Func<string, bool>[]
+                     {
+                         k => string.Equals(k, wanted, StringComparison.OrdinalIgnoreCase),
+                         k => string.Equals(AssetFiles.WithoutExtension(k), wanted, StringComparison.OrdinalIgnoreCase),
+                         k => k.EndsWith("/" + wanted, StringComparison.OrdinalIgnoreCase),
+                         k => AssetFiles.WithoutExtension(k).EndsWith("/" + wanted, StringComparison.OrdinalIgnoreCase)
+                     })
+            {
+                var found = _entries.Keys.Where(match).OrderBy(k => k.Length).ThenBy(k => k, StringComparer.Ordinal).FirstOrDefault();
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public bool Contains(string name) => Find(name) != null;
+
+        public T LoadAsset<T>(string name) where T : Object
+        {
+            if (!IsAlive(this)) return null;
+            var key = Find(name);
+            return key == null ? null : (T)AssetFiles.Create(typeof(T), Path.GetFileNameWithoutExtension(key), _entries[key], GetInstanceID() + ":" + key);
+        }
+
+        public T[] LoadAssetWithSubAssets<T>(string name) where T : Object
+        {
+            var asset = LoadAsset<T>(name);
+            return asset == null ? new T[0] : new[] { asset };
+        }
+
+        public void Unload(bool unloadAllLoadedObjects) => isDestroyed = true;
+    }
+}

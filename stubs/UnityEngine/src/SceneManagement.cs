@@ -1,0 +1,159 @@
+// Stands in for the Unity engine (UnityEngine.SceneManagement): a plain replacement that lets the project's code run outside Unity.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    /// <summary>A loaded scene. Scenes hold no content of their own here: a loaded scene starts empty.</summary>
+    public struct Scene : IEquatable<Scene>
+    {
+        internal readonly int handleValue;
+
+        internal Scene(int handle)
+        {
+            handleValue = handle;
+        }
+
+        public int handle => handleValue;
+        public string name => SceneManager.Info(this)?.name;
+        public string path => SceneManager.Info(this)?.path;
+        public bool IsValid() => SceneManager.Info(this) != null;
+
+        public static bool operator ==(Scene lhs, Scene rhs) => lhs.handleValue == rhs.handleValue;
+        public static bool operator !=(Scene lhs, Scene rhs) => lhs.handleValue != rhs.handleValue;
+        public bool Equals(Scene other) => handleValue == other.handleValue;
+        public override bool Equals(object other) => other is Scene s && Equals(s);
+        public override int GetHashCode() => handleValue;
+    }
+
+    /// <summary>
+    /// Loads scenes by name as empty scenes. Single mode destroys the root objects of the loaded scenes (except
+    /// those kept by DontDestroyOnLoad); the Async variants finish in the next frame.
+    /// </summary>
+    public static class SceneManager
+    {
+        internal sealed class SceneInfo
+        {
+            public string name;
+            public string path;
+            public int buildIndex;
+            public bool loaded;
+        }
+
+        private static readonly Dictionary<int, SceneInfo> scenes = new Dictionary<int, SceneInfo>();
+        private static readonly List<int> loadOrder = new List<int>();
+        private static int _nextHandle = 1;
+        private static Scene _active;
+        private static Scene _dontDestroyOnLoad;
+
+        public static event Action<Scene, Scene> activeSceneChanged;
+
+        internal static SceneInfo Info(Scene scene) => scenes.TryGetValue(scene.handleValue, out var info) ? info : null;
+
+        private static Scene NewScene(string name, int buildIndex, bool listed)
+        {
+            var scene = new Scene(_nextHandle++);
+            scenes[scene.handleValue] = new SceneInfo
+            {
+                name = name,
+                path = "Assets/Scenes/" + name + ".unity",
+                buildIndex = buildIndex,
+                loaded = true
+            };
+            if (listed) loadOrder.Add(scene.handleValue);
+            return scene;
+        }
+
+        private static void EnsureStarted()
+        {
+            if (_active.handleValue != 0) return;
+            _active = NewScene("Main", 0, true);
+        }
+
+        internal static Scene dontDestroyOnLoadScene
+        {
+            get
+            {
+                if (_dontDestroyOnLoad.handleValue == 0) _dontDestroyOnLoad = NewScene("DontDestroyOnLoad", -1, false);
+                return _dontDestroyOnLoad;
+            }
+        }
+
+        public static int sceneCount
+        {
+            get
+            {
+                EnsureStarted();
+                return loadOrder.Count;
+            }
+        }
+
+        public static Scene GetActiveScene()
+        {
+            EnsureStarted();
+            return _active;
+        }
+
+        private static string NameOf(string sceneName)
+        {
+            var name = sceneName ?? string.Empty;
+            var slash = name.LastIndexOfAny(new[] { '/', '\\' });
+            if (slash >= 0) name = name.Substring(slash + 1);
+            if (name.EndsWith(".unity", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 6);
+            return name;
+        }
+
+        private static Scene Load(string sceneName, int buildIndex, LoadSceneMode mode)
+        {
+            EnsureStarted();
+            var scene = NewScene(NameOf(sceneName), buildIndex, true);
+            var old = _active;
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (var handle in loadOrder.ToArray())
+                {
+                    if (handle == scene.handleValue) continue;
+                    UnloadNow(new Scene(handle));
+                }
+                _active = scene;
+            }
+            if (mode == LoadSceneMode.Single && old != scene) activeSceneChanged?.Invoke(old, scene);
+            return scene;
+        }
+
+        private static void UnloadNow(Scene scene)
+        {
+            Engine.DestroyScene(scene);
+            loadOrder.Remove(scene.handleValue);
+            if (scenes.TryGetValue(scene.handleValue, out var info)) info.loaded = false;
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) =>
+            LoadLater(() => Load(sceneName, -1, mode));
+
+        /// <summary>The load happens in a later frame, once allowSceneActivation is true.</summary>
+        private static AsyncOperation LoadLater(Action load)
+        {
+            AsyncOperation operation = null;
+            operation = new AsyncOperation(() =>
+            {
+                if (!operation.allowSceneActivation)
+                {
+                    operation.progress = 0.9f;
+                    return false;
+                }
+                load();
+                return true;
+            });
+            return operation;
+        }
+
+    }
+}
