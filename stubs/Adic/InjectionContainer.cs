@@ -1,6 +1,6 @@
 // Stand-in for the container of the Adic dependency-injection library: a small working
 // replacement written from the calls that the game makes on it. Classes are created through
-// their public constructor with the most parameters, each parameter resolved from the container.
+// their public constructor with the fewest parameters, each parameter resolved from the container.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,7 +90,7 @@ namespace Adic
                 throw new InvalidOperationException($"Can't create an instance of {type}");
 
             var constructor = type.GetConstructors(BindingFlags.Public | BindingFlags.Instance)
-                .OrderByDescending(c => c.GetParameters().Length)
+                .OrderBy(c => c.GetParameters().Length)
                 .FirstOrDefault();
             if (constructor == null)
                 throw new InvalidOperationException($"{type} has no public constructor");

@@ -2,9 +2,10 @@
 //
 // Folders: every path is under the folder named by the environment variable SHERLOCK_UNITY_ROOT
 // (default: <local application data>/sherlock-unity, e.g. ~/.local/share/sherlock-unity):
-//   Application.dataPath            = <root>/Data
-//   Application.streamingAssetsPath = <root>/Data/StreamingAssets
-//   Resources.Load                  reads <root>/Data/Resources
+//   Application.dataPath            = <root>/Data, or the folder named by SHERLOCK_UNITY_DATA (the read-only data
+//                                     that ships with the game)
+//   Application.streamingAssetsPath = <data>/StreamingAssets
+//   Resources.Load                  reads <data>/Resources
 //   Application.persistentDataPath  = <root>/Persistent   (PlayerPrefs are kept there in PlayerPrefs.json)
 //   Application.temporaryCachePath  = <root>/Cache
 // The device the game believes it runs on: SHERLOCK_UNITY_PLATFORM (a RuntimePlatform name, default Android).
@@ -52,18 +53,28 @@ namespace UnityEngine
             }
         }
 
-        private static string Folder(params string[] parts)
+        /// <summary>The read-only data folder (environment variable SHERLOCK_UNITY_DATA, default &lt;root&gt;/Data).</summary>
+        private static string DataRootPath
         {
-            var path = Path.Combine(RootPath, Path.Combine(parts));
+            get
+            {
+                var data = Environment.GetEnvironmentVariable("SHERLOCK_UNITY_DATA");
+                return string.IsNullOrEmpty(data) ? Path.Combine(RootPath, "Data") : Path.GetFullPath(data);
+            }
+        }
+
+        private static string Folder(string root, params string[] parts)
+        {
+            var path = Path.Combine(root, Path.Combine(parts));
             Directory.CreateDirectory(path);
             return path;
         }
 
-        public static string dataPath => Folder("Data");
-        public static string streamingAssetsPath => Folder("Data", "StreamingAssets");
-        public static string persistentDataPath => Folder("Persistent");
-        public static string temporaryCachePath => Folder("Cache");
-        internal static string resourcesPath => Folder("Data", "Resources");
+        public static string dataPath => Folder(DataRootPath);
+        public static string streamingAssetsPath => Folder(DataRootPath, "StreamingAssets");
+        public static string persistentDataPath => Folder(RootPath, "Persistent");
+        public static string temporaryCachePath => Folder(RootPath, "Cache");
+        internal static string resourcesPath => Folder(DataRootPath, "Resources");
 
         /// <summary>The device the game believes it runs on (environment variable SHERLOCK_UNITY_PLATFORM, default Android).</summary>
         public static RuntimePlatform platform
