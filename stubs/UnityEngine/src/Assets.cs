@@ -8,8 +8,10 @@
 // What a file becomes depends on the type asked for: TextAsset (text and bytes), Texture2D and Sprite (size
 // from a PNG header, else a blank 1x1), AudioClip (length from a WAV header), a ScriptableObject (fields from
 // the file's JSON), other assets a blank placeholder with the file's name. Prefab contents are not written:
-// a "*.prefab" file (its contents are not read) loads as a blank prefab object of that name, carrying the
-// component asked for; any other file asked for as a GameObject or component is not found (null).
+// a "*.prefab" file loads as a blank prefab object of that name, carrying the components that the file names
+// (full type names, one a line; "#" starts a comment) and the component asked for; any other file asked for
+// as a GameObject or component is not found (null). Scenes are not written either: a "*.unity" file in a
+// loaded scene bundle names in the same way the components of a blank root object that the scene holds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,7 +59,7 @@ namespace UnityEngine
         /// The blank prefab for a file, made once. Prefabs wait under an inactive root that scene loads keep,
         /// so they never run; Instantiate makes active copies.
         /// </summary>
-        internal static Object Prefab(Type type, string key, string name)
+        internal static Object Prefab(Type type, string key, string name, Func<byte[]> read)
         {
             if (!prefabs.TryGetValue(key, out var prefab) || !Object.IsAlive(prefab))
             {
@@ -69,6 +71,7 @@ namespace UnityEngine
                 }
                 prefab = new GameObject(name);
                 prefab.transform.SetParent(_prefabRoot.transform, false);
+                AddNamedComponents(prefab, Encoding.UTF8.GetString(read()));
                 prefabs[key] = prefab;
             }
             if (type == typeof(GameObject)) return prefab;
@@ -76,10 +79,22 @@ namespace UnityEngine
             return prefab.GetComponent(type) ?? prefab.AddComponent(type);
         }
 
+        /// <summary>Adds the components that a placeholder text names: full type names, one a line, "#" starts a comment.</summary>
+        internal static void AddNamedComponents(GameObject go, string text)
+        {
+            foreach (var line in text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+            {
+                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(line))
+                    .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
+                if (type == null) Debug.LogError($"'{go.name}' names the component '{line}', which does not exist.");
+                else if (go.GetComponent(type) == null) go.AddComponent(type);
+            }
+        }
+
         internal static Object Create(Type type, string name, Func<byte[]> read, string key)
         {
             if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && key.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
-                return Prefab(type, key, name);
+                return Prefab(type, key, name, read);
             if (type == typeof(Object) || type == typeof(TextAsset)) return new TextAsset(read()) { name = name };
             if (type == typeof(Texture2D) || type == typeof(Texture)) return Texture(name, read());
             if (type == typeof(Sprite))
@@ -142,6 +157,16 @@ namespace UnityEngine
             return file == null ? null : (T)AssetFiles.Create(typeof(T), Path.GetFileNameWithoutExtension(file), () => File.ReadAllBytes(file), file);
         }
 
+        /// <summary>The files in the folder path under the Resources folder, as assets of the type (MoonSharp's script loader reads its scripts so).</summary>
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            var directory = Path.Combine(Application.resourcesPath, (path ?? string.Empty).Replace('\\', '/').Trim('/'));
+            if (!Directory.Exists(directory)) return new Object[0];
+            return Directory.GetFiles(directory).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => AssetFiles.Create(systemTypeInstance, Path.GetFileNameWithoutExtension(f), () => File.ReadAllBytes(f), f))
+                .Where(a => a != null).ToArray();
+        }
+
         /// <summary>Every object of the type, active or not (assets are not tracked).</summary>
         public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindAll(type, true);
 
@@ -167,6 +192,9 @@ namespace UnityEngine
         /// <summary>Asset path inside the bundle ("a/b.png") and how to read it.</summary>
         private readonly Dictionary<string, Func<byte[]>> _entries = new Dictionary<string, Func<byte[]>>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>The bundles loaded and not unloaded, searched for the placeholder of a scene being loaded.</summary>
+        private static readonly List<AssetBundle> loaded = new List<AssetBundle>();
+
         public bool isStreamedSceneAssetBundle =>
             _entries.Count > 0 && _entries.Keys.All(k => k.EndsWith(".unity", StringComparison.OrdinalIgnoreCase));
 
@@ -177,6 +205,7 @@ namespace UnityEngine
             {
                 bundle._entries[Path.GetRelativePath(path, file).Replace('\\', '/')] = () => File.ReadAllBytes(file);
             }
+            loaded.Add(bundle);
             return bundle;
         }
 
@@ -198,6 +227,7 @@ namespace UnityEngine
                         }
                     }
                 }
+                loaded.Add(bundle);
                 return bundle;
             }
             catch (InvalidDataException)
@@ -240,6 +270,21 @@ namespace UnityEngine
             return asset == null ? new T[0] : new[] { asset };
         }
 
-        public void Unload(bool unloadAllLoadedObjects) => isDestroyed = true;
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            isDestroyed = true;
+            loaded.Remove(this);
+        }
+
+        /// <summary>The text of the "&lt;sceneName&gt;.unity" file in a loaded scene bundle, null when there is none.</summary>
+        internal static string SceneText(string sceneName)
+        {
+            foreach (var bundle in loaded.Where(b => b.isStreamedSceneAssetBundle))
+            {
+                var key = bundle.Find(sceneName + ".unity");
+                if (key != null) return Encoding.UTF8.GetString(bundle._entries[key]());
+            }
+            return null;
+        }
     }
 }

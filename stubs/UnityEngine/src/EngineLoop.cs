@@ -14,7 +14,8 @@ namespace UnityEngine
     /// <summary>
     /// The frame loop. Each frame: Time advances by one step (1 / Application.targetFrameRate, or 1/60 when
     /// that is not positive, times Time.timeScale) without waiting for the wall clock; pending Start calls run;
-    /// then FixedUpdate, finished async operations, Update, coroutines waiting for null / seconds / operations,
+    /// then FixedUpdate, finished async operations, Update, coroutines waiting for null / seconds / operations, the
+    /// continuations of awaited tasks (MainThreadContext),
     /// LateUpdate, WaitForEndOfFrame coroutines, and finally the objects destroyed
     /// during the frame.
     /// </summary>
@@ -23,6 +24,7 @@ namespace UnityEngine
         /// <summary>Runs frameCount frames.</summary>
         public static void RunFrames(int frameCount)
         {
+            MainThreadContext.Install();
             for (var i = 0; i < frameCount; i++) Engine.Frame();
         }
     }
@@ -71,6 +73,7 @@ namespace UnityEngine
                 PollOperations();
                 ForEachBehaviour("Update");
                 Coroutines.ResumeAfterUpdate();
+                MainThreadContext.RunPosted();
                 ForEachBehaviour("LateUpdate");
                 Coroutines.ResumeEndOfFrame();
                 ProcessDestroyQueue(false);
@@ -196,7 +199,11 @@ namespace UnityEngine
 
         #region Objects and components
 
-        internal static void RegisterGameObject(GameObject go) => gameObjects.Add(go);
+        internal static void RegisterGameObject(GameObject go)
+        {
+            MainThreadContext.Install();
+            gameObjects.Add(go);
+        }
 
         internal static IEnumerable<GameObject> AllGameObjects() => gameObjects.Where(Object.IsAlive).ToArray();
 

@@ -124,8 +124,22 @@ namespace UnityEngine.SceneManagement
                 }
                 _active = scene;
             }
+            FillFromPlaceholder(scene);
             if (mode == LoadSceneMode.Single && old != scene) activeSceneChanged?.Invoke(old, scene);
             return scene;
+        }
+
+        /// <summary>
+        /// The scene's placeholder file in a loaded scene bundle names the components of the blank root object
+        /// (named after the scene) that the scene holds: one full type name a line, "#" starts a comment.
+        /// </summary>
+        private static void FillFromPlaceholder(Scene scene)
+        {
+            var text = AssetBundle.SceneText(scene.name);
+            if (string.IsNullOrWhiteSpace(text)) return;
+            var root = new GameObject(scene.name);
+            root.MoveToScene(scene);
+            AssetFiles.AddNamedComponents(root, text);
         }
 
         private static void UnloadNow(Scene scene)

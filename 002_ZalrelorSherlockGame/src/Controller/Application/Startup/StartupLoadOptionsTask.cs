@@ -25,7 +25,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
 
     protected override void DoExecute() {
       // The options come from generated static data, not from the database connection.
-      _optionsController.SetOptions(SQLiteOptionsGeneratedData.data);
+      var data = SQLiteOptionsGeneratedData.data;
+      // The setting SHERLOCK_ASSETS_BASE_URL (an environment variable) points the remote assets
+      // at another place, e.g. a folder on this machine; it must end with "/".
+      var assetsBaseUrl = Environment.GetEnvironmentVariable("SHERLOCK_ASSETS_BASE_URL");
+      if (!string.IsNullOrEmpty(assetsBaseUrl))
+        data.assetsBaseUrl = assetsBaseUrl;
+      _optionsController.SetOptions(data);
       base.Succeed();
     }
 

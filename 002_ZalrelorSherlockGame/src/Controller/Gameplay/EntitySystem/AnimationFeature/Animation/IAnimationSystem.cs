@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
     /// <summary>
     /// The system that AnimationSystem implements, as the factories return it.
     /// </summary>
-    public interface IAnimationSystem : IReactiveSystem
+    public interface IAnimationSystem : IReactiveSystem, IInitializeSystem, ITearDownSystem
     {
     }
 }

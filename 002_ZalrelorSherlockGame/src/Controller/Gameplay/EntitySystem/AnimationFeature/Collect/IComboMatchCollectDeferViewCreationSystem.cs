@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
     /// <summary>
     /// The system that ComboMatchCollectDeferViewCreationSystem implements, as the factories return it.
     /// </summary>
-    public interface IComboMatchCollectDeferViewCreationSystem : IReactiveSystem
+    public interface IComboMatchCollectDeferViewCreationSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
     /// <summary>
     /// The system that ShowFieldAnimationSystem implements, as the factories return it.
     /// </summary>
-    public interface IShowFieldAnimationSystem : IReactiveSystem
+    public interface IShowFieldAnimationSystem : IReactiveSystem, IInitializeSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Bo
     /// <summary>
     /// The system that CancelBoosterByStateSystem implements, as the factories return it.
     /// </summary>
-    public interface ICancelBoosterByStateSystem : IReactiveSystem
+    public interface ICancelBoosterByStateSystem : IReactiveSystem, ITearDownSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Fa
     /// <summary>
     /// The system that EntryFallSystem implements, as the factories return it.
     /// </summary>
-    public interface IEntryFallSystem : IReactiveSystem
+    public interface IEntryFallSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Ge
 	/// <summary>
 	/// The system that GenerationSystem implements, as the factories return it.
 	/// </summary>
-	public interface IGenerationSystem : IInitializeSystem, IExecuteSystem
+	public interface IGenerationSystem : IInitializeSystem, IExecuteSystem, ICleanupSystem
 	{
 	}
 }

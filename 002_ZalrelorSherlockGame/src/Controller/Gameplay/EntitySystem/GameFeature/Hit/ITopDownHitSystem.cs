@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Hi
     /// <summary>
     /// The system that TopDownHitSystem implements, as the factories return it.
     /// </summary>
-    public interface ITopDownHitSystem : IReactiveSystem
+    public interface ITopDownHitSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

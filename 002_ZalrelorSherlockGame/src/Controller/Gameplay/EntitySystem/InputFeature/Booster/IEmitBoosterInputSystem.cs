@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.InputFeature.B
     /// <summary>
     /// The system that EmitBoosterInputSystem implements, as the factories return it.
     /// </summary>
-    public interface IEmitBoosterInputSystem : IReactiveSystem
+    public interface IEmitBoosterInputSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.InputFeature.E
     /// <summary>
     /// The system that FieldOutsideEmitSystem implements, as the factories return it.
     /// </summary>
-    public interface IFieldOutsideEmitSystem : IReactiveSystem
+    public interface IFieldOutsideEmitSystem : IReactiveSystem, ICleanupSystem, ITearDownSystem
     {
     }
 }

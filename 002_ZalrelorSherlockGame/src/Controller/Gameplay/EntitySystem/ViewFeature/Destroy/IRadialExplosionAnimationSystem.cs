@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.De
     /// <summary>
     /// The system that RadialExplosionAnimationSystem implements, as the factories return it.
     /// </summary>
-    public interface IRadialExplosionAnimationSystem : IReactiveSystem
+    public interface IRadialExplosionAnimationSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

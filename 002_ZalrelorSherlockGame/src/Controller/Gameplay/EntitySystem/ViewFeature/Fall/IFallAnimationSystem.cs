@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fa
     /// <summary>
     /// The system that FallAnimationSystem implements, as the factories return it.
     /// </summary>
-    public interface IFallAnimationSystem : IReactiveSystem
+    public interface IFallAnimationSystem : IReactiveSystem, ITearDownSystem
     {
     }
 }

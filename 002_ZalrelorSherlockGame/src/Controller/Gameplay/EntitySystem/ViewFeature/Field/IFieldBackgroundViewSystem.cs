@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fi
     /// <summary>
     /// The system that FieldBackgroundViewSystem implements, as the factories return it.
     /// </summary>
-    public interface IFieldBackgroundViewSystem : IReactiveSystem
+    public interface IFieldBackgroundViewSystem : IReactiveSystem, IInitializeSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fi
     /// <summary>
     /// The system that FieldPositionSystem implements, as the factories return it.
     /// </summary>
-    public interface IFieldPositionSystem : IReactiveSystem
+    public interface IFieldPositionSystem : IReactiveSystem, IInitializeSystem
     {
     }
 }

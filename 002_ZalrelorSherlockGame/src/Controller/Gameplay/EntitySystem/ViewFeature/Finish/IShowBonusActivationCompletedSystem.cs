@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fi
     /// <summary>
     /// The system that ShowBonusActivationCompletedSystem implements, as the factories return it.
     /// </summary>
-    public interface IShowBonusActivationCompletedSystem : IReactiveSystem
+    public interface IShowBonusActivationCompletedSystem : IReactiveSystem, ITearDownSystem
     {
     }
 }

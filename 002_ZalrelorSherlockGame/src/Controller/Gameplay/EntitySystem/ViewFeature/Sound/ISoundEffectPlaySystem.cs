@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.So
     /// <summary>
     /// The system that SoundEffectPlaySystem implements, as the factories return it.
     /// </summary>
-    public interface ISoundEffectPlaySystem : IReactiveSystem
+    public interface ISoundEffectPlaySystem : IReactiveSystem, ITearDownSystem
     {
     }
 }

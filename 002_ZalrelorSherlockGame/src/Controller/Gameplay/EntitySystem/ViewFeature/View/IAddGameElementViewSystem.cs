@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Vi
     /// <summary>
     /// The system that AddGameElementViewSystem implements, as the factories return it.
     /// </summary>
-    public interface IAddGameElementViewSystem : IReactiveSystem
+    public interface IAddGameElementViewSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Ma
     /// <summary>
     /// The system that MatchComboSystem implements, as the factories return it.
     /// </summary>
-    public interface IMatchComboSystem : IReactiveSystem
+    public interface IMatchComboSystem : IReactiveSystem, ICleanupSystem
     {
     }
 }

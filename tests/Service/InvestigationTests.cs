@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using Sherlock.Tests.Controller;
+using Xunit;
+using Zalrelor.Sherlock.Game.Component.Manager.Time;
+using Zalrelor.Sherlock.Game.Controller.Time;
+using Zalrelor.Sherlock.Game.Model.Chapter;
+using Zalrelor.Sherlock.Game.Model.Investigation;
+
+namespace Sherlock.Tests.Service
+{
+    /// <summary>
+    /// The rules of missions that the game service's saved progress rests on: a mission follows its
+    /// actions, and missions open once those they depend on are completed.
+    /// </summary>
+    public class InvestigationTests
+    {
+        private static IMission Mission(ushort num, ushort[] dependencies, int actions)
+        {
+            var list = new IMissionAction[actions];
+            for (var i = 0; i < actions; i++)
+            {
+                list[i] = new MissionAction(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Fake<ITimerFactory>.New().Object,
+                    MissionActionType.Simple);
+            }
+
+            return new Mission(num, "mission " + num, dependencies, list, 1);
+        }
+
+        private static Investigation Investigation(byte maxMissionsAtOnce, params IMission[] missions)
+            => new Investigation(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Fake<IChapter>.New().Object, missions,
+                maxMissionsAtOnce);
+
+        [Fact]
+        public void CompletingLastActionCompletesMissionAndOpensThoseDependingOnIt()
+        {
+            var first = Mission(1, new ushort[0], 2);
+            var second = Mission(2, new ushort[] { 0 }, 1);
+            var third = Mission(3, new ushort[] { 1 }, 1);
+            var inv = Investigation(0, first, second, third);
+            var announced = new List<IMission>();
+            inv.UpdatedAvailableMissions += (sender, missions) => announced.AddRange(missions);
+
+            inv.state = InvestigationState.InProgress;
+            Assert.Equal(new[] { first }, announced);
+
+            first.actions[0].Start();
+            first.actions[0].Complete();
+            Assert.Same(first.actions[1], first.currentAction);
+            Assert.False(first.isCompleted);
+
+            first.actions[1].Start();
+            first.actions[1].Complete();
+            Assert.True(first.isCompleted);
+            Assert.Null(first.currentAction);
+            Assert.Equal(new[] { first, second }, announced);
+            Assert.Equal(new[] { second }, inv.GetAvailableMissions());
+        }
+
+        [Fact]
+        public void SavedProgressRestoresCompletedMissionsAndCurrentAction()
+        {
+            var first = Mission(1, new ushort[0], 1);
+            var second = Mission(2, new ushort[] { 0 }, 3);
+            var inv = Investigation(0, first, second);
+
+            inv.Update(new CurrentInvestigationData
+            {
+                currentState = InvestigationState.InProgress,
+                completedMissions = new[] { 1 },
+                activeMissions = new List<ActiveMissionData>
+                {
+                    new ActiveMissionData { num = 2, currentAction = 1, actionStarted = new System.DateTime(2020, 1, 1) }
+                },
+            });
+
+            Assert.True(first.isCompleted);
+            Assert.True(second.actions[0].isCompleted);
+            Assert.Same(second.actions[1], second.currentAction);
+            Assert.True(second.actions[1].isStarted);
+            Assert.False(second.actions[2].isStarted);
+            Assert.Equal(new[] { second }, inv.GetAvailableMissions());
+        }
+
+        [Fact]
+        public void NoMoreMissionsAreAvailableThanAtOnceAllowed()
+        {
+            var inv = Investigation(2, Mission(1, new ushort[0], 1), Mission(2, new ushort[0], 1), Mission(3, new ushort[0], 1));
+
+            Assert.Equal(new ushort[] { 1, 2 }, inv.GetAvailableMissions().Select(m => m.num));
+        }
+    }
+}
