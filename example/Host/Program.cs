@@ -1,14 +1,24 @@
 // The start example: does Unity's part for the game. It makes the scene's root objects as the game's
 // scene holds them, runs the UnityEngine stand-in's frame loop until the launch is done, and prints
 // the log (the game's own log lines, and the analytics events that Unity would send on).
+// With "--level-editor <level>" it does the editor's part for the level player (001) instead: it sets
+// up the Match3 controller over the same scene objects and plays the level, making the player's moves.
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.EventSystems;
+using Zalrelor.Sherlock.Editor.Match3.Controller;
 using Zalrelor.Sherlock.Game.Component;
+using Zalrelor.Sherlock.Game.Controller.Gameplay;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
+using Zalrelor.Sherlock.Game.View.Scene;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 
 namespace Sherlock.Example.Host
@@ -17,7 +27,9 @@ namespace Sherlock.Example.Host
     {
         /// <summary>Frames run after the investigation stage, for the rest of the main queue.</summary>
         private const int FramesAfterLaunch = 300;
-        private const int MaxFrames = 3600;
+        private const int MaxFrames = 36000;
+        private static readonly TimeSpan FrameTime = TimeSpan.FromSeconds(1.0 / 60);
+        private static readonly Stopwatch Clock = Stopwatch.StartNew();
 
         public static int Main(string[] args)
         {
@@ -27,6 +39,8 @@ namespace Sherlock.Example.Host
             var data = DataFolder();
             SetDefault("SHERLOCK_UNITY_DATA", data);
             SetDefault("SHERLOCK_ASSETS_BASE_URL", new Uri(data).AbsoluteUri + "/");
+            if (args.Length == 2 && args[0] == "--level-editor")
+                return PlayLevel(int.Parse(args[1]));
 
             var references = CreateScene();
             var printed = 0;
@@ -34,7 +48,7 @@ namespace Sherlock.Example.Host
             var launchScreenShown = false;
             for (var frame = 0; frame < framesLeft; frame++)
             {
-                EngineLoop.RunFrames(1);
+                Frame();
                 for (; printed < AnalyticsEvent.sent.Count; printed++)
                 {
                     var sent = AnalyticsEvent.sent[printed];
@@ -58,6 +72,75 @@ namespace Sherlock.Example.Host
         }
 
         /// <summary>
+        /// Plays the level as the level editor does: the Match3 controller is set up over the editor scene's
+        /// InitReferenceProvider and SceneView and starts the level; the player makes a matching swap whenever the field
+        /// waits for one, until the level is finished or failed.
+        /// </summary>
+        private static int PlayLevel(int level)
+        {
+            var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
+            new GameObject("SceneView").AddComponent<SceneView>();
+            var controller = new Match3Controller();
+            controller.Setup(new Match3Settings { seed = level, level = level });
+
+            var contexts = Contexts.sharedInstance;
+            var field = references.gameView.fieldView;
+            for (var frame = 0; frame < MaxFrames; frame++)
+            {
+                Frame();
+                var state = contexts.state.hasGameState ? contexts.state.gameState.current : GameState.None;
+                if (state == GameState.Finished || state == GameState.Failed)
+                {
+                    Console.WriteLine($"Level {level}: {state} after {contexts.game.turnCounter.turnCount} moves");
+                    return state == GameState.Finished ? 0 : 1;
+                }
+
+                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game) : null;
+                if (swap != null && field.downHandler != null)
+                {
+                    field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
+                    Frame();
+                    field.downHandler.OnPointerDown(new Vector2(swap[1].x, swap[1].y));
+                }
+            }
+
+            Console.WriteLine($"Level {level}: not finished after {MaxFrames} frames");
+            return 2;
+        }
+
+        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour, or null.</summary>
+        private static Position[] FindSwap(GameContext game)
+        {
+            var colors = new Dictionary<Position, ElementColor>();
+            foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
+                colors[e.position.value] = e.color.value;
+
+            foreach (var from in colors.Keys.ToList())
+            {
+                foreach (var to in new[] { new Position(from.x + 1, from.y), new Position(from.x, from.y + 1) })
+                {
+                    if (!colors.ContainsKey(to)) continue;
+                    var swapped = new Dictionary<Position, ElementColor>(colors) { [from] = colors[to], [to] = colors[from] };
+                    if (LinesUp(swapped, from) || LinesUp(swapped, to)) return new[] { from, to };
+                }
+            }
+            return null;
+        }
+
+        private static bool LinesUp(Dictionary<Position, ElementColor> colors, Position at)
+        {
+            int Run(int dx, int dy)
+            {
+                var count = 0;
+                for (var p = new Position(at.x + dx, at.y + dy);
+                     colors.TryGetValue(p, out var c) && c == colors[at];
+                     p = new Position(p.x + dx, p.y + dy)) count++;
+                return count;
+            }
+            return Run(1, 0) + Run(-1, 0) >= 2 || Run(0, 1) + Run(0, -1) >= 2;
+        }
+
+        /// <summary>
         /// The scene's root objects: one with InitReferenceProvider (its references filled by the stand-in
         /// as serialized references), and one with AppInitComponent whose reference provider field points
         /// at it. The second is activated last, so its Awake starts the game.
@@ -75,6 +158,18 @@ namespace Sherlock.Example.Host
             app.SetActive(true);
 
             return references;
+        }
+
+        /// <summary>
+        /// One frame of the stand-in's loop, paced to the wall clock as Unity's player loop is (the game's
+        /// timers read the clock).
+        /// </summary>
+        private static void Frame()
+        {
+            EngineLoop.RunFrames(1);
+            var wait = FrameTime - Clock.Elapsed;
+            if (wait > TimeSpan.Zero) Thread.Sleep(wait);
+            Clock.Restart();
         }
 
         private static void SetDefault(string variable, string value)

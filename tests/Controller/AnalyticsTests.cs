@@ -1,3 +1,4 @@
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Analytics.Event;
@@ -14,19 +15,19 @@ namespace Sherlock.Tests.Controller
         [Fact]
         public void SpentItemsAreReportedWithPlayerLevelAndChapter()
         {
-            var dispatcher = Fake<IAnalyticsEventDispatcher>.New();
-            var player = Fake<IPlayer>.New().Returning("get_level", 7);
-            var chapter = Fake<IChapter>.New().Returning("get_season", (ushort)1).Returning("get_num", (ushort)2);
-            using (var controller = new AnalyticsController(dispatcher.Object))
+            var dispatcher = Stand<IAnalyticsEventDispatcher>.New();
+            var player = Stand<IPlayer>.New(("get_level", 7));
+            var chapter = Stand<IChapter>.New(("get_season", (ushort)1), ("get_num", (ushort)2));
+            using (var controller = new AnalyticsController(dispatcher))
             {
-                controller.Setup(Fake<IPlayerController>.New().Returning("get_current", player.Object).Object,
-                    Fake<IChapterContoller>.New().Returning("get_currentChapter", chapter.Object).Object,
-                    Fake<IAnalyticsModelFactory>.New().Object, Fake<IAnalyticsTaskFactory>.New().Object);
+                controller.Setup(Stand<IPlayerController>.New(("get_current", player)),
+                    Stand<IChapterContoller>.New(("get_currentChapter", chapter)),
+                    Stand<IAnalyticsModelFactory>.New(), Stand<IAnalyticsTaskFactory>.New());
 
                 controller.SpentLives(2, ItemSpendContext.LevelFailed);
             }
 
-            var spend = Assert.Single(dispatcher.Calls, c => c.name == nameof(IAnalyticsEventDispatcher.PlayerItemSpend));
+            var spend = Assert.Single(Stand<IAnalyticsEventDispatcher>.Of(dispatcher).calls, c => c.name == nameof(IAnalyticsEventDispatcher.PlayerItemSpend));
             Assert.Equal(new object[] { PlayerItemType.Life, ItemSpendContext.LevelFailed, 2, 7, (ushort)1, (ushort)2, "Life", null },
                 spend.args);
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using MoonSharp.Interpreter;
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
 using Zalrelor.UnityCoreLib.Task;
@@ -11,22 +12,25 @@ namespace Sherlock.Tests.Controller
         [Fact]
         public void ScriptFunctionsDriveTheApiAndAMissingOneFails()
         {
-            var api = Fake<IEmbeddedScriptApi>.New();
-            var apiFactory = Fake<IEmbeddedScriptApiFactory>.New().Returning("CreateApi", api.Object);
+            var api = Stand<IEmbeddedScriptApi>.New();
+            var apiFactory = Stand<IEmbeddedScriptApiFactory>.New(("CreateApi", api));
             var controller = new EmbeddedScriptController();
-            controller.Setup(apiFactory.Object);
+            controller.Setup(apiFactory);
 
             var runner = controller.CreateRunner(@"
 function ApplyMission1Action0()
     Walk('Sherlock', 'door')
     Say('Sherlock', 'calm', 'text_key')
 end");
+            // As the chapter preparation does, the runner is initialized before its functions are called.
+            runner.Init();
             var task = runner.Call("ApplyMission1Action0");
 
-            Assert.Equal(new[] { "Walk", "Say" }, api.Calls.Select(c => c.name));
-            Assert.Equal(new object[] { "Sherlock", "door", 1f, true }, api.Calls[0].args);
+            var apiCalls = Stand<IEmbeddedScriptApi>.Of(api).calls;
+            Assert.Equal(new[] { "Walk", "Say" }, apiCalls.Select(c => c.name));
+            Assert.Equal(new object[] { "Sherlock", "door", 1f, true }, apiCalls[0].args);
             // The actions go into the sequence that the API got for this call.
-            var sequences = apiFactory.Calls.Select(c => c.args[0]).ToList();
+            var sequences = Stand<IEmbeddedScriptApiFactory>.Of(apiFactory).calls.Select(c => c.args[0]).ToList();
             Assert.Same(task, sequences.Last());
             Assert.IsAssignableFrom<ITaskSequence<object>>(task);
 

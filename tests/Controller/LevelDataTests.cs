@@ -1,4 +1,5 @@
 using System.IO;
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component.DepencyInjection;
 using Zalrelor.Sherlock.Game.Component.Manager;
@@ -35,8 +36,8 @@ namespace Sherlock.Tests.Controller
                 w.Write(""); // no accumulative bonus
             }
 
-            var factory = new ResourceTaskFactory(Fake<IResourceController>.New().Object, Fake<IWebRequestManager>.New().Object,
-                Fake<IVideoManager>.New().Object, Fake<IPathResolver>.New().Object, Fake<IDependencyInjection>.New().Object);
+            var factory = new ResourceTaskFactory(Stand<IResourceController>.New(), Stand<IWebRequestManager>.New(),
+                Stand<IVideoManager>.New(), Stand<IPathResolver>.New(), Stand<IDependencyInjection>.New());
             LevelData level = null;
             factory.CreateLevelDataParser(stream.ToArray()).Execute(r => level = r.data);
 

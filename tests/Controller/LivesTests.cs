@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
@@ -23,26 +24,28 @@ namespace Sherlock.Tests.Controller
         {
             // A clock the test moves by hand; a timer starts ticking when it is added.
             var now = new DateTime(2026, 1, 1, 12, 0, 0, DateTimeKind.Utc);
-            var timeManager = Fake<ITimeManager>.New();
-            timeManager.Returns["get_currentTime"] = _ => now;
-            timeManager.Returns["get_currentTimeMilliseconds"] = _ => new DateTimeOffset(now).ToUnixTimeMilliseconds();
-            timeManager.Returns["AddTimer"] = args =>
+            var timeManager = Stand<ITimeManager>.New();
+            var timeAnswers = Stand<ITimeManager>.Of(timeManager).answers;
+            timeAnswers["get_currentTime"] = _ => now;
+            timeAnswers["get_currentTimeMilliseconds"] = _ => new DateTimeOffset(now).ToUnixTimeMilliseconds();
+            timeAnswers["AddTimer"] = args =>
             {
                 ((ITimeUpdatable)args[0]).Added(new DateTimeOffset(now).ToUnixTimeMilliseconds());
                 return null;
             };
             var timeController = new TimeController();
-            timeController.Setup(timeManager.Object, new TimeFactory(timeManager.Object));
+            timeController.Setup(timeManager, new TimeFactory(timeManager));
 
-            var options = Fake<IOptions>.New().Returning("get_livesMax", 5).Returning("get_lifeTimeRestoreSeconds", 1800);
-            var push = Fake<IPushNotificationController>.New();
+            var options = Stand<IOptions>.New(("get_livesMax", 5), ("get_lifeTimeRestoreSeconds", 1800));
+            var push = Stand<IPushNotificationController>.New();
+            var pushCalls = Stand<IPushNotificationController>.Of(push).calls;
             var livesController = new LivesController();
-            livesController.Setup(Fake<IWindowController>.New().Object, Fake<IAudioController>.New().Object,
-                Fake<IOptionsController>.New().Returning("get_options", options.Object).Object, timeController,
-                Fake<IPurchaseController>.New().Object, Fake<IAnalyticsController>.New().Object, push.Object,
-                Fake<ILivesTaskFactory>.New().Object, Fake<ILivesFactory>.New().Object);
+            livesController.Setup(Stand<IWindowController>.New(), Stand<IAudioController>.New(),
+                Stand<IOptionsController>.New(("get_options", options)), timeController,
+                Stand<IPurchaseController>.New(), Stand<IAnalyticsController>.New(), push,
+                Stand<ILivesTaskFactory>.New(), Stand<ILivesFactory>.New());
 
-            var lives = new PlayerLives(timeManager.Object, timeController, options.Object) { count = 5 };
+            var lives = new PlayerLives(timeManager, timeController, options) { count = 5 };
             livesController.lives = lives;
 
             livesController.SpendLives(2, ItemSpendContext.LevelFailed);
@@ -50,7 +53,7 @@ namespace Sherlock.Tests.Controller
             Assert.Equal(3, lives.count);
             Assert.True(lives.isRestoring);
             // The running timer brings one life, the second needs a full restore time more.
-            var scheduled = push.Calls.Last(c => c.name == nameof(IPushNotificationController.ScheduleNotificationIfEnabled));
+            var scheduled = pushCalls.Last(c => c.name == nameof(IPushNotificationController.ScheduleNotificationIfEnabled));
             Assert.Equal(3600, Convert.ToInt32(scheduled.args[3]));
 
             now = now.AddSeconds(3600);
@@ -58,7 +61,7 @@ namespace Sherlock.Tests.Controller
 
             Assert.Equal(5, lives.count);
             Assert.False(lives.isRestoring);
-            Assert.Equal(nameof(IPushNotificationController.CancelScheduledNotification), push.Calls.Last().name);
+            Assert.Equal(nameof(IPushNotificationController.CancelScheduledNotification), pushCalls.Last().name);
         }
     }
 }

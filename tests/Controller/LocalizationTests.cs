@@ -1,3 +1,4 @@
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Application;
@@ -13,9 +14,9 @@ namespace Sherlock.Tests.Controller
         {
             var manager = new LocalizationManager();
             var controller = new LocalizationController();
-            controller.Setup(Fake<IResourceController>.New().Object, Fake<ICommonTaskFactory>.New().Object,
-                Fake<ILocalizationTaskFactory>.New().Object, manager,
-                Fake<IApplicationManager>.New().Returning("get_systemLanguage", deviceLanguage).Object);
+            controller.Setup(Stand<IResourceController>.New(), Stand<ICommonTaskFactory>.New(),
+                Stand<ILocalizationTaskFactory>.New(), manager,
+                Stand<IApplicationManager>.New(("get_systemLanguage", deviceLanguage)));
 
             return manager.currentLocale;
         }

@@ -11,19 +11,9 @@ using Zalrelor.Sherlock.Game.Model.Goal.ElementGoal;
 namespace Sherlock.Tests.Gameplay
 {
     /// <summary>
-    /// The levels share the game's static state (the shared contexts, tweens, the log), so they run
-    /// alone.
-    /// </summary>
-    [CollectionDefinition(nameof(GameplayTests), DisableParallelization = true)]
-    public class GameplayCollection
-    {
-    }
-
-    /// <summary>
     /// Levels played through the game's Gameplay: swaps, matches, falls, goals, combos, boosters,
     /// running out of moves and finishing.
     /// </summary>
-    [Collection(nameof(GameplayTests))]
     public class GameplayTests
     {
         // Row 0 is the top row. A swap of (1,3) with (1,2) lines up three reds in the last row.
@@ -101,14 +91,18 @@ namespace Sherlock.Tests.Gameplay
         {
             using (var rig = new GameplayRig(5, Reds(10), "YGBRG", "BYGYR", "GR|GB", "RG-BY"))
             {
-                var row = new[] { rig.Id(0, 2), rig.Id(1, 2), rig.Id(3, 2), rig.Id(4, 2) };
+                // The blast is centred on one of the two combos, so it takes the row of either.
+                var rows = new[]
+                {
+                    new[] { rig.Id(0, 2), rig.Id(1, 2), rig.Id(3, 2), rig.Id(4, 2) },
+                    new[] { rig.Id(0, 3), rig.Id(1, 3), rig.Id(3, 3), rig.Id(4, 3) }
+                };
                 var column = new[] { rig.Id(2, 0), rig.Id(2, 1) };
-                var below = new[] { rig.Id(0, 3), rig.Id(1, 3), rig.Id(3, 3), rig.Id(4, 3) };
 
                 rig.Swap(2, 3, 2, 2);
 
-                Assert.All(row.Concat(column), element => Assert.False(rig.Exists(element)));
-                Assert.Equal(below, new[] { rig.Id(0, 3), rig.Id(1, 3), rig.Id(3, 3), rig.Id(4, 3) });
+                Assert.All(column, element => Assert.False(rig.Exists(element)));
+                Assert.Single(rows, row => row.All(element => !rig.Exists(element)));
                 Assert.Empty(rig.errors);
             }
         }

@@ -20,7 +20,15 @@ namespace Sherlock.Tests.Gameplay
         public readonly Dictionary<string, Func<object[], object>> answers = new Dictionary<string, Func<object[], object>>();
         private SequenceAnimation _task;
 
-        public static T New() => (T) Make(typeof(T));
+        /// <summary>
+        /// A stand-in that answers each named member (a property getter is get_name) with its value.
+        /// </summary>
+        public static T New(params (string member, object value)[] values)
+        {
+            var stand = (T) Make(typeof(T));
+            foreach (var (member, value) in values) Of(stand).answers[member] = args => value;
+            return stand;
+        }
 
         /// <summary>
         /// A task that runs until the test ends, as a window that stays open.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Sherlock.Tests.Controller;
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Time;
@@ -20,7 +20,7 @@ namespace Sherlock.Tests.Service
             var list = new IMissionAction[actions];
             for (var i = 0; i < actions; i++)
             {
-                list[i] = new MissionAction(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Fake<ITimerFactory>.New().Object,
+                list[i] = new MissionAction(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Stand<ITimerFactory>.New(),
                     MissionActionType.Simple);
             }
 
@@ -28,15 +28,15 @@ namespace Sherlock.Tests.Service
         }
 
         private static Investigation Investigation(byte maxMissionsAtOnce, params IMission[] missions)
-            => new Investigation(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Fake<IChapter>.New().Object, missions,
+            => new Investigation(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Stand<IChapter>.New(), missions,
                 maxMissionsAtOnce);
 
         [Fact]
         public void CompletingLastActionCompletesMissionAndOpensThoseDependingOnIt()
         {
             var first = Mission(1, new ushort[0], 2);
-            var second = Mission(2, new ushort[] { 0 }, 1);
-            var third = Mission(3, new ushort[] { 1 }, 1);
+            var second = Mission(2, new ushort[] { 1 }, 1);
+            var third = Mission(3, new ushort[] { 2 }, 1);
             var inv = Investigation(0, first, second, third);
             var announced = new List<IMission>();
             inv.UpdatedAvailableMissions += (sender, missions) => announced.AddRange(missions);
@@ -61,7 +61,7 @@ namespace Sherlock.Tests.Service
         public void SavedProgressRestoresCompletedMissionsAndCurrentAction()
         {
             var first = Mission(1, new ushort[0], 1);
-            var second = Mission(2, new ushort[] { 0 }, 3);
+            var second = Mission(2, new ushort[] { 1 }, 3);
             var inv = Investigation(0, first, second);
 
             inv.Update(new CurrentInvestigationData

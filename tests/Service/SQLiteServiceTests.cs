@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Sherlock.Tests.Controller;
+using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component.DepencyInjection;
 using Zalrelor.Sherlock.Game.Component.Manager;
@@ -85,9 +85,9 @@ namespace Sherlock.Tests.Service
                 options.SetOptions(SQLiteOptionsGeneratedData.data);
                 c.Resolve<ITimeController>().Setup(timeManager, new TimeFactory(timeManager));
 
-                var application = Fake<IApplicationManager>.New().Returning("get_persistentDataPath", persistentDataPath);
+                var application = Stand<IApplicationManager>.New(("get_persistentDataPath", persistentDataPath));
                 var sqlite = c.Resolve<ISQLiteController>();
-                sqlite.Setup(application.Object, c.Resolve<ISQLiteFactory>(), c.Resolve<ISQLiteTaskFactory>(),
+                sqlite.Setup(application, c.Resolve<ISQLiteFactory>(), c.Resolve<ISQLiteTaskFactory>(),
                     c.Resolve<ICommonTaskFactory>());
                 var connected = Wait<IResult>(done => sqlite.Connect(r => done(r)));
                 Assert.Null(connected.error);

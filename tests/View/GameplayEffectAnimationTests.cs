@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Sherlock.Tests.Controller;
+using Sherlock.Tests.Gameplay;
 using UnityEngine;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component;
@@ -24,15 +24,17 @@ namespace Sherlock.Tests.View
             // The effect view from the pool: the test raises its spine events and ends its clip.
             Action<string> listener = null;
             DidComplete played = null;
-            var animatedView = Fake<IGameplayAnimatedView>.New();
-            animatedView.Returns["AddEventListener"] = args => { listener = (Action<string>)args[0]; return null; };
-            animatedView.Returns["Play"] = args => { played = args[1] as DidComplete; return null; };
-            var effectView = Fake<IGameObject<IGameplayAnimatedView>>.New().Returning("get_component", animatedView.Object)
-                .Returning("GetComponents", new IAnimationToSoundEffectCoupling[0]);
-            var viewFactory = Fake<IGameplayViewFactory>.New().Returning("GetAnimationView", effectView.Object);
+            var animatedView = Stand<IGameplayAnimatedView>.New();
+            var animatedViewStand = Stand<IGameplayAnimatedView>.Of(animatedView);
+            animatedViewStand.answers["AddEventListener"] = args => { listener = (Action<string>)args[0]; return null; };
+            animatedViewStand.answers["Play"] = args => { played = args[1] as DidComplete; return null; };
+            var effectView = Stand<IGameObject<IGameplayAnimatedView>>.New(("get_component", animatedView),
+                ("GetComponents", new IAnimationToSoundEffectCoupling[0]));
+            var viewFactory = Stand<IGameplayViewFactory>.New(("GetAnimationView", effectView));
+            var viewFactoryCalls = Stand<IGameplayViewFactory>.Of(viewFactory).calls;
 
-            var effect = new GameplayEffectAnimation(Fake<IObjectManager>.New().Object, viewFactory.Object,
-                Fake<IGameplaySoundFactory>.New().Object, Fake<IGameObject>.New().Object,
+            var effect = new GameplayEffectAnimation(Stand<IObjectManager>.New(), viewFactory,
+                Stand<IGameplaySoundFactory>.New(), Stand<IGameObject>.New(),
                 Asset.GameplayAnimation(AnimationId.ComboGrid), AnimationId.ComboGrid, "ComboGridEffect", Vector3.zero);
             // As the factory joins them: the bonus may appear once the effect sends "Ready".
             var ready = new WaitForEventAnimation(effect, "Ready");
@@ -40,17 +42,17 @@ namespace Sherlock.Tests.View
             ITaskResult<ITask<object>, object> result = null;
             both.Execute(r => result = r);
 
-            Assert.Equal("ComboGridEffect", animatedView.Calls.Single(c => c.name == "Play").args[0]);
+            Assert.Equal("ComboGridEffect", animatedViewStand.calls.Single(c => c.name == "Play").args[0]);
             listener("Ready");
             Assert.Null(result);
-            Assert.DoesNotContain(viewFactory.Calls, c => c.name == nameof(IGameplayViewFactory.ReleaseAnimationView));
+            Assert.DoesNotContain(viewFactoryCalls, c => c.name == nameof(IGameplayViewFactory.ReleaseAnimationView));
 
             played(new Result());
 
             Assert.NotNull(result);
             Assert.Null(result.error);
-            Assert.Same(effectView.Object,
-                viewFactory.Calls.Single(c => c.name == nameof(IGameplayViewFactory.ReleaseAnimationView)).args[0]);
+            Assert.Same(effectView,
+                viewFactoryCalls.Single(c => c.name == nameof(IGameplayViewFactory.ReleaseAnimationView)).args[0]);
         }
     }
 }

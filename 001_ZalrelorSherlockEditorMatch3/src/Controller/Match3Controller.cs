@@ -28,20 +28,24 @@ using Zalrelor.Sherlock.Game.Controller.Options;
 using Zalrelor.Sherlock.Game.Controller.Player;
 using Zalrelor.Sherlock.Game.Controller.Player.Inventory;
 using Zalrelor.Sherlock.Game.Controller.Player.Lives;
+using Zalrelor.Sherlock.Game.Controller.Product;
 using Zalrelor.Sherlock.Game.Controller.Purchase;
 using Zalrelor.Sherlock.Game.Controller.Resource;
 using Zalrelor.Sherlock.Game.Controller.Settings;
+using Zalrelor.Sherlock.Game.Controller.Time;
 using Zalrelor.Sherlock.Game.Controller.Video;
+using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.Sherlock.Game.Controller.View.UI;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Community;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Game;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Info;
-using Zalrelor.Sherlock.Game.Service.SQLite.Data.Generated;
 using Zalrelor.Sherlock.Game.View.Camera;
 using Zalrelor.Sherlock.Game.View.Component.Data;
 using Zalrelor.Sherlock.Game.View.Gameplay;
 using Zalrelor.Sherlock.Support.Pool;
+using Zalrelor.Sherlock.Debug;
+using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
 using UnityEngine;
 
@@ -50,7 +54,7 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
     /// <summary>
     /// Plays the current level of the editor scene with the game's own gameplay classes. Windows,
     /// services, analytics and the player are the Match3 stand-ins, and the goals window succeeds
-    /// at once. The scene must hold the game's InitReferenceProvider.
+    /// at once. The scene must hold the game's InitReferenceProvider and a SceneView.
     /// </summary>
     public class Match3Controller : Match3ControllerBase, IMatch3Controller<Match3Settings>
     {
@@ -62,6 +66,12 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
             if (initReference == null)
             {
                 throw new InvalidOperationException("The scene has no InitReferenceProvider");
+            }
+
+            // As the application does, an installed logger is kept; else the log goes to Unity's console.
+            if (ULog.GetLogger() == null)
+            {
+                ULog.SetLogger(new DebugLogger());
             }
 
             // Each replacement takes the place of the game's binding of the same interface.
@@ -86,9 +96,10 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
             var videoManager = new GameObject("VideoManager").AddComponent<UnityVideoManager>();
             var stateManager = new GameObject("AppStateManager").AddComponent<UnityApplicationStateManager>();
 
+            settings = settings ?? new Match3Settings();
             var dependencyInjection = new DependencyInjectionComponent();
             dependencyInjection.SetupContainers(container);
-            container.BindTo(settings ?? new Match3Settings());
+            container.BindTo(settings);
             container.BindTo<IUpdateManager>(updateManager);
             container.BindTo<ITimeManager>(timeManager);
             container.BindTo<ICoroutineRunner>(coroutineRunner);
@@ -102,7 +113,17 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
 
             SetupControllers(container, initReference, updateManager, timeManager, audioManager, coroutineRunner);
 
-            _playTask = new Match3PlayTask(container.Resolve<IGameController>());
+            // The game plays the level after the player's.
+            container.Resolve<IPlayerController>().current.level = settings.level - 1;
+            // The texts, the options and the assets (from the game's bundles) are loaded as the
+            // application's start loads them.
+            var startup = container.Resolve<IApplicationTaskFactory>();
+            var playTask = new TaskSequence();
+            playTask.Add(startup.CreateStartupLocalizationLoader());
+            playTask.Add(startup.CreateStartupLoadOptions());
+            playTask.Add(startup.CreateStartupLoadAssets());
+            playTask.Add(new Match3PlayTask(container.Resolve<IGameController>()));
+            _playTask = playTask;
             _playTask.Execute();
         }
 
@@ -131,14 +152,15 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
             var gameCtrl = c.Resolve<IGameController>();
             var gameUiCtrl = c.Resolve<IGameUIController>();
 
+            // The gameplay reports through SAnalytics; here it reaches the editor's silent dispatcher.
+            SAnalytics.SetEventDispatcher(c.Resolve<IAnalyticsEventDispatcher>());
+
             resourceCtrl.Setup(applicationManager, c.Resolve<IResourceManager>(), c.Resolve<ISceneManager>(),
                 c.Resolve<IWebRequestManager>(), c.Resolve<IResourceTaskFactory>(), c.Resolve<IResourceFactory>(),
                 c.Resolve<IIconLoaderFactory>(), c.Resolve<IImageLoaderFactory>(), coroutineRunner);
-            // The options hold localized strings, so localization comes first.
             c.Resolve<ILocalizationController>().Setup(resourceCtrl, c.Resolve<ICommonTaskFactory>(),
                 c.Resolve<ILocalizationTaskFactory>(), c.Resolve<ILocalizationManager>(), applicationManager);
             optionsCtrl.Setup(c.Resolve<IOptionsFactory>());
-            optionsCtrl.SetOptions(SQLiteOptionsGeneratedData.data);
             playerCtrl.Setup(c.Resolve<ILivesController>(), c.Resolve<IInventoryController>(),
                 c.Resolve<IAnalyticsController>(), audioCtrl, c.Resolve<IPlayerFactory>(), gameService);
             settingsCtrl.Setup(optionsCtrl, windowCtrl, playerCtrl, applicationManager,
@@ -152,6 +174,13 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
                 c.Resolve<IUITaskFactory>(), c.Resolve<ICommonTaskFactory>(), coroutineRunner,
                 initReference.userInterfaceView);
             gameplayHistoryCtrl.Setup(timeManager);
+            c.Resolve<ITimeController>().Setup(timeManager, new TimeFactory(timeManager));
+            c.Resolve<IProductStorageController>().Setup(c.Resolve<IProductStorageModelFactory>(),
+                c.Resolve<IProductStorageTaskFactory>(), c.Resolve<IProductFactory>());
+            // The game screen is shown over the scene view that the editor's scene holds.
+            var sceneViewCtrl = c.Resolve<ISceneViewController>();
+            sceneViewCtrl.Setup(c.Resolve<ISceneViewTaskFactory>());
+            sceneViewCtrl.InitScene();
 
             var gameObjectPool = c.Resolve<GameObjectPool>();
             gameObjectPool.Setup(initReference.gameView.fieldView.elementPool);

@@ -10,7 +10,7 @@ namespace Zalrelor.Sherlock.Game.Util
         /// <summary>
         /// Copies the buffer into a new array, then hands the buffer back emptied.
         /// </summary>
-        public static T[] ToArrayAndClear<T>(List<T> buffer)
+        public static T[] ToArrayAndClear<T>(this List<T> buffer)
         {
             var array = buffer.ToArray();
             BufferUtils<T>.Clear(buffer);

@@ -24,11 +24,11 @@ namespace Zalrelor.Sherlock.Game.Controller.EmbeddedScript {
 			return new EmbeddedScriptRunner(scriptCode, this.GetApiFactory()).Init();
 		}
 
+		/// <summary>
+		/// The runner is returned uninitialized: its user (the chapter preparation) calls Init.
+		/// </summary>
 		public IEmbeddedScriptRunner CreateRunner(string scriptCode) {
-			var runner = new EmbeddedScriptRunner(scriptCode, this.GetApiFactory());
-			runner.Init();
-
-			return runner;
+			return new EmbeddedScriptRunner(scriptCode, this.GetApiFactory());
 		}
 
 		protected override void DoManagedDispose() {

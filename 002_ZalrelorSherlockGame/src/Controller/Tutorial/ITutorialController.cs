@@ -43,7 +43,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
 		/// <summary>
 		/// Проверить выполнение требований.
 		/// </summary>
-		bool CheckRequirements<TRequirement>([NotNull] TRequirement[] requirements);
+		bool CheckRequirements<TRequirement>([NotNull] TRequirement[] requirements)
+			where TRequirement : ITutorialStepRequirement;
 
 		/// <summary>
 		/// Создать задачу показа окна туториала.

@@ -162,7 +162,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
 			task.Execute(this.OnTutorialComplete);
 		}
 
-		public bool CheckRequirements<TRequirement>(TRequirement[] requirements) {
+		public bool CheckRequirements<TRequirement>(TRequirement[] requirements)
+			where TRequirement : ITutorialStepRequirement {
 			// An empty array has no conditions to fail, so it returns true.
 			if (requirements == null) throw new ArgumentNullException("requirements");
 
@@ -362,7 +363,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial {
 			}
 		}
 
-		private bool CheckRequirement(object requirement) {
+		private bool CheckRequirement(ITutorialStepRequirement requirement) {
 			switch (requirement) {
 				case TutorialRequiredLevel l:
 					return this.CheckLevel(l);

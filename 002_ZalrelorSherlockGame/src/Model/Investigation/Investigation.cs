@@ -261,7 +261,7 @@ namespace Zalrelor.Sherlock.Game.Model.Investigation
 		}
 
 		/// <summary>
-		/// A dependency is the zero-based index of a mission: 0 stands for the mission with num 1.
+		/// A dependency is the num of the mission to complete first.
 		/// </summary>
 		private bool AreDependenciesCompleted([NotNull] IMission mission)
 		{
@@ -270,7 +270,7 @@ namespace Zalrelor.Sherlock.Game.Model.Investigation
 
 			for (int i = 0, n = dependencies.Length; i < n; i++)
 			{
-				var dependency = GetMissionByNum(dependencies[i] + 1);
+				var dependency = GetMissionByNum(dependencies[i]);
 				if (dependency == null || !dependency.isCompleted) return false;
 			}
 

@@ -67,7 +67,7 @@ namespace Zalrelor.Sherlock.Game.Model.Investigation
 		public string localizedTitle => _localizedTitle;
 
 		/// <summary>
-		/// Zero-based indices of the missions to complete first: index 0 is the mission with num 1.
+		/// The nums of the missions to complete first.
 		/// </summary>
 		public ushort[] dependencies => _dependencies;
 

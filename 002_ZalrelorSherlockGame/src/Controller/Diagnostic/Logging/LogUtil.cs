@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.Sherlock.Game.Util;
-using Zalrelor.Sherlock.Support.Extension;
 
 namespace Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging
 {

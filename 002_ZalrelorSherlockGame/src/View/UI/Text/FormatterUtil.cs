@@ -1,5 +1,6 @@
 using Zalrelor.Sherlock.Game.Controller.Localization;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
+using Zalrelor.Sherlock.Game.Util;
 using Zalrelor.Sherlock.Support.Extension;
 
 namespace Zalrelor.Sherlock.Game.View.UI.Text
@@ -9,10 +10,6 @@ namespace Zalrelor.Sherlock.Game.View.UI.Text
     /// </summary>
     public static class FormatterUtil
     {
-        private const int SECONDS_PER_MINUTE = 60;
-        private const int SECONDS_PER_HOUR = 60 * SECONDS_PER_MINUTE;
-        private const int SECONDS_PER_DAY = 24 * SECONDS_PER_HOUR;
-
         /// <summary>
         /// A multiplier such as "x2".
         /// </summary>
@@ -30,15 +27,15 @@ namespace Zalrelor.Sherlock.Game.View.UI.Text
             if (seconds < 0)
                 seconds = 0;
 
-            if (days && seconds >= SECONDS_PER_DAY && seconds % SECONDS_PER_DAY == 0)
+            if (days && seconds >= TimeUtil.SECONDS_PER_DAY && seconds % TimeUtil.SECONDS_PER_DAY == 0)
             {
-                var count = seconds / SECONDS_PER_DAY;
+                var count = seconds / TimeUtil.SECONDS_PER_DAY;
                 return GetDaysText(count).Format(count);
             }
 
-            var hours = seconds / SECONDS_PER_HOUR;
-            var minutes = seconds % SECONDS_PER_HOUR / SECONDS_PER_MINUTE;
-            var secs = seconds % SECONDS_PER_MINUTE;
+            var hours = seconds / TimeUtil.SECONDS_PER_HOUR;
+            var minutes = seconds % TimeUtil.SECONDS_PER_HOUR / TimeUtil.SECONDS_PER_MINUTE;
+            var secs = seconds % TimeUtil.SECONDS_PER_MINUTE;
 
             return hours > 0
                 ? $"{hours}:{minutes:00}:{secs:00}"

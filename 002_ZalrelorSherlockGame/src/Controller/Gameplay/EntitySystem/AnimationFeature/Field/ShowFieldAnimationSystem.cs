@@ -83,7 +83,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
             var animation = _animationFactory.CreateShowField(_fieldView);
             // The animation lists the state entity and every pending intent, so all of them stay
             // locked until the reveal completes.
-            _animationContext.CreateStateAnimation(AnimationId.ShowField, animation, BufferUtils.ToArrayAndClear(stateIds));
+            _animationContext.CreateStateAnimation(AnimationId.ShowField, animation, stateIds.ToArrayAndClear());
 
             // Deactivates the system so a later return to Ready does not play the reveal again.
             Deactivate();
