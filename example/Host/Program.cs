@@ -27,7 +27,7 @@ namespace Sherlock.Example.Host
     {
         /// <summary>Frames run after the investigation stage, for the rest of the main queue.</summary>
         private const int FramesAfterLaunch = 300;
-        private const int MaxFrames = 36000;
+        private const int MaxFrames = 6000;
         private static readonly TimeSpan FrameTime = TimeSpan.FromSeconds(1.0 / 60);
         private static readonly Stopwatch Clock = Stopwatch.StartNew();
 
@@ -104,7 +104,9 @@ namespace Sherlock.Example.Host
                 }
             }
 
-            Console.WriteLine($"Level {level}: not finished after {MaxFrames} frames");
+            foreach (var e in contexts.state.GetEntities()) Console.WriteLine("DEBUG state " + e);
+            foreach (var e in contexts.animation.GetEntities()) Console.WriteLine("DEBUG anim " + e + " " + (e.hasAnimation ? e.animation.value + "" : ""));
+            Console.WriteLine($"Level {level}: not finished after {MaxFrames} frames ({contexts.state.gameState.current}, {contexts.game.turnCounter.turnCount} moves)");
             return 2;
         }
 

@@ -9,6 +9,7 @@ using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.DepencyInjection;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
+using Zalrelor.Sherlock.Game.Component.Tween;
 using Zalrelor.Sherlock.Game.Controller;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Analytics.Event;
@@ -28,6 +29,7 @@ using Zalrelor.Sherlock.Game.Controller.Options;
 using Zalrelor.Sherlock.Game.Controller.Player;
 using Zalrelor.Sherlock.Game.Controller.Player.Inventory;
 using Zalrelor.Sherlock.Game.Controller.Player.Lives;
+using Zalrelor.Sherlock.Game.Controller.Prefab;
 using Zalrelor.Sherlock.Game.Controller.Product;
 using Zalrelor.Sherlock.Game.Controller.Purchase;
 using Zalrelor.Sherlock.Game.Controller.Resource;
@@ -38,6 +40,7 @@ using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.Sherlock.Game.Controller.View.UI;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Community;
+using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Game;
 using Zalrelor.Sherlock.Game.Service.EndPoint.Info;
 using Zalrelor.Sherlock.Game.View.Camera;
@@ -87,6 +90,8 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
             container.ReplaceSingleton<IGameplayFactory, Match3GameplayFactory>();
             container.ReplaceSingleton<IGameSystemFactory, Match3GameSystemFactory>();
             container.ReplaceSingleton<IGameTaskFactory, Match3GameTaskFactory>();
+            container.ReplaceSingleton<IGameUIController, Match3GameUIController>();
+            container.ReplaceSingleton<IGameFinisher, Match3GameFinisher>();
 
             // The engine managers are made as AppInitComponent makes them.
             var updateManager = new GameObject("UpdateManager").AddComponent<UnityUpdateManager>();
@@ -175,6 +180,8 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
                 initReference.userInterfaceView);
             gameplayHistoryCtrl.Setup(timeManager);
             c.Resolve<ITimeController>().Setup(timeManager, new TimeFactory(timeManager));
+            c.Resolve<ITweenManager>().Initialize();
+            c.Resolve<IPrefabController>().Setup(resourceCtrl, objectManager, c.Resolve<IPathResolver>());
             c.Resolve<IProductStorageController>().Setup(c.Resolve<IProductStorageModelFactory>(),
                 c.Resolve<IProductStorageTaskFactory>(), c.Resolve<IProductFactory>());
             // The game screen is shown over the scene view that the editor's scene holds.

@@ -13,7 +13,8 @@ namespace UnityEngine
     /// a null string becomes "", a null array or List an empty one, a null GameObject field a blank child
     /// object, a null field of a Component type a blank child object carrying that component, and a field of a
     /// [Serializable] class a new instance whose own fields are filled the same way. A type already being
-    /// filled further up is left null (cycle guard), and nesting stops at ten levels, as in Unity.
+    /// filled further up is left null (cycle guard), and nesting stops at ten levels, as in Unity. A null Sprite
+    /// field gets a blank sprite (missing art).
     /// </summary>
     internal static class SerializedFields
     {
@@ -88,6 +89,10 @@ namespace UnityEngine
                 {
                     if (!Object.IsAlive(value as Object)) f.SetValue(target, BlankChild(f.Name, host));
                 }
+                else if (ft == typeof(Sprite))
+                {
+                    if (!Object.IsAlive(value as Object)) f.SetValue(target, BlankSprite(f.Name));
+                }
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
                     if (Object.IsAlive(value as Object) || ft.IsAbstract || ft.ContainsGenericParameters || fillPath.Contains(ft)) continue;
@@ -120,6 +125,17 @@ namespace UnityEngine
                 }
             }
         }
+
+        /// <summary>Missing art: a blank sprite over one shared blank 1x1 texture (one atlas, as sprites of a sheet share).</summary>
+        private static Sprite BlankSprite(string fieldName)
+        {
+            if (_blankTexture == null) _blankTexture = new Texture2D(1, 1) { name = "Blank" };
+            var sprite = Sprite.Create(_blankTexture, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+            sprite.name = fieldName.TrimStart('_');
+            return sprite;
+        }
+
+        private static Texture2D _blankTexture;
 
         private static GameObject BlankChild(string fieldName, Transform host)
         {
