@@ -16,10 +16,10 @@ using UnityEngine.Analytics;
 using UnityEngine.EventSystems;
 using Zalrelor.Sherlock.Editor.Match3.Controller;
 using Zalrelor.Sherlock.Game.Component;
+using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.View.Scene;
-using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 
 namespace Sherlock.Example.Host
 {
@@ -73,8 +73,8 @@ namespace Sherlock.Example.Host
 
         /// <summary>
         /// Plays the level as the level editor does: the Match3 controller is set up over the editor scene's
-        /// InitReferenceProvider and SceneView and starts the level; the player makes a matching swap whenever the field
-        /// waits for one, until the level is finished or failed.
+        /// InitReferenceProvider and SceneView and starts the level; the player makes a matching swap whenever
+        /// the field waits for one, until the goals are completed or the level has failed.
         /// </summary>
         private static int PlayLevel(int level)
         {
@@ -88,11 +88,14 @@ namespace Sherlock.Example.Host
             for (var frame = 0; frame < MaxFrames; frame++)
             {
                 Frame();
+                // The result is known once the goals are completed (the bonus moves and the level-end
+                // screens follow) or the level has failed.
                 var state = contexts.state.hasGameState ? contexts.state.gameState.current : GameState.None;
-                if (state == GameState.Finished || state == GameState.Failed)
+                if (contexts.state.isGoalsCompleted || state == GameState.Failed)
                 {
-                    Console.WriteLine($"Level {level}: {state} after {contexts.game.turnCounter.turnCount} moves");
-                    return state == GameState.Finished ? 0 : 1;
+                    var result = contexts.state.isGoalsCompleted ? "goals completed" : "failed";
+                    Console.WriteLine($"Level {level} finished: {result} in {contexts.game.turnCounter.turnCount} of {contexts.state.movesState.count} moves");
+                    return contexts.state.isGoalsCompleted ? 0 : 1;
                 }
 
                 var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game) : null;
@@ -104,9 +107,7 @@ namespace Sherlock.Example.Host
                 }
             }
 
-            foreach (var e in contexts.state.GetEntities()) Console.WriteLine("DEBUG state " + e);
-            foreach (var e in contexts.animation.GetEntities()) Console.WriteLine("DEBUG anim " + e + " " + (e.hasAnimation ? e.animation.value + "" : ""));
-            Console.WriteLine($"Level {level}: not finished after {MaxFrames} frames ({contexts.state.gameState.current}, {contexts.game.turnCounter.turnCount} moves)");
+            Console.WriteLine($"Level {level}: not finished after {MaxFrames} frames");
             return 2;
         }
 
@@ -147,7 +148,7 @@ namespace Sherlock.Example.Host
         /// as serialized references), and one with AppInitComponent whose reference provider field points
         /// at it. The second is activated last, so its Awake starts the game.
         /// </summary>
-        public static InitReferenceProvider CreateScene()
+        private static InitReferenceProvider CreateScene()
         {
             var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
 

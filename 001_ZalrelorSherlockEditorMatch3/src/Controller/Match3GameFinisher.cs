@@ -16,7 +16,7 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
         public void FinishGame(IGame game, IGameParams gameParams, IFinishGameHandler handler, int moves, int bonusCoins,
             FinishGameReason reason)
         {
-            ULog.Info($"Level {gameParams.levelNum} finished: {reason}, {moves} moves left, {bonusCoins} bonus coins");
+            ULog.Info($"Level {gameParams.levelNum} finished: {reason} after {moves} moves, {bonusCoins} bonus coins");
             handler.Finished(Array.Empty<IPrize>(), this, () => { });
         }
 

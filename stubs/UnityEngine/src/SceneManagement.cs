@@ -34,8 +34,9 @@ namespace UnityEngine.SceneManagement
     }
 
     /// <summary>
-    /// Loads scenes by name as empty scenes. Single mode destroys the root objects of the loaded scenes (except
-    /// those kept by DontDestroyOnLoad); the Async variants finish in the next frame.
+    /// Loads scenes by name as empty scenes, or holding the blank root object that the scene's placeholder file in
+    /// a loaded scene bundle names components for. Single mode destroys the root objects of the loaded scenes
+    /// (except those kept by DontDestroyOnLoad); the Async variants finish in the next frame.
     /// </summary>
     public static class SceneManager
     {
