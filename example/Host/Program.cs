@@ -20,6 +20,8 @@ using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.View.Scene;
+using Zalrelor.Sherlock.Game.View.UI;
+using Zalrelor.Sherlock.Game.View.UI.Sound;
 
 namespace Sherlock.Example.Host
 {
@@ -145,12 +147,17 @@ namespace Sherlock.Example.Host
 
         /// <summary>
         /// The scene's root objects: one with InitReferenceProvider (its references filled by the stand-in
-        /// as serialized references), and one with AppInitComponent whose reference provider field points
+        /// as serialized references, the UI sounds above the buttons), and one with AppInitComponent whose reference provider field points
         /// at it. The second is activated last, so its Awake starts the game.
         /// </summary>
         private static InitReferenceProvider CreateScene()
         {
             var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
+            // The UI sounds sit on the user interface's own object, so that its buttons find them among their parents.
+            var userInterface = (UserInterfaceView)references.userInterfaceView;
+            var sounds = (UISoundsField)typeof(UserInterfaceView)
+                .GetField("_uiSounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(userInterface);
+            sounds.target = userInterface.gameObject.AddComponent<UISounds>();
 
             var app = new GameObject("App");
             app.SetActive(false);
