@@ -114,7 +114,7 @@ namespace Sherlock.Example.Host
         }
 
         /// <summary>The first swap of two neighbouring crystals that lines up three of a colour, or null.</summary>
-        private static Position[] FindSwap(GameContext game)
+        public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
             foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
@@ -150,7 +150,7 @@ namespace Sherlock.Example.Host
         /// as serialized references, the UI sounds above the buttons), and one with AppInitComponent whose reference provider field points
         /// at it. The second is activated last, so its Awake starts the game.
         /// </summary>
-        private static InitReferenceProvider CreateScene()
+        public static InitReferenceProvider CreateScene()
         {
             var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
             // The UI sounds sit on the user interface's own object, so that its buttons find them among their parents.

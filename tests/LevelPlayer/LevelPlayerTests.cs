@@ -4,11 +4,11 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
+using Sherlock.Example.Host;
 using Xunit;
 using Zalrelor.Sherlock.Editor.Match3.Controller;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
-using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.View.Scene;
 using Zalrelor.UnityCoreLib.Core.Logger;
 
@@ -74,7 +74,7 @@ namespace Sherlock.Tests.LevelPlayer
             var until = DateTime.UtcNow + MaxTime;
             while (DateTime.UtcNow < until && !Idle()) EngineLoop.RunFrames(1);
 
-            var swap = FindSwap(contexts.game);
+            var swap = Program.FindSwap(contexts.game);
             var field = references.gameView.fieldView;
             field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
             EngineLoop.RunFrames(1);
@@ -89,27 +89,6 @@ namespace Sherlock.Tests.LevelPlayer
                 UnityEngine.Object.Destroy(transform.gameObject);
             EngineLoop.RunFrames(1);
             contexts.Reset();
-        }
-
-        /// <summary>Two neighbouring crystals whose swap lines up three of a colour.</summary>
-        private static Position[] FindSwap(GameContext game)
-        {
-            var colors = game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor)
-                .ToDictionary(e => e.position.value, e => e.color.value);
-            bool LinesUp(Position at, Position from, Position to)
-            {
-                ElementColor ColorAt(Position p) => p.Equals(from) ? colors[to] : p.Equals(to) ? colors[from] : colors.TryGetValue(p, out var c) ? c : (ElementColor)(-1);
-                int Run(int dx, int dy)
-                {
-                    var count = 0;
-                    for (var p = new Position(at.x + dx, at.y + dy); ColorAt(p) == ColorAt(at); p = new Position(p.x + dx, p.y + dy)) count++;
-                    return count;
-                }
-                return Run(1, 0) + Run(-1, 0) >= 2 || Run(0, 1) + Run(0, -1) >= 2;
-            }
-            return colors.Keys
-                .SelectMany(from => new[] { new Position(from.x + 1, from.y), new Position(from.x, from.y + 1) }.Select(to => new[] { from, to }))
-                .First(s => colors.ContainsKey(s[1]) && (LinesUp(s[0], s[0], s[1]) || LinesUp(s[1], s[0], s[1])));
         }
 
         private static string DataFolder([CallerFilePath] string testFile = "") =>

@@ -1,14 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.EventSystems;
+using Sherlock.Example.Host;
 using Xunit;
-using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.UnityCoreLib.Core.Logger;
 
@@ -70,14 +69,7 @@ namespace Sherlock.Tests.Start
         /// </summary>
         private static void Launch(int first)
         {
-            var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
-            var app = new GameObject("App");
-            app.SetActive(false);
-            var appInit = app.AddComponent<AppInitComponent>();
-            var field = (InitReferenceProviderField)typeof(AppInitComponent)
-                .GetField("_referenceProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(appInit);
-            field.target = references;
-            app.SetActive(true);
+            var references = Program.CreateScene();
 
             for (var frame = 0; frame < MaxFrames && !Sent(first, "InvestigationStartComplete"); frame++)
             {
