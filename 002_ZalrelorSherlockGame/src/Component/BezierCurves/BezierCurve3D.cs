@@ -20,7 +20,6 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
         public int Sampling
         {
             get { return _sampling; }
-            set { _sampling = value; }
         }
 
         public List<BezierPoint3D> KeyPoints

@@ -16,19 +16,16 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
         public Vector3 Position
         {
             get { return _position; }
-            set { _position = value; }
         }
 
         public Vector3 LeftHandlePosition
         {
             get { return _leftHandlePosition; }
-            set { _leftHandlePosition = value; }
         }
 
         public Vector3 RightHandlePosition
         {
             get { return _rightHandlePosition; }
-            set { _rightHandlePosition = value; }
         }
     }
 }

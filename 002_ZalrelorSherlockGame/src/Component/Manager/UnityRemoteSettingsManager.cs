@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using Zalrelor.Sherlock.Game.Controller.Settings;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Callback;
 using Zalrelor.UnityCoreLib.Core.Error;
@@ -13,12 +14,8 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
     /// </summary>
     [ExcludeFromCodeCoverage]
     public class UnityRemoteSettingsManager : Disposable, IRemoteSettingsManager {
-        public const int LOAD_FAILED = 1;
-        public static readonly string domain = "Zalrelor.Sherlock.Game.Component.Manager.RemoteSettingsManager";
-
         private CallbackList<DidComplete<bool>> _onComplete = new CallbackList<DidComplete<bool>>();
         private CallbackList<Action> _onUpdate = new CallbackList<Action>();
-        private IResult<bool> _result;
 
         public UnityRemoteSettingsManager() {
             RemoteSettings.Completed += OnCompleted;
@@ -80,19 +77,16 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
         private void OnCompleted(bool wasUpdatedFromServer, bool settingsChanged, int serverResponse) {
             var error = serverResponse == 200
                 ? null
-                : new Error(domain, LOAD_FAILED, "Remote settings load failed, server response " + serverResponse, null);
+                : new Error(SettingsErrorCode.domain, SettingsErrorCode.FETCH_REMOTE_SETTING_FAILED,
+                    "Remote settings load failed, server response " + serverResponse, null);
 
-            // Held only while the handlers run, as they read it through InvokeOnComplete.
-            _result = new Result<bool>(wasUpdatedFromServer, error);
-            _onComplete?.Invoke(InvokeOnComplete);
-            _result = null;
+            var result = new Result<bool>(wasUpdatedFromServer, error);
+            _onComplete?.Invoke(handler => handler(result));
         }
 
         private void OnUpdated() {
             _onUpdate?.Invoke(InvokeOnUpdate);
         }
-
-        private void InvokeOnComplete(DidComplete<bool> handler) => handler(_result);
 
         private static void InvokeOnUpdate(Action handler) => handler();
     }

@@ -10,6 +10,7 @@ using JetBrains.Annotations;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.UnityCoreLib.Task;
+using UnityEngine.Assertions;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window;

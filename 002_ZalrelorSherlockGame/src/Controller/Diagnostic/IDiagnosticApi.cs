@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using System;
 using System.Collections.Generic;
 using Zalrelor.Sherlock.Support.Attribute;
+using UnityEngine.Events;
 using UnityEngine;
 using Zalrelor.UnityCoreLib.Task;
 using Unity.Cloud.UserReporting;

@@ -4,6 +4,7 @@ using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Support.Attribute;
 using JetBrains.Annotations;
 using UnityEngine;
+using UnityEngine.Events;
 using Zalrelor.UnityCoreLib.Task;
 using Zalrelor.Sherlock.Game.Controller.Application;
 

@@ -3,6 +3,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
     using DG.Tweening;
     using Zalrelor.Sherlock.Game.Component;
     using Zalrelor.Sherlock.Game.Component.Tween;
+    using Zalrelor.Sherlock.Game.Controller.Diagnostic;
     using Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging;
     using Zalrelor.Sherlock.Game.Controller.Localization;
     using Zalrelor.Sherlock.Game.Controller.View.UI;

@@ -171,7 +171,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Hint
 
         private void CreateAudioPlayer()
         {
-            // Sound.None skips loading, and the hint shows with no sound.
+            // SoundEffect.None skips loading, and the hint shows with no sound.
             if (this._hint.sound != SoundEffect.None)
             {
                 var asset = Asset.SoundEffect(this._hint.sound);
