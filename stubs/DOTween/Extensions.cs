@@ -69,7 +69,6 @@ namespace DG.Tweening
 
         public static T SetTarget<T>(this T t, object target) where T : Tween
         {
-            t.target = target;
             return t;
         }
 
@@ -129,7 +128,7 @@ namespace DG.Tweening
     {
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return DOTween.To(() => target.position, x => target.position = x, endValue, duration).SetTarget(target);
+            return DOTween.To(() => target.position, x => target.position = x, endValue, duration);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -139,12 +138,12 @@ namespace DG.Tweening
                 var position = target.position;
                 position.x = x;
                 target.position = position;
-            }, endValue, duration).SetTarget(target);
+            }, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration).SetTarget(target);
+            return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -154,31 +153,29 @@ namespace DG.Tweening
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(RotationPlugin.instance, () => target.rotation, x => target.rotation = x, endValue,
-                duration).SetTarget(target);
+            return DOTween.To(RotationPlugin.instance, () => target.rotation, x => target.rotation = x, endValue, duration);
         }
 
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration,
             PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D)
         {
-            return DOTween.To(PathPlugin.instance, () => target.position, x => target.position = x, path, duration)
-                .SetTarget(target);
+            return DOTween.To(PathPlugin.instance, () => target.position, x => target.position = x, path, duration);
         }
 
         public static Tweener DOFade(this Material target, float endValue, float duration)
         {
-            return Fade(() => target.color, x => target.color = x, endValue, duration).SetTarget(target);
+            return Fade(() => target.color, x => target.color = x, endValue, duration);
         }
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return Fade(() => target.color, x => target.color = x, endValue, duration).SetTarget(target);
+            return Fade(() => target.color, x => target.color = x, endValue, duration);
         }
 
         /// <summary>For UI graphics, TextMeshPro texts among them.</summary>
         public static Tweener DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration)
         {
-            return Fade(() => target.color, x => target.color = x, endValue, duration).SetTarget(target);
+            return Fade(() => target.color, x => target.color = x, endValue, duration);
         }
 
         private static Tweener Fade(Func<Color> getColor, Action<Color> setColor, float endValue, float duration)

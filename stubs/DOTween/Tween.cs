@@ -49,7 +49,6 @@ namespace DG.Tweening
         public TweenCallback onUpdate;
         public float easeOvershootOrAmplitude = 1.70158f;
         public float easePeriod;
-        public object target;
 
         internal Ease easeType;
         internal EaseFunction customEase;

@@ -9,10 +9,7 @@ namespace Entitas.CodeGeneration.Attributes {
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Struct | AttributeTargets.Enum, AllowMultiple = true)]
     public class ContextAttribute : Attribute {
 
-        public readonly string contextName;
-
         public ContextAttribute(string contextName) {
-            this.contextName = contextName;
         }
     }
 
@@ -22,18 +19,14 @@ namespace Entitas.CodeGeneration.Attributes {
     }
 
     public enum EventTarget {
-        Any,
-        Self
+        Any
     }
 
     /// <summary>The generator adds listener components for the component's changes.</summary>
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Struct, AllowMultiple = true)]
     public class EventAttribute : Attribute {
 
-        public readonly EventTarget eventTarget;
-
         public EventAttribute(EventTarget eventTarget) {
-            this.eventTarget = eventTarget;
         }
     }
 
@@ -51,10 +44,7 @@ namespace Entitas.CodeGeneration.Attributes {
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Struct)]
     public class DontGenerateAttribute : Attribute {
 
-        public readonly bool generateIndex;
-
         public DontGenerateAttribute(bool generateIndex = true) {
-            this.generateIndex = generateIndex;
         }
     }
 

@@ -106,9 +106,5 @@ namespace Entitas {
         public static ICollector<TEntity> CreateCollector<TEntity>(this IContext<TEntity> context, IMatcher<TEntity> matcher) where TEntity : class, IEntity {
             return context.CreateCollector(matcher);
         }
-
-        public static ICollector<TEntity> CreateCollector<TEntity>(this IContext<TEntity> context, params TriggerOnEvent<TEntity>[] triggers) where TEntity : class, IEntity {
-            return context.CreateCollector(triggers);
-        }
     }
 }

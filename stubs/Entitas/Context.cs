@@ -30,7 +30,6 @@ namespace Entitas {
         event ContextEntityChanged OnEntityCreated;
         event ContextEntityChanged OnEntityDestroyed;
 
-        int totalComponents { get; }
         int count { get; }
         ContextInfo contextInfo { get; }
 
@@ -42,7 +41,6 @@ namespace Entitas {
 
     public interface IContext<TEntity> : IContext where TEntity : class, IEntity {
         TEntity CreateEntity();
-        bool HasEntity(TEntity entity);
         TEntity[] GetEntities();
         IGroup<TEntity> GetGroup(IMatcher<TEntity> matcher);
         ICollector<TEntity> CreateCollector(IMatcher<TEntity> matcher);
@@ -63,7 +61,6 @@ namespace Entitas {
 
         readonly HashSet<TEntity> _entities = new HashSet<TEntity>();
         readonly Stack<TEntity> _reusableEntities = new Stack<TEntity>();
-        readonly HashSet<TEntity> _retainedEntities = new HashSet<TEntity>();
         readonly Dictionary<IMatcher<TEntity>, Group<TEntity>> _groups = new Dictionary<IMatcher<TEntity>, Group<TEntity>>();
         readonly List<Group<TEntity>>[] _groupsForIndex;
         readonly Dictionary<string, IEntityIndex> _entityIndices = new Dictionary<string, IEntityIndex>();
@@ -92,10 +89,8 @@ namespace Entitas {
             _onDestroyEntity = OnDestroyEntity;
         }
 
-        public int totalComponents { get { return _totalComponents; } }
         public int count { get { return _entities.Count; } }
         public ContextInfo contextInfo { get { return _contextInfo; } }
-        public Stack<IComponent>[] componentPools { get { return _componentPools; } }
 
         public TEntity CreateEntity() {
             TEntity entity;
@@ -118,10 +113,6 @@ namespace Entitas {
 
             OnEntityCreated?.Invoke(this, entity);
             return entity;
-        }
-
-        public bool HasEntity(TEntity entity) {
-            return _entities.Contains(entity);
         }
 
         public TEntity[] GetEntities() {
@@ -234,14 +225,12 @@ namespace Entitas {
                 entity.Release(this);
                 ((Entity)iEntity).RemoveAllOnEntityReleasedHandlers();
             } else {
-                _retainedEntities.Add(entity);
                 entity.Release(this);
             }
         }
 
         void OnEntityReleased(IEntity iEntity) {
             var entity = (TEntity)iEntity;
-            _retainedEntities.Remove(entity);
             _reusableEntities.Push(entity);
             ((Entity)iEntity).RemoveAllOnEntityReleasedHandlers();
         }

@@ -68,25 +68,20 @@ namespace Entitas {
         event EntityEvent OnEntityReleased;
         event EntityEvent OnDestroyEntity;
 
-        int totalComponents { get; }
         int creationIndex { get; }
         bool isEnabled { get; }
         ContextInfo contextInfo { get; }
-        IAERC aerc { get; }
 
         void AddComponent(int index, IComponent component);
         void RemoveComponent(int index);
         void ReplaceComponent(int index, IComponent component);
         IComponent GetComponent(int index);
-        IComponent[] GetComponents();
-        int[] GetComponentIndices();
         bool HasComponent(int index);
         bool HasComponents(int[] indices);
         bool HasAnyComponent(int[] indices);
         void RemoveAllComponents();
         Stack<IComponent> GetComponentPool(int index);
         IComponent CreateComponent(int index, Type type);
-        T CreateComponent<T>(int index) where T : new();
         void Destroy();
     }
 
@@ -109,11 +104,9 @@ namespace Entitas {
         int _creationIndex;
         bool _isEnabled;
 
-        public int totalComponents { get { return _components.Length; } }
         public int creationIndex { get { return _creationIndex; } }
         public bool isEnabled { get { return _isEnabled; } }
         public ContextInfo contextInfo { get { return _contextInfo; } }
-        public IAERC aerc { get { return _aerc; } }
         public int retainCount { get { return _aerc.retainCount; } }
 
         public void Initialize(int creationIndex, int totalComponents, Stack<IComponent>[] componentPools, ContextInfo contextInfo, IAERC aerc) {
@@ -176,26 +169,6 @@ namespace Entitas {
             return _components[index];
         }
 
-        public IComponent[] GetComponents() {
-            var list = new List<IComponent>();
-            foreach (var component in _components) {
-                if (component != null) {
-                    list.Add(component);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public int[] GetComponentIndices() {
-            var list = new List<int>();
-            for (int i = 0; i < _components.Length; i++) {
-                if (_components[i] != null) {
-                    list.Add(i);
-                }
-            }
-            return list.ToArray();
-        }
-
         public bool HasComponent(int index) {
             return _components[index] != null;
         }
@@ -233,11 +206,6 @@ namespace Entitas {
         public IComponent CreateComponent(int index, Type type) {
             var pool = GetComponentPool(index);
             return pool.Count > 0 ? pool.Pop() : (IComponent)Activator.CreateInstance(type);
-        }
-
-        public T CreateComponent<T>(int index) where T : new() {
-            var pool = GetComponentPool(index);
-            return pool.Count > 0 ? (T)pool.Pop() : new T();
         }
 
         public void Retain(object owner) {

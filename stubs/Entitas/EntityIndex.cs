@@ -8,7 +8,6 @@ namespace Entitas {
     public interface IEntityIndex {
         string name { get; }
         void Activate();
-        void Deactivate();
     }
 
     /// <summary>
@@ -43,17 +42,9 @@ namespace Entitas {
             }
         }
 
-        public virtual void Deactivate() {
-            _group.OnEntityAdded -= _onEntityAdded;
-            _group.OnEntityRemoved -= _onEntityRemoved;
-            Clear();
-        }
-
         protected abstract void AddEntity(TKey key, TEntity entity);
 
         protected abstract void RemoveEntity(TKey key, TEntity entity);
-
-        protected abstract void Clear();
 
         public override string ToString() {
             return _name;
@@ -90,15 +81,6 @@ namespace Entitas {
                 entity.Release(this);
             }
         }
-
-        protected override void Clear() {
-            foreach (var entities in _index.Values) {
-                foreach (var entity in entities) {
-                    entity.Release(this);
-                }
-            }
-            _index.Clear();
-        }
     }
 
     /// <summary>At most one entity per key; filing a second one under a key throws.</summary>
@@ -131,13 +113,6 @@ namespace Entitas {
                 _index.Remove(key);
                 entity.Release(this);
             }
-        }
-
-        protected override void Clear() {
-            foreach (var entity in _index.Values) {
-                entity.Release(this);
-            }
-            _index.Clear();
         }
     }
 }

@@ -8,14 +8,12 @@ namespace Entitas.Unity {
     public class EntityLink : MonoBehaviour {
 
         public IEntity entity { get; private set; }
-        public IContext context { get; private set; }
 
         public void Link(IEntity entity, IContext context) {
             if (this.entity != null) {
                 throw new EntitasException("EntityLink is already linked to " + this.entity + "!", "Unlink it first.");
             }
             this.entity = entity;
-            this.context = context;
             entity.Retain(this);
         }
 
@@ -25,7 +23,6 @@ namespace Entitas.Unity {
             }
             entity.Release(this);
             entity = null;
-            context = null;
         }
     }
 

@@ -29,12 +29,10 @@ namespace Entitas {
     }
 
     public interface IAnyOfMatcher<TEntity> : INoneOfMatcher<TEntity> where TEntity : class, IEntity {
-        INoneOfMatcher<TEntity> NoneOf(params int[] indices);
         INoneOfMatcher<TEntity> NoneOf(params IMatcher<TEntity>[] matchers);
     }
 
     public interface IAllOfMatcher<TEntity> : IAnyOfMatcher<TEntity> where TEntity : class, IEntity {
-        IAnyOfMatcher<TEntity> AnyOf(params int[] indices);
         IAnyOfMatcher<TEntity> AnyOf(params IMatcher<TEntity>[] matchers);
     }
 
@@ -54,9 +52,6 @@ namespace Entitas {
         /// <summary>Names for ToString; the generated *Matcher classes set them.</summary>
         public string[] componentNames { get; set; }
 
-        public int[] allOfIndices { get { return _allOfIndices; } }
-        public int[] anyOfIndices { get { return _anyOfIndices; } }
-        public int[] noneOfIndices { get { return _noneOfIndices; } }
         public int[] indices { get { return _indices; } }
 
         Matcher(int[] allOf, int[] anyOf, int[] noneOf, string[] componentNames) {
@@ -83,16 +78,8 @@ namespace Entitas {
             return new Matcher<TEntity>(Empty, MergeIndices(matchers), Empty, NamesOf(matchers));
         }
 
-        IAnyOfMatcher<TEntity> IAllOfMatcher<TEntity>.AnyOf(params int[] indices) {
-            return new Matcher<TEntity>(_allOfIndices, indices, _noneOfIndices, componentNames);
-        }
-
         IAnyOfMatcher<TEntity> IAllOfMatcher<TEntity>.AnyOf(params IMatcher<TEntity>[] matchers) {
             return new Matcher<TEntity>(_allOfIndices, MergeIndices(matchers), _noneOfIndices, componentNames ?? NamesOf(matchers));
-        }
-
-        public INoneOfMatcher<TEntity> NoneOf(params int[] indices) {
-            return new Matcher<TEntity>(_allOfIndices, _anyOfIndices, indices, componentNames);
         }
 
         public INoneOfMatcher<TEntity> NoneOf(params IMatcher<TEntity>[] matchers) {

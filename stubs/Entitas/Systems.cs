@@ -144,17 +144,6 @@ namespace Entitas {
             }
         }
 
-        public void ActivateReactiveSystems() {
-            foreach (var system in _executeSystems) {
-                if (system is IReactiveSystem reactiveSystem) {
-                    reactiveSystem.Activate();
-                }
-                if (system is Systems nested) {
-                    nested.ActivateReactiveSystems();
-                }
-            }
-        }
-
         public void DeactivateReactiveSystems() {
             foreach (var system in _executeSystems) {
                 if (system is IReactiveSystem reactiveSystem) {

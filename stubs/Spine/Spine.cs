@@ -35,12 +35,6 @@ namespace Spine
         }
 
         public string Name { get; }
-
-        public int Int { get; set; }
-
-        public float Float { get; set; }
-
-        public string String { get; set; }
     }
 
     /// <summary>An event that an animation raises at a time of its timeline.</summary>
@@ -50,20 +44,11 @@ namespace Spine
         {
             Time = time;
             Data = data;
-            Int = data.Int;
-            Float = data.Float;
-            String = data.String;
         }
 
         public EventData Data { get; }
 
         public float Time { get; }
-
-        public int Int { get; set; }
-
-        public float Float { get; set; }
-
-        public string String { get; set; }
 
         public override string ToString() => Data.Name;
     }
@@ -117,8 +102,6 @@ namespace Spine
 
     public class SkeletonData
     {
-        public string Name { get; set; }
-
         public ExposedList<BoneData> Bones { get; } = new ExposedList<BoneData>();
 
         public ExposedList<Skin> Skins { get; } = new ExposedList<Skin>();
@@ -149,9 +132,7 @@ namespace Spine
             Skeleton = skeleton;
             var radians = data.Rotation * Math.PI / 180;
             A = (float)Math.Cos(radians) * data.ScaleX;
-            B = -(float)Math.Sin(radians) * data.ScaleY;
             C = (float)Math.Sin(radians) * data.ScaleX;
-            D = (float)Math.Cos(radians) * data.ScaleY;
         }
 
         public BoneData Data { get; }
@@ -160,11 +141,7 @@ namespace Spine
 
         public float A { get; }
 
-        public float B { get; }
-
         public float C { get; }
-
-        public float D { get; }
 
         public float WorldX => Data.X;
 
@@ -189,12 +166,6 @@ namespace Spine
 
         public Bone Bone { get; }
 
-        public float R { get; set; } = 1;
-
-        public float G { get; set; } = 1;
-
-        public float B { get; set; } = 1;
-
         public float A { get; set; } = 1;
     }
 
@@ -217,23 +188,15 @@ namespace Spine
 
         public ExposedList<Slot> Slots { get; } = new ExposedList<Slot>();
 
-        public Skin Skin { get; private set; }
-
         public float ScaleX { get; set; } = 1;
 
         public float ScaleY { get; set; } = 1;
-
-        public float R { get; set; } = 1;
-
-        public float G { get; set; } = 1;
-
-        public float B { get; set; } = 1;
 
         public float A { get; set; } = 1;
 
         public void SetSkin(string skinName)
         {
-            Skin = Data.FindSkin(skinName) ?? throw new ArgumentException("Skin not found: " + skinName, nameof(skinName));
+            if (Data.FindSkin(skinName) == null) throw new ArgumentException("Skin not found: " + skinName, nameof(skinName));
         }
 
         public Bone FindBone(string boneName)
@@ -259,16 +222,13 @@ namespace Spine
     /// <summary>An animation set on a track: its time, loop and events.</summary>
     public class TrackEntry
     {
-        internal TrackEntry(int trackIndex, Animation animation, bool loop, float mixDuration)
+        internal TrackEntry(Animation animation, bool loop, float mixDuration)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
             MixDuration = mixDuration;
             AnimationEnd = animation.Duration;
         }
-
-        public int TrackIndex { get; }
 
         public Animation Animation { get; }
 
@@ -286,9 +246,6 @@ namespace Spine
         public float MixDuration { get; set; }
 
         public float TimeScale { get; set; } = 1;
-
-        /// <summary>Whether the track time has reached the end of the animation once.</summary>
-        public bool IsComplete => TrackTime >= AnimationEnd - AnimationStart;
 
         public event AnimationState.TrackEntryDelegate Start;
         public event AnimationState.TrackEntryDelegate Interrupt;
@@ -347,7 +304,7 @@ namespace Spine
         {
             if (animation == null) throw new ArgumentNullException(nameof(animation));
 
-            var entry = new TrackEntry(trackIndex, animation, loop, Data.DefaultMix);
+            var entry = new TrackEntry(animation, loop, Data.DefaultMix);
             var current = GetCurrent(trackIndex);
             while (_tracks.Count <= trackIndex) _tracks.Add(null);
             _tracks[trackIndex] = entry;

@@ -32,14 +32,7 @@ namespace Spine.Unity
     {
         public SpineBone(string startsWith = "", string dataField = "", bool includeInHierarchy = false)
         {
-            this.startsWith = startsWith;
-            this.dataField = dataField;
-            this.includeInHierarchy = includeInHierarchy;
         }
-
-        public string startsWith;
-        public string dataField;
-        public bool includeInHierarchy;
     }
 
     public class AtlasAssetBase : ScriptableObject
@@ -95,7 +88,7 @@ namespace Spine.Unity
         {
             if (_skeletonData != null) return _skeletonData;
 
-            var data = new SkeletonData { Name = name };
+            var data = new SkeletonData();
             foreach (var bone in bones ?? new BoneInfo[0])
                 data.Bones.Add(new BoneData(bone.name) { X = bone.x, Y = bone.y, Rotation = bone.rotation });
             foreach (var skin in skins ?? new string[0])
@@ -114,6 +107,18 @@ namespace Spine.Unity
         public AnimationStateData GetAnimationStateData()
         {
             return _stateData ?? (_stateData = new AnimationStateData(GetSkeletonData(false)) { DefaultMix = defaultMix });
+        }
+
+        /// <summary>A skeleton of this data, flipped and with its skin as a component's initial settings ask.</summary>
+        internal Skeleton NewSkeleton(string initialSkinName, bool initialFlipX, bool initialFlipY)
+        {
+            var skeleton = new Skeleton(GetSkeletonData(false))
+            {
+                ScaleX = initialFlipX ? -1 : 1,
+                ScaleY = initialFlipY ? -1 : 1
+            };
+            if (!string.IsNullOrEmpty(initialSkinName)) skeleton.SetSkin(initialSkinName);
+            return skeleton;
         }
     }
 
@@ -155,12 +160,7 @@ namespace Spine.Unity
             skeleton = null;
             if (skeletonDataAsset == null) return;
 
-            skeleton = new Skeleton(skeletonDataAsset.GetSkeletonData(false))
-            {
-                ScaleX = initialFlipX ? -1 : 1,
-                ScaleY = initialFlipY ? -1 : 1
-            };
-            if (!string.IsNullOrEmpty(initialSkinName)) skeleton.SetSkin(initialSkinName);
+            skeleton = skeletonDataAsset.NewSkeleton(initialSkinName, initialFlipX, initialFlipY);
             valid = true;
             OnRebuild?.Invoke(this);
         }
@@ -268,12 +268,7 @@ namespace Spine.Unity
             _state = null;
             if (skeletonDataAsset == null) return;
 
-            _skeleton = new Skeleton(skeletonDataAsset.GetSkeletonData(false))
-            {
-                ScaleX = initialFlipX ? -1 : 1,
-                ScaleY = initialFlipY ? -1 : 1
-            };
-            if (!string.IsNullOrEmpty(initialSkinName)) _skeleton.SetSkin(initialSkinName);
+            _skeleton = skeletonDataAsset.NewSkeleton(initialSkinName, initialFlipX, initialFlipY);
             _state = new AnimationState(skeletonDataAsset.GetAnimationStateData());
             if (!string.IsNullOrEmpty(startingAnimation)) _state.SetAnimation(0, startingAnimation, startingLoop);
         }

@@ -1,6 +1,5 @@
 // Stand-in for Unity IAP (a billing service, not rebuilt). It initialises with the products that
-// the code defines and answers every purchase as unpaid (PaymentDeclined). Only a test's own call
-// to StandInStore.SetPurchasesPaid may make it answer otherwise.
+// the code defines and answers every purchase as unpaid (PaymentDeclined).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,9 +16,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum PurchaseProcessingResult
@@ -92,15 +89,12 @@ namespace UnityEngine.Purchasing
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
 
         public string id { get; }
 
         /// <summary>No store runs here, so it is the product's own id.</summary>
         public string storeSpecificId { get; }
-
-        public ProductType type { get; }
 
         public override bool Equals(object obj) => obj is ProductDefinition other && other.id == id;
 
@@ -130,8 +124,8 @@ namespace UnityEngine.Purchasing
 
         public bool availableToPurchase => true;
 
-        /// <summary>Set by a paid purchase only.</summary>
-        public string transactionID { get; internal set; }
+        /// <summary>Set by a paid purchase only, so never here.</summary>
+        public string transactionID { get; }
 
         public override string ToString() => $"Product{{id={definition.id}, transactionID={transactionID}}}";
     }
@@ -152,11 +146,6 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
-
         public Product purchasedProduct { get; }
     }
 
@@ -228,42 +217,21 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>
-    /// The store behind the stand-in. A purchase fails as PaymentDeclined, unless a test has called
-    /// <see cref="SetPurchasesPaid"/>; then it is handed to the listener as paid, and a purchase
-    /// that the listener leaves Pending waits for ConfirmPendingPurchase.
-    /// </summary>
+    /// <summary>The store behind the stand-in: a purchase fails as PaymentDeclined.</summary>
     public class StandInStore : IStoreController
     {
-        private static bool _purchasesPaid;
-
         private readonly IStoreListener _listener;
-        private readonly List<Product> _pending = new List<Product>();
 
         internal StandInStore(IStoreListener listener)
         {
             _listener = listener;
         }
 
-        /// <summary>For tests only: makes every later purchase paid (true) or unpaid (false).</summary>
-        public static void SetPurchasesPaid(bool paid)
-        {
-            _purchasesPaid = paid;
-        }
-
         public ProductCollection products { get; } = new ProductCollection();
 
         public void InitiatePurchase(Product product)
         {
-            if (!_purchasesPaid)
-            {
-                _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                return;
-            }
-
-            product.transactionID = Guid.NewGuid().ToString("N");
-            if (_listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
-                _pending.Add(product);
+            _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
         }
 
         public void FetchAdditionalProducts(HashSet<ProductDefinition> additionalProducts, Action successCallback,
@@ -275,7 +243,6 @@ namespace UnityEngine.Purchasing
 
         public void ConfirmPendingPurchase(Product product)
         {
-            _pending.Remove(product);
         }
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for Unity Cloud User Reporting (a reporting server, not rebuilt): the client keeps the
-// logged events and makes a report of them locally; sending a report answers that it failed,
-// since there is no server. No screenshot can be taken: there is no renderer.
+// Stand-in for Unity Cloud User Reporting (a reporting server, not rebuilt): the client makes an
+// empty report locally; sending a report answers that it failed, since there is no server. No
+// screenshot can be taken: there is no renderer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,13 +29,6 @@ namespace Unity.Cloud.UserReporting
         public override string ToString() => Name + "=" + Value;
     }
 
-    public struct UserReportEvent
-    {
-        public UserReportEventLevel Level { get; set; }
-
-        public string Message { get; set; }
-    }
-
     public struct UserReportScreenshot
     {
         public string DataBase64 { get; set; }
@@ -50,54 +43,40 @@ namespace Unity.Cloud.UserReporting
         public List<UserReportNamedValue> Fields { get; set; } = new List<UserReportNamedValue>();
 
         public List<UserReportNamedValue> Dimensions { get; set; } = new List<UserReportNamedValue>();
-
-        public List<UserReportEvent> Events { get; set; } = new List<UserReportEvent>();
     }
 }
 
 namespace Unity.Cloud.UserReporting.Client
 {
-    /// <summary>Only the event count is used: nothing is measured and no screenshot is taken.</summary>
+    /// <summary>Nothing is kept, measured or taken here, so the settings are not used.</summary>
     public class UserReportingClientConfiguration
     {
         public UserReportingClientConfiguration(int maximumEventCount, int maximumMeasureCount, int framesPerMeasure,
             int maximumScreenshotCount)
         {
-            MaximumEventCount = maximumEventCount;
         }
-
-        public int MaximumEventCount { get; }
     }
 
     public class UserReportingClient
     {
-        private readonly UserReportingClientConfiguration _configuration;
-        private readonly List<UserReportEvent> _events = new List<UserReportEvent>();
-
         public UserReportingClient(UserReportingClientConfiguration configuration)
         {
-            _configuration = configuration;
         }
 
         public bool SendEventsToAnalytics { get; set; }
 
-        /// <summary>Keeps the last MaximumEventCount events.</summary>
+        /// <summary>A report is made of nothing, so logged events are not kept.</summary>
         public void LogEvent(UserReportEventLevel level, string message)
         {
-            _events.Add(new UserReportEvent { Level = level, Message = message });
-            if (_events.Count > _configuration.MaximumEventCount)
-                _events.RemoveRange(0, _events.Count - _configuration.MaximumEventCount);
         }
 
         public void LogException(Exception exception)
         {
-            LogEvent(UserReportEventLevel.Error, exception.ToString());
         }
 
-        /// <summary>Makes a report of the events logged so far.</summary>
         public void CreateUserReport(Action<UserReport> callback)
         {
-            callback(new UserReport { Events = new List<UserReportEvent>(_events) });
+            callback(new UserReport());
         }
 
         /// <summary>There is no server: the callback is told that sending failed.</summary>

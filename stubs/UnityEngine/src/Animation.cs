@@ -9,9 +9,6 @@ namespace UnityEngine
 {
     public enum AnimatorControllerParameterType
     {
-        Float = 1,
-        Int = 3,
-        Bool = 4,
         Trigger = 9
     }
 
@@ -24,16 +21,13 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal float lengthValue;
-        internal bool looping;
 
         public float length => lengthValue;
-        public bool loop => looping;
     }
 
     public struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     public sealed class AnimationEvent
@@ -45,14 +39,13 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
-        private readonly List<AnimationEvent> _events = new List<AnimationEvent>();
-
         public float length { get; set; }
         public bool isLooping { get; set; }
-        public bool empty => length <= 0f;
-        public AnimationEvent[] events => _events.ToArray();
 
-        public void AddEvent(AnimationEvent evt) => _events.Add(evt);
+        /// <summary>Nothing is animated, so no event is raised and none is kept.</summary>
+        public void AddEvent(AnimationEvent evt)
+        {
+        }
     }
 
     public class RuntimeAnimatorController : Object
@@ -63,20 +56,17 @@ namespace UnityEngine
     /// <summary>
     /// Holds parameters and the played state. There is no controller asset, so runtimeAnimatorController stays
     /// null unless the code sets one; a state started by Play takes the length of that controller's clip of
-    /// the same name. Update(dt), called by the code, consumes the set triggers.
+    /// the same name. Triggers are not kept: no state machine runs to consume them.
     /// </summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
         private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
-        private readonly HashSet<int> _triggers = new HashSet<int>();
         private AnimatorStateInfo _state;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
         public Vector3 deltaPosition => Vector3.zero;
         public Quaternion deltaRotation => Quaternion.identity;
-        public bool isInitialized => true;
         public AnimatorControllerParameter[] parameters { get; set; } = new AnimatorControllerParameter[0];
 
         public static int StringToHash(string name)
@@ -90,58 +80,53 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) => _floats[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => _floats[id] = value;
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         public float GetFloat(int id) => _floats.TryGetValue(id, out var v) ? v : 0f;
         public void SetBool(string name, bool value) => _bools[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => _bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => _bools.TryGetValue(id, out var v) && v;
-        public void SetTrigger(string name) => _triggers.Add(StringToHash(name));
-        public void SetTrigger(int id) => _triggers.Add(id);
-        public void ResetTrigger(string name) => _triggers.Remove(StringToHash(name));
-        public void ResetTrigger(int id) => _triggers.Remove(id);
 
-        public void Play(string stateName) => Play(stateName, -1, 0f);
-        public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
+        public void SetTrigger(string name)
+        {
+        }
+
+        public void SetTrigger(int id)
+        {
+        }
+
+        public void ResetTrigger(string name)
+        {
+        }
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
             var clip = runtimeAnimatorController?.animationClips?.FirstOrDefault(c => c != null && c.name == stateName);
-            _state = new AnimatorStateInfo { lengthValue = clip != null ? clip.length : 0f, looping = clip != null && clip.isLooping };
+            _state = new AnimatorStateInfo { lengthValue = clip != null ? clip.length : 0f };
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => _state;
 
-        public void Update(float deltaTime) => _triggers.Clear();
+        public void Update(float deltaTime)
+        {
+        }
     }
 
     public enum AudioType
     {
-        UNKNOWN = 0,
-        ACC = 1,
-        AIFF = 2,
-        MPEG = 13,
-        OGGVORBIS = 14,
-        WAV = 20
+        MPEG = 13
     }
 
     /// <summary>A sound: its name and length (read from a WAV header when loaded from bytes).</summary>
     public sealed class AudioClip : Object
     {
         public float length { get; private set; }
-        public int frequency { get; private set; } = 44100;
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
 
         internal static AudioClip FromBytes(string name, byte[] data)
         {
             var clip = new AudioClip { name = name };
-            // RIFF/WAVE: sample rate at 24, byte rate at 28, then chunks up to "data".
+            // RIFF/WAVE: byte rate at 28, then chunks up to "data".
             if (data != null && data.Length > 44 && data[0] == (byte)'R' && data[8] == (byte)'W')
             {
-                clip.frequency = BitConverter.ToInt32(data, 24);
                 var byteRate = BitConverter.ToInt32(data, 28);
                 for (var i = 12; i + 8 <= data.Length;)
                 {
@@ -175,20 +160,6 @@ namespace UnityEngine
 
         private float Length => clip != null ? clip.length : 0f;
 
-        public float time
-        {
-            get
-            {
-                if (_startedAt < 0f) return 0f;
-                var t = (_paused ? _pausedAt : Time.time) - _startedAt;
-                return loop && Length > 0f ? t % Length : Math.Min(t, Length);
-            }
-            set
-            {
-                if (_startedAt >= 0f) _startedAt = (_paused ? _pausedAt : Time.time) - value;
-            }
-        }
-
         public bool isPlaying => _startedAt >= 0f && !_paused && clip != null && (loop || Time.time - _startedAt < Length);
 
         public void Play()
@@ -220,46 +191,23 @@ namespace UnityEngine
 
     public enum ParticleSystemStopBehavior
     {
-        StopEmittingAndClear = 0,
         StopEmitting = 1
     }
 
-    /// <summary>
-    /// Emits no particles. Play starts it, Stop ends it; without looping it stops by itself after the
-    /// duration (game time).
-    /// </summary>
+    /// <summary>Emits no particles, so stopping and clearing have nothing to do.</summary>
     public sealed class ParticleSystem : Component
     {
-        private float _startedAt = -1f;
         private readonly Settings _settings = new Settings();
 
         internal sealed class Settings
         {
-            public float duration = 5f;
-            public bool loop = true;
             public int maxParticles = 1000;
         }
 
         public MainModule main => new MainModule(_settings);
 
-        public bool isPlaying => _startedAt >= 0f && (_settings.loop || Time.time - _startedAt < _settings.duration);
-
-        public void Play() => Play(true);
-
-        public void Play(bool withChildren)
-        {
-            _startedAt = Time.time;
-            if (withChildren) ForChildren(p => p.Play(false));
-        }
-
-        public void Stop() => Stop(true);
-
-        public void Stop(bool withChildren) => Stop(withChildren, ParticleSystemStopBehavior.StopEmitting);
-
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
         {
-            _startedAt = -1f;
-            if (withChildren) ForChildren(p => p.Stop(false, stopBehavior));
         }
 
         public void Clear()
@@ -267,15 +215,6 @@ namespace UnityEngine
         }
 
         public int GetParticles(Particle[] particles) => 0;
-
-        private void ForChildren(Action<ParticleSystem> action)
-        {
-            if (gameObject == null) return;
-            foreach (var p in gameObject.GetComponentsInChildren<ParticleSystem>(true))
-            {
-                if (!ReferenceEquals(p, this)) action(p);
-            }
-        }
 
         public struct Particle
         {
@@ -291,8 +230,6 @@ namespace UnityEngine
                 _s = s;
             }
 
-            public float duration { get => _s.duration; set => _s.duration = value; }
-            public bool loop { get => _s.loop; set => _s.loop = value; }
             public int maxParticles { get => _s.maxParticles; set => _s.maxParticles = value; }
         }
     }

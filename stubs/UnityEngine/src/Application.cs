@@ -86,8 +86,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static string version => "1.0";
         public static int targetFrameRate { get; set; } = -1;
 
@@ -132,7 +130,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         LeftShift = 304
     }
 }

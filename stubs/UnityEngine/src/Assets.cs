@@ -25,11 +25,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset(string text)
-        {
-            _bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             _bytes = bytes ?? new byte[0];
@@ -254,8 +249,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public bool Contains(string name) => Find(name) != null;
 
         public T LoadAsset<T>(string name) where T : Object
         {

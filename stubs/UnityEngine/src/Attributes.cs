@@ -24,16 +24,6 @@ namespace UnityEngine
         {
             types = new[] { requiredComponent };
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            types = new[] { requiredComponent, requiredComponent2 };
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            types = new[] { requiredComponent, requiredComponent2, requiredComponent3 };
-        }
     }
 
     /// <summary>AddComponent refuses a second component of the type.</summary>

@@ -14,18 +14,14 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool finished;
         internal Func<bool> waitCondition;
         internal bool waitsForEndOfFrame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             this.owner = owner;
-            this.root = root;
-            this.methodName = methodName;
             stack.Push(root);
         }
     }
@@ -43,20 +39,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    /// <summary>A yield instruction that keeps its coroutine waiting while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext() => keepWaiting;
-
-        public virtual void Reset()
-        {
-        }
     }
 
     /// <summary>
@@ -106,8 +88,6 @@ namespace UnityEngine
 
         internal virtual bool Poll() => _poll == null || _poll();
 
-        internal void Track() => Engine.TrackOperation(this);
-
         internal void Complete()
         {
             _done = true;
@@ -128,14 +108,14 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (owner.gameObject == null || !owner.gameObject.activeInHierarchy || !Object.IsAlive(owner))
             {
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine(owner, routine, methodName);
+            var co = new Coroutine(owner, routine);
             running.Add(co);
             Step(co);
             return co;
@@ -255,12 +235,6 @@ namespace UnityEngine
         internal static void Stop(MonoBehaviour owner, Coroutine co)
         {
             if (ReferenceEquals(co.owner, owner)) Finish(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in running.Where(c => ReferenceEquals(c.owner, owner) && ReferenceEquals(c.root, routine)).ToArray())
-                Finish(co);
         }
 
         internal static void StopAll(MonoBehaviour owner)

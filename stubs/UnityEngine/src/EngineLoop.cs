@@ -29,21 +29,6 @@ namespace UnityEngine
         }
     }
 
-    public class UnityException : Exception
-    {
-        public UnityException()
-        {
-        }
-
-        public UnityException(string message) : base(message)
-        {
-        }
-
-        public UnityException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
-    }
-
     /// <summary>Bookkeeping behind the object model and the frame loop.</summary>
     internal static class Engine
     {
@@ -58,30 +43,20 @@ namespace UnityEngine
         private static int batchDepth;
         private static readonly List<Component> batchPending = new List<Component>();
 
-        internal static bool inFrame;
-
         #region Frame
 
         internal static void Frame()
         {
-            inFrame = true;
-            try
-            {
-                Time.BeginFrame();
-                RunStarts();
-                ForEachBehaviour("FixedUpdate");
-                PollOperations();
-                ForEachBehaviour("Update");
-                Coroutines.ResumeAfterUpdate();
-                MainThreadContext.RunPosted();
-                ForEachBehaviour("LateUpdate");
-                Coroutines.ResumeEndOfFrame();
-                ProcessDestroyQueue(false);
-            }
-            finally
-            {
-                inFrame = false;
-            }
+            Time.BeginFrame();
+            RunStarts();
+            ForEachBehaviour("FixedUpdate");
+            PollOperations();
+            ForEachBehaviour("Update");
+            Coroutines.ResumeAfterUpdate();
+            MainThreadContext.RunPosted();
+            ForEachBehaviour("LateUpdate");
+            Coroutines.ResumeEndOfFrame();
+            ProcessDestroyQueue(false);
         }
 
         private static void RunStarts()
@@ -97,7 +72,7 @@ namespace UnityEngine
                     if (!IsAliveBehaviour(mb) || mb.started || !mb.isActiveAndEnabled) continue;
                     mb.started = true;
                     var result = Send(mb, "Start");
-                    if (result is IEnumerator routine && mb.gameObject.activeInHierarchy) Coroutines.Start(mb, routine, "Start");
+                    if (result is IEnumerator routine && mb.gameObject.activeInHierarchy) Coroutines.Start(mb, routine);
                 }
             }
         }
@@ -177,21 +152,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException ?? e, mb);
                 return null;
-            }
-        }
-
-        /// <summary>Calls a message method on any object (a ScriptableObject, say).</summary>
-        internal static void SendTo(object target, string message)
-        {
-            var method = FindMessage(target.GetType(), message);
-            if (method == null) return;
-            try
-            {
-                method.Invoke(target, null);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e, target as Object);
             }
         }
 
@@ -507,22 +467,7 @@ namespace UnityEngine
 
     public class MissingReferenceException : Exception
     {
-        public MissingReferenceException()
-        {
-        }
-
         public MissingReferenceException(string message) : base(message)
-        {
-        }
-    }
-
-    public class MissingComponentException : Exception
-    {
-        public MissingComponentException()
-        {
-        }
-
-        public MissingComponentException(string message) : base(message)
         {
         }
     }

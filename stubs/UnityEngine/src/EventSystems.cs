@@ -13,18 +13,14 @@ namespace UnityEngine.EventSystems
 
     public struct RaycastResult
     {
-        public GameObject gameObject { get; set; }
         public Vector3 worldPosition { get; set; }
-        public Vector2 screenPosition { get; set; }
     }
 
     public class PointerEventData
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem)
@@ -33,12 +29,7 @@ namespace UnityEngine.EventSystems
 
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public InputButton button { get; set; }
-        public bool used { get; private set; }
-
-        public void Use() => used = true;
     }
 
     /// <summary>Base of the UI components: the frame loop calls these virtual messages.</summary>
@@ -52,15 +43,7 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        protected virtual void Start()
-        {
-        }
-
         protected virtual void OnDisable()
-        {
-        }
-
-        protected virtual void OnDestroy()
         {
         }
 

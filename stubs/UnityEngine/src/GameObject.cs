@@ -42,8 +42,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public int layer { get; set; }
 
         public Scene scene => sceneRef;
@@ -96,9 +94,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type) =>
-            components.FirstOrDefault(c => IsAlive(c) && (c.GetType().Name == type || c.GetType().FullName == type));
-
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 
         public void GetComponents<T>(List<T> results)
@@ -115,12 +110,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) =>
             (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-
         public Component GetComponentInChildren(Type type, bool includeInactive) =>
             Engine.Walk(this, includeInactive).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
-
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
@@ -140,8 +131,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>(bool includeInactive) =>
             (T)(object)GetComponentInParent(typeof(T), includeInactive);
-
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
 
         public Component GetComponentInParent(Type type, bool includeInactive)
         {

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (UnityEngine.Mathf, UnityEngine.Random): a plain replacement that lets the project's code run outside Unity.
+// Stands in for the Unity engine (UnityEngine.Mathf): a plain replacement that lets the project's code run outside Unity.
 using System;
 
 namespace UnityEngine
@@ -19,51 +19,14 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int value) => Math.Abs(value);
         public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
 
-        public static float Min(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            var m = values[0];
-            for (var i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-            return m;
-        }
-
-        public static int Min(params int[] values)
-        {
-            if (values.Length == 0) return 0;
-            var m = values[0];
-            for (var i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-            return m;
-        }
-
-        public static float Max(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            var m = values[0];
-            for (var i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-            return m;
-        }
-
-        public static int Max(params int[] values)
-        {
-            if (values.Length == 0) return 0;
-            var m = values[0];
-            for (var i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-            return m;
-        }
-
         public static float Exp(float power) => (float)Math.Exp(power);
         public static float Log(float f, float p) => (float)Math.Log(f, p);
-        public static float Log(float f) => (float)Math.Log(f);
         public static float Ceil(float f) => (float)Math.Ceiling(f);
         public static float Floor(float f) => (float)Math.Floor(f);
-        /// <summary>Rounds half to even, as Unity does.</summary>
-        public static float Round(float f) => (float)Math.Round(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
@@ -85,23 +48,6 @@ namespace UnityEngine
             if (delta > 180f) delta -= 360f;
             return delta;
         }
-
-    }
-
-    /// <summary>
-    /// Unity's global random source; Range(int, int) excludes max, Range(float, float) includes it.
-    /// </summary>
-    public static class Random
-    {
-        private static System.Random _random = new System.Random();
-
-        public static float value => (float)_random.NextDouble();
-
-        public static float Range(float minInclusive, float maxInclusive) =>
-            minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive);
-
-        public static int Range(int minInclusive, int maxExclusive) =>
-            maxExclusive <= minInclusive ? minInclusive : _random.Next(minInclusive, maxExclusive);
 
     }
 }

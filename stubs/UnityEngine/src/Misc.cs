@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (JsonUtility, GUI, RectTransformUtility, Android bridge): a plain replacement that lets the project's code run outside Unity.
+// Stands in for the Unity engine (JsonUtility, GUI, RectTransformUtility): a plain replacement that lets the project's code run outside Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,8 +17,6 @@ namespace UnityEngine
     /// </summary>
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return string.Empty;
@@ -30,18 +28,6 @@ namespace UnityEngine
                 }
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
-        }
-
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            if (typeof(Object).IsAssignableFrom(type) && !typeof(ScriptableObject).IsAssignableFrom(type))
-                throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            var instance = Activator.CreateInstance(type, true);
-            FromJsonOverwrite(json, instance);
-            return instance;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
@@ -243,21 +229,12 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft = 0,
-        UpperCenter = 1,
-        UpperRight = 2,
-        MiddleLeft = 3,
-        MiddleCenter = 4,
-        MiddleRight = 5,
-        LowerLeft = 6,
-        LowerCenter = 7,
-        LowerRight = 8
+        MiddleCenter = 4
     }
 
     public enum EventType
     {
-        MouseDown = 0,
-        MouseUp = 1
+        MouseDown = 0
     }
 
     /// <summary>A GUI event. There is no immediate-mode GUI here: OnGUI is never called and current stays null.</summary>
@@ -321,43 +298,6 @@ namespace UnityEngine
             var t = Vector3.Dot(rect.position - ray.origin, normal) / denominator;
             localPoint = rect.InverseTransformPoint(ray.GetPoint(t));
             return true;
-        }
-
-        internal static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) =>
-            cam != null ? (Vector2)cam.WorldToScreenPoint(worldPoint) : new Vector2(worldPoint.x, worldPoint.y);
-    }
-
-    /// <summary>There is no Java side here: calls do nothing and return default values.</summary>
-    public class AndroidJavaObject : IDisposable
-    {
-        public AndroidJavaObject(string className, params object[] args)
-        {
-        }
-
-        public void Call(string methodName, params object[] args)
-        {
-        }
-
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) => default;
-
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => default;
-
-        public FieldType Get<FieldType>(string fieldName) => default;
-
-        public FieldType GetStatic<FieldType>(string fieldName) => default;
-
-        public void Dispose()
-        {
-        }
-    }
-
-    public class AndroidJavaClass : AndroidJavaObject
-    {
-        public AndroidJavaClass(string className) : base(className)
-        {
         }
     }
 }

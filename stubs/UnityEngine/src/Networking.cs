@@ -102,7 +102,6 @@ namespace UnityEngine.Networking
     {
         private static readonly HttpClient http = new HttpClient();
         private Task<(long code, byte[] body, string error)> _task;
-        private bool _aborted;
         private bool _connectionError;
 
         private UnityWebRequest(string url, DownloadHandler downloadHandler)
@@ -116,7 +115,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get; private set; }
         public bool isNetworkError => _connectionError;
         public bool isHttpError => !_connectionError && responseCode >= 400;
 
@@ -138,7 +136,7 @@ namespace UnityEngine.Networking
             return new UnityWebRequestAsyncOperation(this);
         }
 
-        internal bool IsFinished() => _aborted || (_task != null && _task.IsCompleted);
+        internal bool IsFinished() => _task != null && _task.IsCompleted;
 
         private async Task<(long, byte[], string)> Execute()
         {
@@ -202,14 +200,6 @@ namespace UnityEngine.Networking
 
         internal void Finish()
         {
-            isDone = true;
-            if (_aborted)
-            {
-                _connectionError = true;
-                error = "Request aborted";
-                downloadHandler?.Abort();
-                return;
-            }
             var (code, body, failure) = _task.Result;
             responseCode = code;
             error = failure;
@@ -226,8 +216,6 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
         }
-
-        public void Abort() => _aborted = true;
 
         public void Dispose() => downloadHandler?.Dispose();
     }

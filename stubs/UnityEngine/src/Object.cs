@@ -76,32 +76,17 @@ namespace UnityEngine
 
         #region Instantiate
 
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, null, null);
+        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false);
 
         public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
 
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
-            Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Cloner.Instantiate(original, null, true, position, rotation);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Cloner.Instantiate(original, parent, true, position, rotation);
+            Cloner.Instantiate(original, parent, instantiateInWorldSpace);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             (T)Instantiate((Object)original, parent, false);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Instantiate((Object)original, parent, worldPositionStays);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
 
         #endregion
 
@@ -118,15 +103,10 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object =>
             (T[])FindObjectsOfType(typeof(T), includeInactive);
 
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type, false).FirstOrDefault();
-
         public static Object FindObjectOfType(Type type, bool includeInactive) =>
             FindObjectsOfType(type, includeInactive).FirstOrDefault();
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object =>
-            (T)FindObjectOfType(typeof(T), includeInactive);
 
         #endregion
     }

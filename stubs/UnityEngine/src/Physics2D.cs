@@ -73,9 +73,7 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics2D
@@ -94,7 +92,7 @@ namespace UnityEngine
             {
                 var t = Enter(c, origin, dir, distance);
                 if (!t.HasValue || (best.collider != null && t.Value >= best.distance)) continue;
-                best = new RaycastHit2D { collider = c, distance = t.Value, point = origin + dir * t.Value, normal = -dir };
+                best = new RaycastHit2D { collider = c, distance = t.Value, point = origin + dir * t.Value };
             }
             return best;
         }
@@ -147,7 +145,7 @@ namespace UnityEngine
                 if (t < 0f || (best.collider != null && t >= best.distance)) continue;
                 var p = ray.GetPoint(t);
                 if (!c.OverlapPoint(p)) continue;
-                best = new RaycastHit2D { collider = c, distance = t, point = p, normal = -(Vector2)ray.direction };
+                best = new RaycastHit2D { collider = c, distance = t, point = p };
             }
             return best;
         }

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Key/value preferences, kept in Application.persistentDataPath/PlayerPrefs.json. Loaded on first use,
-    /// written by Save (and when the application quits).
+    /// written by Save.
     /// </summary>
     public static class PlayerPrefs
     {

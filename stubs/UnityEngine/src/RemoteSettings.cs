@@ -21,15 +21,10 @@ namespace UnityEngine
 
         public static bool WasLastUpdatedFromServer() => false;
 
-        public static int GetInt(string key) => 0;
         public static int GetInt(string key, int defaultValue) => defaultValue;
-        public static long GetLong(string key) => 0L;
         public static long GetLong(string key, long defaultValue) => defaultValue;
-        public static float GetFloat(string key) => 0f;
         public static float GetFloat(string key, float defaultValue) => defaultValue;
-        public static string GetString(string key) => string.Empty;
         public static string GetString(string key, string defaultValue) => defaultValue;
-        public static bool GetBool(string key) => false;
         public static bool GetBool(string key, bool defaultValue) => defaultValue;
         public static bool HasKey(string key) => false;
         public static int GetCount() => 0;

@@ -49,7 +49,6 @@ namespace UnityEngine
         public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
-        public Vector4 border { get; private set; }
 
         /// <summary>The sprite as one quad (full-rect mesh): corners in world units, uv over the texture.</summary>
         public Vector2[] vertices
@@ -154,32 +153,17 @@ namespace UnityEngine
 
         public bool HasProperty(string name) => _values.ContainsKey(Shader.PropertyToID(name));
         public bool HasProperty(int nameID) => _values.ContainsKey(nameID);
-        public void SetFloat(string name, float value) => _values[Shader.PropertyToID(name)] = value;
         public void SetFloat(int nameID, float value) => _values[nameID] = value;
-        public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);
-        public float GetFloat(int nameID) => Get(nameID, 0f);
-        public void SetInt(string name, int value) => _values[Shader.PropertyToID(name)] = (float)value;
         public void SetInt(int nameID, int value) => _values[nameID] = (float)value;
-        public int GetInt(string name) => (int)GetFloat(name);
-        public int GetInt(int nameID) => (int)GetFloat(nameID);
-        public void SetVector(string name, Vector4 value) => _values[Shader.PropertyToID(name)] = value;
         public void SetVector(int nameID, Vector4 value) => _values[nameID] = value;
         public Texture GetTexture(string name) => Get<Texture>(Shader.PropertyToID(name), null);
-        public Texture GetTexture(int nameID) => Get<Texture>(nameID, null);
-        public void SetVectorArray(string name, Vector4[] values) => _values[Shader.PropertyToID(name)] = values?.ToArray();
         public void SetVectorArray(int nameID, Vector4[] values) => _values[nameID] = values?.ToArray();
-        public void SetVectorArray(string name, List<Vector4> values) => _values[Shader.PropertyToID(name)] = values?.ToArray();
-        public void SetVectorArray(int nameID, List<Vector4> values) => _values[nameID] = values?.ToArray();
     }
 
     public class Renderer : Component
     {
         private Material _material;
         private bool _ownsMaterial;
-
-        public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         public Material sharedMaterial
         {
@@ -229,8 +213,6 @@ namespace UnityEngine
         }
 
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public Vector2 size { get; set; }
 
         public override Bounds bounds
@@ -267,39 +249,16 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Vertex data holder; bounds are recalculated from the vertices.</summary>
+    /// <summary>Vertex data holder; nothing reads its bounds here, so none are kept.</summary>
     public sealed class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public Bounds bounds { get; set; }
-
-        public void Clear()
-        {
-            vertices = new Vector3[0];
-            triangles = new int[0];
-            uv = new Vector2[0];
-            uv2 = new Vector2[0];
-            normals = new Vector3[0];
-            colors = new Color[0];
-            bounds = new Bounds();
-        }
 
         public void RecalculateBounds()
         {
-            var v = vertices ?? new Vector3[0];
-            if (v.Length == 0)
-            {
-                bounds = new Bounds();
-                return;
-            }
-            var b = new Bounds(v[0], Vector3.zero);
-            foreach (var p in v) b.Encapsulate(p);
-            bounds = b;
         }
 
         /// <summary>A flat mesh facing the camera: every normal is -z.</summary>
@@ -329,7 +288,6 @@ namespace UnityEngine
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled);
 
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         private Rect PixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
@@ -382,9 +340,7 @@ namespace UnityEngine
 
     public enum RenderMode
     {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceOverlay = 0
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -392,8 +348,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -406,14 +360,6 @@ namespace UnityEngine
     [Serializable]
     public struct Keyframe
     {
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
-        }
-
         public float time { get; set; }
         public float value { get; set; }
         public float inTangent { get; set; }
@@ -428,16 +374,8 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
+            m_Keys = keys == null ? new Keyframe[0] : keys.OrderBy(k => k.time).ToArray();
         }
-
-        public Keyframe[] keys
-        {
-            get => (Keyframe[])m_Keys.Clone();
-            set => m_Keys = value == null ? new Keyframe[0] : value.OrderBy(k => k.time).ToArray();
-        }
-
-        public int length => m_Keys.Length;
 
         public float Evaluate(float time)
         {
@@ -457,13 +395,6 @@ namespace UnityEngine
                        (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * b.inTangent * dt;
             }
             return m_Keys[m_Keys.Length - 1].value;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            var tangent = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart) { outTangent = tangent },
-                new Keyframe(timeEnd, valueEnd) { inTangent = tangent });
         }
     }
 }

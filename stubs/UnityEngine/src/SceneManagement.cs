@@ -7,8 +7,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     /// <summary>A loaded scene. Scenes hold no content of their own here: a loaded scene starts empty.</summary>
@@ -21,10 +20,7 @@ namespace UnityEngine.SceneManagement
             handleValue = handle;
         }
 
-        public int handle => handleValue;
-        public string name => SceneManager.Info(this)?.name;
-        public string path => SceneManager.Info(this)?.path;
-        public bool IsValid() => SceneManager.Info(this) != null;
+        public string name => SceneManager.Name(this);
 
         public static bool operator ==(Scene lhs, Scene rhs) => lhs.handleValue == rhs.handleValue;
         public static bool operator !=(Scene lhs, Scene rhs) => lhs.handleValue != rhs.handleValue;
@@ -35,20 +31,12 @@ namespace UnityEngine.SceneManagement
 
     /// <summary>
     /// Loads scenes by name as empty scenes, or holding the blank root object that the scene's placeholder file in
-    /// a loaded scene bundle names components for. Single mode destroys the root objects of the loaded scenes
-    /// (except those kept by DontDestroyOnLoad); the Async variants finish in the next frame.
+    /// a loaded scene bundle names components for. A load (Single mode, the only one used) destroys the root
+    /// objects of the loaded scenes (except those kept by DontDestroyOnLoad); it finishes in a later frame.
     /// </summary>
     public static class SceneManager
     {
-        internal sealed class SceneInfo
-        {
-            public string name;
-            public string path;
-            public int buildIndex;
-            public bool loaded;
-        }
-
-        private static readonly Dictionary<int, SceneInfo> scenes = new Dictionary<int, SceneInfo>();
+        private static readonly Dictionary<int, string> sceneNames = new Dictionary<int, string>();
         private static readonly List<int> loadOrder = new List<int>();
         private static int _nextHandle = 1;
         private static Scene _active;
@@ -56,18 +44,12 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        internal static SceneInfo Info(Scene scene) => scenes.TryGetValue(scene.handleValue, out var info) ? info : null;
+        internal static string Name(Scene scene) => sceneNames.TryGetValue(scene.handleValue, out var name) ? name : null;
 
-        private static Scene NewScene(string name, int buildIndex, bool listed)
+        private static Scene NewScene(string name, bool listed)
         {
             var scene = new Scene(_nextHandle++);
-            scenes[scene.handleValue] = new SceneInfo
-            {
-                name = name,
-                path = "Assets/Scenes/" + name + ".unity",
-                buildIndex = buildIndex,
-                loaded = true
-            };
+            sceneNames[scene.handleValue] = name;
             if (listed) loadOrder.Add(scene.handleValue);
             return scene;
         }
@@ -75,14 +57,14 @@ namespace UnityEngine.SceneManagement
         private static void EnsureStarted()
         {
             if (_active.handleValue != 0) return;
-            _active = NewScene("Main", 0, true);
+            _active = NewScene("Main", true);
         }
 
         internal static Scene dontDestroyOnLoadScene
         {
             get
             {
-                if (_dontDestroyOnLoad.handleValue == 0) _dontDestroyOnLoad = NewScene("DontDestroyOnLoad", -1, false);
+                if (_dontDestroyOnLoad.handleValue == 0) _dontDestroyOnLoad = NewScene("DontDestroyOnLoad", false);
                 return _dontDestroyOnLoad;
             }
         }
@@ -111,23 +93,19 @@ namespace UnityEngine.SceneManagement
             return name;
         }
 
-        private static Scene Load(string sceneName, int buildIndex, LoadSceneMode mode)
+        private static void Load(string sceneName)
         {
             EnsureStarted();
-            var scene = NewScene(NameOf(sceneName), buildIndex, true);
+            var scene = NewScene(NameOf(sceneName), true);
             var old = _active;
-            if (mode == LoadSceneMode.Single)
+            foreach (var handle in loadOrder.ToArray())
             {
-                foreach (var handle in loadOrder.ToArray())
-                {
-                    if (handle == scene.handleValue) continue;
-                    UnloadNow(new Scene(handle));
-                }
-                _active = scene;
+                if (handle == scene.handleValue) continue;
+                UnloadNow(new Scene(handle));
             }
+            _active = scene;
             FillFromPlaceholder(scene);
-            if (mode == LoadSceneMode.Single && old != scene) activeSceneChanged?.Invoke(old, scene);
-            return scene;
+            activeSceneChanged?.Invoke(old, scene);
         }
 
         /// <summary>
@@ -147,11 +125,10 @@ namespace UnityEngine.SceneManagement
         {
             Engine.DestroyScene(scene);
             loadOrder.Remove(scene.handleValue);
-            if (scenes.TryGetValue(scene.handleValue, out var info)) info.loaded = false;
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) =>
-            LoadLater(() => Load(sceneName, -1, mode));
+            LoadLater(() => Load(sceneName));
 
         /// <summary>The load happens in a later frame, once allowSceneActivation is true.</summary>
         private static AsyncOperation LoadLater(Action load)

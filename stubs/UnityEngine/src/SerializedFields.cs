@@ -160,7 +160,7 @@ namespace UnityEngine
             typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform), typeof(RectTransform)
         };
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
         {
             if (!Object.IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var source = original as GameObject ?? (original as Component)?.gameObject;
@@ -177,13 +177,7 @@ namespace UnityEngine
                 {
                     if (pair.Key is Component from && !(from is Transform)) CopyComponent(from, (Component)pair.Value, map);
                 }
-                if (position.HasValue)
-                {
-                    if (parent != null) clone.transform.SetParent(parent, true);
-                    clone.transform.position = position.Value;
-                    clone.transform.rotation = rotation ?? Quaternion.identity;
-                }
-                else if (parent != null)
+                if (parent != null)
                 {
                     if (worldSpace)
                     {

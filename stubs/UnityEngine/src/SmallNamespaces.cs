@@ -26,20 +26,9 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.Assertions
 {
-    public class AssertionException : Exception
-    {
-        public AssertionException(string message) : base(message)
-        {
-        }
-    }
-
-    /// <summary>Assertions that throw AssertionException when they fail, as in a development build.</summary>
+    /// <summary>The game imports this namespace but calls nothing in it.</summary>
     public static class Assert
     {
-        public static void IsTrue(bool condition, string message = null)
-        {
-            if (!condition) throw new AssertionException("Value was False" + (message != null ? "\n" + message : ""));
-        }
     }
 }
 
@@ -59,14 +48,12 @@ namespace UnityEngine.Analytics
 
     public enum AcquisitionType
     {
-        Soft = 0,
-        Premium = 1
+        Soft = 0
     }
 
     public enum AuthorizationNetwork
     {
         None = 0,
-        Internal = 1,
         Facebook = 2
     }
 

@@ -45,7 +45,6 @@ namespace UnityEngine.UI
             set => m_Color = value;
         }
 
-        public int depth => transform.GetSiblingIndex();
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
 
@@ -55,13 +54,8 @@ namespace UnityEngine.UI
             set => m_Material = value;
         }
 
-        public virtual Texture mainTexture => null;
-
         /// <summary>Where a graphic builds its quad; never called, as nothing is drawn.</summary>
         protected virtual void OnPopulateMesh(VertexHelper vh) => vh.Clear();
-
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera) =>
-            isActiveAndEnabled && RectTransformUtility.RectangleContainsScreenPoint(rectTransform, sp, eventCamera);
 
         public virtual void SetNativeSize()
         {
@@ -83,10 +77,6 @@ namespace UnityEngine.UI
             if (useAlpha) c.a = targetColor.a;
             m_Color = c;
         }
-
-        public virtual void Rebuild()
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -95,23 +85,12 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple = 0,
-            Sliced = 1,
-            Tiled = 2,
-            Filled = 3
-        }
-
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Type m_Type;
         [SerializeField] private float m_FillAmount = 1f;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public Type type { get => m_Type; set => m_Type = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public float pixelsPerUnit => m_Sprite != null ? m_Sprite.pixelsPerUnit / 100f : 1f;
-        public override Texture mainTexture => m_Sprite != null ? m_Sprite.texture : null;
 
         /// <summary>Sizes the rect to the sprite's pixel size.</summary>
         public override void SetNativeSize()
@@ -126,7 +105,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] private int m_FontSize = 14;
-        [SerializeField] private TextAnchor m_Alignment;
 
         public virtual string text
         {
@@ -135,7 +113,6 @@ namespace UnityEngine.UI
         }
 
         public int fontSize { get => m_FontSize; set => m_FontSize = value; }
-        public TextAnchor alignment { get => m_Alignment; set => m_Alignment = value; }
     }
 
     public class Shadow : UIBehaviour
@@ -174,10 +151,7 @@ namespace UnityEngine.UI
     {
         public enum Transition
         {
-            None = 0,
-            ColorTint = 1,
-            SpriteSwap = 2,
-            Animation = 3
+            ColorTint = 1
         }
 
         protected enum SelectionState
@@ -185,7 +159,6 @@ namespace UnityEngine.UI
             Normal = 0,
             Highlighted = 1,
             Pressed = 2,
-            Selected = 3,
             Disabled = 4
         }
 
@@ -197,14 +170,6 @@ namespace UnityEngine.UI
         public Transition transition { get => m_Transition; set => m_Transition = value; }
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-
-        public Image image
-        {
-            get => m_TargetGraphic as Image;
-            set => m_TargetGraphic = value;
-        }
-
-        public Animator animator => GetComponent<Animator>();
 
         public bool interactable
         {
@@ -256,10 +221,6 @@ namespace UnityEngine.UI
             }
             m_TargetGraphic.CrossFadeColor(tint * m_Colors.colorMultiplier, instant ? 0f : m_Colors.fadeDuration, true, true);
         }
-
-        public virtual void Select()
-        {
-        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -284,7 +245,7 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>An on/off switch; in a group, switching one on switches the others off.</summary>
+    /// <summary>An on/off switch.</summary>
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable]
@@ -293,21 +254,7 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private bool m_IsOn;
-        [SerializeField] private ToggleGroup m_Group;
         public ToggleEvent onValueChanged = new ToggleEvent();
-
-        public ToggleGroup group
-        {
-            get => m_Group;
-            set
-            {
-                m_Group?.toggles.Remove(this);
-                m_Group = value;
-                if (m_Group == null) return;
-                m_Group.toggles.Add(this);
-                if (m_IsOn) m_Group.SwitchOthersOff(this);
-            }
-        }
 
         public bool isOn
         {
@@ -316,21 +263,8 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (m_IsOn && m_Group != null) m_Group.SwitchOthersOff(this);
                 onValueChanged.Invoke(m_IsOn);
             }
-        }
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            if (m_Group != null && !m_Group.toggles.Contains(this)) m_Group.toggles.Add(this);
-        }
-
-        protected override void OnDisable()
-        {
-            m_Group?.toggles.Remove(this);
-            base.OnDisable();
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -342,28 +276,13 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        internal readonly List<Toggle> toggles = new List<Toggle>();
-
-        internal void SwitchOthersOff(Toggle on)
-        {
-            foreach (var t in toggles.ToArray())
-            {
-                if (t != on) t.isOn = false;
-            }
-        }
     }
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] protected float m_Value;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         /// <summary>Setting a limit clamps the value into the new range, as in Unity.</summary>
         public float minValue
@@ -392,14 +311,9 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-
         private void Set(float input)
         {
-            var clamped = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_Value == clamped) return;
-            m_Value = clamped;
-            m_OnValueChanged.Invoke(clamped);
+            m_Value = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
         }
     }
 

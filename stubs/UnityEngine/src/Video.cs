@@ -14,28 +14,18 @@ namespace UnityEngine.Video
 
     public enum VideoRenderMode
     {
-        CameraFarPlane = 0,
-        CameraNearPlane = 1,
-        RenderTexture = 2,
-        MaterialOverride = 3,
-        APIOnly = 4
+        CameraNearPlane = 1
     }
 
     public enum VideoAudioOutputMode
     {
-        None = 0,
-        AudioSource = 1,
         Direct = 2
     }
 
     public enum VideoAspectRatio
     {
-        NoScaling = 0,
-        FitVertically = 1,
         FitHorizontally = 2,
-        FitInside = 3,
-        FitOutside = 4,
-        Stretch = 5
+        FitInside = 3
     }
 
     public sealed class VideoClip : Object
@@ -48,7 +38,6 @@ namespace UnityEngine.Video
         public delegate void ErrorEventHandler(VideoPlayer source, string message);
 
         private bool _playing;
-        private bool _paused;
         private int _playToken;
 
         public event EventHandler prepareCompleted;
@@ -66,7 +55,6 @@ namespace UnityEngine.Video
         public bool waitForFirstFrame { get; set; } = true;
         public bool isLooping { get; set; }
         public bool isPrepared { get; private set; }
-        public bool isPlaying => _playing && !_paused;
 
         /// <summary>Runs action in the next frame (through an operation that the loop completes).</summary>
         private static void NextFrame(Action action) => new AsyncOperation(() => true).completed += _ => action();
@@ -104,7 +92,6 @@ namespace UnityEngine.Video
                 return;
             }
             isPrepared = true;
-            _paused = false;
             if (_playing) return;
             _playing = true;
             var token = ++_playToken;
@@ -116,12 +103,14 @@ namespace UnityEngine.Video
             });
         }
 
-        public void Pause() => _paused = true;
+        /// <summary>Nothing is shown, so there is nothing to pause.</summary>
+        public void Pause()
+        {
+        }
 
         public void Stop()
         {
             _playing = false;
-            _paused = false;
             isPrepared = false;
             _playToken++;
         }
