@@ -146,13 +146,15 @@ namespace Sherlock.Example.Host
         }
 
         /// <summary>
-        /// The scene's root objects: one with InitReferenceProvider (its references filled by the stand-in
-        /// as serialized references, the UI sounds above the buttons), and one with AppInitComponent whose reference provider field points
-        /// at it. The second is activated last, so its Awake starts the game.
+        /// The scene's root objects: the main scene's placeholder (Data/Scenes/Main.unity) with InitReferenceProvider
+        /// (its references filled by the stand-in as serialized references and by the placeholder, the UI sounds above
+        /// the buttons), and one with AppInitComponent whose reference provider field points at it. The second is
+        /// activated last, so its Awake starts the game.
         /// </summary>
         public static InitReferenceProvider CreateScene()
         {
-            var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
+            var references = UnityEngine.Object.FindObjectOfType<InitReferenceProvider>();
             // The UI sounds sit on the user interface's own object, so that its buttons find them among their parents.
             var userInterface = (UserInterfaceView)references.userInterfaceView;
             var sounds = (UISoundsField)typeof(UserInterfaceView)

@@ -8,10 +8,10 @@
 // What a file becomes depends on the type asked for: TextAsset (text and bytes), Texture2D and Sprite (size
 // from a PNG header, else a blank 1x1), AudioClip (length from a WAV header), a ScriptableObject (fields from
 // the file's JSON), other assets a blank placeholder with the file's name. Prefab contents are not written:
-// a "*.prefab" file loads as a blank prefab object of that name, carrying the components that the file names
-// (full type names, one a line; "#" starts a comment) and the component asked for; any other file asked for
-// as a GameObject or component is not found (null). Scenes are not written either: a "*.unity" file in a
-// loaded scene bundle names in the same way the components of a blank root object that the scene holds.
+// a "*.prefab" file loads as a blank prefab object of that name, carrying the components and values that the
+// file names (see Placeholders.cs) and the component asked for; any other file asked for as a GameObject or
+// component is not found (null). Scenes are not written either: a "*.unity" file in a loaded scene bundle, or
+// in the data folder's Scenes folder, names in the same way the contents of a blank root object that the scene holds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +54,7 @@ namespace UnityEngine
         /// The blank prefab for a file, made once. Prefabs wait under an inactive root that scene loads keep,
         /// so they never run; Instantiate makes active copies.
         /// </summary>
-        internal static Object Prefab(Type type, string key, string name, Func<byte[]> read)
+        internal static Object Prefab(Type type, string key, string name, Func<byte[]> read, Func<string, Type, Object> load)
         {
             if (!prefabs.TryGetValue(key, out var prefab) || !Object.IsAlive(prefab))
             {
@@ -66,7 +66,7 @@ namespace UnityEngine
                 }
                 prefab = new GameObject(name);
                 prefab.transform.SetParent(_prefabRoot.transform, false);
-                AddNamedComponents(prefab, Encoding.UTF8.GetString(read()));
+                Placeholders.Apply(prefab, Encoding.UTF8.GetString(read()), load);
                 prefabs[key] = prefab;
             }
             if (type == typeof(GameObject)) return prefab;
@@ -74,22 +74,10 @@ namespace UnityEngine
             return prefab.GetComponent(type) ?? prefab.AddComponent(type);
         }
 
-        /// <summary>Adds the components that a placeholder text names: full type names, one a line, "#" starts a comment.</summary>
-        internal static void AddNamedComponents(GameObject go, string text)
-        {
-            foreach (var line in text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
-            {
-                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(line))
-                    .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
-                if (type == null) Debug.LogError($"'{go.name}' names the component '{line}', which does not exist.");
-                else if (go.GetComponent(type) == null) go.AddComponent(type);
-            }
-        }
-
-        internal static Object Create(Type type, string name, Func<byte[]> read, string key)
+        internal static Object Create(Type type, string name, Func<byte[]> read, string key, Func<string, Type, Object> load)
         {
             if ((type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && key.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
-                return Prefab(type, key, name, read);
+                return Prefab(type, key, name, read, load);
             if (type == typeof(Object) || type == typeof(TextAsset)) return new TextAsset(read()) { name = name };
             if (type == typeof(Texture2D) || type == typeof(Texture)) return Texture(name, read());
             if (type == typeof(Sprite))
@@ -146,10 +134,12 @@ namespace UnityEngine
                 .FirstOrDefault();
         }
 
-        public static T Load<T>(string path) where T : Object
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+
+        private static Object Load(string path, Type type)
         {
-            var file = FindFile(path);
-            return file == null ? null : (T)AssetFiles.Create(typeof(T), Path.GetFileNameWithoutExtension(file), () => File.ReadAllBytes(file), file);
+            var file = FindFile(AssetFiles.WithoutExtension(path));
+            return file == null ? null : AssetFiles.Create(type, Path.GetFileNameWithoutExtension(file), () => File.ReadAllBytes(file), file, Load);
         }
 
         /// <summary>The files in the folder path under the Resources folder, as assets of the type (MoonSharp's script loader reads its scripts so).</summary>
@@ -158,7 +148,7 @@ namespace UnityEngine
             var directory = Path.Combine(Application.resourcesPath, (path ?? string.Empty).Replace('\\', '/').Trim('/'));
             if (!Directory.Exists(directory)) return new Object[0];
             return Directory.GetFiles(directory).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => AssetFiles.Create(systemTypeInstance, Path.GetFileNameWithoutExtension(f), () => File.ReadAllBytes(f), f))
+                .Select(f => AssetFiles.Create(systemTypeInstance, Path.GetFileNameWithoutExtension(f), () => File.ReadAllBytes(f), f, Load))
                 .Where(a => a != null).ToArray();
         }
 
@@ -250,11 +240,13 @@ namespace UnityEngine
             return null;
         }
 
-        public T LoadAsset<T>(string name) where T : Object
+        public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
+
+        private Object LoadAsset(string name, Type type)
         {
             if (!IsAlive(this)) return null;
             var key = Find(name);
-            return key == null ? null : (T)AssetFiles.Create(typeof(T), Path.GetFileNameWithoutExtension(key), _entries[key], GetInstanceID() + ":" + key);
+            return key == null ? null : AssetFiles.Create(type, Path.GetFileNameWithoutExtension(key), _entries[key], GetInstanceID() + ":" + key, LoadAsset);
         }
 
         public T[] LoadAssetWithSubAssets<T>(string name) where T : Object
@@ -269,15 +261,24 @@ namespace UnityEngine
             loaded.Remove(this);
         }
 
-        /// <summary>The text of the "&lt;sceneName&gt;.unity" file in a loaded scene bundle, null when there is none.</summary>
-        internal static string SceneText(string sceneName)
+        /// <summary>
+        /// The text of the "&lt;sceneName&gt;.unity" file in a loaded scene bundle, else in the data folder's Scenes
+        /// folder (the scenes built into the player), with the loader of the assets it names; a null text when there is none.
+        /// </summary>
+        internal static (string text, Func<string, Type, Object> load) SceneText(string sceneName)
         {
             foreach (var bundle in loaded.Where(b => b.isStreamedSceneAssetBundle))
             {
                 var key = bundle.Find(sceneName + ".unity");
-                if (key != null) return Encoding.UTF8.GetString(bundle._entries[key]());
+                if (key != null) return (Encoding.UTF8.GetString(bundle._entries[key]()), bundle.LoadAsset);
             }
-            return null;
+            var file = Path.Combine(Application.dataPath, "Scenes", sceneName + ".unity");
+            if (!File.Exists(file)) return (null, null);
+            return (File.ReadAllText(file), (path, type) =>
+            {
+                var asset = Path.Combine(Application.dataPath, path);
+                return File.Exists(asset) ? AssetFiles.Create(type, Path.GetFileNameWithoutExtension(asset), () => File.ReadAllBytes(asset), asset, null) : null;
+            });
         }
     }
 }

@@ -30,8 +30,8 @@ namespace UnityEngine.SceneManagement
     }
 
     /// <summary>
-    /// Loads scenes by name as empty scenes, or holding the blank root object that the scene's placeholder file in
-    /// a loaded scene bundle names components for. A load (Single mode, the only one used) destroys the root
+    /// Loads scenes by name as empty scenes, or holding the blank root object that the scene's placeholder file
+    /// names components for. A load (Single mode, the only one used) destroys the root
     /// objects of the loaded scenes (except those kept by DontDestroyOnLoad); it finishes in a later frame.
     /// </summary>
     public static class SceneManager
@@ -109,17 +109,20 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// The scene's placeholder file in a loaded scene bundle names the components of the blank root object
-        /// (named after the scene) that the scene holds: one full type name a line, "#" starts a comment.
+        /// The scene's placeholder file (in a loaded scene bundle, or in the data folder's Scenes folder) names the
+        /// contents of the blank root object (named after the scene) that the scene holds, as Placeholders.cs says.
         /// </summary>
         private static void FillFromPlaceholder(Scene scene)
         {
-            var text = AssetBundle.SceneText(scene.name);
+            var (text, load) = AssetBundle.SceneText(scene.name);
             if (string.IsNullOrWhiteSpace(text)) return;
             var root = new GameObject(scene.name);
             root.MoveToScene(scene);
-            AssetFiles.AddNamedComponents(root, text);
+            Placeholders.Apply(root, text, load);
         }
+
+        /// <summary>Loads the scene at once (Single mode).</summary>
+        public static void LoadScene(string sceneName) => Load(sceneName);
 
         private static void UnloadNow(Scene scene)
         {
