@@ -19,7 +19,7 @@ using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
-using Zalrelor.Sherlock.Game.View.Scene;
+using Zalrelor.Sherlock.Game.Model.Goal.ElementGoal;
 using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Game.View.UI.Sound;
 
@@ -41,8 +41,8 @@ namespace Sherlock.Example.Host
             var data = DataFolder();
             SetDefault("SHERLOCK_UNITY_DATA", data);
             SetDefault("SHERLOCK_ASSETS_BASE_URL", new Uri(data).AbsoluteUri + "/");
-            if (args.Length == 2 && args[0] == "--level-editor")
-                return PlayLevel(int.Parse(args[1]));
+            if (args.Length >= 2 && args[0] == "--level-editor")
+                return PlayLevel(int.Parse(args[1]), args.Length == 3 && args[2] == "--miss-goals");
 
             var references = CreateScene();
             var printed = 0;
@@ -70,18 +70,41 @@ namespace Sherlock.Example.Host
                     (references.userInterfaceView.mainLaunchScreenView.launchTrigger as UnityEngine.UI.Button)?.OnPointerClick(new PointerEventData(null));
             }
 
+            // With "--console" each line of the standard input is typed into the developer console, as
+            // its input field hands it on; the console's answer is printed and a second of frames runs before
+            // the next line.
+            if (args.Length == 1 && args[0] == "--console")
+            {
+                var devConsole = UnityEngine.Object.FindObjectOfType<SickDev.DevConsole.DevConsole>();
+                for (string line; (line = Console.ReadLine()) != null;)
+                {
+                    // The console logs the typed line first, then the answer; the line is shown before the
+                    // command runs, so that what the command logs follows it.
+                    var logged = devConsole.log.Count + 1;
+                    Console.WriteLine("> " + line);
+                    devConsole.Execute(line);
+                    foreach (var answer in devConsole.log.Skip(logged))
+                        Console.WriteLine(answer);
+                    for (var frame = 0; frame < 60; frame++)
+                        Frame();
+                }
+            }
+
             return 0;
         }
 
         /// <summary>
-        /// Plays the level as the level editor does: the Match3 controller is set up over the editor scene's
-        /// InitReferenceProvider and SceneView and starts the level; the player makes a matching swap whenever
-        /// the field waits for one, until the goals are completed or the level has failed.
+        /// Plays the level as the level editor does: the Match3 controller is set up over the editor scene
+        /// (Data/Scenes/LevelEditor.unity: InitReferenceProvider and SceneView) and starts the level; the player
+        /// makes a matching swap whenever the field waits for one, until the level has ended: the finisher has
+        /// the result of a lost level, or of a won one after its bonus moves and the level-complete screen.
+        /// A level that can't be played ends with its error. Returns 0 on a win, 1 on a loss or an error.
+        /// With missGoals the player lines up only colours that no goal collects, so the level runs out of moves.
         /// </summary>
-        private static int PlayLevel(int level)
+        public static int PlayLevel(int level, bool missGoals = false)
         {
-            var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
-            new GameObject("SceneView").AddComponent<SceneView>();
+            UnityEngine.SceneManagement.SceneManager.LoadScene("LevelEditor");
+            var references = UnityEngine.Object.FindObjectOfType<InitReferenceProvider>();
             var controller = new Match3Controller();
             controller.Setup(new Match3Settings { seed = level, level = level });
 
@@ -90,17 +113,25 @@ namespace Sherlock.Example.Host
             for (var frame = 0; frame < MaxFrames; frame++)
             {
                 Frame();
-                // The result is known once the goals are completed (the bonus moves and the level-end
-                // screens follow) or the level has failed.
-                var state = contexts.state.hasGameState ? contexts.state.gameState.current : GameState.None;
-                if (contexts.state.isGoalsCompleted || state == GameState.Failed)
+                if (controller.playResult?.error != null)
                 {
-                    var result = contexts.state.isGoalsCompleted ? "goals completed" : "failed";
-                    Console.WriteLine($"Level {level} finished: {result} in {contexts.game.turnCounter.turnCount} of {contexts.state.movesState.count} moves");
-                    return contexts.state.isGoalsCompleted ? 0 : 1;
+                    Console.WriteLine($"Level {level} not played: {controller.playResult.error}");
+                    return 1;
                 }
 
-                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game) : null;
+                var sc = contexts.state;
+                var state = sc.hasGameState ? sc.gameState.current : GameState.None;
+                if (sc.hasFinishGame && (state == GameState.Failed || sc.finishGame.state == GameFinishState.PendingLeave))
+                {
+                    var result = state == GameState.Finished ? "won" : "lost";
+                    var coins = sc.hasCollectedCoins ? sc.collectedCoins.bonus : 0;
+                    Console.WriteLine($"Level {level} {result}: {contexts.game.turnCounter.turnCount} of {sc.movesState.count} moves, " +
+                        $"{sc.movesState.activatedCount} bonus moves, {coins} bonus coins");
+                    return state == GameState.Finished ? 0 : 1;
+                }
+
+                var goalColors = missGoals && sc.hasGoals ? sc.goals.current.OfType<IColorElementGoal>().Select(g => g.color).ToList() : null;
+                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game, goalColors) : null;
                 if (swap != null && field.downHandler != null)
                 {
                     field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
@@ -113,8 +144,11 @@ namespace Sherlock.Example.Host
             return 2;
         }
 
-        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour, or null.</summary>
-        public static Position[] FindSwap(GameContext game)
+        /// <summary>
+        /// The first swap of two neighbouring crystals that lines up three of a colour (none of the avoided
+        /// colours), or null.
+        /// </summary>
+        public static Position[] FindSwap(GameContext game, ICollection<ElementColor> avoid = null)
         {
             var colors = new Dictionary<Position, ElementColor>();
             foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
@@ -126,7 +160,8 @@ namespace Sherlock.Example.Host
                 {
                     if (!colors.ContainsKey(to)) continue;
                     var swapped = new Dictionary<Position, ElementColor>(colors) { [from] = colors[to], [to] = colors[from] };
-                    if (LinesUp(swapped, from) || LinesUp(swapped, to)) return new[] { from, to };
+                    bool Avoided(Position at) => avoid != null && avoid.Contains(swapped[at]) && LinesUp(swapped, at);
+                    if ((LinesUp(swapped, from) || LinesUp(swapped, to)) && !Avoided(from) && !Avoided(to)) return new[] { from, to };
                 }
             }
             return null;

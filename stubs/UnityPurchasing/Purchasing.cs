@@ -101,14 +101,14 @@ namespace UnityEngine.Purchasing
         public override int GetHashCode() => id?.GetHashCode() ?? 0;
     }
 
-    /// <summary>No store answers here, so there is no price: zero and empty texts.</summary>
+    /// <summary>No store answers here, so every product has the nominal price of a store's test mode.</summary>
     public class ProductMetadata
     {
-        public decimal localizedPrice { get; } = 0m;
+        public decimal localizedPrice { get; } = 0.99m;
 
-        public string isoCurrencyCode { get; } = string.Empty;
+        public string isoCurrencyCode { get; } = "USD";
 
-        public string localizedPriceString { get; } = string.Empty;
+        public string localizedPriceString { get; } = "$0.99";
     }
 
     public class Product

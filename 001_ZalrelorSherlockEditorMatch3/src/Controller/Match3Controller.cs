@@ -63,6 +63,12 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
     {
         private ITask<object> _playTask;
 
+        /// <summary>
+        /// The result of the level's start (the texts, options, assets and level data loaded, the
+        /// level started), or null while it runs; a level that can't be played fails it with its error.
+        /// </summary>
+        public ITaskResult<ITask<object>, object> playResult { get; private set; }
+
         public void Setup(Match3Settings settings = null)
         {
             var initReference = EntityBehaviourUtil.GetEntityBehaviour<InitReferenceProvider>();
@@ -129,7 +135,7 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
             playTask.Add(startup.CreateStartupLoadAssets());
             playTask.Add(new Match3PlayTask(container.Resolve<IGameController>()));
             _playTask = playTask;
-            _playTask.Execute();
+            _playTask.Execute(result => playResult = result);
         }
 
         /// <summary>

@@ -16,8 +16,8 @@ using Zalrelor.UnityCoreLib.Core.Error;
 namespace Zalrelor.Sherlock.Editor.Match3.Controller
 {
     /// <summary>
-    /// Window controller with no windows. Reading properties is harmless, but every operation
-    /// throws, so editor play must never open a window or alert.
+    /// Window controller with no windows. Reading properties is harmless, and an error alert closes at
+    /// once, but every other operation throws, so editor play must never open a window or alert.
     /// </summary>
     public class Match3WindowController : IWindowController
     {
@@ -89,7 +89,7 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
         }
 
         /// <summary>
-        /// Alerts throw as well, so an error path that tries to show an alert turns into a
+        /// Other alerts throw, so an error path that tries to show one turns into a
         /// NotImplementedException.
         /// </summary>
         public void ShowAlert(string text, string title, string okCaption = null, bool showClose = true)
@@ -97,9 +97,13 @@ namespace Zalrelor.Sherlock.Editor.Match3.Controller
             throw NotImpl();
         }
 
+        /// <summary>
+        /// The error handler's alert: the error is already logged, so it closes at once and the error
+        /// reaches the caller of the failed task instead.
+        /// </summary>
         public ITask<IResult<AlertOption>> CreateShowErrorAlert(string text, bool showButtons = true)
         {
-            throw NotImpl();
+            return new Match3AutoSucceedTask<IResult<AlertOption>>();
         }
 
         public void ShowErrorAlert(string text, bool showButtons = true)

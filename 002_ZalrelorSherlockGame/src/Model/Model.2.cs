@@ -8,7 +8,7 @@ using JetBrains.Annotations;
 namespace Zalrelor.Sherlock.Game.Model
 {
     /// <summary>
-    /// Модель с типизированным родителем. Reports property changes to its subscribers, which are
+    /// A model with a typed parent. Reports property changes to its subscribers, which are
     /// dropped when the model is disposed.
     /// </summary>
     public abstract class Model<TParent> : Disposable, IBindableModel<TParent> where TParent : IModel

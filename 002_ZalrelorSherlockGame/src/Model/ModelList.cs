@@ -6,7 +6,7 @@ using JetBrains.Annotations;
 namespace Zalrelor.Sherlock.Game.Model
 {
     /// <summary>
-    /// Список моделей. Every change of the contents is reported with a null property name, and
+    /// A list of models. Every change of the contents is reported with a null property name, and
     /// the items are disposed together with the list.
     /// </summary>
     public class ModelList<TItem> : Model, IModelList<TItem>

@@ -273,12 +273,14 @@ namespace UnityEngine
                 if (key != null) return (Encoding.UTF8.GetString(bundle._entries[key]()), bundle.LoadAsset);
             }
             var file = Path.Combine(Application.dataPath, "Scenes", sceneName + ".unity");
-            if (!File.Exists(file)) return (null, null);
-            return (File.ReadAllText(file), (path, type) =>
-            {
-                var asset = Path.Combine(Application.dataPath, path);
-                return File.Exists(asset) ? AssetFiles.Create(type, Path.GetFileNameWithoutExtension(asset), () => File.ReadAllBytes(asset), asset, null) : null;
-            });
+            return File.Exists(file) ? (File.ReadAllText(file), LoadFromData) : (null, null);
+        }
+
+        /// <summary>An asset of the data folder (the project's assets that a built scene references), by its path there.</summary>
+        private static Object LoadFromData(string path, Type type)
+        {
+            var asset = Path.Combine(Application.dataPath, path);
+            return File.Exists(asset) ? AssetFiles.Create(type, Path.GetFileNameWithoutExtension(asset), () => File.ReadAllBytes(asset), asset, LoadFromData) : null;
         }
     }
 }

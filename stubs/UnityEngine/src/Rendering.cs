@@ -162,7 +162,10 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private Material _material;
+        /// <summary>The material that a renderer carries when none is set, shared as Unity's default material is.</summary>
+        private static readonly Material DefaultMaterial = new Material((Shader)null) { name = "Default-Material" };
+
+        private Material _material = DefaultMaterial;
         private bool _ownsMaterial;
 
         public Material sharedMaterial

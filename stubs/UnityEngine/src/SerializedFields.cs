@@ -11,7 +11,8 @@ namespace UnityEngine
     /// Stands in for the data that a scene or prefab would give a new component. The fields Unity serializes
     /// (public, or marked [SerializeField]; not static, readonly or [NonSerialized]; base class first) are filled generically:
     /// a null string becomes "", a null array or List an empty one, a null GameObject field a blank child
-    /// object, a null field of a Component type a blank child object carrying that component, and a field of a
+    /// object, a null field of a Component type a blank child object carrying that component (a bare Transform field
+    /// a blank object beside the host, a place the host may be moved under), and a field of a
     /// [Serializable] class a new instance whose own fields are filled the same way. A type already being
     /// filled further up is left null (cycle guard), and nesting stops at ten levels, as in Unity. A null Sprite
     /// field gets a blank sprite (missing art).
@@ -96,7 +97,10 @@ namespace UnityEngine
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
                     if (Object.IsAlive(value as Object) || ft.IsAbstract || ft.ContainsGenericParameters || fillPath.Contains(ft)) continue;
-                    var child = BlankChild(f.Name, host);
+                    // A bare Transform field is a place (an anchor, a position): its blank object goes beside the host,
+                    // not inside it, so that the host can be moved under it.
+                    var place = typeof(Transform).IsAssignableFrom(ft) && host != null && host.parent != null;
+                    var child = BlankChild(f.Name, place ? host.parent : host);
                     var component = child.GetComponent(ft) ?? Engine.AddComponent(child, ft);
                     f.SetValue(target, component);
                 }

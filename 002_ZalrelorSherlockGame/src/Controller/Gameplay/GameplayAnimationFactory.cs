@@ -149,7 +149,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
       _uiAnimationContainer = uiAnimationContainer ?? throw new ArgumentNullException(nameof(uiAnimationContainer));
       _viewRandomGenerator = viewRandomGenerator ?? throw new ArgumentNullException(nameof(viewRandomGenerator));
 
-      SetupComplete();
+      SetupComplete(false);
     }
 
     #region Animations

@@ -5,7 +5,7 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay;
 namespace Zalrelor.Sherlock.Game.Model.Application
 {
     /// <summary>
-    /// Менеджеры, filled one by one by the application model factory. The managers come from the
+    /// Managers, filled one by one by the application model factory. The managers come from the
     /// dependency container, which owns them, so disposing only drops the references.
     /// </summary>
     public class Managers : Model, IManagers

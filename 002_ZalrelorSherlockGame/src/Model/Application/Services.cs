@@ -7,7 +7,7 @@ using Zalrelor.Sherlock.Game.Service.EndPoint.Shop;
 namespace Zalrelor.Sherlock.Game.Model.Application
 {
     /// <summary>
-    /// Сервисы, filled one by one by the application model factory. The services come from the
+    /// Services, filled one by one by the application model factory. The services come from the
     /// dependency container, which owns them, so disposing only drops the references.
     /// </summary>
     public class Services : Model, IServices

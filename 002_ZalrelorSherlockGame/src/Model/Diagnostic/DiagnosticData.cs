@@ -4,7 +4,7 @@ using Zalrelor.UnityCoreLib.Core.Logger;
 namespace Zalrelor.Sherlock.Game.Model.Diagnostic
 {
 	/// <summary>
-	/// Данные диагностики: the log level, the mask of log sections and the application version.
+	/// Diagnostic data: the log level, the mask of log sections and the application version.
 	/// </summary>
 	public class DiagnosticData : IData
 	{

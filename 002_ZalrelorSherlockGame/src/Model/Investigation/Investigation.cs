@@ -12,7 +12,7 @@ using JetBrains.Annotations;
 namespace Zalrelor.Sherlock.Game.Model.Investigation
 {
 	/// <summary>
-	/// Расследование. A mission is available while it is not completed and every mission it
+	/// An investigation. A mission is available while it is not completed and every mission it
 	/// depends on is; at most maxMissionsAtOnce of them, in mission order, are available at once.
 	/// While the investigation is in progress, missions that become available are announced by
 	/// UpdatedAvailableMissions.

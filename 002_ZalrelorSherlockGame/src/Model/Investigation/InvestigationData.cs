@@ -5,13 +5,13 @@ using MoonSharp.Interpreter;
 namespace Zalrelor.Sherlock.Game.Model.Investigation
 {
 	/// <summary>
-	/// Данные о расследовании, read from the chapter script.
+	/// Investigation data, read from the chapter script.
 	/// </summary>
 	[MoonSharpUserData]
 	public class InvestigationData : IData
 	{
 		/// <summary>
-		/// Миссии, in the order of their numbers.
+		/// The missions, in the order of their numbers.
 		/// </summary>
 		public MissionData[] missions { get; set; }
 

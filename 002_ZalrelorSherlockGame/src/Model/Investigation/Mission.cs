@@ -9,7 +9,7 @@ using JetBrains.Annotations;
 namespace Zalrelor.Sherlock.Game.Model.Investigation
 {
 	/// <summary>
-	/// Задача: a row of actions done one after another. The mission follows its current action:
+	/// A mission: a row of actions done one after another. The mission follows its current action:
 	/// once that action is completed the next one becomes current, and after the last one the
 	/// mission is completed.
 	/// </summary>

@@ -1,7 +1,7 @@
 namespace Zalrelor.Sherlock.Game.Model.Timer
 {
   /// <summary>
-  /// Таймер обратного отсчета: valueSeconds holds the whole seconds left.
+  /// A countdown timer: valueSeconds holds the whole seconds left.
   /// </summary>
   public interface ICountDownTimer : ITimer
   {

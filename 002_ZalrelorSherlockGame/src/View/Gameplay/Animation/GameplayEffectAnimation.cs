@@ -5,7 +5,6 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View.Animation;
-using DG.Tweening;
 using JetBrains.Annotations;
 using UnityEngine;
 
@@ -16,7 +15,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation
     /// can be placed, turned and moved beforehand, and goes back to the factory once the effect has
     /// played.
     /// </summary>
-    public class GameplayEffectAnimation : GameplayPlayAnimatedViewByAnimationIdBaseAnimation
+    public class GameplayEffectAnimation : GameplayPlayAnimatedViewByAnimationIdBaseAnimation, IGameObjectContainer
     {
         public GameplayEffectAnimation(
             [NotNull] IObjectManager objectManager,
@@ -92,15 +91,9 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation
         }
 
         /// <summary>
-        /// A tween that moves the effect from one point to another; the effect is put at the start
-        /// point at once.
+        /// The effect's view; null once the effect has given it back.
         /// </summary>
-        public Tweener DoMove(Vector3 from, Vector3 to, float durationSeconds)
-        {
-            var view = _animatedObject;
-            view.position = from;
-            return DOTween.To(() => view.position, value => view.position = value, to, durationSeconds);
-        }
+        public IGameObject GetGameObject() => _animatedObject;
 
         private void CreateView(IGameObject parent, IAsset effectAsset, Vector3 position)
         {

@@ -178,7 +178,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Auth
 			playerData.cash      = options.startCash;
 			playerData.lives     = options.livesMax;
 			playerData.created   = _timeManager.currentTime;
-			playerData.lastVisit = _timeManager.currentTime;
+			playerData.lastVisit = playerData.created;
 
 			return playerData;
 		}
