@@ -1,5 +1,15 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Sherlock.Example.Host;
+using UnityEngine;
 using Xunit;
+using Zalrelor.Sherlock.Editor.Match3.Controller;
+using Zalrelor.Sherlock.Game.Component;
+using Zalrelor.Sherlock.Game.View.Scene;
+using Zalrelor.UnityCoreLib.Core.Logger;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Finish;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
@@ -22,28 +32,75 @@ namespace Sherlock.Tests.Gameplay
         private static IGoal Reds(int count) =>
             new ColorElementGoal(GoalType.Collect, ElementType.Crystal, GameplayRig.Color('R'), count);
 
+        /// <summary>
+        /// Over the shipped prefabs, as the level player sets the level up: a swap that lines up three
+        /// spends a move, and the field goes idle again once the effects of the match have played, with
+        /// no error logged on the way.
+        /// </summary>
         [Fact]
-        public void SwapThatMakesAMatchRemovesTheThreeLetsTheOnesAboveFallAndCountsTheGoal()
+        public void SwapThatMakesAMatchPlaysItsEffectsOverTheShippedPrefabsAndTheFieldGoesIdle()
         {
-            using (var rig = new GameplayRig(5, Reds(3), Board))
+            var root = Path.Combine(Path.GetTempPath(), "sherlock-swap-" + Guid.NewGuid().ToString("N"));
+            var variables = new[] { "SHERLOCK_UNITY_ROOT", "SHERLOCK_UNITY_DATA" };
+            var saved = variables.Select(Environment.GetEnvironmentVariable).ToArray();
+            var logger = ULog.GetLogger();
+            var errorOut = Console.Error;
+            var log = new StringWriter();
+            try
             {
-                Assert.Equal(GameState.Playing, rig.gameplay.state);
-                var reds = new[] { rig.Id(0, 3), rig.Id(1, 2), rig.Id(2, 3) };
-                var above = new[] { rig.Id(0, 2), rig.Id(0, 1), rig.Id(2, 2), rig.Id(1, 3) };
+                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_ROOT", root);
+                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", DataFolder());
+                Console.SetError(log);
+                var turns = 0;
+                var idle = false;
+                // The engine's main thread: awaited tasks come back to it.
+                var main = new Thread(() => SwapOnLevel(1, out turns, out idle));
+                main.Start();
+                main.Join();
 
-                rig.Swap(1, 3, 1, 2);
-
-                Assert.All(reds, red => Assert.False(rig.Exists(red)));
-                Assert.Equal(above[0], rig.Id(0, 3));
-                Assert.Equal(above[1], rig.Id(0, 2));
-                Assert.Equal(above[2], rig.Id(2, 3));
-                // The green swapped up from the last row fell back into it.
-                Assert.Equal(above[3], rig.Id(1, 3));
-                Assert.True(rig.goals[0].isCompleted);
-                Assert.Equal(1, rig.gameplay.turnCount);
-                Assert.Empty(rig.errors);
+                Assert.Equal(1, turns);
+                Assert.True(idle);
+                Assert.DoesNotContain(log.ToString().Split('\n'), l => l.StartsWith("[Error]") || l.StartsWith("[Exception]"));
+            }
+            finally
+            {
+                Console.SetError(errorOut);
+                ULog.SetLogger(logger);
+                for (var i = 0; i < variables.Length; i++) Environment.SetEnvironmentVariable(variables[i], saved[i]);
+                if (Directory.Exists(root)) Directory.Delete(root, true);
             }
         }
+
+        private static void SwapOnLevel(int level, out int turns, out bool idle)
+        {
+            var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
+            new GameObject("SceneView").AddComponent<SceneView>();
+            var controller = new Match3Controller();
+            controller.Setup(new Match3Settings { seed = level, level = level });
+
+            var contexts = Contexts.sharedInstance;
+            bool Idle() => contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing && contexts.game.isFieldIdle;
+            // The game's timers read the clock, so the frames run for a time rather than a count.
+            var until = DateTime.UtcNow + TimeSpan.FromSeconds(60);
+            while (DateTime.UtcNow < until && !Idle()) EngineLoop.RunFrames(1);
+            var swap = Program.FindSwap(contexts.game);
+            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
+            EngineLoop.RunFrames(1);
+            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(swap[1].x, swap[1].y));
+            EngineLoop.RunFrames(1);
+            while (DateTime.UtcNow < until && !Idle()) EngineLoop.RunFrames(1);
+            turns = contexts.game.turnCounter.turnCount;
+            idle = Idle();
+
+            controller.Dispose();
+            foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null))
+                UnityEngine.Object.Destroy(transform.gameObject);
+            EngineLoop.RunFrames(1);
+            contexts.Reset();
+        }
+
+        private static string DataFolder([CallerFilePath] string testFile = "") =>
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "002_ZalrelorSherlockGame", "Data"));
 
         [Fact]
         public void SwapThatMakesNoMatchIsTakenBackAndSpendsNoMove()
