@@ -19,7 +19,6 @@ using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
-using Zalrelor.Sherlock.Game.Model.Goal.ElementGoal;
 using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Game.View.UI.Sound;
 
@@ -42,7 +41,7 @@ namespace Sherlock.Example.Host
             SetDefault("SHERLOCK_UNITY_DATA", data);
             SetDefault("SHERLOCK_ASSETS_BASE_URL", new Uri(data).AbsoluteUri + "/");
             if (args.Length >= 2 && args[0] == "--level-editor")
-                return PlayLevel(int.Parse(args[1]), args.Length == 3 && args[2] == "--miss-goals");
+                return PlayLevel(int.Parse(args[1]), args.Length == 4 && args[2] == "--seed" ? int.Parse(args[3]) : (int?)null);
 
             var references = CreateScene();
             var printed = 0;
@@ -96,17 +95,18 @@ namespace Sherlock.Example.Host
         /// <summary>
         /// Plays the level as the level editor does: the Match3 controller is set up over the editor scene
         /// (Data/Scenes/LevelEditor.unity: InitReferenceProvider and SceneView) and starts the level; the player
-        /// makes a matching swap whenever the field waits for one, until the level has ended: the finisher has
-        /// the result of a lost level, or of a won one after its bonus moves and the level-complete screen.
+        /// makes a matching swap (or the hinted action) whenever the field waits for one, until the level has
+        /// ended: the finisher has the result of a lost level, or of a won one after its bonus moves and the
+        /// level-complete screen.
         /// A level that can't be played ends with its error. Returns 0 on a win, 1 on a loss or an error.
-        /// With missGoals the player lines up only colours that no goal collects, so the level runs out of moves.
+        /// The board's seed (the editor's setting) is the level's number unless given.
         /// </summary>
-        public static int PlayLevel(int level, bool missGoals = false)
+        public static int PlayLevel(int level, int? seed = null)
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene("LevelEditor");
             var references = UnityEngine.Object.FindObjectOfType<InitReferenceProvider>();
             var controller = new Match3Controller();
-            controller.Setup(new Match3Settings { seed = level, level = level });
+            controller.Setup(new Match3Settings { seed = seed ?? level, level = level });
 
             var contexts = Contexts.sharedInstance;
             var field = references.gameView.fieldView;
@@ -130,8 +130,11 @@ namespace Sherlock.Example.Host
                     return state == GameState.Finished ? 0 : 1;
                 }
 
-                var goalColors = missGoals && sc.hasGoals ? sc.goals.current.OfType<IColorElementGoal>().Select(g => g.color).ToList() : null;
-                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game, goalColors) : null;
+                // With no such swap, the player takes the action that the game's hint shows (a combo to tap or swap).
+                var hint = sc.hasAvailablePlayerAction ? sc.availablePlayerAction : null;
+                var hinted = hint == null ? null : new[] { hint.primaryTargetId, hint.secondaryTargetId < 0 ? hint.primaryTargetId : hint.secondaryTargetId }
+                    .Select(id => contexts.game.GetEntityWithId(id)).Where(e => e != null && e.hasPosition).Select(e => e.position.value).ToArray();
+                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game) ?? (hinted?.Length == 2 ? hinted : null) : null;
                 if (swap != null && field.downHandler != null)
                 {
                     field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
@@ -144,11 +147,8 @@ namespace Sherlock.Example.Host
             return 2;
         }
 
-        /// <summary>
-        /// The first swap of two neighbouring crystals that lines up three of a colour (none of the avoided
-        /// colours), or null.
-        /// </summary>
-        public static Position[] FindSwap(GameContext game, ICollection<ElementColor> avoid = null)
+        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour, or null.</summary>
+        public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
             foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
@@ -160,8 +160,7 @@ namespace Sherlock.Example.Host
                 {
                     if (!colors.ContainsKey(to)) continue;
                     var swapped = new Dictionary<Position, ElementColor>(colors) { [from] = colors[to], [to] = colors[from] };
-                    bool Avoided(Position at) => avoid != null && avoid.Contains(swapped[at]) && LinesUp(swapped, at);
-                    if ((LinesUp(swapped, from) || LinesUp(swapped, to)) && !Avoided(from) && !Avoided(to)) return new[] { from, to };
+                    if (LinesUp(swapped, from) || LinesUp(swapped, to)) return new[] { from, to };
                 }
             }
             return null;

@@ -27,7 +27,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension
                                         AnimationId animationId,
                                         [NotNull] IAnimation value,
                                         int[] gameIdsForLock = null,
-                                        bool saveToState = false,
+                                        bool saveToState = true,
                                         int[] emptyDependency = null)
         {
             // Forwards with null view ids, so callers using this overload never lock view
