@@ -49,6 +49,8 @@ namespace Sherlock.Tests.Gameplay
         public readonly Stand<IApplyBooster> booster;
         public readonly List<object> errors = new List<object>();
         public IGameplayLevelCompleteDelegate levelComplete;
+        public readonly IGameplayAnimationFactory animations;
+        public readonly Func<float, IAnimation> timed;
 
         private readonly IGameViewController _gameView;
 
@@ -80,7 +82,8 @@ namespace Sherlock.Tests.Gameplay
             tweenManager.Initialize();
             IAnimation Timed(float seconds) => new TweenAnimation(tweenManager,
                 DOTween.Sequence().AppendInterval(seconds), UpdateType.Manual);
-            var animations = Stand<IGameplayAnimationFactory>.New();
+            timed = Timed;
+            animations = Stand<IGameplayAnimationFactory>.New();
             var animationAnswers = Stand<IGameplayAnimationFactory>.Of(animations).answers;
             animationAnswers["CreateDelay"] = args => args.Length == 1
                 ? Timed((float) args[0])

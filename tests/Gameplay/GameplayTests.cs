@@ -144,6 +144,28 @@ namespace Sherlock.Tests.Gameplay
         }
 
         [Fact]
+        public void ATappedLineComboKeepsItsViewOnTheFieldUntilItsDestroyHasPlayed()
+        {
+            using (var rig = new GameplayRig(5, Reds(10), "YGBYG", "BYGBR", "GBRGB", "RRGRY"))
+            {
+                rig.Swap(2, 3, 2, 2);
+                // The combo's own destroy takes half a second.
+                Stand<IGameplayAnimationFactory>.Of(rig.animations).answers["CreateComboDestroy"] = args => rig.timed(0.5f);
+                var viewId = rig.At(2, 3).viewElement.viewElementId;
+                bool Shown() => rig.contexts.view.GetEntityWithId(viewId)?.hasView == true;
+
+                rig.Tap(2, 3);
+                rig.Frames(1);
+                rig.Tap(2, 3);
+                rig.Frames(15);
+                Assert.True(Shown());
+                rig.Frames(60);
+                Assert.False(Shown());
+                Assert.Empty(rig.errors);
+            }
+        }
+
+        [Fact]
         public void TwoLineCombosSwappedTogetherClearARowAndAColumn()
         {
             using (var rig = new GameplayRig(5, Reds(10), "YGBRG", "BYGYR", "GR|GB", "RG-BY"))

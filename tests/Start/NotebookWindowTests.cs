@@ -11,12 +11,14 @@ using Xunit;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window.Notebook;
+using Zalrelor.Sherlock.Game.View.UI.Window.Stars;
 using Zalrelor.UnityCoreLib.Core.Logger;
 
 namespace Sherlock.Tests.Start
 {
     /// <summary>
-    /// The game started as Unity starts it (as in LaunchTests); on the location the player taps the notebook button.
+    /// The game started as Unity starts it (as in LaunchTests); on the location the player taps the notebook button,
+    /// then the first mission's Go button.
     /// </summary>
     [Collection(nameof(LaunchTests))]
     public class NotebookWindowTests
@@ -24,7 +26,7 @@ namespace Sherlock.Tests.Start
         private const int MaxFrames = 20000;
 
         [Fact]
-        public void TapOnTheNotebookButtonOpensTheNotebookWithTheFirstMissionListed()
+        public void TapOnTheNotebookButtonOpensTheNotebookWithTheFirstMissionListedAndItsGoButtonAsksForStars()
         {
             var root = Path.Combine(Path.GetTempPath(), "sherlock-notebook-" + Guid.NewGuid().ToString("N"));
             var data = DataFolder();
@@ -32,6 +34,7 @@ namespace Sherlock.Tests.Start
             var saved = variables.Select(Environment.GetEnvironmentVariable).ToArray();
             var logger = ULog.GetLogger();
             var state = WindowState.None;
+            var starsState = WindowState.None;
             ushort[] missions = null;
             try
             {
@@ -62,6 +65,17 @@ namespace Sherlock.Tests.Start
                     missions = window == null ? new ushort[0] : window.gameObject.GetComponentsInChildren<MissionNotebookDataRenderer>(false)
                         .Where(r => r.GetData() != null).Select(r => r.GetData().num).ToArray();
 
+                    // A new player has no stars, so the mission's Go button opens the not-enough-stars window.
+                    var go = window?.gameObject.GetComponentsInChildren<MissionNotebookDataRenderer>(false).FirstOrDefault(r => r.GetData()?.num == 1)?.actionButtonDisplay;
+                    (go as IPointerClickHandler)?.OnPointerClick(new PointerEventData(null));
+                    UINotEnoughStarsWindow stars = null;
+                    for (var frame = 0; frame < 600 && stars?.state != WindowState.Opened; frame++)
+                    {
+                        EngineLoop.RunFrames(1);
+                        stars = UnityEngine.Object.FindObjectOfType<UINotEnoughStarsWindow>();
+                    }
+                    starsState = stars?.state ?? WindowState.None;
+
                     foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null))
                         UnityEngine.Object.Destroy(transform.gameObject);
                     EngineLoop.RunFrames(1);
@@ -71,6 +85,7 @@ namespace Sherlock.Tests.Start
 
                 Assert.Equal(WindowState.Opened, state);
                 Assert.Contains((ushort)1, missions);
+                Assert.Equal(WindowState.Opened, starsState);
             }
             finally
             {

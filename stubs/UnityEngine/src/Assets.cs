@@ -58,20 +58,27 @@ namespace UnityEngine
         {
             if (!prefabs.TryGetValue(key, out var prefab) || !Object.IsAlive(prefab))
             {
-                if (!Object.IsAlive(_prefabRoot))
-                {
-                    _prefabRoot = new GameObject("PrefabAssets");
-                    _prefabRoot.SetActive(false);
-                    Object.DontDestroyOnLoad(_prefabRoot);
-                }
-                prefab = new GameObject(name);
-                prefab.transform.SetParent(_prefabRoot.transform, false);
+                prefab = BlankPrefab(name, false);
                 Placeholders.Apply(prefab, Encoding.UTF8.GetString(read()), load);
                 prefabs[key] = prefab;
             }
             if (type == typeof(GameObject)) return prefab;
             if (type.IsAbstract || type.IsInterface) return prefab.GetComponent(type);
             return prefab.GetComponent(type) ?? prefab.AddComponent(type);
+        }
+
+        /// <summary>A blank prefab object, waiting under the inactive root of the prefabs.</summary>
+        internal static GameObject BlankPrefab(string name, bool rect)
+        {
+            if (!Object.IsAlive(_prefabRoot))
+            {
+                _prefabRoot = new GameObject("PrefabAssets");
+                _prefabRoot.SetActive(false);
+                Object.DontDestroyOnLoad(_prefabRoot);
+            }
+            var prefab = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+            prefab.transform.SetParent(_prefabRoot.transform, false);
+            return prefab;
         }
 
         internal static Object Create(Type type, string name, Func<byte[]> read, string key, Func<string, Type, Object> load)

@@ -144,7 +144,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 				_gameplayAnimationManager.UnregisterAnimation(animatedView);
 			}
 
-			if (animatedView != null && animatedView.name.Contains("Combo")) Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGREL " + view + " frame " + UnityEngine.Time.frameCount + " " + System.Environment.StackTrace, "DBG", "DBG");//DBG
 			_gameObjectPool.Release(view);
 		}
 	}

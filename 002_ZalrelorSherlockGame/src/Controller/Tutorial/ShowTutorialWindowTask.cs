@@ -5,6 +5,7 @@ using Zalrelor.Sherlock.Game.Controller.View.UI;
 using Zalrelor.Sherlock.Game.Controller.View.UI.Animation;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Tutorial;
+using Zalrelor.Sherlock.Game.View.UI.Cover;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 using Zalrelor.Sherlock.Game.View.UI.Window.Tutorial;
 using Zalrelor.UnityCoreLib.Task;
@@ -30,6 +31,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
 		{
 			_uiController = uiController ?? throw new ArgumentNullException(nameof(uiController));
 		}
+
+		// The window's own cover has holes over the highlighted elements, so the screen's elements stay shown.
+		public override CoverMode coverMode => CoverMode.Hide;
 
 		protected override string errorDomain => TutorialErrorCode.domain;
 

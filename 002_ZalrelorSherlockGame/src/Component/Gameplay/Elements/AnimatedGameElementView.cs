@@ -12,7 +12,6 @@ namespace Zalrelor.Sherlock.Game.Component.Gameplay.Elements
     {
         public void SetState(string state)
         {
-            if (name.Contains("Combo")) LogUtil.Warn("DBGSET " + state + " on " + name + " frame " + UnityEngine.Time.frameCount + " cur=" + currentAnimationName + " " + System.Environment.StackTrace, "DBG", "DBG");//DBG
             // A missing animation or a view that is not set up is logged, not thrown, so callers
             // never see these two exceptions.
             try

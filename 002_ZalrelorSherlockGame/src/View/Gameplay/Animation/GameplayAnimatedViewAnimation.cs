@@ -36,7 +36,6 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation
         {
             SetAnimatedView(view, animatedView);
             _removeAfterComplete = removeAfterComplete;
-            if (animatedView.name.Contains("Combo")) Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGNEW " + animationId + " frame " + UnityEngine.Time.frameCount + System.Environment.StackTrace, "DBG", "DBG");//DBG
         }
 
         public GameplayAnimatedViewAnimation(

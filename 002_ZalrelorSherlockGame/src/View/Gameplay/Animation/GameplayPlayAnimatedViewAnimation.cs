@@ -154,7 +154,6 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation
             if (soundEffect != SoundEffect.None)
                 _gameplaySoundFactory.PlaySoundEffect(soundEffect, soundEffectParams.runAtSameTimeLimit);
 
-            if (animatedView.name.Contains("Combo")) Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGPLAY " + _animationName + " on " + animatedView.name + " frame " + UnityEngine.Time.frameCount + " " + GetType().Name + (_animationName == "Destroy" ? System.Environment.StackTrace : ""), "DBG", "DBG");//DBG
             if (_loop)
                 animatedView.Play(_animationName, true, 1f, _ignoreMixing);
             else
@@ -257,7 +256,6 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation
 
         private void OnPlayComplete(IResult result)
         {
-            if (_animatedView != null && _animatedView.name.Contains("Combo")) Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGDONE " + _animationName + " on " + _animatedView.name + " frame " + UnityEngine.Time.frameCount + " " + result.error, "DBG", "DBG");//DBG
             // A late completion after the task has finished, e.g. after an interruption, is ignored.
             if (!isWorkingPhase) return;
 

@@ -45,7 +45,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
 
 			        _animationContext.CreateEntity()
 				        .AddAnimation(AnimationId.Destroy, animation, ids, true);
-			        Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGCOL " + GetType().Name + " " + entity + " view=" + entity.GetViewEntity(_viewContext) + " frame " + UnityEngine.Time.frameCount, "DBG", "DBG");//DBG
 		        }
 	        }
 

@@ -169,7 +169,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.De
                 , destroyAnimation
                 , gameIdsForLock: new[] { entityId }
             );
-            Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGCOMBO " + gameEntity + " view=" + gameEntity.GetViewEntity(_viewContext) + " frame " + UnityEngine.Time.frameCount, "DBG", "DBG");//DBG
 
             if (gameEntity.isRainbowCombo)
             {

@@ -70,7 +70,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Vi
                 // component on the reactive path.
                 if (entityView != null)
                 {
-                    Zalrelor.Sherlock.Game.Controller.Diagnostic.Logging.LogUtil.Warn("DBGRV " + viewEntity + " frame " + UnityEngine.Time.frameCount, "DBG", "DBG");//DBG
                     // Unlinks the object before handing it back to the factory.
                     objectManager.SafeUnlink(entityView);
                     factory.ReleaseElementView(entityView);
