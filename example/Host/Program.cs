@@ -147,20 +147,24 @@ namespace Sherlock.Example.Host
             return 2;
         }
 
-        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour, or null.</summary>
+        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour (of a goal's first), or null.</summary>
         public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
             foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
                 colors[e.position.value] = e.color.value;
 
+            // A swap that lines up the goal's colour first.
+            var goalColors = game.GetEntities().Where(e => e.hasGoalElement && e.hasColor).Select(e => e.color.value).ToList();
+            foreach (var goalsOnly in new[] { true, false })
             foreach (var from in colors.Keys.ToList())
             {
                 foreach (var to in new[] { new Position(from.x + 1, from.y), new Position(from.x, from.y + 1) })
                 {
                     if (!colors.ContainsKey(to)) continue;
                     var swapped = new Dictionary<Position, ElementColor>(colors) { [from] = colors[to], [to] = colors[from] };
-                    if (LinesUp(swapped, from) || LinesUp(swapped, to)) return new[] { from, to };
+                    bool Lined(Position at) => LinesUp(swapped, at) && (!goalsOnly || goalColors.Contains(swapped[at]));
+                    if (Lined(from) || Lined(to)) return new[] { from, to };
                 }
             }
             return null;
