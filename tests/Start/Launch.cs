@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.EventSystems;
+using Sherlock.Example.Host;
+using Zalrelor.Sherlock.Game.Component;
+using Zalrelor.Sherlock.Game.Controller.Application.Startup;
+using Zalrelor.UnityCoreLib.Core.Logger;
+
+namespace Sherlock.Tests.Start
+{
+    /// <summary>
+    /// The game started as Unity starts it: the example's scene (Program.CreateScene), then the frame loop, over the
+    /// data that ships with the game and a fresh writable folder.
+    /// </summary>
+    internal static class Launch
+    {
+        public const int MaxFrames = 20000;
+
+        /// <summary>
+        /// Runs the body on a thread of its own, the engine's main thread (awaited tasks come back to it, not to
+        /// the test runner's thread), with the stand-in's folders pointed at the shipped data and a fresh root.
+        /// </summary>
+        public static void Run(Action body)
+        {
+            var root = Path.Combine(Path.GetTempPath(), "sherlock-launch-" + Guid.NewGuid().ToString("N"));
+            var data = DataFolder();
+            var variables = new[] { "SHERLOCK_UNITY_ROOT", "SHERLOCK_UNITY_DATA", "SHERLOCK_ASSETS_BASE_URL" };
+            var saved = variables.Select(Environment.GetEnvironmentVariable).ToArray();
+            var logger = ULog.GetLogger();
+            try
+            {
+                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_ROOT", root);
+                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", data);
+                Environment.SetEnvironmentVariable("SHERLOCK_ASSETS_BASE_URL", new Uri(data).AbsoluteUri + "/");
+                var main = new Thread(() => body());
+                main.Start();
+                main.Join();
+            }
+            finally
+            {
+                ULog.SetLogger(logger);
+                for (var i = 0; i < variables.Length; i++) Environment.SetEnvironmentVariable(variables[i], saved[i]);
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// Starts the game and runs frames until the value is sent (the player taps the launch button while the
+        /// main launch screen shows it); returns the scene's references.
+        /// </summary>
+        public static InitReferenceProvider Until(string value, int first)
+        {
+            var references = Program.CreateScene();
+            for (var frame = 0; frame < MaxFrames && !Sent(first, value); frame++)
+            {
+                EngineLoop.RunFrames(1);
+                if (Sent(first, nameof(ApplicationStartStage.ShowMainLaunchScreen)) && !Sent(first, nameof(ApplicationStartStage.RunInvestigation)))
+                    Tap(references.userInterfaceView.mainLaunchScreenView.launchTrigger);
+            }
+            return references;
+        }
+
+        /// <summary>Runs frames until the object is found and ready, and returns it (null if never found).</summary>
+        public static T WaitFor<T>(Func<T> find, Func<T, bool> ready, int frames = 600) where T : class
+        {
+            T found = null;
+            for (var frame = 0; frame < frames && (found == null || !ready(found)); frame++)
+            {
+                EngineLoop.RunFrames(1);
+                found = find();
+            }
+            return found;
+        }
+
+        /// <summary>Destroys the scene's objects, as quitting the game does.</summary>
+        public static void Quit()
+        {
+            foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null))
+                UnityEngine.Object.Destroy(transform.gameObject);
+            EngineLoop.RunFrames(1);
+        }
+
+        public static void Tap(object target) => (target as IPointerClickHandler)?.OnPointerClick(new PointerEventData(null));
+
+        public static bool Sent(int first, string value) =>
+            AnalyticsEvent.sent.Skip(first).Any(e => e.Key == value || (e.Value != null && e.Value.Values.Contains(value)));
+
+        private static string DataFolder([CallerFilePath] string testFile = "") =>
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "002_ZalrelorSherlockGame", "Data"));
+    }
+}
