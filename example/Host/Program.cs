@@ -130,11 +130,7 @@ namespace Sherlock.Example.Host
                     return state == GameState.Finished ? 0 : 1;
                 }
 
-                // With no such swap, the player takes the action that the game's hint shows (a combo to tap or swap).
-                var hint = sc.hasAvailablePlayerAction ? sc.availablePlayerAction : null;
-                var hinted = hint == null ? null : new[] { hint.primaryTargetId, hint.secondaryTargetId < 0 ? hint.primaryTargetId : hint.secondaryTargetId }
-                    .Select(id => contexts.game.GetEntityWithId(id)).Where(e => e != null && e.hasPosition).Select(e => e.position.value).ToArray();
-                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? FindSwap(contexts.game) ?? (hinted?.Length == 2 ? hinted : null) : null;
+                var swap = state == GameState.Playing && contexts.game.isFieldIdle ? NextMove(contexts) : null;
                 if (swap != null && field.downHandler != null)
                 {
                     field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
@@ -145,6 +141,18 @@ namespace Sherlock.Example.Host
 
             Console.WriteLine($"Level {level}: not finished after {MaxFrames} frames");
             return 2;
+        }
+
+        /// <summary>
+        /// The player's next move: a matching swap, or with no such swap the action that the game's hint shows
+        /// (a combo to tap or swap), as the two cells to tap; null when there is none.
+        /// </summary>
+        public static Position[] NextMove(Contexts contexts)
+        {
+            var hint = contexts.state.hasAvailablePlayerAction ? contexts.state.availablePlayerAction : null;
+            var hinted = hint == null ? null : new[] { hint.primaryTargetId, hint.secondaryTargetId < 0 ? hint.primaryTargetId : hint.secondaryTargetId }
+                .Select(id => contexts.game.GetEntityWithId(id)).Where(e => e != null && e.hasPosition).Select(e => e.position.value).ToArray();
+            return FindSwap(contexts.game) ?? (hinted?.Length == 2 ? hinted : null);
         }
 
         /// <summary>The first swap of two neighbouring crystals that lines up three of a colour (of a goal's first), or null.</summary>
