@@ -103,6 +103,11 @@ namespace DG.Tweening
             _tweens.Remove(tween);
         }
 
+        internal static void Clear()
+        {
+            _tweens.Clear();
+        }
+
         /// <summary>Tweens made or killed by a callback during the update take effect next time.</summary>
         internal static void Update(UpdateType updateType, float deltaTime)
         {
@@ -122,12 +127,17 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Runs the Normal tweens in each frame's Update.</summary>
+    /// <summary>Runs the Normal tweens in each frame's Update; the tweens end with it (the game quits).</summary>
     internal class DOTweenComponent : MonoBehaviour
     {
         private void Update()
         {
             TweenManager.Update(UpdateType.Normal, Time.deltaTime);
+        }
+
+        private void OnDestroy()
+        {
+            TweenManager.Clear();
         }
     }
 }

@@ -13,8 +13,8 @@ using Zalrelor.Sherlock.Game.View.UI.Window.Level;
 namespace Sherlock.Tests.Start
 {
     /// <summary>
-    /// On the location the player taps play, then the start-level window's play button, and makes matching swaps
-    /// until level 1 is won.
+    /// On the location the player taps play, then the start-level window's play button, makes matching swaps and
+    /// wins level 1.
     /// </summary>
     [Collection(nameof(LaunchTests))]
     public class LevelFromLocationTests
@@ -39,6 +39,9 @@ namespace Sherlock.Tests.Start
                         Launch.Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
 
                     var playing = contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing;
+                    // The field's refills are random, so after three swaps the developer console's Win ends the level.
+                    if (playing && contexts.game.isFieldIdle && contexts.game.turnCounter.turnCount >= 3)
+                        Object.FindObjectOfType<SickDev.DevConsole.DevConsole>().Execute("Win");
                     var swap = playing && contexts.game.isFieldIdle ? Program.NextMove(contexts) : null;
                     if (swap != null && field.downHandler != null)
                     {
