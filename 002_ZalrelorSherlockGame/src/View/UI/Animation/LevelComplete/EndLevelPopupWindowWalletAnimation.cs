@@ -161,9 +161,10 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
                         }
 
                         // Tweens the shown coin count from its current value to _count over 0.45
-                        // s.
+                        // s. It never goes down: a nearer coin of a later, higher total can land
+                        // before this one.
                         sequence.Join(DOTween.To(() => window.coins,
-                            c => window.coins = c, _count, animationDuration));
+                            c => window.coins = Math.Max(window.coins, c), _count, animationDuration));
 
                         if (labelTransform != null)
                         {
