@@ -131,16 +131,15 @@ namespace UnityEngine
         }
 
         /// <summary>Missing art: a blank sprite over one shared blank 1x1 texture (one atlas, as sprites of a sheet share).</summary>
-        private static Sprite BlankSprite(string fieldName)
+        internal static Sprite BlankSprite(string fieldName)
         {
-            var sprite = Sprite.Create(BlankTexture, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+            if (_blankTexture == null) _blankTexture = new Texture2D(1, 1) { name = "Blank" };
+            var sprite = Sprite.Create(_blankTexture, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
             sprite.name = fieldName.TrimStart('_');
             return sprite;
         }
 
         private static Texture2D _blankTexture;
-
-        internal static Texture2D BlankTexture => _blankTexture ?? (_blankTexture = new Texture2D(1, 1) { name = "Blank" });
 
         internal static GameObject BlankChild(string fieldName, Transform host)
         {
