@@ -1,18 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using Sherlock.Example.Host;
+using Sherlock.Tests.Start;
 using UnityEngine;
 using Xunit;
 using Zalrelor.Sherlock.Editor.Match3.Controller;
 using Zalrelor.Sherlock.Game.Component;
-using Zalrelor.Sherlock.Game.View.Scene;
-using Zalrelor.UnityCoreLib.Core.Logger;
+using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Action;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Finish;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.StateFeature.Build;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.Model.Booster;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.Goal;
@@ -40,67 +44,118 @@ namespace Sherlock.Tests.Gameplay
         [Fact]
         public void SwapThatMakesAMatchPlaysItsEffectsOverTheShippedPrefabsAndTheFieldGoesIdle()
         {
-            var root = Path.Combine(Path.GetTempPath(), "sherlock-swap-" + Guid.NewGuid().ToString("N"));
-            var variables = new[] { "SHERLOCK_UNITY_ROOT", "SHERLOCK_UNITY_DATA" };
-            var saved = variables.Select(Environment.GetEnvironmentVariable).ToArray();
-            var logger = ULog.GetLogger();
+            var turns = 0;
+            var idle = false;
+            var errors = ErrorsOnLevel(1, (contexts, swap) =>
+            {
+                idle = swap(Program.FindSwap(contexts.game));
+                turns = contexts.game.turnCounter.turnCount;
+            });
+
+            Assert.Equal(1, turns);
+            Assert.True(idle);
+            Assert.Empty(errors);
+        }
+
+        /// <summary>
+        /// Over the shipped prefabs: each pair of combos that the rules join into a super combo, made side by
+        /// side on the level player's field as a bonus makes a combo, swapped together plays its swap, its super
+        /// combo and their effects, and the field comes to rest (a fresh level when a pair has ended the last one)
+        /// with no error logged.
+        /// </summary>
+        [Fact]
+        public void SwapOfTwoCombosPlaysTheirSuperComboOverTheShippedPrefabsAndTheFieldGoesIdle()
+        {
+            ComboType line = ComboType.Line, bomb = ComboType.Bomb, dynamite = ComboType.Dynamite, rainbow = ComboType.Rainbow;
+            var pairs = new[]
+            {
+                line, line, line, bomb, line, dynamite, bomb, bomb, bomb, dynamite, dynamite, dynamite,
+                rainbow, rainbow, rainbow, line, bomb, rainbow, rainbow, dynamite
+            };
+            var resting = new List<string>();
+            var errors = new List<string>();
+            for (var next = 0; next < pairs.Length;)
+            {
+                errors.AddRange(ErrorsOnLevel(1, (contexts, swap) =>
+                {
+                    do
+                    {
+                        var crystals = contexts.game.GetEntities().Where(e => e.isCrystal && e.isFieldElement && !e.isDestroyed)
+                            .Select(e => e.position.value).ToList();
+                        var left = crystals.First(p => crystals.Contains(new Position(p.x + 1, p.y)));
+                        var cells = new[] { left, new Position(left.x + 1, left.y) };
+                        for (var j = 0; j < 2; j++)
+                        {
+                            var bonus = contexts.state.CreateEntity();
+                            bonus.AddBuildCombo(pairs[next + j]);
+                            bonus.AddTarget(contexts.game.GetMainLayerElementAtPos(cells[j]).GetId());
+                            bonus.AddAction(ActionType.Bonus, -1);
+                            bonus.isReplaceElement = true;
+                        }
+                        var turns = contexts.game.turnCounter.turnCount;
+                        if (swap(null) && swap(cells) && contexts.game.turnCounter.turnCount > turns)
+                            resting.Add(pairs[next] + "+" + pairs[next + 1]);
+                        next += 2;
+                    } while (next < pairs.Length && contexts.state.gameState.current == GameState.Playing);
+                }));
+            }
+
+            Assert.Empty(errors);
+            Assert.Equal(Enumerable.Range(0, pairs.Length / 2).Select(i => pairs[i * 2] + "+" + pairs[i * 2 + 1]), resting);
+        }
+
+        /// <summary>
+        /// Plays on the level player's field, as the example's PlayLevel sets it up over the shipped data, on
+        /// the engine's main thread: the play is handed the contexts and a swap (the taps on two cells, none
+        /// for no taps) that runs frames until the field comes to rest and tells whether it has. Returns the
+        /// [Error] and [Exception] lines logged.
+        /// </summary>
+        private static string[] ErrorsOnLevel(int level, Action<Contexts, Func<Position[], bool>> play)
+        {
             var errorOut = Console.Error;
             var log = new StringWriter();
             try
             {
-                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_ROOT", root);
-                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", DataFolder());
                 Console.SetError(log);
-                var turns = 0;
-                var idle = false;
-                // The engine's main thread: awaited tasks come back to it.
-                var main = new Thread(() => SwapOnLevel(1, out turns, out idle));
-                main.Start();
-                main.Join();
+                Launch.Run(() =>
+                {
+                    UnityEngine.SceneManagement.SceneManager.LoadScene("LevelEditor");
+                    var field = UnityEngine.Object.FindObjectOfType<InitReferenceProvider>().gameView.fieldView;
+                    var controller = new Match3Controller();
+                    controller.Setup(new Match3Settings { seed = level, level = level });
 
-                Assert.Equal(1, turns);
-                Assert.True(idle);
-                Assert.DoesNotContain(log.ToString().Split('\n'), l => l.StartsWith("[Error]") || l.StartsWith("[Exception]"));
+                    var contexts = Contexts.sharedInstance;
+                    // The field comes to rest with the level going on, or won.
+                    bool Idle() => contexts.state.hasGameState && contexts.game.isFieldIdle && contexts.state.IsGameStateOneOf(
+                        GameState.Playing, GameState.GoalsCompleted, GameState.BonusActivation, GameState.Finished);
+                    // The game's timers read the clock, so the frames run for a time rather than a count.
+                    var until = DateTime.UtcNow + TimeSpan.FromSeconds(60);
+                    bool Swap(Position[] cells)
+                    {
+                        foreach (var cell in cells ?? new Position[0])
+                        {
+                            field.downHandler.OnPointerDown(new Vector2(cell.x, cell.y));
+                            EngineLoop.RunFrames(1);
+                        }
+                        do EngineLoop.RunFrames(1);
+                        while (DateTime.UtcNow < until && !Idle());
+                        return Idle();
+                    }
+                    Swap(null);
+                    play(contexts, Swap);
+
+                    controller.Dispose();
+                    Launch.Quit();
+                    contexts.Reset();
+                    SAnalytics.ResetEventDispatcher();
+                });
             }
             finally
             {
                 Console.SetError(errorOut);
-                ULog.SetLogger(logger);
-                for (var i = 0; i < variables.Length; i++) Environment.SetEnvironmentVariable(variables[i], saved[i]);
-                if (Directory.Exists(root)) Directory.Delete(root, true);
             }
+            return log.ToString().Split('\n').Where(l => l.StartsWith("[Error]") || l.StartsWith("[Exception]")).ToArray();
         }
-
-        private static void SwapOnLevel(int level, out int turns, out bool idle)
-        {
-            var references = new GameObject("InitReferenceProvider").AddComponent<InitReferenceProvider>();
-            new GameObject("SceneView").AddComponent<SceneView>();
-            var controller = new Match3Controller();
-            controller.Setup(new Match3Settings { seed = level, level = level });
-
-            var contexts = Contexts.sharedInstance;
-            bool Idle() => contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing && contexts.game.isFieldIdle;
-            // The game's timers read the clock, so the frames run for a time rather than a count.
-            var until = DateTime.UtcNow + TimeSpan.FromSeconds(60);
-            while (DateTime.UtcNow < until && !Idle()) EngineLoop.RunFrames(1);
-            var swap = Program.FindSwap(contexts.game);
-            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
-            EngineLoop.RunFrames(1);
-            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(swap[1].x, swap[1].y));
-            EngineLoop.RunFrames(1);
-            while (DateTime.UtcNow < until && !Idle()) EngineLoop.RunFrames(1);
-            turns = contexts.game.turnCounter.turnCount;
-            idle = Idle();
-
-            controller.Dispose();
-            foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null))
-                UnityEngine.Object.Destroy(transform.gameObject);
-            EngineLoop.RunFrames(1);
-            contexts.Reset();
-        }
-
-        private static string DataFolder([CallerFilePath] string testFile = "") =>
-            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "002_ZalrelorSherlockGame", "Data"));
 
         [Fact]
         public void SwapThatMakesNoMatchIsTakenBackAndSpendsNoMove()
