@@ -86,8 +86,11 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation {
     protected void DoAction() {
       // Started actions are not charged again, so running DoAction twice spends stars only once.
       if (!_action.isStarted) {
-        // Stars are spent before Start, both after the server accepted the action.
-        _playerController.SpendStars(_mission.actionCost, ItemSpendContext.StartMissionAction);
+        // Stars are spent before Start, both after the server accepted the action; a mission that
+        // costs none (the prologue's next chapter) spends none.
+        if (_mission.actionCost > 0) {
+          _playerController.SpendStars(_mission.actionCost, ItemSpendContext.StartMissionAction);
+        }
         _action.Start();
       }
 

@@ -89,8 +89,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             base.OnComplete();
 
             // Refunds only when the task failed and the action had started, so a failure before
-            // StartAction charges nothing back.
-            if (result.error != null && _action.isStarted)
+            // StartAction charges nothing back, nor a failure of an action that cost nothing.
+            if (result.error != null && _action.isStarted && _mission.actionCost > 0)
                 _playerController.AddStars(_mission.actionCost, ItemAcquireContext.Refund);
         }
 
