@@ -1,11 +1,21 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Sherlock.Tests.Gameplay;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
+using Zalrelor.Sherlock.Game.Controller.Application.Startup;
+using Zalrelor.Sherlock.Game.Controller.Chapter;
+using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
+using Zalrelor.Sherlock.Game.Controller.Input;
+using Zalrelor.Sherlock.Game.Controller.Investigation;
+using Zalrelor.Sherlock.Game.Controller.Player;
+using Zalrelor.Sherlock.Game.Controller.SceneSave;
 using Zalrelor.Sherlock.Game.Controller.Time;
 using Zalrelor.Sherlock.Game.Model.Chapter;
 using Zalrelor.Sherlock.Game.Model.Investigation;
+using Zalrelor.Sherlock.Game.Service.EndPoint.Game;
 
 namespace Sherlock.Tests.Service
 {
@@ -89,5 +99,31 @@ namespace Sherlock.Tests.Service
 
             Assert.Equal(new ushort[] { 1, 2 }, inv.GetAvailableMissions().Select(m => m.num));
         }
+
+        [Fact]
+        public void ProloguesNextChapterMissionStartsWithoutAStarAsTheServiceMovesOnFromChapterZeroForFree()
+        {
+            // The shipped prologue's script, run as the start and the chapter's loading run it.
+            new StartupInitializeESTask().Execute();
+            var scripts = new EmbeddedScriptController();
+            scripts.Setup(Stand<IEmbeddedScriptApiFactory>.New());
+            var runner = scripts.CreateRunner(File.ReadAllText(ScriptFile("s01c00")));
+            runner.Init();
+            var data = runner.GetInvestigationData().missions.Single(m => m.actions[0].type == MissionActionType.NextChapter);
+            var action = new MissionAction(new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()),
+                Stand<ITimerFactory>.New(), MissionActionType.NextChapter);
+            var mission = new Mission(data.num, "mission " + data.num, data.dependencies, new IMissionAction[] { action }, data.actionCost);
+            var player = Stand<IPlayerController>.New();
+            var chapters = Stand<IChapterContoller>.New();
+
+            new StartNextChapterActionTask(Stand<IInputController>.New(), Stand<ISceneSaveController>.New(), player, chapters,
+                Stand<IInvestigationTaskFactory>.New(), Stand<IGameService>.New(), Investigation(0, mission), mission, action).Execute();
+
+            Assert.DoesNotContain(Stand<IPlayerController>.Of(player).calls, c => c.name == nameof(IPlayerController.SpendStars));
+            Assert.Contains(Stand<IChapterContoller>.Of(chapters).calls, c => c.name == nameof(IChapterContoller.CreateNextChapter));
+        }
+
+        private static string ScriptFile(string chapter, [CallerFilePath] string testFile = "") =>
+            Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "002_ZalrelorSherlockGame", "Data", "StreamingAssets", "Scripts", chapter, "script.txt");
     }
 }
