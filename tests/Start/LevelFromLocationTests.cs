@@ -6,6 +6,7 @@ using UnityEngine.Analytics;
 using Sherlock.Example.Host;
 using Xunit;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
+using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Game.Model.LocalSave;
 using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window.Level;
@@ -13,16 +14,17 @@ using Zalrelor.Sherlock.Game.View.UI.Window.Level;
 namespace Sherlock.Tests.Start
 {
     /// <summary>
-    /// On the location the player taps play, then the start-level window's play button, makes matching swaps and
-    /// wins level 1.
+    /// On the location the player taps play, then the start-level window's play button, and makes matching swaps
+    /// until level 1 is won.
     /// </summary>
     [Collection(nameof(LaunchTests))]
     public class LevelFromLocationTests
     {
         [Fact]
-        public void PlayFromTheLocationWinsLevelOneAndSavesThePlayersLevelAndStars()
+        public void PlayFromTheLocationWinsLevelOneAndSavesThePlayersLevelStarsAndGoals()
         {
             string level = null, stars = null;
+            int? goals = null;
             Launch.Run(() =>
             {
                 var first = AnalyticsEvent.sent.Count;
@@ -39,9 +41,11 @@ namespace Sherlock.Tests.Start
                         Launch.Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
 
                     var playing = contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing;
-                    // The field's refills are random, so after three swaps the developer console's Win ends the level.
-                    if (playing && contexts.game.isFieldIdle && contexts.game.turnCounter.turnCount >= 3)
-                        Object.FindObjectOfType<SickDev.DevConsole.DevConsole>().Execute("Win");
+                    // The field's refills are random, so on the last move the developer console adds moves; the swaps
+                    // themselves complete the level's goal.
+                    var moves = playing ? contexts.state.movesState : null;
+                    if (moves != null && contexts.game.isFieldIdle && contexts.game.turnCounter.turnCount >= moves.count + moves.addedCount - 1)
+                        Object.FindObjectOfType<SickDev.DevConsole.DevConsole>().Execute("AddBonusMoves");
                     var swap = playing && contexts.game.isFieldIdle ? Program.NextMove(contexts) : null;
                     if (swap != null && field.downHandler != null)
                     {
@@ -56,10 +60,13 @@ namespace Sherlock.Tests.Start
                 using var db = new SQLiteConnection(Path.Combine(Application.persistentDataPath, "sherlock.sqlite"));
                 level = db.Find<PlayerParamEntryData>("level")?.value;
                 stars = db.Find<PlayerParamEntryData>("stars")?.value;
+                goals = db.Table<PlayerGameData>().Where(g => g.level == 1).ToList().LastOrDefault()?.goals;
             });
 
             Assert.Equal("1", level);
             Assert.Equal("1", stars);
+            // Level 1 has one goal: the finish sends its bit, 1 << 0.
+            Assert.Equal(1, goals);
         }
     }
 }

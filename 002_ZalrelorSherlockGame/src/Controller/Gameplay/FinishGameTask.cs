@@ -109,9 +109,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             // The loop makes one pass over the goal list. An empty list sends 0.
             for (int i = 0, cnt = goals.count; i < cnt; ++i)
             {
-                // This ORs in the index, not a bit for the index. Completed goals at indexes 1 and
-                // 2 give 1|2 = 3, and a completed goal at index 0 adds nothing.
-                if (goals[i].isCompleted) goalCompletes |= i;
+                if (goals[i].isCompleted) goalCompletes |= 1 << i;
             }
 
             // The server reply arrives in onRequestComplete. The callback may come after the task
