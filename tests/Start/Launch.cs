@@ -9,6 +9,9 @@ using UnityEngine.EventSystems;
 using Sherlock.Example.Host;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
+using Zalrelor.Sherlock.Game.Controller.Gameplay;
+using Zalrelor.Sherlock.Game.View.UI.Window;
+using Zalrelor.Sherlock.Game.View.UI.Window.Level;
 using Zalrelor.UnityCoreLib.Core.Logger;
 
 namespace Sherlock.Tests.Start
@@ -65,6 +68,37 @@ namespace Sherlock.Tests.Start
             return references;
         }
 
+        /// <summary>
+        /// On the location the player taps play, then the start-level window's play button, and makes matching swaps
+        /// until the level is won.
+        /// </summary>
+        public static void WinLevel(InitReferenceProvider references, int first)
+        {
+            EngineLoop.RunFrames(10);
+            Tap(references.userInterfaceView.locationScreen.uiView.playButton);
+            var contexts = Contexts.sharedInstance;
+            var field = references.gameView.fieldView;
+            for (var frame = 0; frame < MaxFrames && !Sent(first, "level_complete"); frame++)
+            {
+                EngineLoop.RunFrames(1);
+                var start = UnityEngine.Object.FindObjectOfType<UIStartLevelWindow>();
+                if (start != null && start.state == WindowState.Opened)
+                    Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
+
+                var playing = contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing;
+                // The field's refills are random, so after three swaps the developer console's Win ends the level.
+                if (playing && contexts.game.isFieldIdle && contexts.game.turnCounter.turnCount >= 3)
+                    UnityEngine.Object.FindObjectOfType<SickDev.DevConsole.DevConsole>().Execute("Win");
+                var swap = playing && contexts.game.isFieldIdle ? Program.NextMove(contexts) : null;
+                if (swap != null && field.downHandler != null)
+                {
+                    field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
+                    EngineLoop.RunFrames(1);
+                    field.downHandler.OnPointerDown(new Vector2(swap[1].x, swap[1].y));
+                }
+            }
+        }
+
         /// <summary>Runs frames until the object is found and ready, and returns it (null if never found).</summary>
         public static T WaitFor<T>(Func<T> find, Func<T, bool> ready, int frames = 600) where T : class
         {
@@ -77,12 +111,13 @@ namespace Sherlock.Tests.Start
             return found;
         }
 
-        /// <summary>Destroys the scene's objects, as quitting the game does.</summary>
+        /// <summary>Destroys the scene's objects, as quitting the game does, and empties the shared contexts.</summary>
         public static void Quit()
         {
             foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null))
                 UnityEngine.Object.Destroy(transform.gameObject);
             EngineLoop.RunFrames(1);
+            Contexts.sharedInstance.Reset();
         }
 
         public static void Tap(object target) => (target as IPointerClickHandler)?.OnPointerClick(new PointerEventData(null));

@@ -1,20 +1,18 @@
 using System.IO;
-using System.Linq;
 using SQLite;
 using UnityEngine;
 using UnityEngine.Analytics;
-using Sherlock.Example.Host;
 using Xunit;
-using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Model.LocalSave;
 using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window.Level;
+using Zalrelor.Sherlock.Game.View.UI.Window.Tutorial;
 
 namespace Sherlock.Tests.Start
 {
     /// <summary>
     /// On the location the player taps play, then the start-level window's play button, makes matching swaps and
-    /// wins level 1.
+    /// wins level 1; then taps the end-level popup's skip button.
     /// </summary>
     [Collection(nameof(LaunchTests))]
     public class LevelFromLocationTests
@@ -27,29 +25,7 @@ namespace Sherlock.Tests.Start
             {
                 var first = AnalyticsEvent.sent.Count;
                 var references = Launch.Until("InvestigationStartComplete", first);
-                EngineLoop.RunFrames(10);
-                Launch.Tap(references.userInterfaceView.locationScreen.uiView.playButton);
-                var contexts = Contexts.sharedInstance;
-                var field = references.gameView.fieldView;
-                for (var frame = 0; frame < Launch.MaxFrames && !Launch.Sent(first, "level_complete"); frame++)
-                {
-                    EngineLoop.RunFrames(1);
-                    var start = Object.FindObjectOfType<UIStartLevelWindow>();
-                    if (start != null && start.state == WindowState.Opened)
-                        Launch.Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
-
-                    var playing = contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing;
-                    // The field's refills are random, so after three swaps the developer console's Win ends the level.
-                    if (playing && contexts.game.isFieldIdle && contexts.game.turnCounter.turnCount >= 3)
-                        Object.FindObjectOfType<SickDev.DevConsole.DevConsole>().Execute("Win");
-                    var swap = playing && contexts.game.isFieldIdle ? Program.NextMove(contexts) : null;
-                    if (swap != null && field.downHandler != null)
-                    {
-                        field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
-                        EngineLoop.RunFrames(1);
-                        field.downHandler.OnPointerDown(new Vector2(swap[1].x, swap[1].y));
-                    }
-                }
+                Launch.WinLevel(references, first);
 
                 EngineLoop.RunFrames(60);
                 Launch.Quit();
@@ -60,6 +36,35 @@ namespace Sherlock.Tests.Start
 
             Assert.Equal("1", level);
             Assert.Equal("1", stars);
+        }
+
+        [Fact]
+        public void SkipTappedWhileTheFinishScreenPlaysClosesThePopupBackToTheLocationWithTheTutorialShown()
+        {
+            WindowState popup = WindowState.None, tutorial = WindowState.None;
+            var gameShown = true;
+            Launch.Run(() =>
+            {
+                var first = AnalyticsEvent.sent.Count;
+                var references = Launch.Until("InvestigationStartComplete", first);
+                // With level 1 won the match-3 tutorial is due as the level ends.
+                Launch.WinLevel(references, first);
+                var window = Launch.WaitFor(Object.FindObjectOfType<UIEndLevelPopupWindow>, w => ((UnityEngine.Component)w.skipTrigger).gameObject.activeInHierarchy);
+                // The skip shows as the finish screen starts to play; the player taps it while the finish screen still plays.
+                EngineLoop.RunFrames(10);
+                Launch.Tap(window.skipTrigger);
+                var gameView = ((UnityEngine.Component)references.gameView).gameObject;
+                var shown = Launch.WaitFor(Object.FindObjectOfType<UITutorialWindow>,
+                    t => t.state == WindowState.Opened && window.state == WindowState.Closed && !gameView.activeSelf, 1200);
+                popup = window.state;
+                tutorial = shown?.state ?? WindowState.None;
+                gameShown = gameView.activeSelf;
+                Launch.Quit();
+            });
+
+            Assert.Equal(WindowState.Closed, popup);
+            Assert.False(gameShown);
+            Assert.Equal(WindowState.Opened, tutorial);
         }
     }
 }

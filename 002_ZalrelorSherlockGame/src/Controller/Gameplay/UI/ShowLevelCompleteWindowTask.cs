@@ -12,6 +12,7 @@ using Zalrelor.Sherlock.Game.Model.Prize;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete;
 using Zalrelor.Sherlock.Game.View.UI.Cover;
+using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window.Level;
 using Zalrelor.UnityCoreLib.Core;
 using Zalrelor.UnityCoreLib.Core.Exception;
@@ -50,6 +51,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.UI
 		private Action _consumePrizeCallback;
 
 		private bool _finishScreenPrepared;
+
+		private IAnimation _stageCompleteAnimation;
+
+		private bool _closeRequested;
 		
 		public ShowLevelCompleteWindowTask(
 				[NotNull] IUIController uiController,
@@ -166,8 +171,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.UI
 			_windowController.RemoveCoverState(_window);
 			_windowController.AddCoverState(_window, CoverMode.Partial);
 			
-			var stageComplete = _uiAnimationFactory.CreateEndLevelPopupWindowStageCompleteAnimation(_window);
-			ExecuteChildTask(stageComplete);
+			_stageCompleteAnimation = _uiAnimationFactory.CreateEndLevelPopupWindowStageCompleteAnimation(_window);
+			ExecuteChildTask(_stageCompleteAnimation, OnStageCompleteAnimationCompleted);
 		}
 
 		protected override ITask<object> CreateOpenAnimation()
@@ -186,6 +191,16 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.UI
 			_prizeAnimation.onPrizesFlyComplete += OnPrizesFlyCompleteCallback;
 
 			return _prizeAnimation;
+		}
+
+		protected override void OnCloseButtonClicked(IUIWindow window)
+		{
+			// The finish screen's animation plays the stars that the close animation flies off, so a
+			// tap while it plays closes the window once it has ended.
+			if (isWorkingPhase && _stageCompleteAnimation != null)
+				_closeRequested = true;
+			else
+				base.OnCloseButtonClicked(window);
 		}
 
 		protected override ITask<object> CreatePrepareTask()
@@ -247,6 +262,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.UI
 			_prizeList = null;
 			_consumePrizeCallback = null;
 			_finishScreenPrepared = false;
+			_stageCompleteAnimation = null;
+			_closeRequested = false;
 
 			if (_flyAnimations != null)
 			{
@@ -316,6 +333,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.UI
 		{
 			_finishScreenPrepared = true;
 			CheckAndCallReadyToFinishGame();
+		}
+
+		private void OnStageCompleteAnimationCompleted(ITaskResult<ITask<object>, object> r)
+		{
+			_stageCompleteAnimation = null;
+			if (isWorkingPhase && _closeRequested)
+				Close();
 		}
 
 		private void OnReadyToActivateBonus(ITaskResult<ITask<object>, object> r)
