@@ -46,7 +46,7 @@ namespace Sherlock.Tests.Gameplay
         {
             var turns = 0;
             var idle = false;
-            var errors = ErrorsOnLevel(1, (contexts, swap) =>
+            var logged = LoggedOnLevel(1, (contexts, swap) =>
             {
                 idle = swap(Program.FindSwap(contexts.game));
                 turns = contexts.game.turnCounter.turnCount;
@@ -54,14 +54,14 @@ namespace Sherlock.Tests.Gameplay
 
             Assert.Equal(1, turns);
             Assert.True(idle);
-            Assert.Empty(errors);
+            Assert.DoesNotContain(logged, l => !l.StartsWith("[Warning]"));
         }
 
         /// <summary>
         /// Over the shipped prefabs: each pair of combos that the rules join into a super combo, made side by
         /// side on the level player's field as a bonus makes a combo, swapped together plays its swap, its super
         /// combo and their effects, and the field comes to rest (a fresh level when a pair has ended the last one)
-        /// with no error logged.
+        /// with no error logged, nor the warning that the skeleton to flip and whose bones the pieces follow is missing.
         /// </summary>
         [Fact]
         public void SwapOfTwoCombosPlaysTheirSuperComboOverTheShippedPrefabsAndTheFieldGoesIdle()
@@ -73,10 +73,10 @@ namespace Sherlock.Tests.Gameplay
                 rainbow, rainbow, rainbow, line, bomb, rainbow, rainbow, dynamite
             };
             var resting = new List<string>();
-            var errors = new List<string>();
+            var logged = new List<string>();
             for (var next = 0; next < pairs.Length;)
             {
-                errors.AddRange(ErrorsOnLevel(1, (contexts, swap) =>
+                logged.AddRange(LoggedOnLevel(1, (contexts, swap) =>
                 {
                     do
                     {
@@ -100,7 +100,7 @@ namespace Sherlock.Tests.Gameplay
                 }));
             }
 
-            Assert.Empty(errors);
+            Assert.DoesNotContain(logged, l => !l.StartsWith("[Warning]") || l.Contains("Required skeleton animation not found"));
             Assert.Equal(Enumerable.Range(0, pairs.Length / 2).Select(i => pairs[i * 2] + "+" + pairs[i * 2 + 1]), resting);
         }
 
@@ -108,9 +108,9 @@ namespace Sherlock.Tests.Gameplay
         /// Plays on the level player's field, as the example's PlayLevel sets it up over the shipped data, on
         /// the engine's main thread: the play is handed the contexts and a swap (the taps on two cells, none
         /// for no taps) that runs frames until the field comes to rest and tells whether it has. Returns the
-        /// [Error] and [Exception] lines logged.
+        /// [Error], [Exception] and [Warning] lines logged.
         /// </summary>
-        private static string[] ErrorsOnLevel(int level, Action<Contexts, Func<Position[], bool>> play)
+        private static string[] LoggedOnLevel(int level, Action<Contexts, Func<Position[], bool>> play)
         {
             var errorOut = Console.Error;
             var log = new StringWriter();
@@ -154,7 +154,7 @@ namespace Sherlock.Tests.Gameplay
             {
                 Console.SetError(errorOut);
             }
-            return log.ToString().Split('\n').Where(l => l.StartsWith("[Error]") || l.StartsWith("[Exception]")).ToArray();
+            return log.ToString().Split('\n').Where(l => l.StartsWith("[Error]") || l.StartsWith("[Exception]") || l.StartsWith("[Warning]")).ToArray();
         }
 
         [Fact]
