@@ -146,7 +146,6 @@ namespace Sherlock.Tests.Gameplay
 
                     controller.Dispose();
                     Launch.Quit();
-                    contexts.Reset();
                     SAnalytics.ResetEventDispatcher();
                 });
             }
