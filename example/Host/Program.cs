@@ -212,6 +212,9 @@ namespace Sherlock.Example.Host
             var appInit = app.AddComponent<AppInitComponent>();
             var field = (InitReferenceProviderField)typeof(AppInitComponent)
                 .GetField("_referenceProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(appInit);
+            // The blank reference provider that the stand-in filled the field with goes, never woken: the scene's takes its place.
+            field.target.gameObject.SetActive(false);
+            UnityEngine.Object.Destroy(field.target.gameObject);
             field.target = references;
             app.SetActive(true);
 

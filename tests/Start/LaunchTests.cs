@@ -3,6 +3,8 @@ using System.Linq;
 using UnityEngine.Analytics;
 using Xunit;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
+using Zalrelor.Sherlock.Game.View.UI.ProgressBar;
+using Zalrelor.Sherlock.Game.View.UI.Slider;
 
 namespace Sherlock.Tests.Start
 {
@@ -25,9 +27,12 @@ namespace Sherlock.Tests.Start
         public void LaunchPassesEveryStartStageAndTheMainQueueRunsTheInvestigation()
         {
             var first = AnalyticsEvent.sent.Count;
+            var shown = 0f;
             Launch.Run(() =>
             {
-                Launch.Until("InvestigationStartComplete", first);
+                var references = Launch.Until("InvestigationStartComplete", first);
+                var bar = ((UnityEngine.Component)references.userInterfaceView.mainPreloader).gameObject.GetComponentInChildren<UIProgressBar>(true);
+                shown = bar == null ? 0f : bar.GetComponent<UISlider>().value;
                 Launch.Quit();
             });
 
@@ -36,6 +41,8 @@ namespace Sherlock.Tests.Start
             var expected = Enum.GetNames(typeof(ApplicationStartStage)).Skip(1).ToArray();
             Assert.Equal(expected, stages);
             Assert.Contains(events, e => e.Key == "InvestigationStartComplete");
+            // The main preloader's bar reached the startup's progress, 1 (its slider works in percent).
+            Assert.Equal(100f, shown);
         }
     }
 }

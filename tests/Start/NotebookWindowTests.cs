@@ -1,6 +1,10 @@
 using System.Linq;
 using UnityEngine.Analytics;
 using Xunit;
+using Sherlock.Tests.Gameplay;
+using Zalrelor.Sherlock.Game.Component.Manager.Time;
+using Zalrelor.Sherlock.Game.Controller.Time;
+using Zalrelor.Sherlock.Game.Model.Investigation;
 using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window.Notebook;
 using Zalrelor.Sherlock.Game.View.UI.Window.Stars;
@@ -9,6 +13,7 @@ namespace Sherlock.Tests.Start
 {
     /// <summary>
     /// On the location the player taps the notebook button, then the first mission's Go button.
+    /// The entry then shows a mission of two actions.
     /// </summary>
     [Collection(nameof(LaunchTests))]
     public class NotebookWindowTests
@@ -19,6 +24,7 @@ namespace Sherlock.Tests.Start
             var state = WindowState.None;
             var starsState = WindowState.None;
             ushort[] missions = null;
+            string progress = null;
             Launch.Run(() =>
             {
                 var references = Launch.Until("InvestigationStartComplete", AnalyticsEvent.sent.Count);
@@ -33,12 +39,23 @@ namespace Sherlock.Tests.Start
                 Launch.Tap(entries.FirstOrDefault(r => r.GetData()?.num == 1)?.actionButtonDisplay);
                 var stars = Launch.WaitFor(UnityEngine.Object.FindObjectOfType<UINotEnoughStarsWindow>, w => w.state == WindowState.Opened);
                 starsState = stars?.state ?? WindowState.None;
+
+                // The entry over a mission of two actions with the first done: its progress bar and step markers.
+                var entry = entries.First(r => r.GetData()?.num == 1);
+                var actions = new IMissionAction[2].Select(a => (IMissionAction)new MissionAction(
+                    new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Stand<ITimerFactory>.New(), MissionActionType.Simple)).ToArray();
+                var mission = new Mission(1, "two actions", null, actions, 1);
+                mission.Update(new ActiveMissionData { currentAction = 1 }, false);
+                entry.SetData(mission);
+                var markers = entry.gameObject.GetComponentsInChildren<MissionActionProgressRenderer>(false).Where(m => m.GetData() != null);
+                progress = entry.progressBarDisplay?.label + " " + string.Join(",", markers.Select(m => ((UnityEngine.Component)m.completeImage).gameObject.activeSelf));
                 Launch.Quit();
             });
 
             Assert.Equal(WindowState.Opened, state);
             Assert.Contains((ushort)1, missions);
             Assert.Equal(WindowState.Opened, starsState);
+            Assert.Equal("1/2 True,False", progress);
         }
     }
 }
