@@ -36,19 +36,22 @@ namespace Sherlock.Tests.Start
                 missions = entries.Where(r => r.GetData() != null).Select(r => r.GetData().num).ToArray();
 
                 // A new player has no stars, so the mission's Go button opens the not-enough-stars window.
-                Launch.Tap(entries.FirstOrDefault(r => r.GetData()?.num == 1)?.actionButtonDisplay);
+                var entry = entries.FirstOrDefault(r => r.GetData()?.num == 1);
+                Launch.Tap(entry?.actionButtonDisplay);
                 var stars = Launch.WaitFor(UnityEngine.Object.FindObjectOfType<UINotEnoughStarsWindow>, w => w.state == WindowState.Opened);
                 starsState = stars?.state ?? WindowState.None;
 
-                // The entry over a mission of two actions with the first done: its progress bar and step markers.
-                var entry = entries.First(r => r.GetData()?.num == 1);
-                var actions = new IMissionAction[2].Select(a => (IMissionAction)new MissionAction(
-                    new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Stand<ITimerFactory>.New(), MissionActionType.Simple)).ToArray();
-                var mission = new Mission(1, "two actions", null, actions, 1);
-                mission.Update(new ActiveMissionData { currentAction = 1 }, false);
-                entry.SetData(mission);
-                var markers = entry.gameObject.GetComponentsInChildren<MissionActionProgressRenderer>(false).Where(m => m.GetData() != null);
-                progress = entry.progressBarDisplay?.label + " " + string.Join(",", markers.Select(m => ((UnityEngine.Component)m.completeImage).gameObject.activeSelf));
+                // Over a mission of two actions with the first done, the entry shows "1/2" and lights one of its two step markers.
+                if (entry != null)
+                {
+                    var actions = new IMissionAction[2].Select(a => (IMissionAction)new MissionAction(
+                        new TimeManager(new Zalrelor.Sherlock.Game.Component.Manager.Time.TimeProvider()), Stand<ITimerFactory>.New(), MissionActionType.Simple)).ToArray();
+                    var mission = new Mission(1, "two actions", null, actions, 1);
+                    mission.Update(new ActiveMissionData { currentAction = 1 }, false);
+                    entry.SetData(mission);
+                    var markers = entry.gameObject.GetComponentsInChildren<MissionActionProgressRenderer>(false).Where(m => m.GetData() != null);
+                    progress = entry.progressBarDisplay?.label + " " + string.Join(",", markers.Select(m => ((UnityEngine.Component)m.completeImage).gameObject.activeSelf));
+                }
                 Launch.Quit();
             });
 
