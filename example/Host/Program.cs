@@ -19,6 +19,8 @@ using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.View.UI;
 using Zalrelor.Sherlock.Game.View.UI.Sound;
 
@@ -155,7 +157,10 @@ namespace Sherlock.Example.Host
             return FindSwap(contexts.game) ?? (hinted?.Length == 2 ? hinted : null);
         }
 
-        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour (of a goal's first), or null.</summary>
+        /// <summary>
+        /// The first swap of two neighbouring crystals that lines up three of a colour (of a goal's first), or null.
+        /// Both crystals must be swappable (not chained) with no barrier between them, as the game checks a swap.
+        /// </summary>
         public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
@@ -169,7 +174,8 @@ namespace Sherlock.Example.Host
             {
                 foreach (var to in new[] { new Position(from.x + 1, from.y), new Position(from.x, from.y + 1) })
                 {
-                    if (!colors.ContainsKey(to)) continue;
+                    if (!colors.ContainsKey(to) || !Swappable(game, from) || !Swappable(game, to)
+                        || game.HasBarrierAt(to, to.x != from.x ? Axis2D.Horizontal : Axis2D.Vertical)) continue;
                     var swapped = new Dictionary<Position, ElementColor>(colors) { [from] = colors[to], [to] = colors[from] };
                     bool Lined(Position at) => LinesUp(swapped, at) && (!goalsOnly || goalColors.Contains(swapped[at]));
                     if (Lined(from) || Lined(to)) return new[] { from, to };
@@ -177,6 +183,8 @@ namespace Sherlock.Example.Host
             }
             return null;
         }
+
+        private static bool Swappable(GameContext game, Position at) => game.IsSwappableElement(game.GetMainLayerElementAtPos(at));
 
         private static bool LinesUp(Dictionary<Position, ElementColor> colors, Position at)
         {
