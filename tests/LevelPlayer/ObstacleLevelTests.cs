@@ -8,6 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Sherlock.Example.Host;
 using Xunit;
+using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature;
@@ -130,6 +131,8 @@ namespace Sherlock.Tests.LevelPlayer
                 Environment.SetEnvironmentVariable("SHERLOCK_UNITY_ROOT", root);
                 Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", data);
                 Console.SetError(log);
+                // A level played before this one, by another test, may have left its analytics dispatcher set.
+                SAnalytics.ResetEventDispatcher();
                 var main = new Thread(() =>
                 {
                     var contexts = Contexts.sharedInstance;
@@ -144,6 +147,7 @@ namespace Sherlock.Tests.LevelPlayer
                             UnityEngine.Object.Destroy(transform.gameObject);
                         EngineLoop.RunFrames(1);
                         contexts.Reset();
+                        SAnalytics.ResetEventDispatcher();
                     }
                 });
                 main.Start();
