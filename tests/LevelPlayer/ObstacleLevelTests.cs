@@ -4,9 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Threading;
-using UnityEngine;
 using Sherlock.Example.Host;
+using Sherlock.Tests.Start;
 using Xunit;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
@@ -19,7 +18,6 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Data;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Support.Enum;
-using Zalrelor.UnityCoreLib.Core.Logger;
 
 namespace Sherlock.Tests.LevelPlayer
 {
@@ -31,9 +29,9 @@ namespace Sherlock.Tests.LevelPlayer
     public class ObstacleLevelTests
     {
         /// <summary>
-        /// Each case's elements on a 5x4 board of crystals (a main-layer element or a space takes its cell, the
-        /// others lie under or over the crystal there): the board's one matching swap, (2,3) with (3,3), lines up
-        /// the reds of the bottom row (0..2,3), next to or on the elements at (0,2), (1,2), (0,3) and (1,3).
+        /// Each element type with the data components that the level's rules require, on the board of BoardWith:
+        /// the reds that its one matching swap lines up, (0..2,3), lie next to or on the elements at (0,2), (1,2),
+        /// (0,3) and (1,3), so that the first move hits them (or lets the keys fall to the bottom row).
         /// </summary>
         public static IEnumerable<object[]> Obstacles() => new[]
         {
@@ -103,14 +101,13 @@ namespace Sherlock.Tests.LevelPlayer
         private static HealthComponent Health(int value) => new HealthComponent { value = value };
 
         /// <summary>
-        /// Writes the level as Level_0_N.data into a copy of the shipped data and plays it as the example's
+        /// Writes the level as Level_0_N.data into a copy of the shipped data and plays it there as the example's
         /// --level-editor N does, on the engine's main thread; returns the game state at the end and the lines
         /// logged as warnings, errors and exceptions.
         /// </summary>
         public static (GameState state, string[] logged) Play(LevelData level)
         {
-            var root = Path.Combine(Path.GetTempPath(), "sherlock-obstacle-" + Guid.NewGuid().ToString("N"));
-            var data = Path.Combine(root, "Data");
+            var data = Path.Combine(Path.GetTempPath(), "sherlock-obstacle-" + Guid.NewGuid().ToString("N"));
             foreach (var file in Directory.GetFiles(DataFolder(), "*", SearchOption.AllDirectories))
             {
                 var copy = Path.Combine(data, Path.GetRelativePath(DataFolder(), file));
@@ -120,45 +117,33 @@ namespace Sherlock.Tests.LevelPlayer
             using (var writer = new BinaryWriter(File.Create(Path.Combine(data, "StreamingAssets", "LevelData", $"Level_0_{level.level}.data"))))
                 Write(writer, level, typeof(object));
 
-            var variables = new[] { "SHERLOCK_UNITY_ROOT", "SHERLOCK_UNITY_DATA" };
-            var saved = variables.Select(Environment.GetEnvironmentVariable).ToArray();
-            var logger = ULog.GetLogger();
             var errorOut = Console.Error;
             var log = new StringWriter();
             var state = GameState.None;
             try
             {
-                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_ROOT", root);
-                Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", data);
                 Console.SetError(log);
-                // A level played before this one, by another test, may have left its analytics dispatcher set.
-                SAnalytics.ResetEventDispatcher();
-                var main = new Thread(() =>
+                Launch.Run(() =>
                 {
-                    var contexts = Contexts.sharedInstance;
+                    // The stand-in reads the data folder from the variable at each use: the copy, in place of the
+                    // shipped data that Launch points at. A level played before, by another test, may have left
+                    // its analytics dispatcher set.
+                    Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", data);
+                    SAnalytics.ResetEventDispatcher();
                     try
                     {
                         Program.PlayLevel(level.level);
-                        state = contexts.state.hasGameState ? contexts.state.gameState.current : GameState.None;
+                        state = Contexts.sharedInstance.state.hasGameState ? Contexts.sharedInstance.state.gameState.current : GameState.None;
                     }
-                    finally
-                    {
-                        foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.parent == null))
-                            UnityEngine.Object.Destroy(transform.gameObject);
-                        EngineLoop.RunFrames(1);
-                        contexts.Reset();
-                        SAnalytics.ResetEventDispatcher();
-                    }
+                    catch (Exception e) { Console.Error.WriteLine("[Exception] " + e); }
+                    Launch.Quit();
+                    SAnalytics.ResetEventDispatcher();
                 });
-                main.Start();
-                main.Join();
             }
             finally
             {
                 Console.SetError(errorOut);
-                ULog.SetLogger(logger);
-                for (var i = 0; i < variables.Length; i++) Environment.SetEnvironmentVariable(variables[i], saved[i]);
-                if (Directory.Exists(root)) Directory.Delete(root, true);
+                Directory.Delete(data, true);
             }
             return (state, log.ToString().Split('\n').Where(l => l.StartsWith("[")).ToArray());
         }
