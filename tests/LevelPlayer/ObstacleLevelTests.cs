@@ -31,13 +31,14 @@ namespace Sherlock.Tests.LevelPlayer
         /// <summary>
         /// Each element type with the data components that the level's rules require, on the board of BoardWith:
         /// the reds that its one matching swap lines up, (0..2,3), lie next to or on the elements at (0,2), (1,2),
-        /// (0,3) and (1,3), so that the first move hits them (or lets the keys fall to the bottom row).
+        /// (0,3) and (1,3), so that the first move hits them (or lets the keys fall to the bottom row); the ice at
+        /// (3,3) follows its red in the swap.
         /// </summary>
         public static IEnumerable<object[]> Obstacles() => new[]
         {
             new object[] { ElementType.Glass, new[] { Element(ElementType.Glass, 0, 3, Health(1)), Element(ElementType.Glass, 1, 3, Health(2)) } },
             new object[] { ElementType.Chain, new[] { Element(ElementType.Chain, 0, 3, Health(1)), Element(ElementType.Chain, 1, 3, Health(3)) } },
-            new object[] { ElementType.Ice, new[] { Element(ElementType.Ice, 0, 3, Health(1)), Element(ElementType.Ice, 1, 3, Health(3)) } },
+            new object[] { ElementType.Ice, new[] { Element(ElementType.Ice, 0, 3, Health(1)), Element(ElementType.Ice, 3, 3, Health(3)) } },
             new object[] { ElementType.Crate, new[] { Element(ElementType.Crate, 0, 2, Health(1)), Element(ElementType.Crate, 1, 2, Health(2)) } },
             new object[] { ElementType.Rock, new[] { Element(ElementType.Rock, 0, 2, Health(1)), Element(ElementType.Rock, 1, 2, Health(2)) } },
             new object[] { ElementType.Button, new[] { Element(ElementType.Button, 0, 2), Element(ElementType.Button, 1, 2) } },
