@@ -155,11 +155,11 @@ namespace Sherlock.Example.Host
             return FindSwap(contexts.game) ?? (hinted?.Length == 2 ? hinted : null);
         }
 
-        /// <summary>The first swap of two neighbouring crystals that lines up three of a colour (of a goal's first), or null.</summary>
+        /// <summary>The first swap of two neighbouring crystals (matchable elements: not a casket, which has a colour too) that lines up three of a colour (of a goal's first), or null.</summary>
         public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
-            foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
+            foreach (var e in game.GetEntities().Where(e => e.isFieldElement && e.isMatchable && !e.isDestroyed && e.hasPosition && e.hasColor))
                 colors[e.position.value] = e.color.value;
 
             // A swap that lines up the goal's colour first.

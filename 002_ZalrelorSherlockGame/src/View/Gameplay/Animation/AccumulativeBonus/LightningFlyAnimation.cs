@@ -91,8 +91,8 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.AccumulativeBonus
             // never shows.
             lightningObject.SetActive(false);
 
-            // Get Particle System
-            var lightningParticleSystem = lightningObject.GetComponentInChildren<ParticleSystem>();
+            // Get Particle System (the object was just deactivated, so inactive ones are searched too)
+            var lightningParticleSystem = lightningObject.GetComponentInChildren<ParticleSystem>(true);
 
             // Get Behaviour
             var lightningBehaviour = lightningObject.GetComponent<IAccumulativeBonusLightning>();
