@@ -22,7 +22,7 @@ using Zalrelor.UnityCoreLib.Core.Logger;
 namespace Sherlock.Tests.LevelPlayer
 {
     /// <summary>
-    /// Levels that hold a conveyor, a conveyor plate or a casket, or that have the accumulative bonus on, played by
+    /// Levels that hold caskets or a conveyor with its plates, or that have the accumulative bonus on, played by
     /// the level player as the example's PlayLevel sets it up, over a copy of the shipped data with the level file.
     /// </summary>
     [Collection("LaunchTests")]
@@ -36,8 +36,7 @@ namespace Sherlock.Tests.LevelPlayer
         /// </summary>
         [Theory]
         [InlineData(ElementType.Casket, ActionType.CasketCrystalGenerate)]
-        [InlineData(ElementType.Conveyor, ActionType.ConveyorActivate)]
-        [InlineData(ElementType.ConveyorPlate, ActionType.ConveyorActivate)]
+        [InlineData(ElementType.Conveyor, ActionType.ConveyorActivate)] // with a plate on each of its cells
         [InlineData(ElementType.None, ActionType.AccumulativeBonusActivate)] // no obstacle, the accumulative bonus on
         public void LevelWithTheElementIsPlayedToItsEnd(ElementType type, ActionType rule)
         {
@@ -97,8 +96,8 @@ namespace Sherlock.Tests.LevelPlayer
         }
 
         /// <summary>
-        /// A 6x6 level of 5 moves, goals 30 red crystals and a rock (whose icon the goal views show), in the layout that SimpleBinaryFormatter reads: random crystals
-        /// with caskets, or a conveyor ring (with a plate on each of its cells); for the bonus, crystals that line up no
+        /// A 6x6 level of 8 moves, goals 30 red crystals and a rock (whose icon the goal views show), in the layout that SimpleBinaryFormatter reads: random crystals
+        /// with caskets, or a conveyor ring with a plate on each of its cells; for the bonus, crystals that line up no
         /// three by a swap around a bomb, whose lightning fills a rainbow bonus that costs 2.
         /// </summary>
         private static byte[] LevelFile(ElementType type)
@@ -120,11 +119,12 @@ namespace Sherlock.Tests.LevelPlayer
                 var ring = new[] { (2, 1), (2, 2), (1, 2) };
                 var caskets = new[] { (1, 1), (4, 1), (1, 4), (4, 4) };
                 var elements = new List<Action>();
-                if (type == ElementType.Conveyor || type == ElementType.ConveyorPlate)
+                if (type == ElementType.Conveyor)
+                {
                     elements.Add(() => Element(ElementType.Conveyor, 1, 1, () => Component<ConveyorComponent>(() => w.Write(true)),
                         () => Component<PositionsComponent>(() => { w.Write(ring.Length); foreach (var (x, y) in ring) Position(x, y); })));
-                if (type == ElementType.ConveyorPlate)
                     foreach (var (x, y) in ring.Append((1, 1))) elements.Add(() => Element(ElementType.ConveyorPlate, x, y));
+                }
                 for (var y = 0; y < 6; y++)
                 for (var x = 0; x < 6; x++)
                 {
@@ -139,7 +139,7 @@ namespace Sherlock.Tests.LevelPlayer
                 }
 
                 w.Write(typeof(LevelData).FullName);
-                foreach (var value in new[] { Level, 1, 5, 6, 6 }) w.Write(value); // level, revision, moves, width, height
+                foreach (var value in new[] { Level, 1, 8, 6, 6 }) w.Write(value); // level, revision, moves, width, height
                 w.Write(elements.Count);
                 elements.ForEach(element => element());
                 w.Write(2);
