@@ -65,7 +65,7 @@ namespace Sherlock.Tests.LevelPlayer
                     try
                     {
                         exitCode = Program.PlayLevel(Level);
-                        state = contexts.state.gameState.current;
+                        state = contexts.state.hasGameState ? contexts.state.gameState.current : GameState.None;
                     }
                     catch (Exception e) { error = e; }
                     finally
