@@ -61,6 +61,7 @@ namespace Sherlock.Tests.LevelPlayer
                 var main = new Thread(() =>
                 {
                     var contexts = Contexts.sharedInstance;
+                    SAnalytics.ResetEventDispatcher(); // the game sets it again, logging an error if a test before left it
                     contexts.state.GetGroup(StateMatcher.Action).OnEntityAdded += (g, e, i, c) => actions.Add(e.action.type);
                     try
                     {
