@@ -155,7 +155,7 @@ namespace Sherlock.Example.Host
             return FindSwap(contexts.game) ?? (hinted?.Length == 2 ? hinted : null);
         }
 
-        /// <summary>The first swap of two neighbouring crystals (matchable elements: not a casket, which has a colour too) that lines up three of a colour (of a goal's first), or null.</summary>
+        /// <summary>The first swap of two neighbouring matchable crystals (a casket has a colour too) that lines up three of a colour (of a goal's first), or null.</summary>
         public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
