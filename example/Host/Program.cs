@@ -158,13 +158,14 @@ namespace Sherlock.Example.Host
         }
 
         /// <summary>
-        /// The first swap of two neighbouring crystals that lines up three of a colour (of a goal's first), or null.
-        /// Both crystals must be swappable (not chained) with no barrier between them, as the game checks a swap.
+        /// The first swap of two neighbouring matchable crystals (a casket has a colour too) that lines up three of a
+        /// colour (of a goal's first), or null. Both crystals must be swappable (not chained) with no barrier between
+        /// them, as the game checks a swap.
         /// </summary>
         public static Position[] FindSwap(GameContext game)
         {
             var colors = new Dictionary<Position, ElementColor>();
-            foreach (var e in game.GetEntities().Where(e => e.isFieldElement && !e.isDestroyed && e.hasPosition && e.hasColor))
+            foreach (var e in game.GetEntities().Where(e => e.isFieldElement && e.isMatchable && !e.isDestroyed && e.hasPosition && e.hasColor))
                 colors[e.position.value] = e.color.value;
 
             // A swap that lines up the goal's colour first.
