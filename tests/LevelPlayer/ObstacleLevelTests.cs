@@ -11,11 +11,15 @@ using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Combo;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Element;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Element.Conveyor;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Element.Statuette;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.State;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.StateFeature.Action;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Data;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
+using Zalrelor.Sherlock.Game.Model.AccumulativeBonus;
 using Zalrelor.Sherlock.Game.Model.Gameplay;
 using Zalrelor.Sherlock.Support.Enum;
 
@@ -32,43 +36,75 @@ namespace Sherlock.Tests.LevelPlayer
         /// Each element type with the data components that the level's rules require, on the board of BoardWith:
         /// the reds that its one matching swap lines up, (0..2,3), lie next to or on the elements at (0,2), (1,2),
         /// (0,3) and (1,3), so that the first move hits them (or lets the keys fall to the bottom row); the ice at
-        /// (3,3) follows its red in the swap.
+        /// (3,3) follows its red in the swap. Caskets and a conveyor with a plate on each of its cells lie on a
+        /// random board of eight moves, where the caskets open by the sixth; the accumulative bonus (no obstacle)
+        /// is filled by the lightning of a bomb swapped on a board that lines up no three. Each of these three
+        /// names the action that its rule makes.
         /// </summary>
         public static IEnumerable<object[]> Obstacles() => new[]
         {
-            new object[] { ElementType.Glass, new[] { Element(ElementType.Glass, 0, 3, Health(1)), Element(ElementType.Glass, 1, 3, Health(2)) } },
-            new object[] { ElementType.Chain, new[] { Element(ElementType.Chain, 0, 3, Health(1)), Element(ElementType.Chain, 1, 3, Health(3)) } },
-            new object[] { ElementType.Ice, new[] { Element(ElementType.Ice, 0, 3, Health(1)), Element(ElementType.Ice, 3, 3, Health(3)) } },
-            new object[] { ElementType.Crate, new[] { Element(ElementType.Crate, 0, 2, Health(1)), Element(ElementType.Crate, 1, 2, Health(2)) } },
-            new object[] { ElementType.Rock, new[] { Element(ElementType.Rock, 0, 2, Health(1)), Element(ElementType.Rock, 1, 2, Health(2)) } },
-            new object[] { ElementType.Button, new[] { Element(ElementType.Button, 0, 2), Element(ElementType.Button, 1, 2) } },
-            new object[] { ElementType.Key, new[] { Element(ElementType.Key, 0, 2), Element(ElementType.Key, 1, 2) } },
-            new object[] { ElementType.Barrier, new[]
-            {
+            new object[] { ElementType.Glass, BoardWith(Element(ElementType.Glass, 0, 3, Health(1)), Element(ElementType.Glass, 1, 3, Health(2))), null },
+            new object[] { ElementType.Chain, BoardWith(Element(ElementType.Chain, 0, 3, Health(1)), Element(ElementType.Chain, 1, 3, Health(3))), null },
+            new object[] { ElementType.Ice, BoardWith(Element(ElementType.Ice, 0, 3, Health(1)), Element(ElementType.Ice, 3, 3, Health(3))), null },
+            new object[] { ElementType.Crate, BoardWith(Element(ElementType.Crate, 0, 2, Health(1)), Element(ElementType.Crate, 1, 2, Health(2))), null },
+            new object[] { ElementType.Rock, BoardWith(Element(ElementType.Rock, 0, 2, Health(1)), Element(ElementType.Rock, 1, 2, Health(2))), null },
+            new object[] { ElementType.Button, BoardWith(Element(ElementType.Button, 0, 2), Element(ElementType.Button, 1, 2)), null },
+            new object[] { ElementType.Key, BoardWith(Element(ElementType.Key, 0, 2), Element(ElementType.Key, 1, 2)), null },
+            new object[] { ElementType.Barrier, BoardWith(
                 Element(ElementType.Barrier, 1, 3, new BarrierComponent { blockAxis = Axis2D.Vertical }),
-                Element(ElementType.Barrier, 4, 1, new BarrierComponent { blockAxis = Axis2D.Horizontal })
-            } },
-            new object[] { ElementType.Statuette, new[]
-            {
+                Element(ElementType.Barrier, 4, 1, new BarrierComponent { blockAxis = Axis2D.Horizontal })), null },
+            new object[] { ElementType.Statuette, BoardWith(
                 Element(ElementType.Statuette, 0, 3, new SizeComponent { width = 2, height = 1 }, new StatuetteHeadComponent { direction = Direction2D.Right }),
-                Element(ElementType.Glass, 0, 3, Health(1)), Element(ElementType.Glass, 1, 3, Health(1))
-            } },
-            new object[] { ElementType.Space, new[] { Element(ElementType.Space, 4, 0) } },
+                Element(ElementType.Glass, 0, 3, Health(1)), Element(ElementType.Glass, 1, 3, Health(1))), null },
+            new object[] { ElementType.Space, BoardWith(Element(ElementType.Space, 4, 0)), null },
+            new object[] { ElementType.Casket, RandomBoardWith(new[] { (1, 1), (4, 1), (1, 4), (4, 4) }.Select(c => Element(ElementType.Casket, c.Item1, c.Item2,
+                new ColorComponent { value = ElementColor.Red }, new CasketComponent { numCrystals = 4 })).ToArray()), ActionType.CasketCrystalGenerate },
+            new object[] { ElementType.Conveyor, RandomBoardWith(new[] { Element(ElementType.Conveyor, 1, 1, new ConveyorComponent { isClockwise = true },
+                    new PositionsComponent { value = new[] { new Position(2, 1), new Position(2, 2), new Position(1, 2) } }) }
+                .Concat(new[] { (2, 1), (2, 2), (1, 2), (1, 1) }.Select(c => Element(ElementType.ConveyorPlate, c.Item1, c.Item2))).ToArray()), ActionType.ConveyorActivate },
+            new object[] { ElementType.None, BonusBoard(), ActionType.AccumulativeBonusActivate },
         };
 
         /// <summary>
-        /// A level of three moves, its goal three reds, that holds the element type is played with swaps to its
-        /// end, won or lost, with no error or exception logged, nor a warning of a missing prefab or skeleton.
+        /// A level that holds the element type is played with swaps to its end, won or lost, with no error or
+        /// exception logged, nor a warning of a missing prefab, skeleton, skin or renderer; the rule's action is made.
         /// </summary>
         [Theory]
         [MemberData(nameof(Obstacles))]
-        public void LevelWithTheElementIsPlayedToItsEnd(ElementType type, ElementData[] elements)
+        public void LevelWithTheElementIsPlayedToItsEnd(ElementType type, LevelData level, ActionType? rule)
         {
-            var (state, logged) = Play(BoardWith(elements));
+            var (state, logged, actions) = Play(level);
 
             Assert.True(state == GameState.Finished || state == GameState.Failed, $"{type}: {state}");
             Assert.DoesNotContain(logged, l => l.StartsWith("[Error]") || l.StartsWith("[Exception]")
-                || l.StartsWith("[Warning]") && (l.Contains("prefab", StringComparison.OrdinalIgnoreCase) || l.Contains("skeleton", StringComparison.OrdinalIgnoreCase)));
+                || l.StartsWith("[Warning]") && new[] { "prefab", "skeleton", "skin", "renderer" }.Any(l.ToLowerInvariant().Contains));
+            if (rule != null) Assert.Contains(rule.Value, actions);
+        }
+
+        /// <summary>
+        /// Level 9 of eight moves on a 6x6 board of random crystals with the elements, its goals 30 reds and a rock
+        /// (whose icon the goal views show).
+        /// </summary>
+        private static LevelData RandomBoardWith(params ElementData[] elements)
+        {
+            var level = Board(6, 6, 8, (x, y) => elements.Any(e => e.position.Equals(new Position(x, y)) && e.type.IsMainLayer())
+                ? null : Element(ElementType.Random, x, y), elements);
+            level.goals = new[] { level.goals[0], new GoalData { goalType = GoalType.Collect, elementType = ElementType.Rock, count = 1 } };
+            level.goals[0].count = 30;
+            return level;
+        }
+
+        /// <summary>
+        /// Level 9 of eight moves on a 6x6 board of crystals in three colours that line up no three by a swap, but
+        /// for the bomb at (2,2), whose lightning fills a rainbow bonus that costs 2.
+        /// </summary>
+        private static LevelData BonusBoard()
+        {
+            var level = Board(6, 6, 8, (x, y) => x == 2 && y == 2 ? Element(ElementType.Combo, x, y, new BombComboComponent())
+                : Element(ElementType.Crystal, x, y, new ColorComponent { value = (ElementColor)((x + y) % 3 + 1) }));
+            level.goals[0].count = 30;
+            level.accumulativeBonus = new AccumulativeBonusData { type = AccumulativeBonusType.Rainbow, activationCost = 2 };
+            return level;
         }
 
         /// <summary>
@@ -80,21 +116,18 @@ namespace Sherlock.Tests.LevelPlayer
         public static LevelData BoardWith(params ElementData[] elements)
         {
             var colors = new[] { ElementColor.Green, ElementColor.Yellow, ElementColor.Violet, ElementColor.Blue };
-            var crystals = new List<ElementData>();
-            for (var y = 0; y < 4; y++)
-            for (var x = 0; x < 5; x++)
-            {
-                if (elements.Any(e => e.position.Equals(new Position(x, y)) && (e.type.IsMainLayer() || e.type == ElementType.Space))) continue;
-                var color = y == 3 && (x == 0 || x == 1 || x == 3) ? ElementColor.Red : colors[(x + 2 * y) % 4];
-                crystals.Add(Element(ElementType.Crystal, x, y, new ColorComponent { value = color }));
-            }
-            return new LevelData
-            {
-                level = 9, movesCount = 3, fieldWidth = 5, fieldHeight = 4,
-                elements = crystals.Concat(elements).ToArray(),
-                goals = new[] { new GoalData { goalType = GoalType.Collect, elementType = ElementType.Crystal, color = ElementColor.Red, count = 3 } }
-            };
+            return Board(5, 4, 3, (x, y) => elements.Any(e => e.position.Equals(new Position(x, y)) && (e.type.IsMainLayer() || e.type == ElementType.Space))
+                ? null : Element(ElementType.Crystal, x, y, new ColorComponent { value = y == 3 && (x == 0 || x == 1 || x == 3) ? ElementColor.Red : colors[(x + 2 * y) % 4] }),
+                elements);
         }
+
+        /// <summary>Level 9 of the size and moves, each cell's element (or none) and the others, its goal three reds.</summary>
+        private static LevelData Board(int width, int height, int moves, Func<int, int, ElementData> cell, params ElementData[] elements) => new LevelData
+        {
+            level = 9, movesCount = moves, fieldWidth = width, fieldHeight = height,
+            elements = Enumerable.Range(0, width * height).Select(i => cell(i % width, i / width)).Where(e => e != null).Concat(elements).ToArray(),
+            goals = new[] { new GoalData { goalType = GoalType.Collect, elementType = ElementType.Crystal, color = ElementColor.Red, count = 3 } }
+        };
 
         public static ElementData Element(ElementType type, int x, int y, params ElementDataComponent[] components) =>
             new ElementData { type = type, position = new Position(x, y), components = components };
@@ -103,10 +136,10 @@ namespace Sherlock.Tests.LevelPlayer
 
         /// <summary>
         /// Writes the level as Level_0_N.data into a copy of the shipped data and plays it there as the example's
-        /// --level-editor N does, on the engine's main thread; returns the game state at the end and the lines
-        /// logged as warnings, errors and exceptions.
+        /// --level-editor N does, on the engine's main thread; returns the game state at the end, the lines
+        /// logged as warnings, errors and exceptions, and the types of the actions made.
         /// </summary>
-        public static (GameState state, string[] logged) Play(LevelData level)
+        public static (GameState state, string[] logged, HashSet<ActionType> actions) Play(LevelData level)
         {
             var data = Path.Combine(Path.GetTempPath(), "sherlock-obstacle-" + Guid.NewGuid().ToString("N"));
             foreach (var file in Directory.GetFiles(DataFolder(), "*", SearchOption.AllDirectories))
@@ -121,6 +154,7 @@ namespace Sherlock.Tests.LevelPlayer
             var errorOut = Console.Error;
             var log = new StringWriter();
             var state = GameState.None;
+            var actions = new HashSet<ActionType>();
             try
             {
                 Console.SetError(log);
@@ -131,6 +165,7 @@ namespace Sherlock.Tests.LevelPlayer
                     // its analytics dispatcher set.
                     Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", data);
                     SAnalytics.ResetEventDispatcher();
+                    Contexts.sharedInstance.state.GetGroup(StateMatcher.Action).OnEntityAdded += (g, e, i, c) => actions.Add(e.action.type);
                     try
                     {
                         Program.PlayLevel(level.level);
@@ -146,7 +181,7 @@ namespace Sherlock.Tests.LevelPlayer
                 Console.SetError(errorOut);
                 Directory.Delete(data, true);
             }
-            return (state, log.ToString().Split('\n').Where(l => l.StartsWith("[")).ToArray());
+            return (state, log.ToString().Split('\n').Where(l => l.StartsWith("[")).ToArray(), actions);
         }
 
         /// <summary>
