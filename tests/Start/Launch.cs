@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -26,7 +27,8 @@ namespace Sherlock.Tests.Start
 
         /// <summary>
         /// Runs the body on a thread of its own, the engine's main thread (awaited tasks come back to it, not to
-        /// the test runner's thread), with the stand-in's folders pointed at the shipped data and a fresh root.
+        /// the test runner's thread), with the stand-in's folders pointed at the shipped data and a fresh root. What the
+        /// body throws fails the test on the runner's thread.
         /// </summary>
         public static void Run(Action body)
         {
@@ -40,9 +42,11 @@ namespace Sherlock.Tests.Start
                 Environment.SetEnvironmentVariable("SHERLOCK_UNITY_ROOT", root);
                 Environment.SetEnvironmentVariable("SHERLOCK_UNITY_DATA", data);
                 Environment.SetEnvironmentVariable("SHERLOCK_ASSETS_BASE_URL", new Uri(data).AbsoluteUri + "/");
-                var main = new Thread(() => body());
+                Exception thrown = null;
+                var main = new Thread(() => { try { body(); } catch (Exception e) { thrown = e; } });
                 main.Start();
                 main.Join();
+                if (thrown != null) ExceptionDispatchInfo.Capture(thrown).Throw();
             }
             finally
             {
@@ -74,17 +78,12 @@ namespace Sherlock.Tests.Start
         /// </summary>
         public static void WinLevel(InitReferenceProvider references, int first)
         {
-            EngineLoop.RunFrames(10);
-            Tap(references.userInterfaceView.locationScreen.uiView.playButton);
+            StartLevel(references);
             var contexts = Contexts.sharedInstance;
             var field = references.gameView.fieldView;
             for (var frame = 0; frame < MaxFrames && !Sent(first, "level_complete"); frame++)
             {
                 EngineLoop.RunFrames(1);
-                var start = UnityEngine.Object.FindObjectOfType<UIStartLevelWindow>();
-                if (start != null && start.state == WindowState.Opened)
-                    Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
-
                 var playing = contexts.state.hasGameState && contexts.state.gameState.current == GameState.Playing;
                 // The field's refills are random, so on the last move the developer console adds moves; the swaps
                 // themselves complete the level's goal.
@@ -101,6 +100,20 @@ namespace Sherlock.Tests.Start
             }
         }
 
+        /// <summary>
+        /// Once the location shows its play button the player taps it, then the start-level window's play button; runs
+        /// frames until the level's field waits for a move.
+        /// </summary>
+        public static void StartLevel(InitReferenceProvider references)
+        {
+            var play = (UnityEngine.Component)references.userInterfaceView.locationScreen.uiView.playButton;
+            Tap(WaitFor(() => play, p => p.gameObject.activeInHierarchy, MaxFrames));
+            var start = Opened<UIStartLevelWindow>();
+            Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
+            var contexts = Contexts.sharedInstance;
+            WaitFor(() => contexts.state, s => s.hasGameState && s.gameState.current == GameState.Playing && contexts.game.isFieldIdle, MaxFrames);
+        }
+
         /// <summary>Runs frames until the object is found and ready, and returns it (null if never found).</summary>
         public static T WaitFor<T>(Func<T> find, Func<T, bool> ready, int frames = 600) where T : class
         {
@@ -112,6 +125,10 @@ namespace Sherlock.Tests.Start
             }
             return found;
         }
+
+        /// <summary>Runs frames until a window of the type is opened, and returns it (a showing may make a window of its own).</summary>
+        public static T Opened<T>() where T : UnityEngine.Object, IUIWindow =>
+            WaitFor(() => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(w => w.state == WindowState.Opened), w => true);
 
         /// <summary>Destroys the scene's objects, as quitting the game does, and empties the shared contexts.</summary>
         public static void Quit()
