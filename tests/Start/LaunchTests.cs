@@ -28,11 +28,16 @@ namespace Sherlock.Tests.Start
         {
             var first = AnalyticsEvent.sent.Count;
             var shown = 0f;
+            string answer = null;
             Launch.Run(() =>
             {
                 var references = Launch.Until("InvestigationStartComplete", first);
                 var bar = ((UnityEngine.Component)references.userInterfaceView.mainPreloader).gameObject.GetComponentInChildren<UIProgressBar>(true);
                 shown = bar == null ? 0f : bar.GetComponent<UISlider>().value;
+                // On the location, out of a level, the developer console's Win only logs the invalid state.
+                var console = UnityEngine.Object.FindObjectOfType<SickDev.DevConsole.DevConsole>();
+                console.Execute("Win");
+                answer = console.log.Last();
                 Launch.Quit();
             });
 
@@ -43,6 +48,7 @@ namespace Sherlock.Tests.Start
             Assert.Contains(events, e => e.Key == "InvestigationStartComplete");
             // The main preloader's bar reached the startup's progress, 1 (its slider works in percent).
             Assert.Equal(100f, shown);
+            Assert.Equal("> Win", answer);
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Zalrelor.Sherlock.Console.Command
             }
             else
             {
-                LogInfo("Invalid game state: " + stateContext.gameState);
+                LogInfo("Invalid game state: " + stateContext.gameStateEntity?.gameState);
             }
         }
 
@@ -190,7 +190,7 @@ namespace Zalrelor.Sherlock.Console.Command
             }
             else
             {
-                LogInfo("Invalid game state: " + stateContext.gameState);
+                LogInfo("Invalid game state: " + stateContext.gameStateEntity?.gameState);
             }
         }
 
