@@ -60,8 +60,10 @@ namespace Sherlock.Tests.Start
                 EngineLoop.RunFrames(10);
                 Launch.Tap(window.skipTrigger);
                 var gameView = ((UnityEngine.Component)references.gameView).gameObject;
+                // The location replaces the game view a second of the wall clock after the popup closes (ChangeScreenTask's
+                // delay, ticked every half second), which frames run unpaced pass in more frames the faster they run.
                 var shown = Launch.WaitFor(Object.FindObjectOfType<UITutorialWindow>,
-                    t => t.state == WindowState.Opened && window.state == WindowState.Closed && !gameView.activeSelf, 1200);
+                    t => t.state == WindowState.Opened && window.state == WindowState.Closed && !gameView.activeSelf, Launch.MaxFrames);
                 popup = window.state;
                 tutorial = shown?.state ?? WindowState.None;
                 gameShown = gameView.activeSelf;
