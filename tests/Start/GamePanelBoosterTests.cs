@@ -47,7 +47,7 @@ namespace Sherlock.Tests.Start
                 Launch.StartLevel(references);
                 SkipTutorialStep();
                 Launch.WaitFor(Object.FindObjectOfType<UITutorialWindow>, w => w.state == WindowState.Opened);
-                Swap(references, new Position(4, 4), new Position(4, 3));
+                Launch.Swap(references, new Position(4, 4), new Position(4, 3));
                 SkipTutorialStep();
                 SkipTutorialStep();
 
@@ -108,13 +108,6 @@ namespace Sherlock.Tests.Start
             var panel = (UnityEngine.Component)references.userInterfaceView.locationScreen.gameUiView.gamePanelView;
             var view = panel.gameObject.GetComponentsInChildren<UIBoosterView>(false).First(v => v.source.item == BoosterType.Hammer);
             return (view, view.gameObject.GetComponentsInChildren<UIMultiButton>(false).First());
-        }
-
-        private static void Swap(Zalrelor.Sherlock.Game.Component.InitReferenceProvider references, Position from, Position to)
-        {
-            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(from.x, from.y));
-            EngineLoop.RunFrames(1);
-            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(to.x, to.y));
         }
 
         /// <summary>A tap on the booster with none owned opens the purchase window, where the player taps buy.</summary>

@@ -11,6 +11,7 @@ using Sherlock.Example.Host;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Application.Startup;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
+using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.View.UI.Window;
 using Zalrelor.Sherlock.Game.View.UI.Window.Level;
 using Zalrelor.UnityCoreLib.Core.Logger;
@@ -91,12 +92,7 @@ namespace Sherlock.Tests.Start
                 if (moves != null && contexts.game.isFieldIdle && contexts.game.turnCounter.turnCount >= moves.count + moves.addedCount - 1)
                     UnityEngine.Object.FindObjectOfType<SickDev.DevConsole.DevConsole>().Execute("AddBonusMoves");
                 var swap = playing && contexts.game.isFieldIdle ? Program.NextMove(contexts) : null;
-                if (swap != null && field.downHandler != null)
-                {
-                    field.downHandler.OnPointerDown(new Vector2(swap[0].x, swap[0].y));
-                    EngineLoop.RunFrames(1);
-                    field.downHandler.OnPointerDown(new Vector2(swap[1].x, swap[1].y));
-                }
+                if (swap != null && field.downHandler != null) Swap(references, swap[0], swap[1]);
             }
         }
 
@@ -112,6 +108,14 @@ namespace Sherlock.Tests.Start
             Tap(start.gameObject.GetComponentsInChildren<UnityEngine.UI.Button>(false).First(b => b.name == "PlayButton"));
             var contexts = Contexts.sharedInstance;
             WaitFor(() => contexts.state, s => s.hasGameState && s.gameState.current == GameState.Playing && contexts.game.isFieldIdle, MaxFrames);
+        }
+
+        /// <summary>The player taps one cell of the field, then the other.</summary>
+        public static void Swap(InitReferenceProvider references, Position from, Position to)
+        {
+            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(from.x, from.y));
+            EngineLoop.RunFrames(1);
+            references.gameView.fieldView.downHandler.OnPointerDown(new Vector2(to.x, to.y));
         }
 
         /// <summary>Runs frames until the object is found and ready, and returns it (null if never found).</summary>
