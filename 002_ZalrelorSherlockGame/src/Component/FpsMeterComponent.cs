@@ -76,6 +76,12 @@ namespace Zalrelor.Sherlock.Game.Component
             {
                 _hidden = !_hidden;
             }
+
+            if (!_hidden)
+            {
+                _style.normal.textColor = updateColor ? _color : Color.white;
+                GUI.Label(startRect, _sFps + " FPS", _style);
+            }
         }
     }
 }

@@ -278,6 +278,9 @@ namespace UnityEngine
     public static class GUI
     {
         public static GUISkin skin { get; } = new GUISkin();
+
+        /// <summary>Draws nothing: there is no screen.</summary>
+        public static void Label(Rect position, string text, GUIStyle style) { }
     }
 
     public static class RectTransformUtility
