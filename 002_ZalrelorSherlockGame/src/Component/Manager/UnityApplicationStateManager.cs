@@ -71,12 +71,13 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
         /// Проходится по обработчикам и уведомляет их о новом статусе игры.
         /// </summary>
         private void SendToHandler() {
-            // The count is read once, so handlers added during notification are not called this
-            // time.
-            var handlerCount = _handlers.Count;
+            // The handler list is copied once, so handlers added during notification are not called
+            // this time.
+            var handlers = _handlers.ToArray();
+            var handlerCount = handlers.Length;
             if (handlerCount > 0) {
                 for (var handlerIdx = 0; handlerIdx < handlerCount; handlerIdx++) {
-                    var handler = _handlers[handlerIdx];
+                    var handler = handlers[handlerIdx];
                     if (_isBackground) {
                         handler.OnApplicationBackground();
                     } else {
