@@ -217,8 +217,17 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
         }
 
         public void Stop() {
-            // Stop drops only the playing watch; a running fade keeps its update.
+            // Stop drops the playing watch and any running fade; a pending clip is set at once.
             CancelUpdate(true);
+            if (_waitForUpdateWhileFading) {
+                CancelUpdate(false);
+                _fadeChangeTimeMilliseconds = 0;
+                if (_audioClip != null) {
+                    _audioSource.clip = _audioClip.GetAudioClip();
+                }
+
+                SetInnerVolume(_volume);
+            }
 
             _paused = false;
 
@@ -256,9 +265,9 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
                 }
 
                 if (_waitForUpdateWhilePlaying) {
-                    // A paused source also reports not playing, so pausing while watched ends
-                    // playback and raises PlayingCompleted.
-                    if (!_audioSource.isPlaying) {
+                    // A paused source also reports not playing, so a paused player is not treated
+                    // as finished.
+                    if (!_audioSource.isPlaying && !_paused) {
                         CancelUpdate(true);
 
                         // событие о том, что воспроизведение закончено
@@ -314,7 +323,7 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
             // 0.0001 of the target.
             if (_audioClip == null ||
                 !_isWithFade ||
-                Math.Abs(_audioSource.volume - _volume) < 0.0001) {
+                Math.Abs(_audioSource.volume - _volume * GetGlobalVolume()) < 0.0001) {
                 CancelUpdate(false);
                 SetVolume(_volume); // чтобы уж точно ставится точное значение
 
@@ -335,10 +344,11 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
                     var delta = millisecondsLeft / (float)FADE_MILLISECONDS;
 
                     var isCurrentClip = ReferenceEquals(_audioClip.GetAudioClip(), _audioSource.clip);
-                    var currentVolume = _audioSource.volume;
+                    var globalVolume = GetGlobalVolume();
+                    var currentVolume = globalVolume > 0f ? _audioSource.volume / globalVolume : 0f;
 
                     // The new clip fades in and the old one fades out.
-                    var newVolume = isCurrentClip ? (currentVolume + delta) : (currentVolume - delta);
+                    var newVolume = isCurrentClip ? Math.Min(currentVolume + delta, _volume) : (currentVolume - delta);
                     SetInnerVolume(newVolume);
 
                     // Once the old clip is silent the new clip is swapped in and started, then the
