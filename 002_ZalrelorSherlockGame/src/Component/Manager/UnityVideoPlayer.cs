@@ -196,23 +196,23 @@ namespace Zalrelor.Sherlock.Game.Component.Manager
         }
 
         /// <summary>
-        /// Invokes the list directly, so a prepare event with no listener ever added reaches a null
-        /// list.
+        /// Invokes the list when present, so a prepare event with no listener ever added does
+        /// nothing.
         /// </summary>
         private void OnPrepareCompete(VideoPlayer videoPlayer)
         {
-            _prepareCallbackList.Invoke(InvokeEventCallback);
+            _prepareCallbackList?.Invoke(InvokeEventCallback);
         }
 
         private void OnLoopPointReached(VideoPlayer videoPlayer)
         {
-            _playCallbackList.Invoke(InvokeEventCallback);
+            _playCallbackList?.Invoke(InvokeEventCallback);
         }
 
         private void OnErrorReceived(VideoPlayer videoPlayer, string error)
         {
             // The error text is passed through unchanged, along with this wrapper as the sender.
-            _errorCallbackList.Invoke(callback => callback(this, error));
+            _errorCallbackList?.Invoke(callback => callback(this, error));
         }
 
         private void InvokeEventCallback(Action<IVideoPlayer> callback)
