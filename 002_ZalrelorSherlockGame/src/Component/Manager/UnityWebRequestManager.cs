@@ -193,10 +193,10 @@ namespace Zalrelor.Sherlock.Game.Component.Manager
             operation.completed -= OnGetTextCompleted;
 
             var text = request.webRequest.downloadHandler.text;
-            // Success is judged only by non-empty text, not by HTTP or network error flags, so an
-            // empty body counts as a failure and an error page with a body counts as success.
+            // Success is judged by the HTTP and network error flags, so an empty body counts as
+            // success and an error page with a body counts as a failure.
             var result = new Result<string>(text,
-                string.IsNullOrEmpty(text)
+                request.webRequest.isHttpError || request.webRequest.isNetworkError
                     ? new Error(domain, LOAD_FAILED,
                         $"WebRequestManager#GetText({request.webRequest.url}) failed.",
                         Lang.webRequestManagerErrorLoadFailedMsg.ToString())
