@@ -60,8 +60,8 @@ namespace Zalrelor.Sherlock.Game.Component.Navigation {
             to.x = Mathf.FloorToInt(to.x * _data.divider);
             to.y = Mathf.FloorToInt(to.y * _data.divider);
 
-            // The path finder is built lazily from the grid of the current data, so it is not
-            // rebuilt when SetNavigationData later swaps the data.
+            // The path finder is built lazily from the grid of the current data, and is rebuilt
+            // after SetNavigationData swaps the data.
             if (_pathFinder == null) {
                 _pathFinder = new AStarPathFinder(_data.grid);
             }
@@ -79,6 +79,7 @@ namespace Zalrelor.Sherlock.Game.Component.Navigation {
         /// </summary>
         public void SetNavigationData(NavigationData value) {
             _data = value;
+            _pathFinder = null;
         }
 
         protected override void DoManagedDispose() {
