@@ -102,6 +102,8 @@ namespace DG.Tweening
             return t;
         }
 
+        public static bool IsActive(this Tween t) => t.active;
+
         public static bool IsPlaying(this Tween t) => t.active && t.isPlaying;
 
         /// <summary>Stops the tween for good; with complete, it first jumps to its end.</summary>

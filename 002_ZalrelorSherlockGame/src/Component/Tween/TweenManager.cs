@@ -63,8 +63,8 @@ namespace Zalrelor.Sherlock.Game.Component.Tween {
                 throw new ArgumentNullException(nameof(tween));
             }
 
-            // Only a running tween is killed; a paused or finished one is left as it is.
-            if (tween.IsPlaying()) {
+            // Any tween still registered with DOTween is killed, whether running, paused or not yet played.
+            if (tween.IsActive()) {
                 tween.Kill();
             }
         }
