@@ -131,12 +131,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                     }
                     catch (Exception exception)
                     {
-                        // After this failure, execution still falls through to Succeed below.
-                        // Whether that second call has any effect depends on TaskBase.
+                        // After this failure, execution returns without reaching Succeed below.
                         FailWithException(27,
                             "Can't initialize script runner",
                             Lang.chapterErrorPrepareLoadFailed,
                             exception);
+                        return;
                     }
 
                     Succeed(runner);
