@@ -344,6 +344,11 @@ namespace Zalrelor.Sherlock.Game.Controller.Character {
 			}
 
 			this._windowController = null;
+
+			if (this._playerController != null && this._playerController.current != null) {
+				this._playerController.current.PropertyChanged -= new PropertyChangedEventHandler(this.OnPlayerPropertyChanged);
+			}
+
 			this._playerController = null;
 
 			if (this._characterTaskFactory != null) {
@@ -357,8 +362,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Character {
 		/// window sets it.
 		/// </summary>
 		private void OnPlayerPropertyChanged(object sender, PropertyChangedEventArgs e) {
-			var player = this._playerController.current;
-			var character = this.GetCharacter("Swifty");
+			var player = this._playerController != null ? this._playerController.current : null;
+			var character = player != null ? this.GetCharacter("Swifty") : null;
 
 			// If the current player changed or "Swifty" is gone, the handler detaches itself from
 			// the sender so the old player stops notifying this controller.
