@@ -272,10 +272,13 @@ namespace Zalrelor.Sherlock.Game.Controller.EmbeddedScript {
 				}
 
 				this.PushSequence();
-				scriptAction();
-				// PopStack returns null if scriptAction queued nothing, so an empty setup leaves
-				// no pending task.
-				this._setupLocationTask = this.PopStack();
+				try {
+					scriptAction();
+				} finally {
+					// PopStack returns null if scriptAction queued nothing, so an empty setup leaves
+					// no pending task.
+					this._setupLocationTask = this.PopStack();
+				}
 			} catch (Exception e) {
 				this.UnexpectedDiagLog(e);
 			}
@@ -369,10 +372,13 @@ namespace Zalrelor.Sherlock.Game.Controller.EmbeddedScript {
 				}
 
 				PushParallel();
-				scriptAction();
-				// Pop adds the finished parallel group to the composite below it. An empty group
-				// is dropped without adding anything.
-				Pop();
+				try {
+					scriptAction();
+				} finally {
+					// Pop adds the finished parallel group to the composite below it. An empty group
+					// is dropped without adding anything.
+					Pop();
+				}
 			} catch (Exception e) {
 				this.UnexpectedDiagLog(e);
 			}
@@ -386,8 +392,11 @@ namespace Zalrelor.Sherlock.Game.Controller.EmbeddedScript {
 				}
 
 				PushSequence();
-				scriptAction();
-				Pop();
+				try {
+					scriptAction();
+				} finally {
+					Pop();
+				}
 			} catch (Exception e) {
 				this.UnexpectedDiagLog(e);
 			}
