@@ -230,10 +230,8 @@ namespace Zalrelor.Sherlock.Game.Controller.EmbeddedScript {
 			if (dictionary != null) {
 				if (animation != null) {
 					if (animation.isConst) {
-						// Add throws if a const animation is already stored for this entity.
-						// Without a ResetAnim in between, a second const setup fails in the
-						// caller.
-						dictionary.Add(entityName, animation);
+						// A const animation already stored for this entity is replaced.
+						dictionary[entityName] = animation;
 					}
 				} else {
 					dictionary.TryGetValue(entityName, out animation);
