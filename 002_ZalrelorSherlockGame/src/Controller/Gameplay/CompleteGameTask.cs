@@ -109,7 +109,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             else
             {
                 // A failed move finishes this task with the child's error instead of succeeding.
-                CompleteByChild(result);
+                CompleteByChild(moveResult);
             }
         }
 
