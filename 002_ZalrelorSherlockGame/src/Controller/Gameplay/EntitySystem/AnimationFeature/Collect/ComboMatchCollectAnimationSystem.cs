@@ -81,6 +81,17 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
 
                         animationContext.CreateEntity().AddAnimation(AnimationId.Destroy,
                             destroyAnimation, elementIds, true);
+
+                        // Clears the collect intents here so the generic collect systems do not
+                        // animate these pieces as well.
+                        for (int k = 0; k < elementIds.Length; k++)
+                        {
+                            var element = gameContext.GetEntityWithId(elementIds[k]);
+                            if (element != null)
+                            {
+                                element.isCollectAnimationIntent = false;
+                            }
+                        }
                     }
                     else
                     {
@@ -113,9 +124,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
                 var element = gameContext.GetEntityWithId(elementIds[j]);
                 if (element != null && element.isCollectAnimationIntent)
                 {
-                    // Clears the collect intent here so the generic collect systems do not animate
-                    // these pieces as well.
-                    element.isCollectAnimationIntent = false;
+                    // The collect intent is cleared by Execute once the combo animation is made.
                     
                     var view = element.GetView(viewContext);
                     if (view != null)
