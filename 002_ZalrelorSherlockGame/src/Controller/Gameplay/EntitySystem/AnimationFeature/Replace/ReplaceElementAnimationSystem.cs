@@ -363,12 +363,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
             int numActivates = GameplaySettings.casketCrystals.max;
             if (casketEntity != null)
             {
-                // A repeat hit stores count + 1, but animationInfo keeps the value read from the
-                // buffer. For example, the first crystal gets index 0, the second reads 0 and
-                // stores 1, and the third reads 1.
+                // A repeat hit stores count + 1 and uses it as the index. For example, the first
+                // crystal gets index 0, the second 1, and the third 2.
                 if (animationBuffer.TryGetValue(casketEntityId, out animationInfo))
                 {
-                    animationBuffer[casketEntityId] = (animationInfo.animation, animationInfo.count + 1);
+                    animationInfo = (animationInfo.animation, animationInfo.count + 1);
+                    animationBuffer[casketEntityId] = animationInfo;
                 }
                 else
                 {
