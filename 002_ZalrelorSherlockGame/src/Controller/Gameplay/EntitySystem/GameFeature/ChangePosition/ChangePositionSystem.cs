@@ -67,8 +67,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Ch
 
         protected override bool Filter(GameEntity entity)
         {
-            // Entities without a view or a position keep their intent and are not moved.
-            return entity.hasChangePositionIntent && entity.hasViewElement && entity.hasPosition && !entity.isDestroyed;
+            // Entities without a position keep their intent and are not moved.
+            return entity.hasChangePositionIntent && entity.hasPosition && !entity.isDestroyed;
         }
 
         protected override void Execute(List<GameEntity> entities)
