@@ -76,10 +76,11 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Go
 			var context = _gameContext;
 			_goalElementGroup = context.GetGroup(GameMatcher.GoalElement);
 
-			// Groups are only added for goals whose type has a matcher, so _groups is indexed by
-			// goal order only while every goal has one.
+			// Every goal gets an entry, null when it has no group, so _groups is indexed by
+			// goal order.
 			for (var i = 0; i < goalsCount; i++)
 			{
+				groups.Add(null);
 				var elementGoal = goals[i] as IElementGoal;
 				if (elementGoal != null)
 				{
@@ -87,7 +88,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Go
 					if (_goalMatchers.TryGetValue(elementGoal.elementType, out matcher))
 					{
 						var group = context.GetGroup(matcher);
-						groups.Add(group);
+						groups[i] = group;
 
 						group.OnEntityAdded += OnEntityAdded;
 						group.OnEntityRemoved += OnEntityRemoved;
@@ -109,6 +110,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Go
 			for (int i = 0; i < groupCount; i++)
 			{
 				var group = groups[i];
+				if (group == null)
+					continue;
 				group.OnEntityAdded -= OnEntityAdded;
 				group.OnEntityRemoved -= OnEntityRemoved;
 			}
