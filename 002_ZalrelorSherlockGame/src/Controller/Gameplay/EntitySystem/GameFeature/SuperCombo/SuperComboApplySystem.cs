@@ -130,6 +130,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Su
 			var superCombo = superComboEntity.superCombo;
 			var target = gameContext.GetEntityWithId(superCombo.targetId);
 			var source = gameContext.GetEntityWithId(superCombo.sourceId);
+			if (source == null || target == null) {
+				LogError("Source or target element for super combo not found!", nameof(CreateReplace));
+				return;
+			}
 
 			// When the source is the rainbow piece, the combo type comes from the other piece in
 			// the pair.
