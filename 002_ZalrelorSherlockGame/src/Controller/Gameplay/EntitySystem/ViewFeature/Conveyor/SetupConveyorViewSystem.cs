@@ -73,11 +73,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Co
             for (var i = 0; i < totalLength; ++i)
             {
                 var entity = entities[i];
+                if (!entity.hasConveyorNextPosition)
+                    continue;
                 var pos = entity.position.value;
                 var next = entity.conveyorNextPosition.next;
                 // Dictionary.Add throws on a duplicate key, so two cells in one batch pointing to
-                // the same next position abort the whole batch. This loop reads
-                // conveyorNextPosition without the hasConveyorNextPosition check made below.
+                // the same next position abort the whole batch. Cells without
+                // conveyorNextPosition are skipped here and warned about below.
                 dictCell.Add(next, pos);
             }
 
