@@ -85,14 +85,19 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 				buffer.AddRange(animations);
 
 				//Выполняем анимации
-				for (var index = 0; index < size; index++)
+				try
 				{
-					buffer[index].ScheduleUpdate(deltaTimeSeconds);
+					for (var index = 0; index < size; index++)
+					{
+						buffer[index].ScheduleUpdate(deltaTimeSeconds);
+					}
 				}
-
-				// If an animation throws, Clear is skipped and the buffer keeps stale items that
-				// the next AddRange appends to; indexing from 0 would then run the old entries.
-				buffer.Clear();
+				finally
+				{
+					// The buffer is cleared even if an animation throws, so the next frame
+					// starts from an empty buffer.
+					buffer.Clear();
+				}
 			}
 		}
 
