@@ -36,6 +36,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         private IObjectManager _objectManager;
         private ICoroutineRunner _coroutineRunner;
         private IGameplayViewFactory _gameplayViewFactory;
+        private bool _isFinished;
 
         public PrepareGameplayAssetsTask(
             [NotNull] IObjectManager objectManager,
@@ -57,6 +58,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         protected override void DoExecute()
         {
             if (!CheckIsSetupCompletedOrFail()) return;
+            _isFinished = false;
 
             #region Assets
 
@@ -286,6 +288,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             // Waits one frame before releasing, so the created views are kept until the next
             // frame.
             yield return null;
+            if (_isFinished) yield break;
 
             var gameplayViewFactory = _gameplayViewFactory;
             var animations = _animations;
@@ -300,6 +303,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
             // A second frame passes after release and destruction before the task reports success.
             yield return null;
+            if (_isFinished) yield break;
 
             Succeed();
         }
@@ -311,6 +315,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         protected override void OnComplete()
         {
             base.OnComplete();
+            _isFinished = true;
 
             // Covers completion paths that skip WaitAndComplete, such as an interrupt. After the
             // normal path the field is already null, so nothing is destroyed twice.
@@ -326,6 +331,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
         protected override void DoManagedDispose()
         {
+            _isFinished = true;
             _animations = null;
             _gameParams = null;
             _objectManager = null;
