@@ -198,10 +198,14 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             if (res.error == null)
             {
                 // Lives are read again because the window may have changed them. If they are still
-                // not enough, no further step is started from here.
+                // not enough, the task ends without starting play.
                 if (this.IsLivesEnough())
                 {
                     this.PreGame();
+                }
+                else
+                {
+                    this.Succeed();
                 }
             }
             else
