@@ -262,9 +262,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension
                 throw new ArgumentNullException(nameof(entity));
             }
 
-            // If no type matches the interface, the empty array makes RemoveComponents remove
-            // every component.
-            entity.RemoveComponents(entity.FindImplIndices<TInterfaceType>());
+            // If no type matches the interface, nothing is removed, since an empty array would
+            // make RemoveComponents remove every component.
+            var implIndices = entity.FindImplIndices<TInterfaceType>();
+            if (implIndices.Length > 0)
+            {
+                entity.RemoveComponents(implIndices);
+            }
         }
 
         /// <summary>
