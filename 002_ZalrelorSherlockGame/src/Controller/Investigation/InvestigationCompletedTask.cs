@@ -95,13 +95,18 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                         var prize = prizes[i];
                         if (prize != null)
                         {
+                            if (logEntry != null)
+                            {
+                                _investigation.AddLogEntry(logEntry);
+                            }
+
                             // At least one non-null prize opens the window with the whole array.
                             // The child task's outcome decides this task's outcome.
                             ExecuteChildTaskAndComplete(_prizeController.CreateShowInvestigationPrizeWindow(prizes),
                                 ((int)InvestigationErrorCode.SHOW_INVESTIGATION_PRIZE_FAILED),
                                 "Show investigation prize window failed",
                                 Lang.investigationErrorShowInvestigationPrizeFailedMsg, res.error);
-                            // Returning here skips the log entry and the success call below.
+                            // Returning here skips the success call below.
                             return;
                         }
                     }
