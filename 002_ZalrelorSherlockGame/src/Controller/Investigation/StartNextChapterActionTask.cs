@@ -115,7 +115,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 
         private void OnChangeChapter(ITaskResult<ITask<IChapter>, IChapter> res)
         {
-            // This callback has no isWorkingPhase check, unlike OnActionApply.
+            // Like OnActionApply, this callback does nothing once the task is no longer working.
+            if (!isWorkingPhase)
+                return;
+
             if (res.error == null)
             {
                 // The chapter is changed before the action is completed; if completing fails the
