@@ -185,8 +185,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Product
 				return;
 
 			Trace("OnLoadPrices: " + res);
-			// Only real-money products matched to a store entry with a positive price are kept;
-			// coin items and unmatched ones are dropped from the result.
+			// In-game-currency products are kept as loaded; real-money products are kept only when
+			// matched to a store entry with a positive price, and unmatched ones are dropped.
 			var products = new List<ProductData>();
 			if (res.error == null)
 			{
@@ -229,6 +229,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Product
 									break;
 								}
 							}
+						}
+						else
+						{
+							products.Add(p);
 						}
 					}
 
