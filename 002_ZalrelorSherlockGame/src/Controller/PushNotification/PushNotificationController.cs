@@ -702,11 +702,12 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
 					// the current time were removed just before.
 					var reqFunc = CreatePushNotificationSchedule(n.title, n.text, n.id, (int)(n.timeShow - currentTime).TotalSeconds, n.userData);
 					scheduleSequence.Add(reqFunc);
+					_storedNotifications.Remove(n.id);
 				}
 
 				Trace($"Schedule {scheduleSequence.size} notification.");
-				// Entries stay stored after this call; only a cancel or expiry removes them, so
-				// turning notifications on again schedules them again.
+				// Entries handed to the plugin are removed from storage, so a later cancel reaches
+				// the plugin and turning notifications on again does not schedule them again.
 				ExecuteTask(scheduleSequence); // no callback for call because some type errors are not proceed
 			}
 		}
