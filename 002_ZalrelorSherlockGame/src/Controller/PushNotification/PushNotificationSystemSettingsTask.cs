@@ -44,7 +44,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
                     {
                         intent.Call<AndroidJavaObject>("setAction",
                             "android.settings.APP_NOTIFICATION_SETTINGS");
-                        intent.Call<AndroidJavaObject>("putExtra", "android.settings.EXTRA_APP_PACKAGE",
+                        intent.Call<AndroidJavaObject>("putExtra", "android.provider.extra.APP_PACKAGE",
                             packageName);
                     }
                     else if (sdkInt >= VersionCodes_LOLLIPOP)
