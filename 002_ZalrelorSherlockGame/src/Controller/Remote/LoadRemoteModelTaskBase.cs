@@ -17,6 +17,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Remote {
         [CanBeNull]
         private TRemoteModel _model;
 
+        private bool _isLoadOwner;
+
         protected LoadRemoteModelTaskBase([NotNull] TRemoteModel model) {
             if (model == null) throw new ArgumentNullException("model");
 
@@ -26,6 +28,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Remote {
         /// <see cref="TaskBase{TResultData}.DoExecute()"/>
         protected override void DoExecute() {
             this.ModelTrace("Load " + this._model);
+            this._isLoadOwner = false;
             // A model that is already loaded succeeds at once with no request.
             if (this._model.state.IsLoaded()) {
                 this.ModelTrace("Model is loaded");
@@ -45,16 +48,17 @@ namespace Zalrelor.Sherlock.Game.Controller.Remote {
             // The state is set to Loading before LoadModel starts, so later tasks see the load as
             // in progress and wait for it.
             this._model.state = RemoteModelLoadState.Loading;
+            this._isLoadOwner = true;
             this.LoadModel(this._model);
         }
 
         /// <see cref="TaskBase{TResultData}.OnComplete()"/>
         protected override void OnComplete() {
             base.OnComplete();
-            // If the task ends while still Loading, for example through interruption or failure,
-            // the state is reset to LoadFailed so the model is not stuck and a later task can
-            // retry.
-            if (this._model.state == RemoteModelLoadState.Loading) {
+            // If the task that owns the load ends while still Loading, for example through
+            // interruption or failure, the state is reset to LoadFailed so the model is not stuck
+            // and a later task can retry.
+            if (this._isLoadOwner && this._model.state == RemoteModelLoadState.Loading) {
                 this.ModelTrace("Model load failed in OnComplete");
                 this._model.state = RemoteModelLoadState.LoadFailed;
             }
