@@ -39,15 +39,39 @@ namespace Zalrelor.Sherlock.Game.Model.Data.Navigation
 		/// <summary>
 		/// Задает глубину карты в тайлах.
 		/// </summary>
-		public int sizeX { get => _sizeX; set => _sizeX = value; }
+		public int sizeX { get => _sizeX; set { if (value != _sizeX) Resize(value, _sizeY, _divider); } }
 
 		/// <summary>
 		/// Задает ширину карты в тайлах.
 		/// </summary>
-		public int sizeY { get => _sizeY; set => _sizeY = value; }
+		public int sizeY { get => _sizeY; set { if (value != _sizeY) Resize(_sizeX, value, _divider); } }
 		
 		/// <inheritdoc cref="_divider"/>
-		public int divider { get => _divider; set => _divider = value; }
+		public int divider { get => _divider; set { if (value != _divider) Resize(_sizeX, _sizeY, value); } }
+
+		private void Resize(int newSizeX, int newSizeY, int newDivider)
+		{
+			var oldArray = _gridArray;
+			var oldDivider = _divider;
+			var oldWidth = _sizeX * _divider;
+			var oldHeight = _sizeY * _divider;
+			_sizeX = newSizeX;
+			_sizeY = newSizeY;
+			_divider = newDivider;
+			_toArray = null;
+			if (oldArray == null) return;
+
+			_gridArray = CreateGridArray();
+			// Each new cell takes the old cell at the same spot of the map, so a divider change keeps
+			// the walkability of every tile.
+			for (var y = 0; y < _sizeY * _divider; y++)
+				for (var x = 0; x < _sizeX * _divider; x++)
+				{
+					var oldX = x * oldDivider / _divider;
+					var oldY = y * oldDivider / _divider;
+					if (oldX < oldWidth && oldY < oldHeight) this[x, y] = oldArray[oldY * oldWidth + oldX] == 1;
+				}
+		}
 		
 		/// <summary>
 		/// Сетка узлов навигации.
