@@ -129,6 +129,7 @@ namespace Zalrelor.Sherlock.Game.Model.Player.Lives
         {
             // Останавливаем и отцепляем коллбэки
             ((IDisposable) restoreTimer)?.Dispose();
+            restoreTimer = null;
 
             if (_count < _options.livesMax && !dateTime.IsDefault())
             {
