@@ -14,7 +14,8 @@ namespace Zalrelor.Sherlock.Game.Model.SceneSave.SaveData
 
         public override bool IsEquivalent(IEntrySaveData data)
         {
-            return base.IsEquivalent(data) && ((IsoCharacter2DViewSaveData) data).variant == variant;
+            var d = data as IsoCharacter2DViewSaveData;
+            return d != null && base.IsEquivalent(data) && d.variant == variant;
         }
 
         public override string ToString() => $"IsoViewSaveData{{isoPosition={isoPosition}, isoDirection={isoDirection}, isActive={isActive}, animation={animation.GetStringRepresentation()}, variant={variant.GetStringRepresentation()}}}";
@@ -45,7 +46,8 @@ namespace Zalrelor.Sherlock.Game.Model.SceneSave.SaveData
 
         public override bool IsEquivalent(IEntrySaveData data)
         {
-            return base.IsEquivalent(data) && ((IsoCharacterViewSaveData) data).animation == animation;
+            var d = data as IsoCharacterViewSaveData;
+            return d != null && base.IsEquivalent(data) && d.animation == animation;
         }
 
         public override string ToString() => $"IsoViewSaveData{{isoPosition={isoPosition}, isoDirection={isoDirection}, isActive={isActive}, animation={animation.GetStringRepresentation()}}}";
