@@ -36,7 +36,7 @@ namespace Zalrelor.Sherlock.Game.Model.Tutorial {
         public TutorialStepData(
             [NotNull, NotEmpty] ITutorialPiece[] pieces,
             ITutorialCompleteCondition completeCondition
-        ) : this((ITutorialStepRequirement[]) null, pieces, completeCondition) {}
+        ) : this(pieces, false, completeCondition) {}
 
         public TutorialStepData([NotNull, NotEmpty] ITutorialPiece[] pieces, bool isCanSkip)
             : this(pieces, isCanSkip, (ITutorialCompleteCondition) null) {}
