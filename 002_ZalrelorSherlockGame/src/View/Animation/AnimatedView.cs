@@ -124,8 +124,9 @@ namespace Zalrelor.Sherlock.Game.View.Animation
             
             WillPlay(director);
             
-            // This overload does not pass animationPosition on to the director.
-            director.Play(currAnimationName, onPlayDidComplete: cb, speedMultiply: speedMultiply, ignoreMixing: ignoreMixing);
+            // This overload passes animationPosition on to the director as well.
+            director.Play(currAnimationName, onPlayDidComplete: cb, speedMultiply: speedMultiply, ignoreMixing: ignoreMixing,
+                animationPosition: animationPosition);
         }
 
         /// <inheritdoc/>
