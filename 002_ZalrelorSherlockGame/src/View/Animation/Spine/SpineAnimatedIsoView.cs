@@ -86,8 +86,8 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
         /// <inheritdoc cref="IAnimator.GetAnimationDurationSeconds"/>
         public float GetAnimationDurationSeconds(string animationName)
         {
-            // Reads the field directly, so this throws before Start even when a provider is set.
-            ISpineDirector director = _spineDirector;
+            // Throws before Start, since the director is built only once started.
+            ISpineDirector director = spineDirector;
             if (director == null)
             {
                 throw new InvalidOperationException("Unable to retrieve animation duration - Spine Director is not set");
