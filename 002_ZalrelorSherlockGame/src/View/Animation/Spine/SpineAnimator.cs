@@ -123,8 +123,11 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
                             newActive = _boolParams[_boolParams.Count - 1];
                         }
 
+                        // The replaced trigger is cleared and reported here, as StopTrigger does.
+                        var interruptedTrigger = _activeTrigger;
                         if (!string.IsNullOrEmpty(_activeTrigger))
                         {
+                            _activeTrigger = null;
                             _isTriggerInterrupting = true;
                         }
 
@@ -150,6 +153,11 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
                         else
                         {
                             this.Play(newActive);
+                        }
+
+                        if (!string.IsNullOrEmpty(interruptedTrigger))
+                        {
+                            this.TriggerInterrupted(interruptedTrigger);
                         }
                     }
                 }
@@ -447,20 +455,23 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
 
         private void OnTriggerAnimationCompleted(Zalrelor.UnityCoreLib.Core.Result.IResult<string> result)
         {
-            // Cleared first so a loop restarted here is not treated as a trigger.
-            _activeTrigger = null;
-
             // If current animation had been changed it means that SetTrigger() or StopTrigger() had been called.
             // Here we need to handle first change only - that one which stopped animation,
             // other will be handled in StopTrigger().
             if (_isTriggerInterrupting)
             {
-                // Only the first interruption is reported here; StopTrigger reports its own.
+                // StopTrigger and SetBool clear the trigger and report it themselves; a trigger
+                // replaced by SetTrigger is reported here and the new one stays active.
                 _isTriggerInterrupting = false;
-                TriggerInterrupted(result.data);
+                if (!string.IsNullOrEmpty(_activeTrigger))
+                {
+                    TriggerInterrupted(result.data);
+                }
             }
             else
             {
+                // Cleared first so a loop restarted here is not treated as a trigger.
+                _activeTrigger = null;
                 this.UpdateCurrentAnimation();
                 this.TriggerCompleted(result);
             }
