@@ -46,21 +46,30 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
         // value is ignored.
         if (this._currentAnimation == value)
           return;
+        List<TrackEntry> interrupted = null;
         if (this._currentAnimation != null)
         {
           this._currentAnimation.End -= new AnimationState.TrackEntryDelegate(this.OnEnd);
           this._currentAnimation.Event -= new AnimationState.TrackEntryEventDelegate(this.OnEvent);
           this._currentAnimation.Complete -= new AnimationState.TrackEntryDelegate(this.OnComplete);
           // Handlers are detached before the stop, so the interruption this stop raises never
-          // reaches the old callbacks; their entries simply stay in the maps.
+          // reaches them; pending entries are reported as interrupted once the new skeleton is set.
           this.Stop();
+          if (this._playOnComplete != null)
+            interrupted = new List<TrackEntry>(this._playOnComplete.Keys);
         }
         this._currentAnimation = value;
-        if (value == null)
-          return;
-        value.End += new AnimationState.TrackEntryDelegate(this.OnEnd);
-        value.Event += new AnimationState.TrackEntryEventDelegate(this.OnEvent);
-        value.Complete += new AnimationState.TrackEntryDelegate(this.OnComplete);
+        if (value != null)
+        {
+          value.End += new AnimationState.TrackEntryDelegate(this.OnEnd);
+          value.Event += new AnimationState.TrackEntryEventDelegate(this.OnEvent);
+          value.Complete += new AnimationState.TrackEntryDelegate(this.OnComplete);
+        }
+        if (interrupted != null)
+        {
+          foreach (TrackEntry entry in interrupted)
+            this.OnEnd(entry);
+        }
       }
     }
 
@@ -148,13 +157,16 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       float animationPosition = -1f)
     {
       // Never looped, since a looping entry would not complete in the way the callback waits for.
-      TrackEntry trackEntry = this.DoPlayAndUpdate(animationName, direction, this._skeletonVariant, false, animationPosition, speedMultiply, ignoreMixing);
-      if (onComplete == null || trackEntry == null)
-        return;
-      // Registered after the play has started; a callback raised during the immediate update
-      // inside play finds no entry and is not called.
-      this._playOnComplete[trackEntry] = onComplete;
-      this._playAnimationName[trackEntry] = animationName;
+      TrackEntry trackEntry = this.DoPlay(animationName, direction, this._skeletonVariant, false, animationPosition, speedMultiply, ignoreMixing);
+      if (onComplete != null && trackEntry != null)
+      {
+        // Registered before the immediate update, so a completion raised by that update still
+        // finds the entry.
+        this._playOnComplete[trackEntry] = onComplete;
+        this._playAnimationName[trackEntry] = animationName;
+      }
+      // Applies the new pose in this frame instead of waiting for the next regular update.
+      this._currentAnimation.ImmediateUpdate();
     }
 
     public void SetAnimationPosition(
@@ -200,10 +212,11 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
 
     protected override void DoManagedDispose()
     {
+      // Pending callbacks are dropped without being called; cleared first, so releasing the
+      // skeleton below does not report them.
+      this._playOnComplete = (Dictionary<TrackEntry, DidComplete<string>>) null;
       this.currentAnimation = (ISpineSkeletonAnimation) null;
       this._skeletonProvider = (ISpineSkeletonProvider) null;
-      // Pending callbacks are dropped without being called.
-      this._playOnComplete = (Dictionary<TrackEntry, DidComplete<string>>) null;
       Dictionary<TrackEntry, string> dictionary = this._playAnimationName;
       if (dictionary != null)
         dictionary.Clear();
