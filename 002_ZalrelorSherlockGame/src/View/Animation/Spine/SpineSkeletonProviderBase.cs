@@ -205,9 +205,9 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
                 
                 for (var i = 0; i < n; ++i)
                 {
-                    // An empty slot is null here and throws, unlike the other loops that skip
+                    // An empty slot is null here and is skipped, like the other loops that skip
                     // nulls.
-                    dataList[i].FillWithAnimationUids(list);
+                    dataList[i]?.FillWithAnimationUids(list);
                 }
             }
             
