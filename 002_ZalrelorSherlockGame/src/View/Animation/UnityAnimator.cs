@@ -227,8 +227,13 @@ namespace Zalrelor.Sherlock.Game.View.Animation
 
                     float p = 0f;
                     float pos = state.length * position;
-                    // Depends on Application.targetFrameRate being positive; zero or a negative
-                    // value gives a non-positive step.
+                    // Without a positive Application.targetFrameRate the animator is advanced in a
+                    // single step.
+                    if (Application.targetFrameRate <= 0)
+                    {
+                        animator.Update(pos);
+                        return;
+                    }
                     float fdt = 1.0f / Application.targetFrameRate;
                     while (p < pos)
                     {
@@ -342,10 +347,10 @@ namespace Zalrelor.Sherlock.Game.View.Animation
 
         private bool CheckIfAnimationNamesEqual(string animationName, string animationClipName)
         {
-            int separatorPosition = animationClipName.IndexOf(SUFFIX_SEPARATOR, StringComparison.Ordinal);
+            int separatorPosition = animationName.IndexOf(SUFFIX_SEPARATOR, StringComparison.Ordinal);
             if (separatorPosition != -1)
             {
-                animationClipName = animationClipName.Substring(0, separatorPosition);
+                animationName = animationName.Substring(0, separatorPosition);
             }
 
             return string.Equals(animationName, animationClipName, StringComparison.OrdinalIgnoreCase);
