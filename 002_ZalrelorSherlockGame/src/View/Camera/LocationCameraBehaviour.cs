@@ -343,7 +343,7 @@ namespace Zalrelor.Sherlock.Game.View.Camera
 
                     // Возвращаем разницу между zoom и расстоянием до крайнего угла, если бы позиция была бы
                     // такой, чтобы он был на границе.
-                    return toZoom * d / (d - maxDistanceIntersection.distance);
+                    return (toZoom > 0 ? toZoom : zoom) * d / (d - maxDistanceIntersection.distance);
                 }
             }
 
@@ -538,7 +538,7 @@ namespace Zalrelor.Sherlock.Game.View.Camera
                 }
 
                 // Сдвигаем камеру в точку согласования.
-                d.z = toPosition.z;
+                d.z = 0;
                 insidePosition = toPosition + d;
             }
 
