@@ -121,7 +121,7 @@ namespace Zalrelor.Sherlock.Game.View.Character
 				{
 					// Drops the shared node so the joint between two segments is not visited
 					// twice.
-					if (rPath[rPath.Count - 1] == tmpPath.First.Value)
+					if (rPath.Count > 0 && rPath[rPath.Count - 1] == tmpPath.First.Value)
 					{
 						tmpPath.RemoveFirst();
 					}
