@@ -241,7 +241,7 @@ namespace Zalrelor.Sherlock.Game.View.Character
             if (currentSpineAnimator != null)
             {
                 currentSpineAnimator.skeletonVariant = _variantName;
-                currentSpineAnimator.isoDirection    = isoDirection;
+                currentSpineAnimator.isoDirection    = GetAnimatorDirection();
             }
             else
             {
