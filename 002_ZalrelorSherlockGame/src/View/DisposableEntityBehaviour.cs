@@ -54,6 +54,7 @@ namespace Zalrelor.Sherlock.Game.View
             DoUnmanagedDispose();
             DoDispose();
             DoManagedDispose();
+            System.GC.SuppressFinalize(this);
         }
     }
 }
