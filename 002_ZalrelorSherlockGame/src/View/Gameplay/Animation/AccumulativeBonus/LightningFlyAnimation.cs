@@ -219,7 +219,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.AccumulativeBonus
                 return amplitude / duration * 0.1F;
 
             if (progress < 1F)
-                return (Mathf.Exp(xcoord * time + 1) - 1) / (Mathf.Exp(xcoord) - 1);
+                return (Mathf.Exp(xcoord * progress + 1) - 1) / (Mathf.Exp(xcoord + 1) - 1);
 
             return 1f;
         }
