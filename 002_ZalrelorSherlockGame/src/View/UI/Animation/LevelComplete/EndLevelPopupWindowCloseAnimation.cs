@@ -301,6 +301,12 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
 
 						flyToCounterAnimation = factory.CreateTweenAnimation(starDisapper);
 					}
+					else
+					{
+						FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND,
+							$"UIEndLevelPopupWindow animations starsPanel not found!",
+							Lang.animationErrorAnimatedViewNotFoundMsg);
+					}
 				}
 				else
 				{
