@@ -219,6 +219,10 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
                 starsAnimation.Play("Appear", OnStarsAppearComplete);
                 starsAnimation.alpha = 1;
             }
+            else
+            {
+                _completed = true;
+            }
 
             // Interval
             sequence.AppendInterval(0.33f);
