@@ -60,6 +60,8 @@ namespace Zalrelor.Sherlock.Game.View.UI.Button
             if (targetGraphic == null)
                 return;
 
+            targetGraphic.CrossFadeColor(targetColor, instant ? 0f : colors.fadeDuration, true, true);
+
             if (_extraGraphics != null)
             {
                 var length = _extraGraphics.Length;
