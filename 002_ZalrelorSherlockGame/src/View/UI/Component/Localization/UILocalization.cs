@@ -15,7 +15,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Component.Localization
     public abstract class UILocalization : UIComponent, IUILocalization
     {
         /// <summary>
-        /// When true, Awake translates once; the editor runs Awake too, since the class executes in
+        /// When true, Awake and OnEnable translate; the editor runs them too, since the class executes in
         /// edit mode.
         /// </summary>
         [SerializeField]
@@ -95,10 +95,18 @@ namespace Zalrelor.Sherlock.Game.View.UI.Component.Localization
         }
 
         /// <summary>
-        /// Translation happens in Awake, not OnEnable, so re-enabling the object does not refresh
+        /// Translation happens in Awake and again in OnEnable, so re-enabling the object refreshes
         /// it.
         /// </summary>
         public virtual void Awake()
+        {
+            if (this.translateOnEnabled)
+            {
+                this.Translate();
+            }
+        }
+
+        public virtual void OnEnable()
         {
             if (this.translateOnEnabled)
             {
