@@ -31,8 +31,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Component.Localization
         protected override void DoTranslate(ILocalizationManager manager)
         {
             string key = this.currentKey;
-            if (this._sheetDirPath == null
-                || string.IsNullOrEmpty(this._sheetName)
+            if (string.IsNullOrEmpty(this._sheetName)
                 || string.IsNullOrEmpty(key))
             {
                 return;
@@ -46,7 +45,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Component.Localization
 
             // Runs even when the image field was bound in the inspector to nothing; FindComponent
             // keeps the image non-null.
-            this.imageDisplay.resource = manager.GetSpriteResource(key, this._sheetName, this._sheetDirPath);
+            this.imageDisplay.resource = manager.GetSpriteResource(key, this._sheetName, this._sheetDirPath ?? string.Empty);
         }
 
         protected override void DoManagedDispose()
