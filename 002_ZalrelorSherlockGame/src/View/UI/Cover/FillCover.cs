@@ -53,10 +53,15 @@ namespace Zalrelor.Sherlock.Game.View.UI.Cover
             }
 
             /// <summary>
-            /// Writes the next free slot. The caller decides how many slots are used.
+            /// Writes the next free slot. Does nothing when every slot is used.
             /// </summary>
             public void Add(Vector4 hole, Vector4 inverseAndRadiusInfo, Vector4 cornersInfo)
             {
+                if (_index >= holes.Length)
+                {
+                    return;
+                }
+
                 holes[_index] = hole;
                 inverseAndRadius[_index] = inverseAndRadiusInfo;
                 corners[_index] = cornersInfo;
@@ -434,7 +439,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Cover
             instance.SetVectorArray(_cornersId, data.corners);
             instance.SetVectorArray(_inverseAndRadiusId, data.inverseAndRadius);
             // holesCount tells the shader how many slots are in use.
-            instance.SetInt(_holesCountId, holesCount);
+            instance.SetInt(_holesCountId, Mathf.Min(holesCount, MAX_HOLES_COUNT));
 
             // Assigning material makes the graphic redraw with the new arrays.
             material = instance;
