@@ -65,6 +65,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Panel.Profile
                     throw new InvalidOperationException("Value display already set");
 
                 _valueDisplay.value = value;
+                SourceChanged();
             }
         }
 
