@@ -33,6 +33,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Panel.Profile
                     throw new InvalidOperationException("Timer display already set");
 
                 _timerDisplay.value = value;
+                SourceChanged();
             }
         }
 
