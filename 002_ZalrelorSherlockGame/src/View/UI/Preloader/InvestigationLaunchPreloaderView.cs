@@ -134,6 +134,8 @@ namespace Zalrelor.Sherlock.Game.View.UI.Preloader
 		{
 			base.DoManagedDispose();
 
+			WatchLoadPageImage(null);
+
 			_originComicsDisplay?.Dispose();
 			_originComicsDisplay = null;
             
