@@ -60,6 +60,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Preloader
             
             _comics = comics;
             _isLoading = loading;
+            _endIndex = -1;
 
             var index = -1;
             var page = default(TComicsPage);
@@ -126,7 +127,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Preloader
             var i = index;
             // The loop starts at the current page and skips it, so it stops on the next showable
             // page or leaves the range.
-            while (i >= _startIndex && i <= _endIndex)
+            while (i >= 0 && i >= _startIndex && i <= _endIndex)
             {
                 var item = pages[i];
                 if (i != index && item.canShow)
