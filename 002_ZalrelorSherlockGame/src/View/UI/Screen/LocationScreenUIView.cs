@@ -124,7 +124,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Screen
 			{
 				if (_cover == null)
 					_cover = new UICoverField();
-				else
+				else if (_cover.value != null)
 					throw new InvalidOperationException("Cover already set.");
 
 				_cover.value = value;
