@@ -77,6 +77,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Text
         private void Awake()
         {
             _target = GetComponent<UITextMeshPro>();
+            ValidateList(_lenToSize);
             ValidateSize();
         }
 
