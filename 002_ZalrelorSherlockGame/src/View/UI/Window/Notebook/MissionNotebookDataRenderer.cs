@@ -126,11 +126,12 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
         }
 
         /// <summary>
-        /// Start adds the callback again for a button serialized in the inspector; a button also
-        /// set through the setter would get it twice.
+        /// Start adds the callback for a button serialized in the inspector; a button also set
+        /// through the setter still holds it only once.
         /// </summary>
         public void Start()
         {
+            actionButtonDisplay?.RemoveTriggerCallback(OnActionButtonTriggered);
             actionButtonDisplay?.AddTriggerCallback(OnActionButtonTriggered);
         }
 
