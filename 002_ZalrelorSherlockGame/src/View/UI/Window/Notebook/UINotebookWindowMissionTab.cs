@@ -14,9 +14,8 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
     {
         public IDataRendererFactory<IMission> missionRendererFactory
         {
-            // Throws if the field wrapper exists but holds no value, because only the wrapper is
-            // null-checked.
-            set { _dataGroupField?.value.SetDataRendererFactory(value); }
+            // Does nothing while the field wrapper is missing or holds no value.
+            set { _dataGroupField?.value?.SetDataRendererFactory(value); }
         }
 
         public IMissionTabDataGroup dataGroupDisplay
@@ -28,7 +27,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Notebook
                 {
                     _dataGroupField = new MissionTabDataGroupField();
                 }
-                else
+                else if (_dataGroupField.value != null)
                 {
                     throw new InvalidOperationException("DataGroup display already set");
                 }
