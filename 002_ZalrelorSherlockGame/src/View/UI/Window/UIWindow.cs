@@ -203,6 +203,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window
 
         protected virtual void OnInitialize()
         {
+            RemoveCloseButtonListener(closeButton);
             AddCloseButtonListener(closeButton);
         }
         
