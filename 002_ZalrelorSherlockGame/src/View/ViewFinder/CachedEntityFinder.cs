@@ -84,7 +84,7 @@ namespace Zalrelor.Sherlock.Game.View.ViewFinder
             {
                 var entity = list[i];
                 // Checking for destroyed object
-                if (entity == null)
+                if (entity == null || (entity is UnityEngine.Object unityObject && unityObject == null))
                 {
                     Logger.Error("Null or destroyed object in finder cache!");
                     // Remove in place and step the index and length back so the next element is
