@@ -14,12 +14,12 @@ namespace Zalrelor.Sherlock.Support.Extension
         }
 
         /// <summary>
-        /// Binds the class to itself.
+        /// Binds the class to one shared instance of itself.
         /// </summary>
         public static IBindingCreator BindSingleton<TClass>(this IBindingCreator creator)
             where TClass : class
         {
-            return creator.Bind<TClass>().ToSelf();
+            return creator.Bind<TClass>().ToSingleton<TClass>();
         }
     }
 }
