@@ -72,7 +72,8 @@ namespace Zalrelor.Sherlock.Support.Pool
             {
                 // Adds a SortingGroup only when needed; without hasSortingLayer an existing one is
                 // removed.
-                var sortingGroup = GetComponent<SortingGroup>() ?? gameObject.AddComponent<SortingGroup>();
+                var sortingGroup = GetComponent<SortingGroup>();
+                if (sortingGroup == null) sortingGroup = gameObject.AddComponent<SortingGroup>();
                 sortingGroup.sortingOrder = sortingOrder;
                 sortingGroup.sortingLayerName = sortingLayer;
             }
