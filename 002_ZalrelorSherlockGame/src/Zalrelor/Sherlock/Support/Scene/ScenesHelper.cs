@@ -13,20 +13,21 @@ namespace Zalrelor.Sherlock.Support.Scene {
 
         /// <summary>
         /// Returns asset-relative paths of every .unity file under Assets/Scenes/Locations,
-        /// including subfolders. Only the file's immediate parent folder is put into the path, so a
-        /// scene at Locations/A/B/x.unity comes out as Assets/Scenes/Locations/B/x.unity.
+        /// including subfolders. The full folder path below Locations is kept, so a
+        /// scene at Locations/A/B/x.unity comes out as Assets/Scenes/Locations/A/B/x.unity.
         /// </summary>
         public static string[] SearchLocationScenes() {
             var dirModules = DIR_SCENES + DS + DIR_LOCATIONS;
             // Application.dataPath points at the Assets folder, and the search throws if the
             // Locations folder does not exist.
-            var files = new DirectoryInfo(Application.dataPath + DS + dirModules).GetFiles("*.unity", SearchOption.AllDirectories);
+            var rootDir = new DirectoryInfo(Application.dataPath + DS + dirModules);
+            var files = rootDir.GetFiles("*.unity", SearchOption.AllDirectories);
             var count = files.Length;
             var scenes = new string[count];
             for (var i = 0; i < count; ++i) {
                 var file = files[i];
-                var dirName = file.Directory == null ? string.Empty : file.Directory.Name + DS;
-                scenes[i] = PATH_ASSETS + DS + dirModules + DS + dirName + file.Name;
+                var relPath = file.FullName.Substring(rootDir.FullName.Length).TrimStart('\\', '/').Replace('\\', '/');
+                scenes[i] = PATH_ASSETS + DS + dirModules + DS + relPath;
             }
 
             return scenes;
