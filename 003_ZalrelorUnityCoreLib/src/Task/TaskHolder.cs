@@ -193,8 +193,18 @@ namespace Zalrelor.UnityCoreLib.Task
 		{
 			// Add throws on a duplicate key before the task starts, so a running task cannot have
 			// its data replaced.
+			// An entry left by an interrupted task that is no longer running is dropped first.
+			if (value != null && !value.isExecuting) _datas.Remove((ITask<object>)value);
 			_datas.Add((ITask<object>)value, taskData);
-			base.Execute(value, onComplete);
+			try
+			{
+				base.Execute(value, onComplete);
+			}
+			catch
+			{
+				_datas.Remove((ITask<object>)value);
+				throw;
+			}
 		}//Execute
 
 		/// <summary>
