@@ -21,6 +21,7 @@ namespace Zalrelor.UnityCoreLib.Task
 		protected override void WillExecute()
 		{
 			base.WillExecute();
+			_interrruptingByChildFailed = false;
 			// On a repeated run, the starting order saved last time is restored and the completed
 			// list is cleared.
 			if (_subTasks != null && _completedSubTasks != null)
