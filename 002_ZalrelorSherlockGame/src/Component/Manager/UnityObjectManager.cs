@@ -172,7 +172,8 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
         public void SetSortingGroup(IGameObject view, string sortingLayerName, int? sortingOrder = null) {
             if (view == null) throw new ArgumentNullException(nameof(view));
 
-            var sortingGroup = view.GetComponent<SortingGroup>() ?? view.AddComponent<SortingGroup>();
+            var sortingGroup = view.GetComponent<SortingGroup>();
+            if (sortingGroup == null) sortingGroup = view.AddComponent<SortingGroup>();
             if (sortingGroup == null) return;
 
             if (sortingLayerName != null) {
@@ -197,7 +198,8 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
             if (gameObject == null) throw new ArgumentNullException(nameof(gameObject));
             if (asset == null) throw new ArgumentNullException(nameof(asset));
 
-            var prefabComponent = gameObject.GetComponent<PrefabComponent>() ?? gameObject.AddComponent<PrefabComponent>();
+            var prefabComponent = gameObject.GetComponent<PrefabComponent>();
+            if (prefabComponent == null) prefabComponent = gameObject.AddComponent<PrefabComponent>();
             if (prefabComponent != null) {
                 prefabComponent.asset = asset;
             }
