@@ -76,5 +76,26 @@ namespace Sherlock.Tests.CoreLib
             second.Finish();
             Assert.Null(result.error);
         }
+
+        [Fact]
+        public void RunsAgainAfterAChildFailedTheFirstRun()
+        {
+            var a = new ManualTask();
+            var b = new ManualTask();
+            var parallels = new TaskParallels<object> { manualDispose = true };
+            parallels.Add(a);
+            parallels.Add(b);
+            ITaskResult<ITask<object>, object> result = null;
+            parallels.Execute(r => result = r);
+            a.FailWith("a failed");
+            Assert.NotNull(result.error);
+
+            result = null;
+            parallels.Execute(r => result = r);
+            a.Finish();
+            b.Finish();
+            Assert.NotNull(result);
+            Assert.Null(result.error);
+        }
     }
 }
