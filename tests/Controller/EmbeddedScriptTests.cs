@@ -2,13 +2,31 @@ using System.Linq;
 using MoonSharp.Interpreter;
 using Sherlock.Tests.Gameplay;
 using Xunit;
+using Zalrelor.Sherlock.Game.Controller.Chapter;
 using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
+using Zalrelor.Sherlock.Game.Controller.Investigation;
+using Zalrelor.Sherlock.Game.Controller.Localization;
+using Zalrelor.Sherlock.Game.Model.Chapter;
 using Zalrelor.UnityCoreLib.Task;
 
 namespace Sherlock.Tests.Controller
 {
     public class EmbeddedScriptTests
     {
+        /// <summary>The loading of a chapter's scripts, done at once with the given runner.</summary>
+        private sealed class LoadedScriptsTask : Task<IEmbeddedScriptRunner>
+        {
+            private readonly IEmbeddedScriptRunner _runner;
+
+            public LoadedScriptsTask(IEmbeddedScriptRunner runner) => _runner = runner;
+
+            protected override void DoExecute() => Succeed(_runner);
+
+            protected override void DoInterrupt() { }
+
+            protected override void DoManagedDispose() { }
+        }
+
         [Fact]
         public void ScriptFunctionsDriveTheApiAndAMissingOneFails()
         {
@@ -35,6 +53,25 @@ end");
             Assert.IsAssignableFrom<ITaskSequence<object>>(task);
 
             Assert.Throws<ScriptRuntimeException>(() => runner.Call("ApplyMission9Action9"));
+        }
+
+        [Fact]
+        public void AChapterWhoseScriptCannotInitializeFailsToPrepare()
+        {
+            if (LocalizationManager.instance == null) LocalizationManager.SetLocalizationManager(new LocalizationManager());
+            var controller = new EmbeddedScriptController();
+            controller.Setup(Stand<IEmbeddedScriptApiFactory>.New());
+            var runner = controller.CreateRunner("function ApplyMission1Action0(");
+            var investigations = Stand<IInvestigationController>.New(
+                ("CreateInvestigationScriptsLoad", new LoadedScriptsTask(runner)));
+            var localizations = Stand<ILocalizationController>.New(("HasChapterLocalization", true));
+
+            var prepare = new PrepareLoadChapterTask(investigations, localizations);
+            prepare.Setup(new SeasonChapter(1, 1));
+            ITaskResult<ITask<IEmbeddedScriptRunner>, IEmbeddedScriptRunner> result = null;
+            prepare.Execute(r => result = r);
+
+            Assert.Equal(ChapterErrorCode.domain, result.error.domain);
         }
     }
 }
