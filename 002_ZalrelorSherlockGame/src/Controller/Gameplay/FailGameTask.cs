@@ -106,7 +106,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                CompleteByChild(result);
+                CompleteByChild(moveResult);
             }
         }
 
