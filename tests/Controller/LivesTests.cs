@@ -5,15 +5,19 @@ using Xunit;
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
 using Zalrelor.Sherlock.Game.Controller.Analytics;
 using Zalrelor.Sherlock.Game.Controller.Audio;
+using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Options;
 using Zalrelor.Sherlock.Game.Controller.Player.Lives;
 using Zalrelor.Sherlock.Game.Controller.Purchase;
 using Zalrelor.Sherlock.Game.Controller.PushNotification;
 using Zalrelor.Sherlock.Game.Controller.Time;
+using Zalrelor.Sherlock.Game.Controller.View.UI;
 using Zalrelor.Sherlock.Game.Controller.Window;
 using Zalrelor.Sherlock.Game.Model.Options;
+using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Model.Player.Item;
 using Zalrelor.Sherlock.Game.Model.Player.Lives;
+using Zalrelor.UnityCoreLib.Task;
 
 namespace Sherlock.Tests.Controller
 {
@@ -62,6 +66,29 @@ namespace Sherlock.Tests.Controller
             Assert.Equal(5, lives.count);
             Assert.False(lives.isRestoring);
             Assert.Equal(nameof(IPushNotificationController.CancelScheduledNotification), pushCalls.Last().name);
+        }
+
+        /// <summary>
+        /// With no lives the start of a level shows the lives window first; closed without a life gained,
+        /// the start ends with no gameplay.
+        /// </summary>
+        [Fact]
+        public void StartOfALevelWithNoLivesEndsWhenTheLivesWindowClosesWithoutALife()
+        {
+            var player = Stand<IPlayer>.New(("get_lives", Stand<IPlayerLives>.New(("get_count", 0))));
+            var livesController = Stand<ILivesController>.New();
+            var task = new StartLevelTask(Stand<IGameController>.New(), livesController,
+                Stand<IOptionsController>.New(("get_options", Stand<IOptions>.New(("get_maxLevel", 6)))),
+                Stand<IUIController>.New(), Stand<IGameTaskFactory>.New());
+            task.Setup(player, null);
+
+            ITaskResult<ITask<IGameplay>, IGameplay> result = null;
+            task.Execute(r => result = r);
+
+            Assert.Contains(Stand<ILivesController>.Of(livesController).calls, c => c.name == nameof(ILivesController.CreateShowWindow));
+            Assert.NotNull(result);
+            Assert.Null(result.error);
+            Assert.Null(result.data);
         }
     }
 }
