@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Sherlock.Tests.Gameplay;
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 using Zalrelor.Sherlock.Game.Component;
@@ -8,9 +9,12 @@ using Zalrelor.Sherlock.Game.Component.Gameplay.Elements;
 using Zalrelor.Sherlock.Game.Component.Manager;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
+using Zalrelor.Sherlock.Game.Controller.Localization;
 using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View.Animation;
+using Zalrelor.Sherlock.Game.View.Animation.Spine;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
+using Zalrelor.Sherlock.Game.View.Iso;
 using Zalrelor.UnityCoreLib.Core.Result;
 using Zalrelor.UnityCoreLib.Task;
 
@@ -53,6 +57,35 @@ namespace Sherlock.Tests.View
             Assert.Null(result.error);
             Assert.Same(effectView,
                 viewFactoryCalls.Single(c => c.name == nameof(IGameplayViewFactory.ReleaseAnimationView)).args[0]);
+        }
+
+        [Fact]
+        public void PlayWaitingForItsEndIsToldWhenTheSkeletonVariantChanges()
+        {
+            // One skeleton per variant, each with a one-second "Walk".
+            ISpineSkeletonAnimation Skeleton()
+            {
+                var data = new SkeletonDataAsset
+                {
+                    animations = new[] { new SkeletonDataAsset.AnimationInfo { name = "Walk", duration = 1 } }
+                };
+                var skeleton = SkeletonAnimation.AddToGameObject(new GameObject("Skeleton"), data);
+                return new SpineSkeletonAnimation(skeleton, skeleton, new SpineSkeletonAnimationWrapper(skeleton), false, false);
+            }
+
+            var plain = Skeleton();
+            var red = Skeleton();
+            var provider = Stand<ISpineSkeletonProvider>.New(("GetCurrentSkeletonAnimation", null));
+            Stand<ISpineSkeletonProvider>.Of(provider).answers["GetSkeletonAnimation"] = args => args[2] == null ? plain : red;
+            var director = new SpineDirector(provider);
+            IResult<string> result = null;
+            if (LocalizationManager.instance == null) LocalizationManager.SetLocalizationManager(new LocalizationManager());
+
+            director.Play("Walk", IsoDirection.None, r => result = r);
+            director.currentSkeletonVariant = "Red";
+
+            Assert.NotNull(result);
+            Assert.NotNull(result.error);
         }
     }
 }
