@@ -82,12 +82,11 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation
         }
 
         /// <summary>
-        /// Reads the backing field directly, so it throws until a Play or SetAnimationPosition call
-        /// has created the director.
+        /// Throws while no provider value is set, as the director is built from it.
         /// </summary>
         public float GetAnimationDurationSeconds(string animationName)
         {
-            var spineDirector = _spineDirector;
+            var spineDirector = this.spineDirector;
 
             if (spineDirector == null)
                 throw new InvalidOperationException(
