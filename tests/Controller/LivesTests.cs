@@ -23,26 +23,27 @@ namespace Sherlock.Tests.Controller
 {
     public class LivesTests
     {
-        [Fact]
-        public void SpentLivesComeBackOverTime()
+        private DateTime _now = new DateTime(2026, 1, 1, 12, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// Five lives of five, one back every 1800 s, on a clock (_now) the test moves by hand; a timer
+        /// starts ticking when it is added.
+        /// </summary>
+        private (PlayerLives, LivesController) FullLives(IPushNotificationController push)
         {
-            // A clock the test moves by hand; a timer starts ticking when it is added.
-            var now = new DateTime(2026, 1, 1, 12, 0, 0, DateTimeKind.Utc);
             var timeManager = Stand<ITimeManager>.New();
             var timeAnswers = Stand<ITimeManager>.Of(timeManager).answers;
-            timeAnswers["get_currentTime"] = _ => now;
-            timeAnswers["get_currentTimeMilliseconds"] = _ => new DateTimeOffset(now).ToUnixTimeMilliseconds();
+            timeAnswers["get_currentTime"] = _ => _now;
+            timeAnswers["get_currentTimeMilliseconds"] = _ => new DateTimeOffset(_now).ToUnixTimeMilliseconds();
             timeAnswers["AddTimer"] = args =>
             {
-                ((ITimeUpdatable)args[0]).Added(new DateTimeOffset(now).ToUnixTimeMilliseconds());
+                ((ITimeUpdatable)args[0]).Added(new DateTimeOffset(_now).ToUnixTimeMilliseconds());
                 return null;
             };
             var timeController = new TimeController();
             timeController.Setup(timeManager, new TimeFactory(timeManager));
 
             var options = Stand<IOptions>.New(("get_livesMax", 5), ("get_lifeTimeRestoreSeconds", 1800));
-            var push = Stand<IPushNotificationController>.New();
-            var pushCalls = Stand<IPushNotificationController>.Of(push).calls;
             var livesController = new LivesController();
             livesController.Setup(Stand<IWindowController>.New(), Stand<IAudioController>.New(),
                 Stand<IOptionsController>.New(("get_options", options)), timeController,
@@ -51,6 +52,15 @@ namespace Sherlock.Tests.Controller
 
             var lives = new PlayerLives(timeManager, timeController, options) { count = 5 };
             livesController.lives = lives;
+            return (lives, livesController);
+        }
+
+        [Fact]
+        public void SpentLivesComeBackOverTime()
+        {
+            var push = Stand<IPushNotificationController>.New();
+            var pushCalls = Stand<IPushNotificationController>.Of(push).calls;
+            var (lives, livesController) = FullLives(push);
 
             livesController.SpendLives(2, ItemSpendContext.LevelFailed);
 
@@ -60,7 +70,7 @@ namespace Sherlock.Tests.Controller
             var scheduled = pushCalls.Last(c => c.name == nameof(IPushNotificationController.ScheduleNotificationIfEnabled));
             Assert.Equal(3600, Convert.ToInt32(scheduled.args[3]));
 
-            now = now.AddSeconds(3600);
+            _now = _now.AddSeconds(3600);
             lives.restoreTimer.Complete();
 
             Assert.Equal(5, lives.count);
@@ -89,6 +99,23 @@ namespace Sherlock.Tests.Controller
             Assert.NotNull(result);
             Assert.Null(result.error);
             Assert.Null(result.data);
+        }
+
+        [Fact]
+        public void LivesSpentAfterAnUpdateWithoutARestoreTimeComeBackOverTime()
+        {
+            var (lives, livesController) = FullLives(Stand<IPushNotificationController>.New());
+            livesController.SpendLives(1, ItemSpendContext.LevelFailed);
+
+            // The player's data comes back with fewer lives and no restore time set.
+            lives.Update(new LivesData(4, default(DateTime), default(DateTime)));
+            livesController.SpendLives(1, ItemSpendContext.LevelFailed);
+
+            Assert.True(lives.isRestoring);
+            _now = _now.AddSeconds(1800);
+            lives.restoreTimer.Complete();
+
+            Assert.Equal(4, lives.count);
         }
     }
 }
