@@ -637,24 +637,24 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
                 // Heaviest step, so it carries weight 60 to keep the bar moving in proportion to
                 // the real work.
                 var loadAllTask = _applicationTaskFactory.CreateStartupLoadAssets();
-                startup.Add(loadAllTask, 60);
+                startup.Add(loadAllTask, StartupTaskWeights.LOAD_ASSETS);
                 startup.Add(taskFactory.CreateApplicationStartStagePassed(ApplicationStartStage.MainAssetsLoaded));
             }
 
             {
                 var initESTask = _applicationTaskFactory.CreateStartupInitializeES();
-                startup.Add(initESTask, 5);
+                startup.Add(initESTask, StartupTaskWeights.INIT_ES);
 
                 var initUITask = _applicationTaskFactory.CreateStartupInitializeUI();
-                startup.Add(initUITask, 5);
-                startup.Add(uiCtrl.CreateTranslate(), 2);
+                startup.Add(initUITask, StartupTaskWeights.INIT_UI);
+                startup.Add(uiCtrl.CreateTranslate(), StartupTaskWeights.TRANSLATE);
 
                 startup.Add(_applicationTaskFactory.CreateStartupPushNotificationsInitialize());
 
-                startup.Add(fbCtrl.CreateInit(), 10);
+                startup.Add(fbCtrl.CreateInit(), StartupTaskWeights.INIT_FACEBOOK);
 
                 var sqliteConnect = _applicationTaskFactory.CreateStartupSQLiteConnect();
-                startup.Add(sqliteConnect, 10);
+                startup.Add(sqliteConnect, StartupTaskWeights.SQLITE_CONNECT);
             }
 
             {
@@ -662,7 +662,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
                 // later.
                 _authTask = _applicationTaskFactory.CreateStartupAuth(player);
                 _authTask.AddOnCompleteCallback(OnAuthComplete);
-                startup.Add(_authTask, 5);
+                startup.Add(_authTask, StartupTaskWeights.AUTH);
 
                 startup.Add(taskFactory.CreateApplicationStartStagePassed(ApplicationStartStage.Auth));
 
@@ -671,7 +671,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
 
                 startup.Add(taskFactory.CreateApplicationStartStagePassed(ApplicationStartStage.IntroPrepared));
                 // Прогружаем инвестигейшен
-                startup.Add(_applicationTaskFactory.CreateStartupPreloadInvestigation(), 60);
+                startup.Add(_applicationTaskFactory.CreateStartupPreloadInvestigation(), StartupTaskWeights.PRELOAD_INVESTIGATION);
                 startup.Add(taskFactory.CreateApplicationStartStagePassed(ApplicationStartStage.ChapterPreloaded));
             }
 
