@@ -80,7 +80,7 @@ namespace Zalrelor.Sherlock.Game.Component
             di.main.BindTo<IAudioManager>(audioManager);
             di.main.BindTo<IVideoManager>(videoManager);
             di.SetupDependencies();
-            Application.targetFrameRate = 60;
+            Application.targetFrameRate = Model.Application.ApplicationSettings.FPS;
 
             // Guards against a second Setup and Run if this component already holds a controller.
             if (_applicationController == null)

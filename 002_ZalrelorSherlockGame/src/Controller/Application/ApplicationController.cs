@@ -55,6 +55,7 @@ using Zalrelor.Sherlock.Game.Model.Application;
 using Zalrelor.Sherlock.Game.Model.Community;
 using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Model.Resources;
+using Zalrelor.Sherlock.Game.Util;
 using Zalrelor.Sherlock.Game.View.Component.Data;
 using Zalrelor.Sherlock.Game.View.Gameplay;
 using Zalrelor.Sherlock.Game.View.UI.Preloader;
@@ -267,7 +268,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
             // before it.
             if (_application.runType == ApplicationRunType.First
                 && _timeMoveInBackground > 0
-                && _timeManager.currentTimeMilliseconds - _timeMoveInBackground > 30 * 60 * 1000)
+                && _timeManager.currentTimeMilliseconds - _timeMoveInBackground > ApplicationSettings.MAX_IN_BACKGROUND_TIME_SECONDS * TimeUtil.MILLISECONDS_PER_SECOND)
             {
                 _application.runType = ApplicationRunType.Return;
                 _stateManager.RemoveStateHandler(this);

@@ -5,6 +5,7 @@ using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Player;
 using Zalrelor.Sherlock.Game.Controller.Settings;
 using Zalrelor.Sherlock.Game.Controller.Window;
+using Zalrelor.Sherlock.Game.Model.Application;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
 using Zalrelor.Sherlock.Game.View.UI.Window.RateApp;
 using Zalrelor.Sherlock.Game.Controller.View.UI.Animation;
@@ -85,7 +86,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application
             // more triggers.
             window.rateEvent -= OnRate;
 
-            if (rate == 5)
+            if (rate == ApplicationSettings.MAX_RATE)
             {
                 // Открываем страницу с обзором если рейтинг 5
                 AddTrigger(window.okButton, OnExcellentButtonClicked);

@@ -2,6 +2,7 @@ using System;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Controller.Localization;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
+using Zalrelor.Sherlock.Game.Model.Application;
 using Zalrelor.Sherlock.Game.View.UI.Button;
 using Zalrelor.Sherlock.Game.View.UI.Image;
 using Zalrelor.Sherlock.Game.View.UI.Interaction;
@@ -138,7 +139,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.RateApp
       // A score of 5 shows the excellent text, 1 to 4 show the generic feedback text, and 0 keeps
       // the prompt.
       if (value > 0)
-        localizedString = value == 5 ? Lang.windowRateAppExcellentFeedback : Lang.windowRateAppFeedback;
+        localizedString = value == ApplicationSettings.MAX_RATE ? Lang.windowRateAppExcellentFeedback : Lang.windowRateAppFeedback;
       _textDisplay?.value?.Apply(it => it.text = localizedString.ToString());
 
       // Кнопка "Ок"
