@@ -1,4 +1,5 @@
 using System;
+using Zalrelor.Sherlock.Game.Component.Camera;
 using Zalrelor.Sherlock.Game.Controller.View;
 using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.Sherlock.Game.View.Scene;
@@ -75,12 +76,12 @@ namespace Zalrelor.Sherlock.Game.View.Camera
 			}
 
 			// Below 0.1 units the move is skipped and the task succeeds at once.
-			if (distance > 0.1f)
+			if (distance > CameraParams.MIN_MOVE_DISTANCE)
 			{
 				// Speed grows with the square root of the multiplier, e.g. multiplier 1 gives 2 *
 				// sqrt(7) ≈ 5.29 units/s, so a distance of 10 takes about 1.89 s.
-				var moveSpeed = 2f *
-				                (float) Math.Sqrt(7f * _speedMultiply);
+				var moveSpeed = CameraParams.SPEED_COEFFICIENT *
+				                (float) Math.Sqrt(CameraParams.DEFAULT_SPEED * _speedMultiply);
 
 				_timeSeconds = distance / moveSpeed;
 
