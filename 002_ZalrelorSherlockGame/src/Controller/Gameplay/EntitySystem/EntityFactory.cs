@@ -238,7 +238,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem
             entity.AddColor(color);
             entity.AddCasket(numCrystals);
             entity.isMainLayer = true;
-            entity.AddHealth(3);
+            entity.AddHealth(GameplaySettings.CASKET_LIVES);
             entity.isHitByMatchAdjacency = true;
 
             return entity;

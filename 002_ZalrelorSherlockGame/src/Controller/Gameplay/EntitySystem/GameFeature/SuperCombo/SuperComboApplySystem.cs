@@ -58,27 +58,27 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Su
 					case SuperComboType.LineLine:
 						// Only the line-line combo locks field falling while its explosion runs.
 						entity.isFieldFallLock = true;
-						CreateExplode(stateContext, entity, thickness: 1);
+						CreateExplode(stateContext, entity, thickness: GameplaySettings.LINE_LINE_THICKNESS);
 						break;
 
 					case SuperComboType.LineBomb:
-						CreateExplode(stateContext, entity, radius: 1, thickness: 3);
+						CreateExplode(stateContext, entity, radius: GameplaySettings.LINE_BOMB_RADIUS, thickness: GameplaySettings.LINE_BOMB_THICKNESS);
 						break;
 
 					case SuperComboType.LineDynamite:
-						CreateExplode(stateContext, entity, radius: 4, thickness: 3);
+						CreateExplode(stateContext, entity, radius: GameplaySettings.LINE_DYNAMITE_RADIUS, thickness: GameplaySettings.LINE_DYNAMITE_THICKNESS);
 						break;
 						
 					case SuperComboType.BombBomb:
-						CreateExplode(stateContext, entity, radius: 3);
+						CreateExplode(stateContext, entity, radius: GameplaySettings.BOMB_BOMB_RADIUS);
 						break;
 
 					case SuperComboType.BombDynamite:
-						CreateExplode(stateContext, entity, radius: 4);
+						CreateExplode(stateContext, entity, radius: GameplaySettings.BOMB_DYNAMITE_RADIUS);
 						break;
 
 					case SuperComboType.DynamiteDynamite:
-						CreateExplode(stateContext, entity, radius: 5);
+						CreateExplode(stateContext, entity, radius: GameplaySettings.DYNAMITE_DYNAMITE_RADIUS);
 						break;
 
 					case SuperComboType.RainbowRainbow:
