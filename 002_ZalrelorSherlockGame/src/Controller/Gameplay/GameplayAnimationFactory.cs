@@ -20,6 +20,7 @@ using Zalrelor.Sherlock.Game.Model.Resources;
 using Zalrelor.Sherlock.Game.View;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.Animation.Spine;
+using Zalrelor.Sherlock.Game.View.Gameplay;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation.AccumulativeBonus;
 using Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line;
@@ -592,7 +593,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
       var boosterMovesAnimation = Resolve<AddMovesAnimation>();
       // Raised by one cell, 1.12 units, above the field centre.
-      var targetPosition = (Vector3)_fieldView.bounds.center + new Vector3(0f, 1.12f); // На 1 клетку выше, чем середина бегового поля
+      var targetPosition = (Vector3)_fieldView.bounds.center + new Vector3(0f, GameplayViewSettings.CELL_SIZE); // На 1 клетку выше, чем середина бегового поля
 
       boosterMovesAnimation.Setup(
         _uiAnimationContainer,
@@ -1876,7 +1877,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
       // give (2 + 2) × 0.112 = 0.448 s.
       var addDuration = path.Count - 1f;
       if (addedViewPathLength > 0)
-        addDuration += addedViewPathLength / 1.12f;
+        addDuration += addedViewPathLength / GameplayViewSettings.CELL_SIZE;
 
       var duration = addDuration * FALL_TIME_PER_CELL;
 

@@ -4,6 +4,7 @@ using Zalrelor.Sherlock.Game.Controller.Gameplay.Data;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
 using Zalrelor.Sherlock.Game.Model;
+using Zalrelor.Sherlock.Game.View.Gameplay;
 using UnityEngine;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem
@@ -62,8 +63,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem
             var inputEntity = Contexts.sharedInstance.input.CreateEntity();
             // Each cell spans 1.12 units; the center is half the extent, with y negated, so rows
             // grow downward. A 9x9 field gives size 10.08 and center (5.04, -5.04).
-            inputEntity.AddTouchField(new Vector2(fieldWidth * 1.12f * 0.5f, -fieldHeight * 1.12f * 0.5f),
-                new Vector2(fieldWidth * 1.12f, fieldHeight * 1.12f));
+            inputEntity.AddTouchField(new Vector2(fieldWidth * GameplayViewSettings.CELL_SIZE * 0.5f, -fieldHeight * GameplayViewSettings.CELL_SIZE * 0.5f),
+                new Vector2(fieldWidth * GameplayViewSettings.CELL_SIZE, fieldHeight * GameplayViewSettings.CELL_SIZE));
         }
     }
 }

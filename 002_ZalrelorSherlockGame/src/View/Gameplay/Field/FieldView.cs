@@ -310,7 +310,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Field
 		/// </summary>
 		public Vector3 FieldPointToView(Position value)
 		{
-			var stepSize = 1.12f;
+			var stepSize = GameplayViewSettings.CELL_SIZE;
 			var offset   = stepSize / 2;
 
 			return transform.TransformPoint(offset + value.x * stepSize, -offset - value.y * stepSize, 0);
@@ -324,7 +324,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Field
 		{
 			var localPoint = transform.InverseTransformPoint(value);
 
-			var stepSize = 1.12f;
+			var stepSize = GameplayViewSettings.CELL_SIZE;
 			var offset   = stepSize / 2;
 
 			localPoint.x -= offset;

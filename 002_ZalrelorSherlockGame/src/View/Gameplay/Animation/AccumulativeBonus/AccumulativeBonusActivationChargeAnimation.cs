@@ -135,7 +135,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.AccumulativeBonus
             // Descent time grows with distance, measured in units of 1.12. Example: 2.24 units
             // gives 2 × 0.065 = 0.13 s.
             var descentTime = (targetPosition - chargeZenithPosition).magnitude /
-                              1.12f * DESCENT_TIME_PER_CELL_SECONDS;
+                              GameplayViewSettings.CELL_SIZE * DESCENT_TIME_PER_CELL_SECONDS;
 
             _chargeSourcePosition = chargeSourcePosition;
             _chargeZenithPosition = chargeZenithPosition;

@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using UnityEngine;
 
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
+using Zalrelor.Sherlock.Game.View.Gameplay;
 using Zalrelor.Sherlock.Game.View.Gameplay.Field;
 using Zalrelor.Sherlock.Game.View.Camera;
 
@@ -105,7 +106,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fi
             var fieldView = this._fieldView;
 
             var fieldComponent = this._gameContext.field;
-            var elementSize = 1.12f;
+            var elementSize = GameplayViewSettings.CELL_SIZE;
             // Each element takes 1.12 world units, so an 8-wide field is 8.96 units across.
             float fieldWidth = fieldComponent.width * elementSize;
             float fieldHeight = fieldComponent.height * elementSize;

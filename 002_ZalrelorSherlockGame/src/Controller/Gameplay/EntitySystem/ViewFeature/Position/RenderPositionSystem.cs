@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Support.Extension;
+using Zalrelor.Sherlock.Game.View.Gameplay;
 using JetBrains.Annotations;
 
 namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Position
@@ -59,8 +60,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Po
           // Cells are 1.12 units apart and y grows downward on the field, so screen y is negated.
           // The view is centred on its footprint. Example: a 2x1 element at (3,0) with no offset
           // gives x = 1.12 * 4 = 4.48 and y = -1.12 * 0.5 = -0.56.
-          var viewPos = new UnityEngine.Vector3(1.12f * (pos.x + offset.x + width / 2f),
-            -1.12f * (pos.y + offset.y + height / 2f));
+          var viewPos = new UnityEngine.Vector3(GameplayViewSettings.CELL_SIZE * (pos.x + offset.x + width / 2f),
+            -GameplayViewSettings.CELL_SIZE * (pos.y + offset.y + height / 2f));
           viewEntity.AddViewPosition(viewPos);
         }
         else
