@@ -344,12 +344,12 @@ namespace Zalrelor.Sherlock.Game.Component
             var vertex3 = new Vector3(vertex1.x, vertex0.y + vertex0.y - vertex1.y);
 
             // защита от артефактов
-            vertex0.x -= 0.02f;
+            vertex0.x -= View.TileSize.TILE_HORIZONTAL_OVERLAP_OFFSET;
             // The corners are pushed outward by a small amount so neighbouring quads overlap
             // slightly instead of leaving gaps between them.
-            vertex1.y += 0.01f;
-            vertex2.x += 0.02f;
-            vertex3.y -= 0.01f;
+            vertex1.y += View.TileSize.TILE_VERTICAL_OVERLAP_OFFSET;
+            vertex2.x += View.TileSize.TILE_HORIZONTAL_OVERLAP_OFFSET;
+            vertex3.y -= View.TileSize.TILE_VERTICAL_OVERLAP_OFFSET;
 
             var index = vertices.Count;
             vertices.AddRange(new[] {vertex0, vertex1, vertex2, vertex3});
