@@ -557,7 +557,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI.Animation
 
                 // For example, going from 0.25 to 0.75 takes 0.8 s. When the target is below the
                 // panel value the duration is negative.
-                var duration = (bonusProgress - panelProgress) * 1.6F;
+                var duration = (bonusProgress - panelProgress) * UIAccumulativeBonus.SECONDS_PROGRESS;
 
                 sequence.Append(DOTween.To(
                     () => bonusPanel.progress,
