@@ -161,7 +161,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Rainbow
 			{
 				// The result is Mod(...) minus 2π, which always lies in [-2π, 0). Dividing by the
 				// negative rotation speed gives a delay between 0 and about 0.36 seconds.
-				var chargeInitialAngularOffset = CounterClockwiseAngleDelta(Mathf.PI/2, chargeInitialAngle);
+				var chargeInitialAngularOffset = CounterClockwiseAngleDelta(RAINBOW_INITIAL_ROTATION, chargeInitialAngle);
 				_delay = chargeInitialAngularOffset / RAINBOW_ROTATION_SPEED;
 			}
 
