@@ -27,6 +27,6 @@ namespace Zalrelor.Sherlock.Game.View
         /// <summary>
         /// With no argument the Y angle is 45 degrees.
         /// </summary>
-        void SetIsoRotation(float angleY = 45f);
+        void SetIsoRotation(float angleY = TransformUtil.ISOMETRIC_ANGLE_Y);
     }
 }
