@@ -40,7 +40,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Goal
             var to = _goalView.updateAnimationTarget;
             var distance = (transform.position - to).magnitude;
 
-            var takeOffSpeedUnitsPerSec = 15f;
+            var takeOffSpeedUnitsPerSec = ELEMENT_TRAVEL_SPEED;
             // Flight time grows with distance so the piece moves at a steady speed. For example, 6
             // units takes 0.4 s, split into two 0.2 s halves. A zero distance gives a zero-length
             // flight.
