@@ -19,6 +19,7 @@ using Zalrelor.Sherlock.Game.Model.Player;
 using Zalrelor.Sherlock.Game.Model.Player.Settings;
 using Zalrelor.Sherlock.Game.Model.PushNotification;
 using Zalrelor.Sherlock.Game.Model.ReturningNotification;
+using Zalrelor.Sherlock.Game.Util;
 using Zalrelor.Sherlock.Support.Attribute;
 using Zalrelor.Sherlock.Support.Extension;
 using Zalrelor.UnityCoreLib.Core;
@@ -521,7 +522,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
 								// The first offset counts from now, for example 2 hours gives 7200
 								// seconds. Later offsets count from the player's creation time, so
 								// they shrink as time passes.
-								time = currentTime * 3600; // конвертируем в секунды
+								time = currentTime * TimeUtil.SECONDS_PER_HOUR; // конвертируем в секунды
 							}
 							else
 							{
@@ -531,7 +532,7 @@ namespace Zalrelor.Sherlock.Game.Controller.PushNotification
 						else
 						{
 							// Common offsets are in days, for example 2 days gives 172800 seconds.
-							time = currentTime * 86400;
+							time = currentTime * TimeUtil.SECONDS_PER_DAY;
 						}
 
 						var notify = notifyList[i]; // получаем уведомление

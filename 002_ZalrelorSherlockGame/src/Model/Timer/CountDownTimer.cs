@@ -1,4 +1,5 @@
 using Zalrelor.Sherlock.Game.Component.Manager.Time;
+using Zalrelor.Sherlock.Game.Util;
 using Zalrelor.UnityCoreLib.Core.Logger;
 using JetBrains.Annotations;
 using UnityEngine;
@@ -20,7 +21,7 @@ namespace Zalrelor.Sherlock.Game.Model.Timer
         public CountDownTimer([NotNull]ITimeManager timeManager, int countDownTimeSeconds, [CanBeNull]string name) : base(timeManager, name)
         {
             _valueSeconds = countDownTimeSeconds;
-            _countDownTimeMilliseconds = countDownTimeSeconds * 1000;
+            _countDownTimeMilliseconds = countDownTimeSeconds * TimeUtil.MILLISECONDS_PER_SECOND;
         }
 
         /// <summary>
