@@ -95,7 +95,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Goal
             _goalView = null;
             if (_elementView != null)
             {
-                _elementView.layer = 0;
+                _elementView.layer = (int)Layer.Playworld;
             }
             _elementView = null;
         }
@@ -121,7 +121,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Goal
         /// </summary>
         protected virtual void SetupElementView()
         {
-            _elementView.layer = 5;
+            _elementView.layer = (int)Layer.ForegroundWhite;
             _objectManager.SetParent(_elementView, _uiAnimationContainer);
             _objectManager.SetSortingGroup(_elementView, "UI - Elements - Animations", 2);
         }

@@ -97,7 +97,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Move
                 );
             // Layer 5 and the UI animation sorting group keep the bonus drawn over UI elements;
             // OnComplete puts the layer back to 0 before the view is released.
-            _moves.layer = 5;
+            _moves.layer = (int)Layer.ForegroundWhite;
             _objectManager.SetSortingGroup(_moves, "UI - Elements - Animations", 5);
             _moves.position = _startPosition;
 
@@ -123,7 +123,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Move
             base.OnComplete();
             if (_moves != null)
             {
-                _moves.layer = 0;
+                _moves.layer = (int)Layer.Playworld;
                 _gameplayViewFactory?.ReleaseElementView(_moves);
                 _moves = null;
             }
