@@ -2,6 +2,7 @@ using System;
 using DG.Tweening;
 using Zalrelor.Sherlock.Game.Component;
 using Zalrelor.Sherlock.Game.Component.Manager;
+using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Audio;
 using Zalrelor.Sherlock.Game.Controller.Gameplay;
 using Zalrelor.Sherlock.Game.Controller.Gameplay.Component.GameFeature.Animation;
@@ -161,7 +162,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Move
             }
             else
             {
-                FailWith(2, "Play animation Appear failed.", Lang.animationErrorPlayFailedMsg, res.error);
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "Play animation Appear failed.", Lang.animationErrorPlayFailedMsg, res.error);
             }
         }
 
@@ -221,7 +222,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Move
             }
             else
             {
-                FailWith(2, "Play animation Apply failed.", Lang.animationErrorPlayFailedMsg, res.error);
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "Play animation Apply failed.", Lang.animationErrorPlayFailedMsg, res.error);
             }
         }
     }
