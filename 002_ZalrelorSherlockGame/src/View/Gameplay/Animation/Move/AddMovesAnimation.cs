@@ -178,7 +178,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Move
             var tweenAnimation = _animationFactory.CreateTweenAnimation(tween);
 
             var animation = new GameplayPlayAnimatedViewAnimation(_objectManager, _soundFactory, _gameplayViewFactory,
-                    moves as IGameObject, moves.component, nameof(ApplyBoosterMovesEffect.Fly));
+                    moves, moves.component, nameof(ApplyBoosterMovesEffect.Fly));
 
             var parallel = new ParallelAnimation(tweenAnimation, animation);
             ExecuteChildTask(parallel, OnFlyEnd);
