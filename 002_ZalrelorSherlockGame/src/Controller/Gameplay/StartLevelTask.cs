@@ -115,7 +115,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             var levelInd = this.GetLevelIndex();
             if (levelInd > this._optionsController.options.maxLevel)
             {
-                this.FailWith(10, "Level " + levelInd + " does not exist.",
+                this.FailWith(GameErrorCode.LEVEL_UNAVAILABLE, "Level " + levelInd + " does not exist.",
                               Lang.gameErrorLevelUnavailableMsg);
                 return;
             }
@@ -210,7 +210,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                this.FailWith(11, "Show lives window failed.",
+                this.FailWith(GameErrorCode.SHOW_LIVES_WINDOW_FAILED, "Show lives window failed.",
                               Lang.gameErrorShowLivesWindowFailedMsg, res.error);
             }
         }
@@ -258,7 +258,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                this.FailWith(12, "Game params creation failed.",
+                this.FailWith(GameErrorCode.GAME_PARAMS_CREATION_FAILED, "Game params creation failed.",
                               Lang.gameErrorGameParamsCreationFailedMsg, res.error);
             }
         }
@@ -298,7 +298,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                this.FailWith(13, "Show start level window failed.",
+                this.FailWith(GameErrorCode.SHOW_START_LEVEL_WINDOW_FAILED, "Show start level window failed.",
                               Lang.gameErrorShowStartLevelWindowFailedMsg, res.error);
             }
 
@@ -327,7 +327,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                this.FailWith(14, "Game start failed.",
+                this.FailWith(GameErrorCode.START_GAME_FAILED, "Game start failed.",
                               Lang.gameErrorGameStartFailedMsg, res.error);
             }
         }
@@ -345,7 +345,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                this.FailWith(14, "Show location failed.",
+                this.FailWith(GameErrorCode.SHOW_LOCATION_FAILED, "Show location failed.",
                               Lang.gameErrorShowLocationFailedMsg, res.error);
             }
         }
