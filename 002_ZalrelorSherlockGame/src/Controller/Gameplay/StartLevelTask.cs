@@ -151,9 +151,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             }
             else
             {
-                var lty = this._livesController.CreateShowWindow();
+                var livesWindowTask = this._livesController.CreateShowWindow();
 
-                this.ExecuteChildTask(lty, this.OnLivesWindowClosed);
+                this.ExecuteChildTask(livesWindowTask, this.OnLivesWindowClosed);
             }
         }
 
@@ -250,10 +250,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
                 else
                 {
                     // The window shows the replay variant chosen in DoExecute.
-                    var wst = this.GetStartLevelWindowStateByPreGameParams(this._preGameParams);
-                    var stl = this._gameController.CreateStartLevelWindow(this._gameParams, wst);
+                    var windowState = this.GetStartLevelWindowStateByPreGameParams(this._preGameParams);
+                    var startLevelWindowTask = this._gameController.CreateStartLevelWindow(this._gameParams, windowState);
 
-                    this.ExecuteChildTask(stl, this.OnShowStartLevelComplete);
+                    this.ExecuteChildTask(startLevelWindowTask, this.OnShowStartLevelComplete);
                 }
             }
             else
@@ -285,9 +285,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
                     if (this._uiController.currentScreen == Screen.Game)
                     {
                         // Возвращаемся на карту
-                        var lty = this._uiController.CreateShowLocationTask();
+                        var showLocationTask = this._uiController.CreateShowLocationTask();
 
-                        this.ExecuteChildTask(lty, this.OnReturnToMainLocation);
+                        this.ExecuteChildTask(showLocationTask, this.OnReturnToMainLocation);
                     }
                     else
                     {
@@ -307,10 +307,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
         private void StartGame()
         {
             // The trigger storage may be null here.
-            var sg = this._gameTaskFactory.CreateStartGame(
+            var startGameTask = this._gameTaskFactory.CreateStartGame(
                 this._gameParams, this._triggerStorage, this._playLevelParams);
 
-            this.ExecuteChildTask(sg, this.OnStartGameTaskCompleted);
+            this.ExecuteChildTask(startGameTask, this.OnStartGameTaskCompleted);
         }
 
         private void OnStartGameTaskCompleted(ITaskResult<ITask<IGameplay>, IGameplay> res)
