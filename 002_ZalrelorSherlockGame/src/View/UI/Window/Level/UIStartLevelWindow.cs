@@ -107,13 +107,13 @@ namespace Zalrelor.Sherlock.Game.View.UI.Window.Level
 
 			_goalDataGroupView?.value.SetDataProvider(goals);
 
-			var g2 = _boosterDataGroupView?.value;
-			if (g2 != null)
+			var boosterGroup = _boosterDataGroupView?.value;
+			if (boosterGroup != null)
 			{
 				// The context is set before the data provider, so boosters are rendered with a
 				// context already in place.
-				g2.SetContext(context);
-				g2.SetDataProvider(passiveBoosters);
+				boosterGroup.SetContext(context);
+				boosterGroup.SetDataProvider(passiveBoosters);
 			}
 		}
 
