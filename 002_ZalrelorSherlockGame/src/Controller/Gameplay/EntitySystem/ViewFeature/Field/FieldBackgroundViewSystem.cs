@@ -70,8 +70,8 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Fi
       var spaceList = _positionBuffer;
       spaceList.Clear();
 
-      var sc = _gameContext;
-      var fc = sc.field;
+      var gameContext = _gameContext;
+      var fc = gameContext.field;
       var fieldWidth = fc.width;
       var fieldHeight = fc.height;
       var fieldWidth1 = fieldWidth - 1;

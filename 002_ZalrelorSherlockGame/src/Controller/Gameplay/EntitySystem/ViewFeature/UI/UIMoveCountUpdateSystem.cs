@@ -55,7 +55,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.UI
         public void Execute()
         {
             var stateContext = _stateContext;
-            var sc = _gameContext.hasTurnCounter ? _gameContext.turnCounter : null;
+            var turnCounter = _gameContext.hasTurnCounter ? _gameContext.turnCounter : null;
 
             // The counter is frozen during bonus activation and once out of moves, so the last
             // value shown stays on the panel.
@@ -63,12 +63,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.UI
                 stateContext.hasGameState && stateContext.gameState.current == GameState.BonusActivation;
             var isOutOfMove = stateContext.IsOutOfMovesState();
             // Nothing is updated until both moves state and the turn counter exist.
-            if (!isInBonusActivationState && !isOutOfMove && stateContext.hasMovesState && sc != null)
+            if (!isInBonusActivationState && !isOutOfMove && stateContext.hasMovesState && turnCounter != null)
             {
                 var moves = stateContext.movesState;
                 var count = moves.count;
                 var addedCount = moves.addedCount;
-                var turnCount = sc.turnCount;
+                var turnCount = turnCounter.turnCount;
                 var activatedCount = moves.activatedCount;
 
                 // Remaining moves are the total minus used turns and activated moves, for example
