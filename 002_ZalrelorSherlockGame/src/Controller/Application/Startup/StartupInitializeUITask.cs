@@ -55,7 +55,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup
             {
                 Fail(new Error(
                     UIErrorCode.domain,
-                    1,
+                    UIErrorCode.NOT_DEFINED,
                     "UiController#uiView is Null",
                     Lang.uiErrorNotDefinedMsg.ToString(),
                     null));

@@ -76,7 +76,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
         }
         
         default: {
-          FailWith(0, "Unsupported platform: " +UnityEngine.Application.platform, Lang.applicationErrorStart);
+          FailWith(ApplicationErrorCode.UNKNOWN, "Unsupported platform: " +UnityEngine.Application.platform, Lang.applicationErrorStart);
           return;
         }
       }
@@ -155,7 +155,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
         // FailWith does not return here, so LoadNextAssetBundle still runs afterwards; its
         // callbacks are then dropped by the isWorkingPhase check.
         if (_bundlesCount > 1) {
-          FailWith(0, "More then one main bundle found in load list.", Lang.applicationErrorStart);
+          FailWith(ApplicationErrorCode.UNKNOWN, "More then one main bundle found in load list.", Lang.applicationErrorStart);
         }
 
         LoadNextAssetBundle();
@@ -177,7 +177,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
         // Only one content bundle may be stored; a second one fails the task instead of replacing
         // the first.
         if (_assets != null) {
-          FailWith(0, "Assets bundle already defined (" +_assets.name +"), but got another: " +bundle.name, Lang.applicationErrorStart);
+          FailWith(ApplicationErrorCode.UNKNOWN, "Assets bundle already defined (" +_assets.name +"), but got another: " +bundle.name, Lang.applicationErrorStart);
           return;
         }
         

@@ -55,10 +55,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
       
       // Error codes 3 and 4 separate a failed load from a successful load with no data.
       if (res.error != null) {
-        FailWith(3, "Can't load game save data.", Lang.applicationErrorStartupLoadSavedGameFailedMsg, res.error);
+        FailWith(ApplicationErrorCode.STARTUP_LOAD_SAVED_GAME_FAILED, "Can't load game save data.", Lang.applicationErrorStartupLoadSavedGameFailedMsg, res.error);
         return;
       } else if (res.data == null) {
-        FailWith(4, "Game save data is null.", Lang.applicationErrorStartupInvalidSavedGameDataMsg);
+        FailWith(ApplicationErrorCode.STARTUP_INVALID_SAVED_GAME_DATA, "Game save data is null.", Lang.applicationErrorStartupInvalidSavedGameDataMsg);
         return;
       }
       
@@ -84,7 +84,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
       ProgressByTask(task as IProgressTask<Model.Chapter.IChapter>);
 
       ExecuteChildTaskAndComplete(task,
-                                  5,
+                                  ApplicationErrorCode.STARTUP_LOAD_CHAPTER_FAILED,
                                   string.Format("Load chapter s{0:D2}c{1:D2} at startup failed", season, chapter),
                                   Lang.applicationErrorStartupLoadChapterFailedMsg);
     }

@@ -47,7 +47,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
 
       var locale = _localizationManager.currentLocale;
       if (locale == null) {
-        FailWith(11, "Current localization is not set", Lang.applicationErrorStartupPrepareIntroFailedMsg);
+        FailWith(ApplicationErrorCode.CURRENT_LOCALE_REQUIRED, "Current localization is not set", Lang.applicationErrorStartupPrepareIntroFailedMsg);
         return;
       }
       
@@ -72,7 +72,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
       }
       
       // Code 9 is shared by download and preparation failures; the description tells them apart.
-      FailWith(9, "Download video failed", Lang.applicationErrorStartupPrepareIntroFailedMsg, res.error);
+      FailWith(ApplicationErrorCode.PREPARE_INTRO_FAILED, "Download video failed", Lang.applicationErrorStartupPrepareIntroFailedMsg, res.error);
     }
 
     protected override void DoInterrupt() {
@@ -98,12 +98,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
           return;
         }
         
-        FailWith(10, "Prepare intro video completed, but video player not prepared",
+        FailWith(ApplicationErrorCode.INTRO_VIDEO_PLAYER_NOT_PREPARED, "Prepare intro video completed, but video player not prepared",
                  Lang.applicationErrorStartupPrepareIntroFailedMsg);
         return;
       }
       
-      FailWith(9, "Prepare intro video failed", Lang.applicationErrorStartupPrepareIntroFailedMsg, res.error);
+      FailWith(ApplicationErrorCode.PREPARE_INTRO_FAILED, "Prepare intro video failed", Lang.applicationErrorStartupPrepareIntroFailedMsg, res.error);
     }
   }
 }

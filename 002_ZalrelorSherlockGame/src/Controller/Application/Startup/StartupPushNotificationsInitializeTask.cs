@@ -63,7 +63,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
       if (res.error == null) {
         InitializeAndComplete();
       } else {
-        FailWith(6, "Change notifications status failed", Lang.applicationErrorStartupNotificationSetStatusFailedMsg,
+        FailWith(ApplicationErrorCode.STARTUP_NOTIFICATION_SET_STATUS_FAILED, "Change notifications status failed", Lang.applicationErrorStartupNotificationSetStatusFailedMsg,
                  res.error);
       }
     }
@@ -71,7 +71,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
     private void InitializeAndComplete() {
       Trace("Initialize Push notifications");
       var task = _pushNotificationController.CreatePushNotificationInitialize(true);
-      ExecuteChildTaskAndComplete(task, 12, "Initialize notifications failed", Lang.applicationErrorStartupInitializeNotificationsFailedMsg);
+      ExecuteChildTaskAndComplete(task, ApplicationErrorCode.INITIALIZE_PUSH_NOTIFICATIONS_FAILED, "Initialize notifications failed", Lang.applicationErrorStartupInitializeNotificationsFailedMsg);
     }
   }
 }

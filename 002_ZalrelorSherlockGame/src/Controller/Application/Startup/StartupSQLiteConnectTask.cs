@@ -40,7 +40,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Application.Startup {
         if (resultConnect.error == null) {
           Succeed();
         } else {
-          FailWith(1, "Startup connect failed.", Localization.Generated.Lang.applicationErrorStart, resultConnect.error);
+          FailWith(ApplicationErrorCode.STARTUP_CONNECT_FAILED, "Startup connect failed.", Localization.Generated.Lang.applicationErrorStart, resultConnect.error);
         }
       }
     }
