@@ -175,7 +175,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 				}
 				else
 				{
-					FailWith(25, "Can't load resources for chapter",
+					FailWith(ChapterErrorCode.CANT_LOAD_RESOURCES, "Can't load resources for chapter",
 						Lang.chapterErrorCantLoadResourcesMsg, taskResult.error);
 				}
 			}
@@ -192,7 +192,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 				}
 				else
 				{
-					FailWith(26, "Prepare load failed", Lang.chapterErrorPrepareLoadFailed, taskResult.error);
+					FailWith(ChapterErrorCode.PREPARE_LOAD_FAILED, "Prepare load failed", Lang.chapterErrorPrepareLoadFailed, taskResult.error);
 				}
 			}
 		}
@@ -206,7 +206,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			catch (Exception ex)
 			{
-				FailWithException(10,
+				FailWithException(ChapterErrorCode.GET_CHAPTER_DATA_FROM_ES,
 					"Exception while getting chapter data from ES.",
 					Lang.chapterErrorGetChapterDataFromEsMsg,
 					ex);
@@ -221,7 +221,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			catch (ArgumentException ex)
 			{
-				FailWithException(11,
+				FailWithException(ChapterErrorCode.INVALID_CHAPTER_DATA,
 					"Exception while creating chapter model by data from ES.",
 					Lang.chapterErrorInvalidChapterDataMsg,
 					ex);
@@ -239,7 +239,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			catch (Exception ex)
 			{
-				FailWithException(12,
+				FailWithException(ChapterErrorCode.GET_INVESTIGATION_DATA_FROM_ES,
 					"Exception while getting investigation data from ES.",
 					Lang.chapterErrorGetInvestigationDataFromEsMsg,
 					ex);
@@ -254,7 +254,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			catch (ArgumentException ex)
 			{
-				FailWithException(13,
+				FailWithException(ChapterErrorCode.INVALID_INVESTIGATION_DATA,
 					"Exception while creating investigation model by data from ES.",
 					Lang.chapterErrorInvalidInvestigationDataMsg,
 					ex);
@@ -290,7 +290,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 				}
 				catch (Exception ex)
 				{
-					FailWithException(3,
+					FailWithException(ChapterErrorCode.CANT_RESTORE_INVESTIGATION,
 						"Exception due investigation.Update.",
 						Lang.chapterErrorCantRestoreInvestigationMsg,
 						ex);
@@ -354,7 +354,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 					// nothing to move to.
 					if (_api.currentLocation == null)
 					{
-						FailWith(4, "current location is null",
+						FailWith(ChapterErrorCode.CURRENT_LOCATION_IS_NOT_DEFINED, "current location is null",
 							Lang.chapterErrorCurrentLocationIsNotDefinedMsg);
 						return;
 					}
@@ -378,12 +378,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 				}
 				else
 				{
-					FailWith(0, "Investigation not found!", Lang.chapterErrorCantChangeLocationMsg);
+					FailWith(ChapterErrorCode.UNKNOWN, "Investigation not found!", Lang.chapterErrorCantChangeLocationMsg);
 				}
 			}
 			else
 			{
-				FailWith(1, "Can't load and generate calls api list.",
+				FailWith(ChapterErrorCode.CANT_LOAD_INVESTIGATION_SCRIPT, "Can't load and generate calls api list.",
 					Lang.chapterErrorCantLoadInvestigationScriptMsg,
 					r.error);
 			}
@@ -411,7 +411,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			else
 			{
-				FailWith(5, "Can't change location.", Lang.chapterErrorCantChangeLocationMsg, res.error);
+				FailWith(ChapterErrorCode.CANT_CHANGE_LOCATION, "Can't change location.", Lang.chapterErrorCantChangeLocationMsg, res.error);
 			}
 		}
 
@@ -422,7 +422,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			if (investigation != null)
 			{
 				var restoreTask = _sceneSaveController.CreateRestoreSceneByScript(investigation);
-				ExecuteChildTaskAndComplete(restoreTask, 6, "Restore scene by script failed", Lang.chapterErrorCantRestoreSceneMsg);
+				ExecuteChildTaskAndComplete(restoreTask, ChapterErrorCode.CANT_RESTORE_SCENE, "Restore scene by script failed", Lang.chapterErrorCantRestoreSceneMsg);
 			}
 			else
 			{
@@ -450,13 +450,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 					{
 						var restoreTask = _sceneSaveController.CreateRestoreScene(locUid, data);
 						ExecuteChildTaskAndComplete(
-							restoreTask, 6,
+							restoreTask, ChapterErrorCode.CANT_RESTORE_SCENE,
 							"Restore scene failed", Lang.chapterErrorCantRestoreSceneMsg);
 					}
 					catch (Exception ex)
 					{
 						FailWithException(
-							6, $"Exception during create and start restore task for location <{locUid}>",
+							ChapterErrorCode.CANT_RESTORE_SCENE, $"Exception during create and start restore task for location <{locUid}>",
 							Lang.chapterErrorCantRestoreSceneMsg, ex);
 					}
 				}

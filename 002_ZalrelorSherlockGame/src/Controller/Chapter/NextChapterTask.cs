@@ -96,7 +96,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 				var currentChapter = _chapterController.currentChapter;
 				if (currentChapter == null)
 				{
-					FailWith(8, "Current chapter is null.",
+					FailWith(ChapterErrorCode.CURRENT_CHAPTER_IS_NOT_DEFINED, "Current chapter is null.",
 						Lang.chapterErrorCurrentChapterIsNotDefinedMsg);
 					return;
 				}
@@ -132,7 +132,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			else
 			{
-				FailWith(7, "NextChapter request failed.",
+				FailWith(ChapterErrorCode.NEXT_CHAPTER_REQUEST_FAILED, "NextChapter request failed.",
 					Lang.chapterErrorNextChapterRequestFailedMsg, res.error);
 			}
 		}
@@ -151,7 +151,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
 			}
 			else
 			{
-				FailWith(9, "Next chapter sequence failed.",
+				FailWith(ChapterErrorCode.NEXT_CHAPTER_CHANGE_FAILED, "Next chapter sequence failed.",
 					Lang.chapterErrorNextChapterChangeFailedMsg, res.error);
 			}
 		}

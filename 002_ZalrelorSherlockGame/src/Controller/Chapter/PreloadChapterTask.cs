@@ -88,7 +88,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             else
             {
-                FailWith(26,
+                FailWith(ChapterErrorCode.PREPARE_LOAD_FAILED,
                     "Prepare load failed",
                     Lang.chapterErrorPrepareLoadFailed,
                     taskResult.error);
@@ -107,7 +107,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             catch (Exception exc)
             {
-                FailWithException(10,
+                FailWithException(ChapterErrorCode.GET_CHAPTER_DATA_FROM_ES,
                     "Exception while getting chapter data from ES.",
                     Lang.chapterErrorGetChapterDataFromEsMsg,
                     exc);
@@ -121,7 +121,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             catch (ArgumentException exc)
             {
-                FailWithException(11,
+                FailWithException(ChapterErrorCode.INVALID_CHAPTER_DATA,
                     "Exception while creating chapter model by data from ES.",
                     Lang.chapterErrorInvalidChapterDataMsg,
                     exc);
@@ -140,7 +140,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             // The false flag is passed as given to the resource controller.
             var resourceTask = _resourceController.CreateLoadChapterResource(chapter, false);
             ExecuteChildTaskAndComplete(resourceTask,
-                25,
+                ChapterErrorCode.CANT_LOAD_RESOURCES,
                 "Can't load resources for chapter",
                 Lang.chapterErrorCantLoadResourcesMsg);
         }

@@ -102,7 +102,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                 }
                 else
                 {
-                    FailWith(2,
+                    FailWith(ChapterErrorCode.CANT_LOAD_LOCALIZATION,
                         "Can't load localization for chapter",
                         Lang.chapterErrorCantLoadLocalizationMsg,
                         taskResult.error);
@@ -132,7 +132,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                     catch (Exception exception)
                     {
                         // After this failure, execution returns without reaching Succeed below.
-                        FailWithException(27,
+                        FailWithException(ChapterErrorCode.INVESTIGATION_SCRIPT_INIT_FAILED,
                             "Can't initialize script runner",
                             Lang.chapterErrorPrepareLoadFailed,
                             exception);
@@ -143,7 +143,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                 }
                 else
                 {
-                    FailWith(1,
+                    FailWith(ChapterErrorCode.CANT_LOAD_INVESTIGATION_SCRIPT,
                         "Can't load investigation script",
                         Lang.chapterErrorCantLoadInvestigationScriptMsg,
                         taskResult.error);

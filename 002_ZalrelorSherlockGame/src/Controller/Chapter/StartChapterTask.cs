@@ -143,7 +143,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                 }
                 else
                 {
-                    FailWith(15,
+                    FailWith(ChapterErrorCode.CANT_LOAD_ORIGIN,
                         "Can't load origin for chapter",
                         Lang.chapterErrorCantLoadOriginMsg,
                         taskResult.error);
@@ -191,7 +191,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             else
             {
-                FailWith(16,
+                FailWith(ChapterErrorCode.SHOW_INVESTIGATION_LAUNCH_SCREEN_FAILED,
                     "Show investigation launch screen failed",
                     Lang.chapterErrorShowInvestigationLaunchScreenFailedMsg,
                     taskResult.error);
@@ -222,7 +222,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             }
             else
             {
-                FailWith(22,
+                FailWith(ChapterErrorCode.CHAPTER_LOAD_FAILED,
                     "Load chapter failed.",
                     Lang.chapterErrorChapterLoadFailedMsg,
                     res.error);
@@ -255,7 +255,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
             // Запустили расследование
             var taskRun = this._investigationController.CreateRunInvestigation();
             ExecuteChildTaskAndComplete(taskRun,
-                23,
+                ChapterErrorCode.RUN_INVESTIGATION_FAILED,
                 "Run investigation from start chapter did fail",
                 Lang.chapterErrorRunInvestigationFailedMsg);
         }

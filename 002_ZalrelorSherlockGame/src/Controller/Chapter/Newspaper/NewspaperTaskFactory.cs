@@ -86,7 +86,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter.Newspaper
             {
                 // A chapter without a newspaper fails with code 14 instead of opening an empty
                 // window.
-                FailWith(14, "Newspaper is not defined!",
+                FailWith(ChapterErrorCode.NEWSPAPER_IS_NOT_DEFINED, "Newspaper is not defined!",
                     Localization.Generated.Lang.chapterErrorShowNewspaper);
             }
 
