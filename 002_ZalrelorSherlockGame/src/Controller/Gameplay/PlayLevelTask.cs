@@ -42,7 +42,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay {
       // Fails with code 16 rather than starting a second gameplay over an existing one.
       if (_gameController.isPlaying) {
         FailWith(
-            16,
+            GameErrorCode.ALREADY_PLAYING,
             "Gameplay already exists.",
             Lang.gameErrorAlreadyPlayingMsg);
         return;
@@ -81,7 +81,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay {
         _uiController.ScreenChanged += OnScreenChanged;
       } else {
         FailWith(
-            15,
+            GameErrorCode.START_LEVEL_FAILED,
             "Start level failed.",
             Lang.gameErrorStartLevelFailedMsg,
             res.error);

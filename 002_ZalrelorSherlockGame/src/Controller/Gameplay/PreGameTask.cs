@@ -90,7 +90,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay {
 
         if (levelData == null) {
           FailWith(
-              3,
+              GameErrorCode.LEVEL_DATA_LOAD_FAILED,
               GetReason("Level data is null", nameof(OnLevelDataLoaded)),
               Lang.gameErrorLevelDataLoadFailedMsg);
           return;
@@ -111,7 +111,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay {
           goals = levelData.goals.CreateGoals(_gameFactory);
         } catch (Exception e) {
           FailWithException(
-              4,
+              GameErrorCode.GOALS_CREATION_FAILED,
               GetReason("Goal creation failed", nameof(OnLevelDataLoaded)),
               Lang.gameErrorGoalsCreationFailedMsg,
               e);
@@ -128,7 +128,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay {
                 _gameFactory.CreateAccumulativeBonus(levelData.accumulativeBonus);
           } catch (Exception e) {
             FailWithException(
-                9,
+                GameErrorCode.ACCUMULATIVE_BONUS_CREATION_FAILED,
                 GetReason("Accumulative bonus creation failed", nameof(OnLevelDataLoaded)),
                 Lang.gameErrorAccumulativeBonusCreationFailedMsg,
                 e);
@@ -148,7 +148,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay {
         // as cause.
         FailWith(
             errorDomain,
-            3,
+            GameErrorCode.LEVEL_DATA_LOAD_FAILED,
             "Load level data failed",
             Lang.gameErrorLevelDataLoadFailedMsg,
             r.error);

@@ -92,14 +92,14 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 					}
 					catch (Exception e)
 					{
-						FailWith(6, "Unhandled error:\n " + e.Message,
+						FailWith(GameErrorCode.START_GAME_REQUEST_FAILED, "Unhandled error:\n " + e.Message,
 						         Lang.gameErrorStartGameRequestFailedMsg);
 						return;
 					}
 				}
 				else
 				{
-					FailWith(6, "Request data is empty.",
+					FailWith(GameErrorCode.START_GAME_REQUEST_FAILED, "Request data is empty.",
 							 Lang.gameErrorStartGameRequestFailedDataIsEmptyMsg);
 					return;
 				}
@@ -113,7 +113,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 			}
 			else
 			{
-				FailWith(6, "StartGame request failed",
+				FailWith(GameErrorCode.START_GAME_REQUEST_FAILED, "StartGame request failed",
 				         Lang.gameErrorStartGameRequestFailedMsg, r.error);
 			}
 		}
@@ -134,7 +134,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 				                 OnPrepareGameplayAssetsCompleted);
 			}
 			else
-				FailWith(5, "Failed to show game screen",
+				FailWith(GameErrorCode.SHOW_GAME_SCREEN_FAILED, "Failed to show game screen",
 				         Lang.gameErrorShowGameScreenFailedMsg, r.error);
 		}
 
@@ -150,7 +150,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 			}
 			else
 			{
-				FailWith(19, "Failed to prepare game assets",
+				FailWith(GameErrorCode.PREPARE_ASSETS_FAILED, "Failed to prepare game assets",
 						 Lang.gameErrorPrepareAssetsFailed, taskResult.error);
 			}
 		}
@@ -196,7 +196,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 			{
 				var errorDescription      = LogUtil.CreateMessage("Show game failed", nameof(StartGameTask), nameof(ShowGameScreen));
 				ULog.Error($"{errorDescription}, {e}");
-				FailWithException(1, errorDescription, Lang.gameErrorSceneViewNotFoundFailedMsg, e);
+				FailWithException(GameErrorCode.SCENE_VIEW_NOT_FOUND, errorDescription, Lang.gameErrorSceneViewNotFoundFailedMsg, e);
 				return;
 			}
 

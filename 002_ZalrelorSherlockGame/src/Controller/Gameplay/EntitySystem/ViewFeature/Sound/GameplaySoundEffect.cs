@@ -49,7 +49,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.So
 
             // Runs the audio task as a child and completes this task with it; a child failure is
             // reported under the audio error domain.
-            ExecuteChildTaskAndComplete(_audioTask, 6, "Failed to play sound effect",
+            ExecuteChildTaskAndComplete(_audioTask, AudioErrorCode.PLAY_SOUND_EFFECT_FAILED, "Failed to play sound effect",
                 Lang.audioErrorPlaySoundEffectFailedMsg, AudioErrorCode.domain);
         }
 
