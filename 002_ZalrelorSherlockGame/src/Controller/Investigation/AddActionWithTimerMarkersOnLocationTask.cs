@@ -102,7 +102,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                                     // An exception fails the task but the loops go on; Succeed at
                                     // the end is then still called on a task that has already
                                     // failed.
-                                    FailWithException(0, "Create TimerLocationMarker fail!", Lang.investigationErrorCantUpdateLocationMsg, ex);
+                                    FailWithException(InvestigationErrorCode.UNKNOWN, "Create TimerLocationMarker fail!", Lang.investigationErrorCantUpdateLocationMsg, ex);
                                 }
                             }
                         }

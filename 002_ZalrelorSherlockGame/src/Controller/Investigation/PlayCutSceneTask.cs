@@ -51,7 +51,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 				// OnComplete releases the same lock.
 				_inputController.DisableInteraction(this);
 				// 15 is this task's failure code for a cut scene whose child task failed.
-				ExecuteChildTaskAndComplete(_cutSceneTask, 15, $"Cut scene <{_cutSceneName}> task failed.",
+				ExecuteChildTaskAndComplete(_cutSceneTask, InvestigationErrorCode.PLAYING_CUT_SCENE_FAILED, $"Cut scene <{_cutSceneName}> task failed.",
 				                       Lang.investigationErrorPlayingCutSceneFailedMsg);
 			}
 		}

@@ -28,7 +28,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 			var investigation = _investigationController.investigation;
 			if (investigation == null)
 			{
-				FailWith(21, "Investigation is null",
+				FailWith(InvestigationErrorCode.INVESTIGATION_IS_NOT_SET, "Investigation is null",
 					Lang.investigationErrorInvestigationIsNotSetMsg);
 			}
 			else if (investigation.state == InvestigationState.NotStarted)
@@ -70,7 +70,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
 			}
 			else
 			{
-				FailWith(27, "Investigation restore failed",
+				FailWith(InvestigationErrorCode.RESTORE_FAILED, "Investigation restore failed",
 					Lang.investigationErrorRestoreFailedMsg,
 					parentError: res.error);
 			}

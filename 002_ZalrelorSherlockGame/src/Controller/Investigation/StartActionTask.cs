@@ -69,7 +69,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation {
         if (isExecuting) {
           ULog.Error("Task " + this.GetType().Name +
                      " return false with CheckActionOrFail but task is still executing.");
-          FailWith(InvestigationErrorCode.domain, 0, "Auto fail by check action",
+          FailWith(InvestigationErrorCode.domain, InvestigationErrorCode.UNKNOWN, "Auto fail by check action",
                    Lang.unknownErrorMsg);
         }
       }
@@ -99,7 +99,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation {
       try {
         StartAction(_investigation, _mission, _action);
       } catch (Exception ex) {
-        FailWithException(16, GetErrorDesc("Start action failed."),
+        FailWithException(InvestigationErrorCode.START_ACTION_FAILED, GetErrorDesc("Start action failed."),
                           Lang.investigationErrorStartActionFailedMsg, ex);
       }
     }
@@ -127,7 +127,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation {
         DoAction();
       }
       else {
-        FailWith(6, GetErrorDesc("DoAction failed."),
+        FailWith(InvestigationErrorCode.DO_ACTION_FAILED, GetErrorDesc("DoAction failed."),
                  Lang.investigationErrorDoActionFailedMsg, res.error);
       }
     }

@@ -43,7 +43,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation {
       // An existing timer or a timer that has already completed means this action was started
       // before, so the task fails with code 31 before any stars are spent.
       if (action.timer != null || action.isTimerCompleted) {
-        FailWith(InvestigationErrorCode.domain, 31,
+        FailWith(InvestigationErrorCode.domain, InvestigationErrorCode.REPEATED_START_ACTION,
           "Repeated trying to start action: " + action,
                  Lang.investigationErrorRepeatedStartActionMsg);
         return false;
@@ -75,11 +75,11 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation {
       if (res.error == null) {
         ITask<object> task = _factory.CreateActionWithTimerStartTimer(_mission, _action);
         ExecuteChildTaskAndComplete(
-          task, 28, GetErrorDesc("Failed start action timer"),
+          task, InvestigationErrorCode.ACTION_START_TIMER_FAILED, GetErrorDesc("Failed start action timer"),
           Lang.investigationErrorStartTimerFiledMsg, null);
       }
       else {
-        FailWith(11, GetErrorDesc("Action apply sequence failed"),
+        FailWith(InvestigationErrorCode.ACTION_APPLY_FAILED, GetErrorDesc("Action apply sequence failed"),
                  Lang.investigationErrorActionApplyFailedMsg, res.error);
       }
     }
