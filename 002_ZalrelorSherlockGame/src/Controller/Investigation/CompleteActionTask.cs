@@ -96,7 +96,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(((int)InvestigationErrorCode.ACTION_COMPLETED_REQUEST_FAILED),
+                FailWith(InvestigationErrorCode.ACTION_COMPLETED_REQUEST_FAILED,
                     "ActionCompleted request failed",
                     Game.Controller.Localization.Generated.Lang
                         .investigationErrorActionCompletedRequestFailedMsg,

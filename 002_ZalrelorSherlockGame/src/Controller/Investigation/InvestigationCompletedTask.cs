@@ -103,7 +103,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
                             // At least one non-null prize opens the window with the whole array.
                             // The child task's outcome decides this task's outcome.
                             ExecuteChildTaskAndComplete(_prizeController.CreateShowInvestigationPrizeWindow(prizes),
-                                ((int)InvestigationErrorCode.SHOW_INVESTIGATION_PRIZE_FAILED),
+                                InvestigationErrorCode.SHOW_INVESTIGATION_PRIZE_FAILED,
                                 "Show investigation prize window failed",
                                 Lang.investigationErrorShowInvestigationPrizeFailedMsg, res.error);
                             // Returning here skips the success call below.
@@ -125,7 +125,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Investigation
             }
             else
             {
-                FailWith(((int)InvestigationErrorCode.INVESTIGATION_COMPLETED_REQUEST_FAILED),
+                FailWith(InvestigationErrorCode.INVESTIGATION_COMPLETED_REQUEST_FAILED,
                     "InvestigationCompleted request failed",
                     Lang.investigationErrorInvestigationCompletedRequestFailedMsg,
                     res.error);
