@@ -78,7 +78,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Location
 			if (count == 0)
 			{
                 Fail(new Error(LocationErrorCode.domain,
-                    (int) LocationErrorCode.SCENES_NOT_DEFINED,
+                    LocationErrorCode.SCENES_NOT_DEFINED,
                     "Empty scenes list for location",
                     Lang.locationErrorScenesNotDefinedMsg.ToString()));
                 
