@@ -107,7 +107,7 @@ namespace Zalrelor.Sherlock.Game.View.Character
                 {
                     FailWith(
                         CharacterErrorCode.domain,
-                        (int) CharacterErrorCode.INVALID_SPEED_MULTIPLY,
+                        CharacterErrorCode.INVALID_SPEED_MULTIPLY,
                         "The speed multiply has the invalid value.",
                         Lang.characterErrorInvalidSpeedMultiplyMsg);
                     
@@ -126,20 +126,20 @@ namespace Zalrelor.Sherlock.Game.View.Character
                 if (_sceneViewController.view == null)
                 {
                     message = "Scene view is missing.";
-                    code    = (int) CharacterErrorCode.SCENE_VIEW_NOT_FOUND;
+                    code    = CharacterErrorCode.SCENE_VIEW_NOT_FOUND;
                 }
                 else if (_view == null && _point == null)
                 {
                     message = "View for " + _character.uid + " and point " + _pointUid + " are missing";
-                    code    = (int) CharacterErrorCode.CHARACTER_VIEW_AND_POINT_NOT_FOUND;
+                    code    = CharacterErrorCode.CHARACTER_VIEW_AND_POINT_NOT_FOUND;
                 }
                 else
                 {
                     if (_view == null)
                     {
-                        code = (int) CharacterErrorCode.CHARACTER_VIEW_NOT_FOUND;
+                        code = CharacterErrorCode.CHARACTER_VIEW_NOT_FOUND;
                     }
-                    else code = (int) CharacterErrorCode.POINT_NOT_FOUND;
+                    else code = CharacterErrorCode.POINT_NOT_FOUND;
 
                     message = (_view == null ? "View for " + _character.uid : "Point " + _pointUid) + " is missing";
                 }
