@@ -120,13 +120,13 @@ namespace Zalrelor.Sherlock.Game.Controller.View
 
                     // Code 1 means a named view or point is missing. Code 3 means there is no
                     // scene view.
-                    FailWith(1, sb.ToString(),
+                    FailWith(ViewErrorCode.VIEW_NOT_FOUND, sb.ToString(),
                         message: Lang.viewErrorSetActiveFailedMsg);
                 }
             }
             else
             {
-                FailWith(3,
+                FailWith(ViewErrorCode.SCENE_VIEW_NOT_FOUND,
                     "Scene view to get view to modify from not found.",
                     message: Lang.viewErrorSetActiveFailedMsg);
             }

@@ -81,13 +81,13 @@ namespace Zalrelor.Sherlock.Game.Controller.View
                 {
                     // Code 1 means the named view is missing. Code 3 below means there is no scene
                     // view. Both share one localized message.
-                    FailWith(1, "View <" + _viewName + "> to modify not found.",
+                    FailWith(ViewErrorCode.VIEW_NOT_FOUND, "View <" + _viewName + "> to modify not found.",
                         message: Lang.viewErrorSetActiveFailedMsg);
                 }
             }
             else
             {
-                FailWith(3, 
+                FailWith(ViewErrorCode.SCENE_VIEW_NOT_FOUND, 
                     "Scene view to get view to modify from not found.",
                     message: Lang.viewErrorSetActiveFailedMsg);
             }
