@@ -116,7 +116,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             }
             else
             {
-                this.FailWith(2, "View not defined!",
+                this.FailWith(UIErrorCode.REQUIRED_VIEW_NOT_DEFINED, "View not defined!",
                     Localization.Generated.Lang.uiErrorFailShowInfoOverLocationMsg);
             }
         }
@@ -201,7 +201,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             }
             else
             {
-                this.FailWith(4, "InfoOverLocationScreen animation failed.",
+                this.FailWith(UIErrorCode.SHOW_INFO_OVER_LOCATION_ANIMATION_FAILED, "InfoOverLocationScreen animation failed.",
                     Localization.Generated.Lang.uiErrorFailShowInfoOverLocationMsg,
                     taskResult.error);
             }

@@ -119,7 +119,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             }
             else
             {
-                this.FailWith(2, "Investigation Launch Preloader not found",
+                this.FailWith(UIErrorCode.REQUIRED_VIEW_NOT_DEFINED, "Investigation Launch Preloader not found",
                     Localization.Generated.Lang.uiErrorRequiredViewNotDefinedMsd);
             }
         }
@@ -181,7 +181,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
 
             if (res.error != null)
             {
-                this.FailWith(3, "Load images for origin comics pages failed",
+                this.FailWith(UIErrorCode.RESOURCES_LOAD_FAILED, "Load images for origin comics pages failed",
                     Localization.Generated.Lang.uiErrorResourcesLoadFailedMsg,
                     res.error);
             }

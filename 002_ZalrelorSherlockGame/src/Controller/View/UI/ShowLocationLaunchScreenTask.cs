@@ -193,7 +193,7 @@ namespace Zalrelor.Sherlock.Game.Controller.View.UI
             }
             else
             {
-                this.FailWith(2, "Investigation Launch Preloader not found",
+                this.FailWith(UIErrorCode.REQUIRED_VIEW_NOT_DEFINED, "Investigation Launch Preloader not found",
                     Localization.Generated.Lang.uiErrorRequiredViewNotDefinedMsd);
             }
         }
