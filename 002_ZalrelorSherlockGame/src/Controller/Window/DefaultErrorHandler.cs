@@ -43,7 +43,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
             {
                 // Task domain code 2 is the user-cancel error built by FailByUserCancel.
                 // onComplete gets a success result and no alert is shown.
-                if (error.domain == TaskErrorCode.domain && error.code == 2)
+                if (error.domain == TaskErrorCode.domain && error.code == TaskErrorCode.USER_CANCELED)
                 {
                     ULog.Warn("Default error handler received an canceled error: " + error + ". Skipped.");
                     onComplete?.Invoke(new Zalrelor.UnityCoreLib.Core.Result.Result(null));

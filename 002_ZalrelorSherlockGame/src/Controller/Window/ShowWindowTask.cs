@@ -123,7 +123,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 
 			if (_window == null)
 			{
-				FailWith(WindowErrorCode.domain, 8,
+				FailWith(WindowErrorCode.domain, WindowErrorCode.WINDOW_INSTANCE_IS_NOT_SET,
 						 $"{GetType().Name} hasn't set window instance!",
 						 Lang.windowErrorWindowCorruptedOrNotReadyMsg);
 				return;
@@ -293,7 +293,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 		/// <param name="description">Описание для разработчика.</param>
 		protected void FailByCorruptedWindow(string description = null)
 		{
-			FailWith(WindowErrorCode.domain, 4,
+			FailWith(WindowErrorCode.domain, WindowErrorCode.WINDOW_CORRUPTED_OR_NOT_READY,
 					 description ?? $"Window {_window} is corrupted.",
 					 Lang.windowErrorWindowCorruptedOrNotReadyMsg);
 		}
@@ -304,7 +304,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 		/// <param name="description">Описание для разработчика.</param>
 		protected void FailByDataNotLoadedWindow(string description = null)
 		{
-			FailWith(WindowErrorCode.domain, 5,
+			FailWith(WindowErrorCode.domain, WindowErrorCode.WINDOW_DATA_NOT_LOADED,
 					 description ?? $"Window {_window} data not loaded.",
 					 Lang.windowErrorWindowDataNotLoadedMsg);
 		}
@@ -348,15 +348,15 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 					// is mapped to the product-data failure (code 7). Every other prepare failure
 					// becomes code 2. In both cases the original error is attached as the cause.
 					if (r.error.parentError.code == 8)
-						FailWith(WindowErrorCode.domain, 7, "Item prices not available", Lang.windowErrorProductDataFailedMsg, r.error);
+						FailWith(WindowErrorCode.domain, WindowErrorCode.PRODUCT_PRICES_NOT_AVAILABLE, "Item prices not available", Lang.windowErrorProductDataFailedMsg, r.error);
 					else
-						FailWith(WindowErrorCode.domain, 2, "Prepare phase has been failed!", Lang.windowErrorPrepareFailedMsg, r.error);
+						FailWith(WindowErrorCode.domain, WindowErrorCode.PREPARE_FAILED, "Prepare phase has been failed!", Lang.windowErrorPrepareFailedMsg, r.error);
 				}
 				else {
 					if (r.error.code == 8)
-						FailWith(WindowErrorCode.domain, 7, "Item prices not available", Lang.windowErrorProductDataFailedMsg, r.error);
+						FailWith(WindowErrorCode.domain, WindowErrorCode.PRODUCT_PRICES_NOT_AVAILABLE, "Item prices not available", Lang.windowErrorProductDataFailedMsg, r.error);
 					else
-						FailWith(WindowErrorCode.domain, 2, "Prepare phase has been failed!", Lang.windowErrorPrepareFailedMsg, r.error);
+						FailWith(WindowErrorCode.domain, WindowErrorCode.PREPARE_FAILED, "Prepare phase has been failed!", Lang.windowErrorPrepareFailedMsg, r.error);
 				}
 			}
 		}
@@ -486,7 +486,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 			{
 				WindowTrace("Widow <" + window.window + "> already opened");
 
-				FailWith(WindowErrorCode.domain, 3,
+				FailWith(WindowErrorCode.domain, WindowErrorCode.WINDOW_IS_OPENED,
 						 "Window has been opened already!",
 						 Lang.windowErrorWindowIsOpenedMsg);
 			}
@@ -498,7 +498,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 			if (r.error == null)
 				OnShownWindow();
 			else
-				FailWith(WindowErrorCode.domain, 6,
+				FailWith(WindowErrorCode.domain, WindowErrorCode.ANIMATION_FAILED,
 						"Open animation failed!", Lang.windowErrorWindowIsOpenedMsg,
 						r.error);
 		}
@@ -571,7 +571,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Window
 			}
 			else
 			{
-				FailWith(WindowErrorCode.domain, 6,
+				FailWith(WindowErrorCode.domain, WindowErrorCode.ANIMATION_FAILED,
 						"Close animation failed!", Lang.windowErrorWindowCloseFailedMsg, r.error);
 			}
 		}
