@@ -158,7 +158,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Audio
             // a player a null clip.
             if (clip == null)
             {
-                FailWith(2, "Audio clip was not loaded", Lang.audioErrorLoadAudioClipFailedMsg);
+                FailWith(AudioErrorCode.LOAD_AUDIO_CLIP_FAILED, "Audio clip was not loaded", Lang.audioErrorLoadAudioClipFailedMsg);
                 return;
             }
 
@@ -182,7 +182,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Audio
                 {
                     // Player creation errors become a task failure with code 3 instead of escaping
                     // from the callback.
-                    FailWithException(3, "Player for music with name " + _asset.name + " can't be playing", Lang.audioErrorStartPlayingMusicFailedMsg, ex);
+                    FailWithException(AudioErrorCode.CREATE_AUDIO_PLAYER_FAILED, "Player for music with name " + _asset.name + " can't be playing", Lang.audioErrorStartPlayingMusicFailedMsg, ex);
                     return;
                 }
             }

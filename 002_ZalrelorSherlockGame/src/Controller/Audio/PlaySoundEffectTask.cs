@@ -127,12 +127,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Audio
                 }
                 else
                 {
-                    FailWith(6, "Create player task completed successfully, but audio player is null", Lang.audioErrorPlaySoundEffectFailedMsg);
+                    FailWith(AudioErrorCode.PLAY_SOUND_EFFECT_FAILED, "Create player task completed successfully, but audio player is null", Lang.audioErrorPlaySoundEffectFailedMsg);
                 }
             }
             else
             {
-                FailWith(3, "Play sound effect (asset <" + _soundEffect + ">) failed", Lang.audioErrorPlaySoundEffectFailedMsg, res.error);
+                FailWith(AudioErrorCode.CREATE_AUDIO_PLAYER_FAILED, "Play sound effect (asset <" + _soundEffect + ">) failed", Lang.audioErrorPlaySoundEffectFailedMsg, res.error);
             }
         }
 

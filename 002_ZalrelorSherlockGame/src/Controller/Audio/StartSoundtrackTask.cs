@@ -96,12 +96,12 @@ namespace Zalrelor.Sherlock.Game.Controller.Audio
                 }
                 else
                 {
-                    FailWith(5, "Create player task completed successfully, but audio player is null", Lang.audioErrorStartPlayingMusicFailedMsg);
+                    FailWith(AudioErrorCode.START_SOUNDTRACK_FAILED, "Create player task completed successfully, but audio player is null", Lang.audioErrorStartPlayingMusicFailedMsg);
                 }
             }
             else
             {
-                FailWith(3, "Start playing location soundtrack failed. Asset: " + _asset, Lang.audioErrorStartPlayingMusicFailedMsg, res.error);
+                FailWith(AudioErrorCode.CREATE_AUDIO_PLAYER_FAILED, "Start playing location soundtrack failed. Asset: " + _asset, Lang.audioErrorStartPlayingMusicFailedMsg, res.error);
             }
         }
 
