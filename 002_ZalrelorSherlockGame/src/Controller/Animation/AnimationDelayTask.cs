@@ -50,7 +50,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Animation {
 
       if (_waitForSecondsCoroutine == null) {
         Fail(new Error(AnimationErrorCode.domain,
-                       1,
+                       AnimationErrorCode.COROUTINE_INVOCATION_FAILED,
                        "AnimationDelayTask coroutine execution failed.",
                        Lang.animationErrorCoroutineInvocationFailedMsg.ToString()));
       }
