@@ -121,7 +121,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Facebook
                 if (loginResult.AccessToken == null)
                 {
                     FailWith(
-                        6,
+                        FacebookErrorCode.MISSING_ACCESS_TOKEN,
                         "Access token is missing while IsLoggedIn = True",
                         Lang.facebookErrorMissignAccessTokenMsg
                     );

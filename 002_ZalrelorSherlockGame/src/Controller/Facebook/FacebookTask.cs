@@ -120,7 +120,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Facebook
             }
             FailWith(
                 FacebookErrorCode.domain,
-                4,
+                FacebookErrorCode.INITIALIZATION_IS_REQUIRED,
                 "Facebook hasn't been initialized yet!",
                 Lang.facebookErrorInitializeIsRequiredMsg
             );
