@@ -49,7 +49,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Resource
             }
             else
             {
-                Fail(new Error(ResourceErrorCode.domain, 1,
+                Fail(new Error(ResourceErrorCode.domain, ResourceErrorCode.LOAD_FAILED,
                                "ChapterLocalizationLoadTask#OnGetTextCompleted failed with: " + r,
                                Lang.resourceErrorLoadFailedMsg.ToString()));
             }

@@ -32,7 +32,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Resource.Parse
             {
                 // Every exception, including a bad cast, becomes error code 2 with a localized
                 // message; the exception text goes only into the debug message.
-                this.FailWith(2, 
+                this.FailWith(ResourceErrorCode.PARSE_FAILED, 
 					"Deserialization failed: " + e, Lang.resourceErrorParseFailedFailedMsg);
                 return;
             }
