@@ -120,7 +120,7 @@ namespace Zalrelor.Sherlock.Game.Controller.SceneSave
             if (r.error != null)
             {
                 FailWith(
-                    7,
+                    SceneSaveErrorCode.LOAD_SCRIPT_FAILED,
                     "Load script failed",
                     Lang.sceneSaveErrorEntityRestoreFailedMsg,
                     r.error
