@@ -175,7 +175,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
                 }
                 catch (Exception ex)
                 {
-                    FailWithException(TutorialErrorCode.domain, 2,
+                    FailWithException(TutorialErrorCode.domain, TutorialErrorCode.CANT_SETUP_TUTORIAL,
                         "Exception during creating step model.",
                         Lang.tutorialErrorCantSetupTutorial,
                         ex);
@@ -236,7 +236,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
             }
             else
             {
-                FailWith(TutorialErrorCode.domain, 1,
+                FailWith(TutorialErrorCode.domain, TutorialErrorCode.TUTORIAL_WINDOW_SHOW_FAILED,
                     "Step failed due to show tutorial window error",
                     Lang.tutorialErrorTutorialWindowShowFailed,
                     res.error);
@@ -253,7 +253,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Tutorial
             }
             else
             {
-                FailWith(TutorialErrorCode.domain, 3,
+                FailWith(TutorialErrorCode.domain, TutorialErrorCode.SERVICE_REQUEST_FAILED,
                     $"Save tutorial <{tutorialId}> complete failed.",
                     Lang.serviceRequestFailedError,
                     res.error);
