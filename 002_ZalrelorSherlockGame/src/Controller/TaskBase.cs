@@ -140,7 +140,7 @@ namespace Zalrelor.Sherlock.Game.Controller
         {
             // Code 2 in the task domain marks a user cancel; DefaultErrorHandler checks this same
             // pair and shows no alert for it.
-            var error = new Zalrelor.UnityCoreLib.Core.Error.Error(TaskErrorCode.domain, 2, description, 
+            var error = new Zalrelor.UnityCoreLib.Core.Error.Error(TaskErrorCode.domain, TaskErrorCode.USER_CANCELED, description, 
                 (message ?? Lang.taskErrorUserCanceledFailedMsg).ToString());
             this.Fail(error, resultData);
         }
@@ -380,7 +380,7 @@ namespace Zalrelor.Sherlock.Game.Controller
 
             // Fails the task in the common domain with code 1 when setup has not been done;
             // callers should stop work when this returns false.
-            this.FailWith(CommonErrorCode.domain, 1, this.GetType().Name + " hasn't been setup yet!",
+            this.FailWith(CommonErrorCode.domain, CommonErrorCode.SETUP_IS_REQUIRED, this.GetType().Name + " hasn't been setup yet!",
                 Lang.commonErrorSetupIsRequiredMsg);
             return false;
         }
@@ -453,7 +453,7 @@ namespace Zalrelor.Sherlock.Game.Controller
                 {
                     // A result from a child that was never registered through
                     // ExecuteChildTaskAndComplete fails the task.
-                    this.FailWith(TaskErrorCode.domain, 0, "Unknown child task: " + childResult.task, Lang.unknownErrorMsg);
+                    this.FailWith(TaskErrorCode.domain, TaskErrorCode.UNKNOWN, "Unknown child task: " + childResult.task, Lang.unknownErrorMsg);
                 }
             }
             else
