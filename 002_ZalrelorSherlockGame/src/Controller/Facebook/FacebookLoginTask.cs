@@ -149,7 +149,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Facebook
             var errorDescription = GetResponseErrorDescription(loginResult);
 
             FailWithFacebookResponse(
-                2,
+                FacebookErrorCode.LOGIN_FAILED,
                 $"Can't login to Facebook: {errorDescription}",
                 Lang.facebookErrorLoginFailedMsg,
                 loginResult

@@ -86,7 +86,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Facebook
             // Error code 3 belongs to the Facebook domain; the description text says "login"
             // although this is a refresh.
             FailWithFacebookResponse(
-                3,
+                FacebookErrorCode.REFRESH_TOKEN_FAILED,
                 $"Can't login to Facebook: {errorDescription}",
                 Lang.facebookErrorRefreshAccessTokenFailedMsg,
                 refreshResult
