@@ -91,7 +91,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.GetInfo
 				if (res.error != null)
 				{
 					FailWith(
-						1,
+						ServerServiceErrorCodes.loadDataError,
 						"Load player data",
 						Lang.serviceErrorLoadDataFailedMsg,
 						res.error);
@@ -192,7 +192,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.GetInfo
 				if (res.error != null)
 				{
 					FailWith(
-						2,
+						ServerServiceErrorCodes.saveError,
 						"Can't save player lives data after restore",
 						Lang.serviceErrorSaveDataFailedMsg,
 						res.error);

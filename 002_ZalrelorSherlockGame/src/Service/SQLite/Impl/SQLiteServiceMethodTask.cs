@@ -105,7 +105,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl
             // the two stages apart.
             ExecuteChildTaskAndComplete(
                 CreateSavePlayerParam(key, value),
-                2,
+                ServerServiceErrorCodes.saveError,
                 "Save player data failed",
                 Lang.serviceErrorSaveDataFailedMsg);
         }
@@ -119,7 +119,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl
         {
             ExecuteChildTaskAndComplete(
                 CreateSavePlayerParam(key, value.GetValueForSave()),
-                2,
+                ServerServiceErrorCodes.saveError,
                 "Save player data failed",
                 Lang.serviceErrorSaveDataFailedMsg, 
                 succeedData);
@@ -134,7 +134,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl
         {
             ExecuteChildTaskAndComplete(
                 CreateSavePlayerParam(key, value.GetValueForSave()),
-                2,
+                ServerServiceErrorCodes.saveError,
                 "Save player data failed",
                 Lang.serviceErrorSaveDataFailedMsg, 
                 succeedData);
@@ -209,7 +209,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl
                 } else {
                     // Load errors fail with code 1, keep the original error as the cause and show
                     // the localized load-failure message.
-                    FailWith(1,
+                    FailWith(ServerServiceErrorCodes.loadDataError,
                         "Load data stage failed",
                         Lang.serviceErrorLoadDataFailedMsg,
                         res.error);

@@ -208,7 +208,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.PlayerGame
             {
                 // A parse error fails the task with code 2 and returns false, so the caller adds
                 // no save steps.
-                FailWithException(2,
+                FailWithException(ServerServiceErrorCodes.saveError,
                     $"Add for spend booster error", lang.serviceErrorSaveDataFailedMsg, ex);
 
                 return false;
@@ -232,7 +232,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.PlayerGame
                 }
                 else
                 {
-                    FailWith(ServiceErrorCode.domain, 2, "Finish game sequence failed",
+                    FailWith(ServiceErrorCode.domain, ServerServiceErrorCodes.saveError, "Finish game sequence failed",
                         lang.serviceErrorSaveDataFailedMsg, res.error);
                 }
             }
@@ -602,7 +602,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.PlayerGame
                 }
                 else
                 {
-                    FailWith(12,
+                    FailWith(GameplayServiceErrorCodes.notEnoughLives,
                         $"Couldn't withdraw live: player has {_playerData.lives} lives",
                         lang.gameErrorNotEnoughLivesMsg);
 

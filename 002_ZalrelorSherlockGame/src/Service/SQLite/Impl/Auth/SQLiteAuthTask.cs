@@ -146,7 +146,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Auth
 		private void SaveAndSuccessWithPlayer(ITask<object> task, AuthResponseData responseData)
 		{
 			// 2 is this task's error code for a failed save.
-			ExecuteChildTaskAndComplete(task, 2,
+			ExecuteChildTaskAndComplete(task, ServerServiceErrorCodes.saveError,
 				"An error occurred while saving the player data.",
 				Lang.serviceErrorSaveDataFailedMsg, responseData);
 		}

@@ -109,7 +109,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
                     sequence.Add(t);
                 }
                 else {
-                    FailWith(6, "Consume task failedbecause consume not implemented or prize data has invalid type.",
+                    FailWith(ServiceErrorCode.cantConsumeProduct, "Consume task failedbecause consume not implemented or prize data has invalid type.",
                         Controller.Localization.Generated.Lang.serviceErrorCantConsumeProductMsg);
                     return;
                 }

@@ -30,11 +30,11 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
                     }
                 }
 
-                FailWith(14,  $"{GetType().Name}: Active mission with num <{missionNum}> is not found.",
+                FailWith(SQLiteServiceErrorCode.ActiveMissionIsEmpty,  $"{GetType().Name}: Active mission with num <{missionNum}> is not found.",
                     Controller.Localization.Generated.Lang.serviceErrorActiveMissionIsEmptyMsg);
             }
             else {
-                FailWith(14,  GetType().Name + ": Can't find action - active missions is null.",
+                FailWith(SQLiteServiceErrorCode.ActiveMissionIsEmpty,  GetType().Name + ": Can't find action - active missions is null.",
                     Controller.Localization.Generated.Lang.serviceErrorActiveMissionIsEmptyMsg);
             }
 

@@ -85,7 +85,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game {
             int cost = (investigationData.chapter != 0) ? options.nextChapterStars : 0;
             if (cost > 0) {
                 if (playerData.stars < cost) {
-                    FailWith(18,
+                    FailWith(SQLiteServiceErrorCode.NotEnoughStars,
                         "The user does not have any stars to write-off. Next chapter mission. " +
                         $"Cost: {cost}, current stars: {playerData.stars}",
                         Controller.Localization.Generated.Lang.serviceErrorNotEnoughStarsMsg);

@@ -92,7 +92,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Table.Investigation
                 // tells them apart.
                 FailWith(
                     ServiceErrorCode.domain,
-                    1,
+                    ServerServiceErrorCodes.loadDataError,
                     "Can't load active missions.",
                     Lang.serviceErrorLoadDataFailedMsg,
                     res.error);
@@ -115,7 +115,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Table.Investigation
             {
                 FailWith(
                     ServiceErrorCode.domain,
-                    1,
+                    ServerServiceErrorCodes.loadDataError,
                     "Can't load log entries.",
                     Lang.serviceErrorLoadDataFailedMsg,
                     res.error);
