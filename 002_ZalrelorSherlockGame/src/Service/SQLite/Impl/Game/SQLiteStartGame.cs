@@ -76,7 +76,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
             if (player == null)
             {
                 Fail(new GameError(ServiceErrorCode.domain,
-                    (int)ServerServiceErrorCodes.loadDataError,
+                    ServerServiceErrorCodes.loadDataError,
                     "Player data has not been uploaded.",
                     Lang.serviceErrorLoadDataFailedMsg.ToString()), null);
                 return;
@@ -85,7 +85,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
             if (_gameParams.levelNum > maxLevel)
             {
                 Fail(new GameError(ServiceErrorCode.domain,
-                    (int)GameplayServiceErrorCodes.tryToStartUnacessibleLevel,
+                    GameplayServiceErrorCodes.tryToStartUnacessibleLevel,
                     "Attempted to launch unavailable level.",
                     Lang.gameErrorLevelUnavailableMsg.ToString()), null);
                 return;
@@ -99,7 +99,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
                 // ServiceErrorCode.domain.
                 Fail(new GameError(
                     GameErrorCode.domain,
-                    (int)GameplayServiceErrorCodes.notEnoughLives,
+                    GameplayServiceErrorCodes.notEnoughLives,
                     "Not enough lives",
                     Lang.gameErrorNotEnoughLivesMsg.ToString()), null);
                 return;
@@ -134,7 +134,7 @@ namespace Zalrelor.Sherlock.Game.Service.SQLite.Impl.Game
             // The same _playerGameData instance that was saved is returned as the result.
             ExecuteChildTaskAndComplete(
                 tableTaskFactory.CreateInsertStartGameEntryTask(gameData),
-                (int)ServerServiceErrorCodes.saveError,
+                ServerServiceErrorCodes.saveError,
                 "An error occurred while saving the player game data.",
                 Lang.serviceErrorSaveDataFailedMsg, _playerGameData);
         }
