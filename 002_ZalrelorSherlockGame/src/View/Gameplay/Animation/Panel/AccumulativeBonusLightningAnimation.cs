@@ -1,4 +1,5 @@
 using Zalrelor.Sherlock.Game.Component.Manager;
+using Zalrelor.Sherlock.Game.Controller.Animation;
 using Zalrelor.Sherlock.Game.Controller.Localization.Generated;
 using Zalrelor.Sherlock.Game.View.Animation;
 using Zalrelor.Sherlock.Game.View.UI.Animation;
@@ -91,7 +92,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Panel
             }
             else
             {
-                FailWith(2, "Activation lightning failed",
+                FailWith(AnimationErrorCode.PLAY_FAILED_UNKNOWN, "Activation lightning failed",
                     Lang.animationErrorPlayFailedMsg, animationResult.error);
             }
         }

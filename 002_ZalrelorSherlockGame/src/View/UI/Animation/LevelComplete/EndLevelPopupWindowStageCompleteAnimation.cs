@@ -59,7 +59,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
             if (components == null || uiView == null)
             {
                 // Stops before any view is touched, so nothing is left hidden or moved.
-                FailWith(5, "EndLevelPopupWindow animationComponents is not defined!", Lang.animationErrorPlayFailedMsg);
+                FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND, "EndLevelPopupWindow animationComponents is not defined!", Lang.animationErrorPlayFailedMsg);
                 return;
             }
 
@@ -198,7 +198,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
             var components = _window.animationComponents;
             if (components == null)
             {
-                FailWith(5, "EndLevelPopupWindow animationComponents is not defined!", Lang.animationErrorPlayFailedMsg);
+                FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND, "EndLevelPopupWindow animationComponents is not defined!", Lang.animationErrorPlayFailedMsg);
                 return;
             }
             Sequence sequence = DOTween.Sequence();

@@ -66,12 +66,12 @@ namespace Zalrelor.Sherlock.Game.View.UI.Animation.LevelComplete
                     }
                     else
                     {
-                        FailWith(5, "EndLevelPopupWindow one of animations is null!", Lang.animationErrorAnimatedViewNotFoundMsg);
+                        FailWith(AnimationErrorCode.ANIMATED_VIEW_NOT_FOUND, "EndLevelPopupWindow one of animations is null!", Lang.animationErrorAnimatedViewNotFoundMsg);
                     }
                 }
                 else
                 {
-                    FailWith(6, "EndLevelPopupWindow animationComponents is null!", Lang.animationErrorAnimatedViewNotFoundMsg);
+                    FailWith(AnimationErrorCode.ANIMATED_VIEW_PARENT_NOT_FOUND, "EndLevelPopupWindow animationComponents is null!", Lang.animationErrorAnimatedViewNotFoundMsg);
                 }
             }
         }
