@@ -65,7 +65,7 @@ namespace Zalrelor.UnityCoreLib.Task
 			// Code 1 in the task error domain is treated as a cancellation, which always stops the
 			// group even with continueOnError.
 			var isCancelledError = error != null && error.domain == TaskErrorCode.domain &&
-				error.code == 1;
+				error.code == TaskErrorCode.INTERRUPTED;
 
 			var canContinue = _continueOnError && !isCancelledError;
 

@@ -78,7 +78,7 @@ namespace Zalrelor.UnityCoreLib.Task
 			//проверяем ошибку таска
 			var error = subTaskResult != null ? subTaskResult.error : null;
 			var isCancelledError = error != null && error.domain == TaskErrorCode.domain &&
-				error.code == 1;
+				error.code == TaskErrorCode.INTERRUPTED;
 
 			//если есть следующий таск и ошибки нет
 			//или её можно игнорировать (кроме прерывания),
