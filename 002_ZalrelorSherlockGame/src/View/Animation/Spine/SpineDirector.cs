@@ -93,8 +93,8 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       {
         // Reads track 0 only, the single track this class plays on, and converts the uid back to a
         // state name; null when nothing is playing.
-        string animationUid = this.currentAnimation != null ? this.currentAnimation.GetCurrentAnimationUid(0) : (string) null;
-        return animationUid != null ? IsoViewStateNameGenerator.GetStateName(animationUid) : (string) null;
+        string animationUid = this.currentAnimation != null ? this.currentAnimation.GetCurrentAnimationUid(0) : null;
+        return animationUid != null ? IsoViewStateNameGenerator.GetStateName(animationUid) : null;
       }
     }
 
@@ -111,7 +111,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
         this._skeletonVariant = value;
         // Dropping the skeleton stops it, so the next play picks up the skeleton for the new
         // variant and subscribes to it.
-        this.currentAnimation = (ISpineSkeletonAnimation) null;
+        this.currentAnimation = null;
       }
     }
 
@@ -133,7 +133,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       string skeletonVariant)
     {
       if (string.IsNullOrEmpty(animationName))
-        throw (Exception) new ArgumentNullOrEmptyException(nameof (animationName), (object) animationName);
+        throw new ArgumentNullOrEmptyException(nameof (animationName), animationName);
       return this._skeletonProvider.GetAnimationDuration(animationName, direction, skeletonVariant);
     }
 
@@ -194,7 +194,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
     public void SetSkin(string skinName)
     {
       if (string.IsNullOrEmpty(skinName))
-        throw (Exception) new ArgumentNullOrEmptyException(nameof (skinName), (object) skinName);
+        throw new ArgumentNullOrEmptyException(nameof (skinName), skinName);
       this._currentAnimation?.SetSkin(skinName);
     }
 
@@ -205,7 +205,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
 
     public override string ToString()
     {
-      IBehaviour behaviour = (IBehaviour) this._skeletonProvider;
+      IBehaviour behaviour = this._skeletonProvider;
       // Relies on the provider also being a behaviour; otherwise the name part comes out empty.
       return "SpineDirector{entityName=" + behaviour?.name.GetStringRepresentation(false) + "}";
     }
@@ -214,21 +214,21 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
     {
       // Pending callbacks are dropped without being called; cleared first, so releasing the
       // skeleton below does not report them.
-      this._playOnComplete = (Dictionary<TrackEntry, DidComplete<string>>) null;
-      this.currentAnimation = (ISpineSkeletonAnimation) null;
-      this._skeletonProvider = (ISpineSkeletonProvider) null;
+      this._playOnComplete = null;
+      this.currentAnimation = null;
+      this._skeletonProvider = null;
       Dictionary<TrackEntry, string> dictionary = this._playAnimationName;
       if (dictionary != null)
         dictionary.Clear();
-      this._playAnimationName = (Dictionary<TrackEntry, string>) null;
-      this._skeletonVariant = (string) null;
+      this._playAnimationName = null;
+      this._skeletonVariant = null;
     }
 
     private void OnEnd(TrackEntry entry)
     {
       // End fires for completed entries as well, but a completed entry was already removed by
       // OnComplete, so only interrupted entries reach a callback here with the error.
-      this.CallOnComplete(entry, (IError) this.CreateError(7, (ILocalizedString) Lang.animationErrorAnimationInterruptedMsg, "Spine animation <" + (object) entry + "> was interrupted"));
+      this.CallOnComplete(entry, this.CreateError(7, Lang.animationErrorAnimationInterruptedMsg, "Spine animation <" + entry + "> was interrupted"));
     }
 
     private void OnComplete(TrackEntry entry)
@@ -256,7 +256,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       this._playAnimationName.Remove(entry);
       if (didComplete == null)
         return;
-      didComplete((IResult<string>) new Result<string>(animationUid, error));
+      didComplete(new Result<string>(animationUid, error));
     }
 
     private TrackEntry DoPlayAndUpdate(
@@ -297,7 +297,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       bool ignoreMixing = false)
     {
       if (string.IsNullOrEmpty(animationName))
-        throw (Exception) new ArgumentNullOrEmptyException(nameof (animationName), (object) animationName);
+        throw new ArgumentNullOrEmptyException(nameof (animationName), animationName);
       ISpineSkeletonAnimation skeletonAnimation = this._skeletonProvider.GetSkeletonAnimation(animationName, direction, skeletonVariant);
       if (skeletonAnimation == null)
         throw new ArgumentException("Animation <" + animationName + "> not found", nameof (animationName));
@@ -307,7 +307,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       {
         float num = Math.Abs(position - -1f);
         if ((double) num > 9.99999974737875E-05)
-          throw new ArgumentOutOfRangeException(nameof (position), (object) position, "Animation position should be between 0 and 1, or equal -1.");
+          throw new ArgumentOutOfRangeException(nameof (position), position, "Animation position should be between 0 and 1, or equal -1.");
       }
       // Switching skeletons before reading initialFlipX makes the flip base come from the skeleton
       // about to play.

@@ -18,7 +18,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       string[] animationUids = director.GetAnimationUids();
       if (animationUids.Length == 1)
         return animationUids[0];
-      throw new InvalidOperationException("You can pass null only if animations has 1 item. " + (object) animationUids.Length + " found. Director: " + (object) director);
+      throw new InvalidOperationException("You can pass null only if animations has 1 item. " + animationUids.Length + " found. Director: " + director);
     }
 
     /// <summary>

@@ -99,7 +99,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
     public void SetSkin(string skinName)
     {
       if (string.IsNullOrEmpty(skinName))
-        throw (Exception) new ArgumentNullOrEmptyException(nameof (skinName), (object) skinName);
+        throw new ArgumentNullOrEmptyException(nameof (skinName), skinName);
       Skeleton skeleton = this._skeletonAnimation?.Skeleton;
       if (skeleton?.Data == null)
         return;
@@ -139,7 +139,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       // Position is a fraction of the animation length, e.g. 0.25 on a 2 s animation starts at 0.5
       // s.
       if ((double) position < 0.0 || (double) position > 1.0)
-        throw new ArgumentOutOfRangeException(nameof (position), (object) position, "position does not fall within the range from zero to one");
+        throw new ArgumentOutOfRangeException(nameof (position), position, "position does not fall within the range from zero to one");
       // Zero mix so the skeleton shows the requested pose at once instead of blending from the
       // previous one.
       TrackEntry trackEntry = this.SetAnimationState(trackIndex, animationName, loop, 0.0f);
@@ -183,9 +183,9 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
 
     protected override void DoManagedDispose()
     {
-      this._skeletonAnimation = (ISkeletonAnimation) null;
-      this._stateComponent = (IAnimationStateComponent) null;
-      this._updater = (ISpineAnimationUpdater) null;
+      this._skeletonAnimation = null;
+      this._stateComponent = null;
+      this._updater = null;
     }
 
     private bool RequireAnimationState(string info, [CallerMemberName] string caller = null)

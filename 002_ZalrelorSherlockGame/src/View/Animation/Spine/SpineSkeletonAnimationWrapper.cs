@@ -31,22 +31,22 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
     {
     }
 
-    public bool initialFlipX => this._skeletonAnimation != null ? ((SkeletonRenderer) this._skeletonAnimation).initialFlipX : this._skeletonGraphic.initialFlipX;
+    public bool initialFlipX => this._skeletonAnimation != null ? this._skeletonAnimation.initialFlipX : this._skeletonGraphic.initialFlipX;
 
-    public bool initialFlipY => this._skeletonAnimation != null ? ((SkeletonRenderer) this._skeletonAnimation).initialFlipY : this._skeletonGraphic.initialFlipY;
+    public bool initialFlipY => this._skeletonAnimation != null ? this._skeletonAnimation.initialFlipY : this._skeletonGraphic.initialFlipY;
 
-    public bool isValid => this._skeletonAnimation != null ? ((SkeletonRenderer) this._skeletonAnimation).valid : this._skeletonGraphic.IsValid;
+    public bool isValid => this._skeletonAnimation != null ? this._skeletonAnimation.valid : this._skeletonGraphic.IsValid;
 
-    public ISkeletonAnimation skeletonAnimation => this._skeletonAnimation != null ? (ISkeletonAnimation) this._skeletonAnimation : (ISkeletonAnimation) this._skeletonGraphic;
+    public ISkeletonAnimation skeletonAnimation => this._skeletonAnimation != null ? this._skeletonAnimation : this._skeletonGraphic;
 
-    public IAnimationStateComponent animationStateComponent => this._skeletonAnimation != null ? (IAnimationStateComponent) this._skeletonAnimation : (IAnimationStateComponent) this._skeletonGraphic;
+    public IAnimationStateComponent animationStateComponent => this._skeletonAnimation != null ? this._skeletonAnimation : this._skeletonGraphic;
 
-    public ISkeletonComponent skeletonComponent => this._skeletonAnimation != null ? (ISkeletonComponent) this._skeletonAnimation : (ISkeletonComponent) this._skeletonGraphic;
+    public ISkeletonComponent skeletonComponent => this._skeletonAnimation != null ? this._skeletonAnimation : this._skeletonGraphic;
 
     public void Initialize(bool overwrite)
     {
       if (this._skeletonAnimation != null)
-        ((SkeletonRenderer) this._skeletonAnimation).Initialize(overwrite);
+        this._skeletonAnimation.Initialize(overwrite);
       else
         this._skeletonGraphic.Initialize(overwrite);
     }
@@ -71,11 +71,11 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       if (this._skeletonAnimation != null)
       {
         SkeletonAnimation skeletonAnimation = this._skeletonAnimation;
-        ((SkeletonRenderer) skeletonAnimation).skeletonDataAsset = skeletonAsset.GetData();
-        this.ClearAtlasAssets(((SkeletonRenderer) skeletonAnimation).SkeletonDataAsset.atlasAssets);
-        ((SkeletonRenderer) skeletonAnimation).SkeletonDataAsset.Clear();
-        ((SkeletonRenderer) skeletonAnimation).SkeletonDataAsset.GetSkeletonData(true);
-        ((SkeletonRenderer) skeletonAnimation).Initialize(true);
+        skeletonAnimation.skeletonDataAsset = skeletonAsset.GetData();
+        this.ClearAtlasAssets(skeletonAnimation.SkeletonDataAsset.atlasAssets);
+        skeletonAnimation.SkeletonDataAsset.Clear();
+        skeletonAnimation.SkeletonDataAsset.GetSkeletonData(true);
+        skeletonAnimation.Initialize(true);
         skeletonAnimation.Update(0.0f);
       }
       else
