@@ -205,9 +205,8 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
 
     public override string ToString()
     {
-      IBehaviour behaviour = this._skeletonProvider;
-      // Relies on the provider also being a behaviour; otherwise the name part comes out empty.
-      return "SpineDirector{entityName=" + behaviour?.name.GetStringRepresentation(false) + "}";
+      // The name part comes out empty once disposal has dropped the provider.
+      return "SpineDirector{entityName=" + this._skeletonProvider?.name.GetStringRepresentation(false) + "}";
     }
 
     protected override void DoManagedDispose()
@@ -217,9 +216,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
       this._playOnComplete = null;
       this.currentAnimation = null;
       this._skeletonProvider = null;
-      Dictionary<TrackEntry, string> dictionary = this._playAnimationName;
-      if (dictionary != null)
-        dictionary.Clear();
+      this._playAnimationName?.Clear();
       this._playAnimationName = null;
       this._skeletonVariant = null;
     }
