@@ -76,7 +76,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation
                 var message = "Tween not created!";
                 ULog.Error(message);
 
-                Fail(new Error(GameErrorCode.domain, 0, message, null));
+                Fail(new Error(GameErrorCode.domain, GameErrorCode.UNKNOWN, message, null));
             }
         }
 

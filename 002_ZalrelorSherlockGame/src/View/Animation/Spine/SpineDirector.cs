@@ -225,7 +225,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
     {
       // End fires for completed entries as well, but a completed entry was already removed by
       // OnComplete, so only interrupted entries reach a callback here with the error.
-      this.CallOnComplete(entry, this.CreateError(7, Lang.animationErrorAnimationInterruptedMsg, "Spine animation <" + entry + "> was interrupted"));
+      this.CallOnComplete(entry, this.CreateError(AnimationErrorCode.ANIMATION_INTERRUPTED, Lang.animationErrorAnimationInterruptedMsg, "Spine animation <" + entry + "> was interrupted"));
     }
 
     private void OnComplete(TrackEntry entry)
