@@ -154,12 +154,8 @@ namespace Zalrelor.Sherlock.Editor.Match3.Factory
 
         #region IDestroyFactory
 
-        /// <summary>
-        /// The origin is only typed as IGameStateSystemFactory, so it is cast to IDestroyFactory;
-        /// if it does not implement that, the cast yields null and the call throws.
-        /// </summary>
         public IEntityCleanupSystem CreateEntityCleanup()
-            => (_origin as IDestroyFactory).CreateEntityCleanup();
+            => _origin.CreateEntityCleanup();
 
         #endregion
 

@@ -95,14 +95,8 @@ namespace Zalrelor.Sherlock.Editor.Match3.Factory
             InputContext inputContext, AnimationContext animationContext, ViewContext viewContext, IRandomGenerator random) =>
             this._origin.Setup(entityFactory, gameContext, stateContext, inputContext, animationContext, viewContext, random);
 
-        /// <summary>
-        /// This member belongs to IDestroyFactory, not IGameSystemFactory, so the field's declared
-        /// type cannot reach it. The cast relies on GameSystemFactory also implementing
-        /// IDestroyFactory. If it stops doing so, this call throws InvalidCastException at runtime
-        /// rather than failing at compile time.
-        /// </summary>
         public IEntityCleanupSystem CreateEntityCleanup() =>
-            ((IDestroyFactory) this._origin).CreateEntityCleanup();
+            this._origin.CreateEntityCleanup();
 
         public IFieldSystem CreateField(ILevelDataContainer levelDataContainer) => this._origin.CreateField(levelDataContainer);
 

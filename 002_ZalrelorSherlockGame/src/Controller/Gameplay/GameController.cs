@@ -306,9 +306,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             CheckIsGameplayCreated();
             CheckIsSetupCompleted();
 
-            // The cast assumes the gameplay object also implements IActivateBooster. Otherwise it
-            // throws InvalidCastException.
-            return ((IActivateBooster)_gameplay).ActivateBooster(type);
+            return _gameplay.ActivateBooster(type);
         }
 
         public void CancelBooster()
@@ -316,7 +314,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
             CheckIsGameplayCreated();
             CheckIsSetupCompleted();
 
-            ((IActivateBooster)_gameplay).CancelBooster();
+            _gameplay.CancelBooster();
         }
 
         #endregion

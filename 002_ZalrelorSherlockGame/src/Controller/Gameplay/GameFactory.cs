@@ -66,7 +66,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 				throw new ArgumentException("Accumulative bonus data validation failed", nameof(data), exception);
 			}
 
-			((IIconModel)bonus).iconRes = this._resourceController.GetResource<ISprite>(
+			bonus.iconRes = this._resourceController.GetResource<ISprite>(
 				Model.Resources.Asset.AccumulativeBonusIcon(data.type, Model.Resources.ImageSize.Large));
 
 			return bonus;

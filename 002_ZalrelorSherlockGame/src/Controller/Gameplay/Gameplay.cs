@@ -725,11 +725,11 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
                 .Add(vsf.CreateFieldViewActive())
                 .Add(gssf.CreateAnimationFieldFallLock())
                 .Add(gssf.CreateHitAppliedCleanup())
-                .Add((gsf as IDestroyFactory).CreateEntityCleanup())
-                .Add((gssf as IDestroyFactory).CreateEntityCleanup())
-                .Add((isf as IDestroyFactory).CreateEntityCleanup())
-                .Add((asf as IDestroyFactory).CreateEntityCleanup())
-                .Add((vsf as IDestroyFactory).CreateEntityCleanup());
+                .Add(gsf.CreateEntityCleanup())
+                .Add(gssf.CreateEntityCleanup())
+                .Add(isf.CreateEntityCleanup())
+                .Add(asf.CreateEntityCleanup())
+                .Add(vsf.CreateEntityCleanup());
 
             return newGameSystems;
         }

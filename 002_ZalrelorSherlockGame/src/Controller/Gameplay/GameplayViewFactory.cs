@@ -121,7 +121,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 			// frame.
 			var result = _gameObjectPool.Allocate<TComponent>(asset, parent, position);
 
-			var animatedView = ((IGameObject)result).GetComponent<IGameplayAnimatedView>();
+			var animatedView = result.GetComponent<IGameplayAnimatedView>();
 			if (animatedView != null)
 			{
 				// A view allocated twice without a release is only logged as a duplicate

@@ -120,14 +120,14 @@ namespace Zalrelor.Sherlock.Game.Controller.Player.Inventory
 			if (_inventory != null)
 			{
 				IInventoryItem<BoosterType, IBoosterProduct> ibo = _inventory.GetBooster(boosterType);
-				int currentCount = ((IInventoryItem)ibo).count;
+				int currentCount = ibo.count;
 				// A count of zero is logged as an error and left unchanged, so the count never
 				// goes negative.
 				if (currentCount > 0)
 				{
 					const int spentBoosterCount = 1;
 					_analyticsController.SpentBooster(boosterType, spentBoosterCount, context);
-					((IInventoryItem)ibo).SetCount(currentCount - spentBoosterCount);
+					ibo.SetCount(currentCount - spentBoosterCount);
 				}
 				else
 				{

@@ -32,7 +32,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.GameFeature.Hi
     /// </summary>
     public void Cleanup()
     {
-      var entityCount = ((IGroup) _topDowHitGroup).count;
+      var entityCount = _topDowHitGroup.count;
       if (entityCount > 0)
       {
         ULog.Error("Unhandled top down hits found. Quantity: " + entityCount);

@@ -103,7 +103,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Bo
 
             // The wait uses the same id as the apply animation but carries the target id, so hit
             // handling on that entity can hold until "Hit" fires.
-            var cellHitAnimation = ((IBaseAnimationFactory) _animationFactory)
+            var cellHitAnimation = _animationFactory
                .CreateWaitForEvent(applyAnimation, APPLY_ANIMATION_EVENT);
             _animationContext.CreateGameAnimation(applyAnimationId, cellHitAnimation, target.GetId());
         }
