@@ -45,13 +45,13 @@ namespace Zalrelor.Sherlock.Game.Component
             
             // Only target is updated. A previously set _value stays and keeps shadowing target in
             // the getter.
-            target = values as TField;
+            target = values;
             if (values == null)
             {
                 ULog.Warn("FindAndSet did not find target on " + behaviour);
             }
 
-            return values as TInterface;
+            return values;
         }
 
         protected override void DoManagedDispose()

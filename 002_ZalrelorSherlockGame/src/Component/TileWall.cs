@@ -255,8 +255,8 @@ namespace Zalrelor.Sherlock.Game.Component
             };
             var currentRect = currentSprite.rect;
             var currentTexture = currentSprite.texture;
-            float width = ((Texture) currentTexture).width;
-            float height = ((Texture) currentTexture).height;
+            float width = currentTexture.width;
+            float height = currentTexture.height;
             float currentLeft = currentRect.x / width;
             float currentBottom = currentRect.y / height;
             var currentWidth = currentRect.width / width;

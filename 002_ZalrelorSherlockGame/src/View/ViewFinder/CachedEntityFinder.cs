@@ -62,7 +62,7 @@ namespace Zalrelor.Sherlock.Game.View.ViewFinder
             var cachedEntity = entityDict.ContainsKey(key) ? entityDict[key] as TEntityBehaviour : null;
             if (cachedEntity != null)
             {
-                return cachedEntity as TEntityBehaviour;
+                return cachedEntity;
             }
 
             // A list already filtered for this key holds the first match, which is promoted into
@@ -71,8 +71,8 @@ namespace Zalrelor.Sherlock.Game.View.ViewFinder
             if (entityList != null && entityList.Count > 0)
             {
                 cachedEntity = (TEntityBehaviour)entityList[0];
-                _cachedEntities[key] = (IEntityBehaviour)cachedEntity;
-                return cachedEntity as TEntityBehaviour;
+                _cachedEntities[key] = cachedEntity;
+                return cachedEntity;
             }
 
             // Updating cache
@@ -99,7 +99,7 @@ namespace Zalrelor.Sherlock.Game.View.ViewFinder
                 cachedEntity = entity as TEntityBehaviour;
                 if (cachedEntity?.name?.Equals(behaviourName) ?? false)
                 {
-                    cachedList.Add((IEntityBehaviour)cachedEntity);
+                    cachedList.Add(cachedEntity);
                 }
             }
 
@@ -112,8 +112,8 @@ namespace Zalrelor.Sherlock.Game.View.ViewFinder
             cachedEntity = (cachedList.Count > 0) ? (TEntityBehaviour)cachedList[0] : null;
             if (cachedEntity != null)
             {
-                entityDict[key] = (IEntityBehaviour)cachedEntity;
-                return cachedEntity as TEntityBehaviour;
+                entityDict[key] = cachedEntity;
+                return cachedEntity;
             }
 
             return null;

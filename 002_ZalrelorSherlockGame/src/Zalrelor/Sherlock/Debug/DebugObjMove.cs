@@ -65,11 +65,11 @@ namespace Zalrelor.Sherlock.Debug
                         
                         if (isoCharacter is IIsoCharacter3DView)
                         {
-                            angle = TransformUtil.IsoAngleByRotation(((IView)isoCharacter).rotation);
+                            angle = TransformUtil.IsoAngleByRotation(isoCharacter.rotation);
                             if (haveHor)
                             {
                                 angle += delta;
-                                ((IView)isoCharacter).rotation = TransformUtil.RotationByIsoAngle(angle);
+                                isoCharacter.rotation = TransformUtil.RotationByIsoAngle(angle);
                             }
                         }
                         else
