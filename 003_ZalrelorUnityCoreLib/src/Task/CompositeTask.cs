@@ -159,8 +159,8 @@ namespace Zalrelor.UnityCoreLib.Task
 			if (_executingSubTasks == null) _executingSubTasks = new List<ITask<object>>();
 			// The task moves from pending to executing before it starts, so a synchronous
 			// completion finds it in the executing list.
-			_subTasks.Remove((ITask<object>)value);
-			_executingSubTasks.Add((ITask<object>)value);
+			_subTasks.Remove(value);
+			_executingSubTasks.Add(value);
 
 			value.SetParent(this);
 

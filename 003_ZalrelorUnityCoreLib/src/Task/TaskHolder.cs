@@ -34,10 +34,10 @@ namespace Zalrelor.UnityCoreLib.Task
 
 			// A task already started elsewhere or already held here is refused, so each task is
 			// held only once.
-			if (value.isExecuting || _list.Contains((ITask<object>)value))
+			if (value.isExecuting || _list.Contains(value))
 				throw new ArgumentException("The task is already running!");
 
-			_list.Add((ITask<object>)value);
+			_list.Add(value);
 
 			// The caller's handler is added before the holder's own, so it runs before the task
 			// leaves the list.
@@ -194,15 +194,15 @@ namespace Zalrelor.UnityCoreLib.Task
 			// Add throws on a duplicate key before the task starts, so a running task cannot have
 			// its data replaced.
 			// An entry left by an interrupted task that is no longer running is dropped first.
-			if (value != null && !value.isExecuting) _datas.Remove((ITask<object>)value);
-			_datas.Add((ITask<object>)value, taskData);
+			if (value != null && !value.isExecuting) _datas.Remove(value);
+			_datas.Add(value, taskData);
 			try
 			{
 				base.Execute(value, onComplete);
 			}
 			catch
 			{
-				_datas.Remove((ITask<object>)value);
+				_datas.Remove(value);
 				throw;
 			}
 		}//Execute
