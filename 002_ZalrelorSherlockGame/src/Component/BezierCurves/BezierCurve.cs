@@ -135,7 +135,7 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
             float arclength = 0.0f;
             Vector3 ppos = GetPointOnCubicCurve(0.0f, startPosition, endPosition, startTangent, endTangent);
             for (int i = 0; i < sampling; i++) {
-                Vector3 p = GetPointOnCubicCurve((float)(i+1) / (float)sampling, startPosition, endPosition, startTangent, endTangent);
+                Vector3 p = GetPointOnCubicCurve((float)(i+1) / sampling, startPosition, endPosition, startTangent, endTangent);
                 arclength += Vector3.Distance(ppos, p);
                 ppos = p;
             }

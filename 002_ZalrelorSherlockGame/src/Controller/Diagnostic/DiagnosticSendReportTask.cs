@@ -204,10 +204,10 @@ namespace Zalrelor.Sherlock.Game.Controller.Diagnostic
                     AddMetadata(metadata, METADATA_ACTIVE_GAME_TURNS_KEY, gameplay.turnCount);
                 }
 
-                AddMetadata(metadata, METADATA_CURRENT_SEASON_KEY, (int?)currentChapter?.season);
-                AddMetadata(metadata, METADATA_CURRENT_CHAPTER_KEY, (int?)currentChapter?.num);
+                AddMetadata(metadata, METADATA_CURRENT_SEASON_KEY, currentChapter?.season);
+                AddMetadata(metadata, METADATA_CURRENT_CHAPTER_KEY, currentChapter?.num);
                 AddMetadata(metadata, METADATA_INVESTIGATION_STATE_KEY, investigation?.state.ToString());
-                AddMetadata(metadata, METADATA_INVESTIGATION_PROGRESS_KEY, (int?)investigation?.progressPct);
+                AddMetadata(metadata, METADATA_INVESTIGATION_PROGRESS_KEY, investigation?.progressPct);
                 AddMetadata(metadata, METADATA_CURRENT_LOCATION_KEY, investigation?.currentLocation?.uid);
                 AddMetadata(metadata, METADATA_INVESTIGATION_COMPLETED_MISSIONS_KEY, currentCompletedMissions?.ToString());
                 AddMetadata(metadata, METADATA_INVESTIGATION_ACTIVE_MISSIONS_KEY, currentActiveMissions?.ToString());

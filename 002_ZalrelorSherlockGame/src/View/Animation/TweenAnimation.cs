@@ -44,7 +44,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation
 
             // The update type is applied to a tween passed in now; otherwise it is applied when
             // DoExecute creates one.
-            tween.SetUpdate((UpdateType)updateType);
+            tween.SetUpdate(updateType);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation
             if (_tween == null)
             {
                 _tween = CreateTween();
-                _tween.SetUpdate((UpdateType)_updateType);
+                _tween.SetUpdate(_updateType);
             }
 
             if (_tween != null)

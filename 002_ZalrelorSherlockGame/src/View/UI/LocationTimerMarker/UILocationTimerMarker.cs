@@ -241,7 +241,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.LocationTimerMarker
                 {
                     // The fill shows elapsed time. With 30 of 120 s left, the value is 1 - 30/120
                     // = 0.75. With no total, the bar shows full.
-                    value = 1f - seconds / (float)totalSeconds;
+                    value = 1f - seconds / totalSeconds;
 
                     if (value < 0 || value > 1)
                     {

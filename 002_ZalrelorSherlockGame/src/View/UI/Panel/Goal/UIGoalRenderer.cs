@@ -78,9 +78,9 @@ namespace Zalrelor.Sherlock.Game.View.UI.Panel.Goal
                 if (_stateSwitcher?.value != null)
                 {
                     var prevState = _stateSwitcher.value.currentState;
-                    var newState = (UIGoalRendererState) (_data.countRemaining > 0
+                    var newState = _data.countRemaining > 0
                         ? UIGoalRendererState.Proceed
-                        : UIGoalRendererState.Complete);
+                        : UIGoalRendererState.Complete;
 
                     _stateSwitcher.value.SetState(newState);
 
@@ -143,9 +143,9 @@ namespace Zalrelor.Sherlock.Game.View.UI.Panel.Goal
                     }
 
                     // Zero or fewer remaining counts as Complete.
-                    _stateSwitcher?.value?.SetState((UIGoalRendererState) (_data.countRemaining > 0
+                    _stateSwitcher?.value?.SetState(_data.countRemaining > 0
                         ? UIGoalRendererState.Proceed
-                        : UIGoalRendererState.Complete));
+                        : UIGoalRendererState.Complete);
                 }
             }
             else if (_iconDisplay?.value != null)

@@ -118,7 +118,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
             {
                 // If the entity is already gone the id falls back to 0, so the error is reported
                 // unless 0 maps to MoveHint.
-                AnimationId animationId = (AnimationId)(animationEntity?.animation.id ?? 0);
+                AnimationId animationId = animationEntity?.animation.id ?? 0;
                 // Move-hint failures are expected when hints are interrupted and are not reported.
                 if (animationId != AnimationId.MoveHint)
                 {

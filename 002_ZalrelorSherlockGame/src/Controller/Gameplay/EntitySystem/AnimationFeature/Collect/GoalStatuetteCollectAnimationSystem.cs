@@ -41,9 +41,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
 
         protected override IAnimation CreateDestroyAnimation(IGameObject view, ViewEntity viewEntity, GameEntity element, out IAnimation gameElementLock)
         {
-            // Size is truncated to whole cells, so a width of 2.0 becomes 2; a fractional width of
-            // 1.9 would become 1.
-            var size = new UnityEngine.Vector2Int((int)element.size.width, (int)element.size.height);
+            var size = new UnityEngine.Vector2Int(element.size.width, element.size.height);
             var direction = element.statuetteHead.direction;
             var goalIndex = element.goalElementCollectAnimationIntent.goalIndex;
             return _animationFactory.CreateStatuetteElementCollect(viewEntity.GetView(), size,

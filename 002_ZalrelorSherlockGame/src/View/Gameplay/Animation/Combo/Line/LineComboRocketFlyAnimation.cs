@@ -418,9 +418,9 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Combo.Line
         {
             // Smoke alternates between left and right variants. Every second pair is also flipped
             // vertically, giving the cycle L, R, L flipped, R flipped.
-            var effect = (LineComboAnimationEffect) (_countSmokes % 2 == 0
-                                                        ? LineComboAnimationEffect.Smoke1
-                                                        : LineComboAnimationEffect.Smoke2);
+            var effect = _countSmokes % 2 == 0
+                ? LineComboAnimationEffect.Smoke1
+                : LineComboAnimationEffect.Smoke2;
             var scaleY = _countSmokes % 4 > 1 ? -1 : 1;
             // The counter advances even when the puff is off screen, so the pattern stays tied to
             // distance.
