@@ -43,7 +43,7 @@ namespace Sherlock.Example.Host
             SetDefault("SHERLOCK_UNITY_DATA", data);
             SetDefault("SHERLOCK_ASSETS_BASE_URL", new Uri(data).AbsoluteUri + "/");
             if (args.Length >= 2 && args[0] == "--level-editor")
-                return PlayLevel(int.Parse(args[1]), args.Length == 4 && args[2] == "--seed" ? int.Parse(args[3]) : (int?)null);
+                return PlayLevel(int.Parse(args[1]), args.Length == 4 && args[2] == "--seed" ? int.Parse(args[3]) : null);
 
             var references = CreateScene();
             var printed = 0;

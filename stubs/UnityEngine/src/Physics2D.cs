@@ -99,7 +99,7 @@ namespace UnityEngine
 
         private static float? Enter(Collider2D c, Vector2 origin, Vector2 dir, float maxDistance)
         {
-            if (dir == Vector2.zero) return c.OverlapPoint(origin) ? 0f : (float?)null;
+            if (dir == Vector2.zero) return c.OverlapPoint(origin) ? 0f : null;
             var b = c.bounds;
             var tMin = 0f;
             var tMax = maxDistance;
@@ -119,7 +119,7 @@ namespace UnityEngine
                 tMax = Math.Min(tMax, t2);
                 if (tMin > tMax) return null;
             }
-            return c is BoxCollider2D || c.OverlapPoint(origin + dir * tMin) ? tMin : (float?)null;
+            return c is BoxCollider2D || c.OverlapPoint(origin + dir * tMin) ? tMin : null;
         }
 
         /// <summary>The first enabled collider whose shape contains the point.</summary>
