@@ -266,9 +266,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.AnimationFeatu
 
                                         // The add bonus part plays as its own game animation,
                                         // locked on the target id.
-                                        var boosterAddBonusEntity = animationContext.CreateGameAnimation(animationId,
-                                                                                                         addBonusAnimation,
-                                                                                                         new[] { targetId });
+                                        animationContext.CreateGameAnimation(animationId,
+                                                                             addBonusAnimation,
+                                                                             new[] { targetId });
                                     }
 
                                     break;
