@@ -38,8 +38,7 @@ namespace Zalrelor.Sherlock.Game.Component.BezierCurves
             var startTangentCoeff = 3.0f * itit * u * startTangent;
             var endTangentCoeff = 3.0f * it * uu * endTangent;
             var endCoeff = uuu * endPosition;
-            var result = startCoeff + startTangentCoeff + endTangentCoeff + endCoeff;
-            return result;
+            return startCoeff + startTangentCoeff + endTangentCoeff + endCoeff;
         }
 
         public static Quaternion GetRotationOnCubicCurve(float time, Vector3 up, BezierPoint startPoint,

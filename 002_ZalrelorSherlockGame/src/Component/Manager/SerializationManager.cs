@@ -34,8 +34,7 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
             }
 
             try {
-                var result = SerializationUtility.DeserializeValue<TData>(Encoding.UTF8.GetBytes(json), DataFormat.JSON);
-                return result;
+                return SerializationUtility.DeserializeValue<TData>(Encoding.UTF8.GetBytes(json), DataFormat.JSON);
             } catch (Exception exception) {
                 throw new InvalidOperationException("Can't deserialize value", exception);
             }

@@ -16,8 +16,7 @@ namespace Zalrelor.Sherlock.Game.Component.Manager {
                 throw new ArgumentNullException(nameof(obj));
             }
 
-            var result = JsonUtility.ToJson(obj, prettyPrint);
-            return result;
+            return JsonUtility.ToJson(obj, prettyPrint);
         }
 
         /// <summary>

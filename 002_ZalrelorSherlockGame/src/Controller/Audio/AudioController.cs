@@ -113,24 +113,21 @@ namespace Zalrelor.Sherlock.Game.Controller.Audio
         {
             CheckIsSetupCompleted();
 
-            var task = _taskFactory.CreateStartSoundtrack(playLocationSoundtrack);
-            return task;
+            return _taskFactory.CreateStartSoundtrack(playLocationSoundtrack);
         }
 
         public ITask<object> CreatePlaySoundEffect(SoundEffect soundEffect)
         {
             CheckIsSetupCompleted();
 
-            var task = _taskFactory.CreatePlaySoundEffect(soundEffect);
-            return task;
+            return _taskFactory.CreatePlaySoundEffect(soundEffect);
         }
 
         public ITask<IAudioPlayer> CreateAudioPlayer(IAudioAsset audioAsset, AudioPlayerType playerType)
         {
             CheckIsSetupCompleted();
 
-            var task = _taskFactory.CreateAudioPlayer(audioAsset, playerType);
-            return task;
+            return _taskFactory.CreateAudioPlayer(audioAsset, playerType);
         }
 
         /// <summary>

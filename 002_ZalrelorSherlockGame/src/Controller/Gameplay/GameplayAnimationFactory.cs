@@ -401,8 +401,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
       CheckIsSetupCompleted();
 
-      var task = new GameplayWaitForCompleteAnimation(animation);
-      return task;
+      return new GameplayWaitForCompleteAnimation(animation);
     }
 
     /// <summary>
@@ -562,8 +561,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
     {
       CheckIsSetupCompleted();
 
-      var radialExplosion = CreateGameplayEffect(AnimationId.RadialExplosion, position);
-      return radialExplosion;
+      return CreateGameplayEffect(AnimationId.RadialExplosion, position);
     }
 
     /// <summary>
@@ -730,9 +728,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
       CheckIsSetupCompleted();
 
       var tween = CreateEmptyManualAnimation(durationSeconds);
-      var task = CreateTweenAnimation(tween);
-
-      return task;
+      return CreateTweenAnimation(tween);
     }
 
     /// <summary>
@@ -1244,8 +1240,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 
       if (effectAnimation != null)
       {
-        var parallelAnimation = CreateParallelAnimation(elementAnimation, effectAnimation);
-        return parallelAnimation;
+        return CreateParallelAnimation(elementAnimation, effectAnimation);
       }
       else
       {

@@ -168,8 +168,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay
 			// default one.
 			if (_windowState != StartLevelWindowState.Normal)
 			{
-				var task = _uiAnimationFactory.CreateCloseRestartLevelWindowAnimation(_window);
-				return task;
+				return _uiAnimationFactory.CreateCloseRestartLevelWindowAnimation(_window);
 			}
 
 			return base.CreateCloseAnimation();

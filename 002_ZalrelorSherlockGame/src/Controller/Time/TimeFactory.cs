@@ -23,8 +23,7 @@ namespace Zalrelor.Sherlock.Game.Controller.Time
         public ICountDownTimer CreateCountDownTimer(int countDownSeconds, string name)
         {
             // The timer is not registered here; TimeController adds it to the manager.
-            var timer = new CountDownTimer(_timeManager, countDownSeconds, name);
-            return timer;
+            return new CountDownTimer(_timeManager, countDownSeconds, name);
         }
 
         #region Disposable

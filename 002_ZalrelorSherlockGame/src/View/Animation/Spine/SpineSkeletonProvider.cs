@@ -93,8 +93,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
                 }
             }
 
-            var skeletonNames = names.ToArrayAndClear();
-            return skeletonNames;
+            return names.ToArrayAndClear();
         }
 
         public override string[] GetSkeletonVariants(IsoDirection isoDirection)
@@ -127,8 +126,7 @@ namespace Zalrelor.Sherlock.Game.View.Animation.Spine
                 }
             }
 
-            var array = variants.ToArrayAndClear();
-            return array;
+            return variants.ToArrayAndClear();
         }
 
         public override IsoDirection[] GetSupportedDirections(string skeletonVariant = null)

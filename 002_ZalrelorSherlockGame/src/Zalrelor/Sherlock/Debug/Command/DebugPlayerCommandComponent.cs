@@ -43,8 +43,7 @@ namespace Zalrelor.Sherlock.Debug.Command
         private ILivesController GetLivesController()
         {
             var ic = GetIC();
-            var livesController = ic.Resolve<ILivesController>();
-            return livesController;
+            return ic.Resolve<ILivesController>();
         }
         
         private Game.Component.Manager.Time.ITimeManager GetTimeManager()
