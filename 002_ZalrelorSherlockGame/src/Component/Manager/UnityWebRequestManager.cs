@@ -173,8 +173,7 @@ namespace Zalrelor.Sherlock.Game.Component.Manager
 
             var request = UnityWebRequest.Get(uri);
             // A partial file is deleted if the request is aborted.
-            var dh = new DownloadHandlerFile(targetPath) {removeFileOnAbort = true};
-            request.downloadHandler = dh;
+            request.downloadHandler = new DownloadHandlerFile(targetPath) {removeFileOnAbort = true};
             var asyncOperation = request.SendWebRequest();
 
             _downloadCallbacks[asyncOperation] = onComplete;

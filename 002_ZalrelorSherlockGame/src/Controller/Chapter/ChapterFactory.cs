@@ -165,17 +165,13 @@ namespace Zalrelor.Sherlock.Game.Controller.Chapter
                             {
                                 // Title and description are resolved through localization now, so
                                 // the model holds final text, not keys.
-                                var ret = new ReturningNotification(localizationManager.GetString(notSrc.localizedTitleKey), localizationManager.GetString(notSrc.localizedDescKey));
-                                
                                 // Null inner entries leave null slots, keeping indexes aligned
                                 // with the source data.
-                                notSinglesData[subI] = ret;
+                                notSinglesData[subI] = new ReturningNotification(localizationManager.GetString(notSrc.localizedTitleKey), localizationManager.GetString(notSrc.localizedDescKey));
                             }
                         }
 
-                        var not = new ReturningNotificationsKeyPoint(sorurce.dependency, notSinglesData);
-                        
-                        notifications[i] = not;
+                        notifications[i] = new ReturningNotificationsKeyPoint(sorurce.dependency, notSinglesData);
                     }
                 }
             }

@@ -44,9 +44,7 @@ namespace Zalrelor.Sherlock.Game.View.Character
 				// Если 2D и DiscreteRotation, то сразу поворачиваем и выставляем результат задачи.
 
 				var isoAngle = TransformUtil.IsoAngleByRotation(this._toRotation);
-				var direction = IsoDirectionUtil.ByAngle(isoAngle);
-
-				this._view.isoDirection = direction;
+				this._view.isoDirection = IsoDirectionUtil.ByAngle(isoAngle);
 
 				this.Succeed();
 			}

@@ -25,8 +25,7 @@ namespace Zalrelor.Sherlock.Game.View.Character
             {
                 base.rotation = value;
                 
-                var dir = IsoDirectionUtil.ByAngle(TransformUtil.IsoAngleByRotation(value));
-                isoDirection = dir;
+                isoDirection = IsoDirectionUtil.ByAngle(TransformUtil.IsoAngleByRotation(value));
             }
         }
 

@@ -98,9 +98,7 @@ namespace Zalrelor.Sherlock.Debug
                             var iso = (45f - angle) / 180f * System.Math.PI;
                             var dir = new Vector3((float) System.Math.Cos(iso), (float) System.Math.Sin(iso));
 
-                            var isoPosition = isoCharacter.isoPosition + dir * spd * isoCharacter.speedMove * Time.deltaTime;
-                            
-                            isoCharacter.isoPosition = isoPosition;
+                            isoCharacter.isoPosition = isoCharacter.isoPosition + dir * spd * isoCharacter.speedMove * Time.deltaTime;
                         }
                     }
                     else if (_moving)

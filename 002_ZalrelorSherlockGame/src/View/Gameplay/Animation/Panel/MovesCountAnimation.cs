@@ -73,8 +73,7 @@ namespace Zalrelor.Sherlock.Game.View.Gameplay.Animation.Panel
 
                 // Move the copied label to the left for the `scale` animation further
                 var origPosition = lblTransform.localPosition;
-                var newPosition = new Vector3(origPosition.x + origLbl.rect.width * 0.5f, origPosition.y);
-                lblTransform.localPosition = newPosition;
+                lblTransform.localPosition = new Vector3(origPosition.x + origLbl.rect.width * 0.5f, origPosition.y);
             });
             newLabelFadingInSequence.Append(lbl.GetComponent<TextMeshProUGUI>()?.DOFade(0, 0));
             newLabelFadingInSequence.AppendCallback(() =>

@@ -38,8 +38,7 @@ namespace Zalrelor.Sherlock.Game.View.UI.Comics.KeyPoint
                 if (this._descriptionDisplay?.value != null)
                 {
                     // A null source yields null text and clears the caption.
-                    string text = this.source?.localizedDesc.ReplaceMouseName(this._player.mouseName);
-                    this._descriptionDisplay.value.text = text;
+                    this._descriptionDisplay.value.text = this.source?.localizedDesc.ReplaceMouseName(this._player.mouseName);
                 }
             }
         }

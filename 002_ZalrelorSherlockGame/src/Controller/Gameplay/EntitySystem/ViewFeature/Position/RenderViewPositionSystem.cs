@@ -29,11 +29,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Gameplay.EntitySystem.ViewFeature.Po
 
         if (gameObject != null)
         {
-          var pos = entity.viewPosition.position;
-
           // The position is local, so it is relative to the parent transform. Rotation is set in
           // world space.
-          gameObject.localPosition = pos;
+          gameObject.localPosition = entity.viewPosition.position;
           if (entity.hasViewRotation)
           {
             gameObject.rotation = entity.viewRotation.rotation;
