@@ -223,7 +223,9 @@ namespace Zalrelor.Sherlock.Game.Controller.Product
         {
             if (_productsWithTarget != null)
             {
-                foreach (var kvp in _productsWithTarget)
+                // A copy is enumerated, since assigning to a key of the dictionary while
+                // enumerating it throws InvalidOperationException on some runtimes.
+                foreach (var kvp in new List<KeyValuePair<PurchaseItemType, IList<IProduct>>>(_productsWithTarget))
                 {
                     IList<IProduct> products = kvp.Value;
                     for (int i = 0, count = products.Count; i < count; i++)
@@ -231,9 +233,6 @@ namespace Zalrelor.Sherlock.Game.Controller.Product
                         if (products[i] != null)
                             products[i].Dispose();
                     }
-                    // Assigns a value to an existing key while enumerating the dictionary; with
-                    // Dictionary this changes its version, so the next MoveNext throws
-                    // InvalidOperationException whenever more than one type is cached.
                     _productsWithTarget[kvp.Key] = null;
                 }
                 _productsWithTarget = null;
