@@ -2,11 +2,22 @@ using System.Linq;
 using MoonSharp.Interpreter;
 using Sherlock.Tests.Gameplay;
 using Xunit;
+using Zalrelor.Sherlock.Game.Component.DepencyInjection;
+using Zalrelor.Sherlock.Game.Component.Manager;
+using Zalrelor.Sherlock.Game.Controller.Animation;
+using Zalrelor.Sherlock.Game.Controller.Application;
+using Zalrelor.Sherlock.Game.Controller.Camera;
 using Zalrelor.Sherlock.Game.Controller.Chapter;
+using Zalrelor.Sherlock.Game.Controller.Character;
 using Zalrelor.Sherlock.Game.Controller.EmbeddedScript;
 using Zalrelor.Sherlock.Game.Controller.Investigation;
 using Zalrelor.Sherlock.Game.Controller.Localization;
+using Zalrelor.Sherlock.Game.Controller.SceneSave;
+using Zalrelor.Sherlock.Game.Controller.View.Scene;
 using Zalrelor.Sherlock.Game.Model.Chapter;
+using Zalrelor.Sherlock.Game.Model.Investigation;
+using Zalrelor.Sherlock.Game.Model.Location;
+using Zalrelor.Sherlock.Game.Model.SceneSave.Restore;
 using Zalrelor.UnityCoreLib.Task;
 
 namespace Sherlock.Tests.Controller
@@ -21,6 +32,20 @@ namespace Sherlock.Tests.Controller
             public LoadedScriptsTask(IEmbeddedScriptRunner runner) => _runner = runner;
 
             protected override void DoExecute() => Succeed(_runner);
+
+            protected override void DoInterrupt() { }
+
+            protected override void DoManagedDispose() { }
+        }
+
+        /// <summary>The collection of an investigation's script and the calls made so far, done at once.</summary>
+        private sealed class CollectedCallsTask : Task<InvestigationScriptRestoreCallsData>
+        {
+            private readonly InvestigationScriptRestoreCallsData _data;
+
+            public CollectedCallsTask(InvestigationScriptRestoreCallsData data) => _data = data;
+
+            protected override void DoExecute() => Succeed(_data);
 
             protected override void DoInterrupt() { }
 
@@ -72,6 +97,38 @@ end");
             prepare.Execute(r => result = r);
 
             Assert.Equal(ChapterErrorCode.domain, result.error.domain);
+        }
+
+        [Fact]
+        public void ARestoredLocationKeepsTheZoomThatALaterMoveCameraWithoutOneLeaves()
+        {
+            var camera = Stand<ICameraController>.New();
+            var sceneSaveFactory = new SceneSaveFactory(Stand<IDependencyInjection>.New(), Stand<ICharacterController>.New(),
+                Stand<ISceneViewController>.New(), Stand<IAnimationController>.New(), camera, new CommonTaskFactory(),
+                Stand<IAnimationModelFactory>.New());
+            var collected = new InvestigationScriptRestoreCallsData
+            {
+                script = @"
+function ApplyMission1Action0()
+    ChangeLocation('street')
+    ZoomCamera(1.5, 1)
+    MoveCamera('door', 1)
+end",
+                calls = new[] { "ApplyMission1Action0" }
+            };
+            var sceneSaveTasks = Stand<ISceneSaveTaskFactory>.New(
+                ("CreateCollectScriptCallsByInvestigationProceed", new CollectedCallsTask(collected)));
+            var investigation = Stand<IInvestigation>.New(
+                ("get_currentLocation", Stand<ILocation>.New(("get_uid", "street"))), ("get_state", InvestigationState.InProgress));
+
+            var restore = new RestoreSceneByScriptTask(Stand<IUpdateManager>.New(), sceneSaveTasks, sceneSaveFactory);
+            restore.Setup(investigation);
+            restore.Execute(r => { });
+
+            // As in play, the move without a zoom keeps the zoom set before it, so the restored camera ends at 1.5.
+            var cameraCalls = Stand<ICameraController>.Of(camera).calls;
+            Assert.Equal(new[] { "CreateCameraMoveToView", "CreateCameraZoom" }, cameraCalls.Select(c => c.name));
+            Assert.Equal(1.5f, cameraCalls[1].args[0]);
         }
     }
 }

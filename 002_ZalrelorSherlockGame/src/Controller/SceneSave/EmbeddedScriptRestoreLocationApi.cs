@@ -298,15 +298,18 @@ namespace Zalrelor.Sherlock.Game.Controller.SceneSave
         }
 
         /// <summary>
-        /// Applies the final target and zoom only. A zoom of 0, the default, is later treated as no
-        /// zoom.
+        /// Applies the final target and zoom only. A zoom of 0 or less, the default, keeps the zoom
+        /// recorded before, as the live camera keeps its zoom.
         /// </summary>
         public void MoveCamera(string entityName, float timeSeconds, float zoom = 0,
             float zoomTimeSeconds = 0)
         {
             CameraTo(entityName);
 
-            ZoomCamera(zoom, 0);
+            if (zoom > 0)
+            {
+                ZoomCamera(zoom, 0);
+            }
         }
 
         #region Not necessary on location restore
