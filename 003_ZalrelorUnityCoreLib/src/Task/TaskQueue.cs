@@ -167,10 +167,10 @@ namespace Zalrelor.UnityCoreLib.Task
 		/// </summary>
 		public void Abort()
 		{
-			// Interrupt may invoke OnTaskComplete; the queue is cleared first, so that call finds
+			// Interrupt invokes OnTaskComplete; the queue is cleared first, so that call finds
 			// nothing more to run.
-			if (_current != null) _current.Interrupt();
 			if (_queue != null) _queue.Clear();
+			if (_current != null) _current.Interrupt();
 
 			_current = null;
             _isBusy = false;
