@@ -24,28 +24,14 @@ namespace Sherlock.Tests.Controller
 {
     public class EmbeddedScriptTests
     {
-        /// <summary>The loading of a chapter's scripts, done at once with the given runner.</summary>
-        private sealed class LoadedScriptsTask : Task<IEmbeddedScriptRunner>
+        /// <summary>A task done at once with the given result, as a loading or a collection that is over.</summary>
+        private sealed class DoneTask<T> : Task<T>
         {
-            private readonly IEmbeddedScriptRunner _runner;
+            private readonly T _result;
 
-            public LoadedScriptsTask(IEmbeddedScriptRunner runner) => _runner = runner;
+            public DoneTask(T result) => _result = result;
 
-            protected override void DoExecute() => Succeed(_runner);
-
-            protected override void DoInterrupt() { }
-
-            protected override void DoManagedDispose() { }
-        }
-
-        /// <summary>The collection of an investigation's script and the calls made so far, done at once.</summary>
-        private sealed class CollectedCallsTask : Task<InvestigationScriptRestoreCallsData>
-        {
-            private readonly InvestigationScriptRestoreCallsData _data;
-
-            public CollectedCallsTask(InvestigationScriptRestoreCallsData data) => _data = data;
-
-            protected override void DoExecute() => Succeed(_data);
+            protected override void DoExecute() => Succeed(_result);
 
             protected override void DoInterrupt() { }
 
@@ -88,7 +74,7 @@ end");
             controller.Setup(Stand<IEmbeddedScriptApiFactory>.New());
             var runner = controller.CreateRunner("function ApplyMission1Action0(");
             var investigations = Stand<IInvestigationController>.New(
-                ("CreateInvestigationScriptsLoad", new LoadedScriptsTask(runner)));
+                ("CreateInvestigationScriptsLoad", new DoneTask<IEmbeddedScriptRunner>(runner)));
             var localizations = Stand<ILocalizationController>.New(("HasChapterLocalization", true));
 
             var prepare = new PrepareLoadChapterTask(investigations, localizations);
@@ -117,7 +103,7 @@ end",
                 calls = new[] { "ApplyMission1Action0" }
             };
             var sceneSaveTasks = Stand<ISceneSaveTaskFactory>.New(
-                ("CreateCollectScriptCallsByInvestigationProceed", new CollectedCallsTask(collected)));
+                ("CreateCollectScriptCallsByInvestigationProceed", new DoneTask<InvestigationScriptRestoreCallsData>(collected)));
             var investigation = Stand<IInvestigation>.New(
                 ("get_currentLocation", Stand<ILocation>.New(("get_uid", "street"))), ("get_state", InvestigationState.InProgress));
 

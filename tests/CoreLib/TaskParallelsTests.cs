@@ -7,7 +7,7 @@ namespace Sherlock.Tests.CoreLib
     public class TaskParallelsTests
     {
         /// <summary>A child that runs until the test finishes or fails it.</summary>
-        private sealed class ManualTask : Task<object>
+        internal sealed class ManualTask : Task<object>
         {
             public bool interrupted;
 

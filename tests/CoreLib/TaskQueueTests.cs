@@ -5,23 +5,11 @@ namespace Sherlock.Tests.CoreLib
 {
     public class TaskQueueTests
     {
-        /// <summary>A task that runs until the test finishes or interrupts it.</summary>
-        private sealed class ManualTask : Task<object>
-        {
-            public void Finish() => Succeed("done");
-
-            protected override void DoExecute() { }
-
-            protected override void DoInterrupt() { }
-
-            protected override void DoManagedDispose() { }
-        }
-
         [Fact]
         public void AbortStopsTheRunningTaskAndStartsNoneOfTheWaitingOnes()
         {
-            var running = new ManualTask();
-            var waiting = new ManualTask();
+            var running = new TaskParallelsTests.ManualTask();
+            var waiting = new TaskParallelsTests.ManualTask();
             var queue = new TaskQueue();
             queue.Add(running);
             queue.Add(waiting);
@@ -34,7 +22,7 @@ namespace Sherlock.Tests.CoreLib
             Assert.Null(queue.current);
             Assert.False(queue.isBusy);
 
-            var next = new ManualTask();
+            var next = new TaskParallelsTests.ManualTask();
             queue.Add(next);
             Assert.Same(next, queue.current);
             Assert.False(waiting.isExecuting);
